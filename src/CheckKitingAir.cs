@@ -1,0 +1,17 @@
+using NodeCanvas.Framework;
+using ParadoxNotion.Design;
+
+namespace ObmeRix
+{
+    /// <summary>
+    /// True when the chase system allows air kiting. Without a chase system it is false.
+    /// </summary>
+    [Category("@ObmeRix/Chase")]
+    public class CheckKitingAir : ConditionTask<Character>
+    {
+        protected override bool OnCheck()
+        {
+            return agent.chaseSystem != null && agent.chaseSystem.TryKitingAir();
+        }
+    }
+}

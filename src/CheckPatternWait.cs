@@ -1,0 +1,17 @@
+using NodeCanvas.Framework;
+using ParadoxNotion.Design;
+
+namespace ObmeRix
+{
+    /// <summary>
+    /// True while the pattern system is waiting. Without a pattern system it is false.
+    /// </summary>
+    [Category("@ObmeRix/Pattern")]
+    public class CheckPatternWait : ConditionTask<Character>
+    {
+        protected override bool OnCheck()
+        {
+            return (agent.patternSystem != null && agent.patternSystem.IsWaitPattern);
+        }
+    }
+}

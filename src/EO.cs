@@ -1,0 +1,9 @@
+namespace ObmeRix
+{
+    /// <summary>
+    /// Behaviour comes entirely from NPC.
+    /// </summary>
+    public class EO : NPC
+    {
+    }
+}

@@ -1,0 +1,34 @@
+namespace ObmeRix.UI {
+    /// <summary>
+    /// Common row contract for the key menu; Index is the cursor position that selects this row.
+    /// </summary>
+    public abstract class UCInputControlItem : XBehaviour {
+        public enum Types {
+            KeyBinds,
+            Option,
+            Initializer,
+        }
+
+        public int Index;
+        public CommandNames CommandName;
+
+        // 데이터 설정.
+        public abstract void Setup(CommandNames commandName, InputDevices inputDevice);
+        // 데이터 갱신.
+        public abstract void Refresh();
+        // 선택될 때
+        public abstract void Select();
+        // 선택 해제될 때
+        public abstract void Deselect();
+        // 선택시 활성
+        public abstract bool Decide();
+        // 취소시 비활성 
+        public abstract void Cancel();
+        // 정상 처리시 동작
+        public abstract void Execute();
+
+        public virtual Types Type {
+            get { return Types.KeyBinds; }
+        }
+    }
+}
