@@ -117,7 +117,7 @@ namespace ObmeRix
                 for (int i = 0; i < gearData.Passives.Length; ++i)
                 {
                     var passive = gearData.Passives[i];
-                    if (passive != PassiveTypes.None)
+                    if (passive != PassiveNames.None)
                     {
                         // Passives the owner does not have are skipped here; TryPassiveExecute is
                         // what adds them.
@@ -148,7 +148,7 @@ namespace ObmeRix
             for (int i = 0; i < gearData.Buffs.Length; ++i)
             {
                 var buff = gearData.Buffs[i];
-                if (buff != BuffTypes.None)
+                if (buff != BuffNames.None)
                 {
                     if (owner.buffSystem.ContainsKey(buff))
                     {
@@ -242,7 +242,7 @@ namespace ObmeRix
                 for (int i = 0; i < gearData.Passives.Length; ++i)
                 {
                     var passive = gearData.Passives[i];
-                    if (passive != PassiveTypes.None)
+                    if (passive != PassiveNames.None)
                     {
                         if (!owner.passiveSystem.ContainsKey(passive))
                         {

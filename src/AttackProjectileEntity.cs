@@ -1171,7 +1171,7 @@ namespace ObmeRix
                 return projectileData.PrefabName;
             }
 
-            if (m_hitmarkData.LinkedTrait != StatusEffectNames.None)
+            if (m_hitmarkData.LinkedTrait != TraitNames.None)
             {
                 return projectileData.PrefabName;
             }

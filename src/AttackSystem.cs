@@ -379,7 +379,7 @@ namespace ObmeRix
 		public virtual void OnDashAnimationStart()
 		{
 			// Every dash entity gets its start effect, whatever the current dash order.
-			AttackEntity[] attackEntities = WeaponEntity.GetAttackEntities(CharacterAttackTypes.Dash);
+			AttackEntity[] attackEntities = WeaponEntity.GetAttackEntities(CharacterAttackTypes.DashAttack);
 			if (attackEntities != null)
 			{
 				for (int i = 0; i < attackEntities.Length; i++)
@@ -503,7 +503,7 @@ namespace ObmeRix
 		{
 			if (WeaponEntity != null)
 			{
-				var attackEntity = WeaponEntity.GetAttackEntity(CharacterAttackTypes.Subweapon);
+				var attackEntity = WeaponEntity.GetAttackEntity(CharacterAttackTypes.SubWeapon);
 				if (attackEntity != null)
 				{
 					return attackEntity.IsCooldown;
@@ -517,7 +517,7 @@ namespace ObmeRix
 		{
 			if (WeaponEntity != null)
 			{
-				var attackEntity = WeaponEntity.GetAttackEntity(CharacterAttackTypes.Subweapon, order);
+				var attackEntity = WeaponEntity.GetAttackEntity(CharacterAttackTypes.SubWeapon, order);
 				if (attackEntity != null)
 				{
 					return attackEntity.IsCooldown;
@@ -531,7 +531,7 @@ namespace ObmeRix
 		{
 			if (WeaponEntity != null)
 			{
-				var attackEntity = WeaponEntity.GetAttackEntity(CharacterAttackTypes.Dash, DashAttackOrder.current);
+				var attackEntity = WeaponEntity.GetAttackEntity(CharacterAttackTypes.DashAttack, DashAttackOrder.current);
 				if (attackEntity != null)
 				{
 					return attackEntity.IsCooldown;
@@ -545,7 +545,7 @@ namespace ObmeRix
 		{
 			if (WeaponEntity != null)
 			{
-				var attackEntity = WeaponEntity.GetAttackEntity(CharacterAttackTypes.Dash, order);
+				var attackEntity = WeaponEntity.GetAttackEntity(CharacterAttackTypes.DashAttack, order);
 				if (attackEntity != null)
 				{
 					return attackEntity.IsCooldown;
@@ -559,7 +559,7 @@ namespace ObmeRix
 		{
 			if (WeaponEntity != null)
 			{
-				var attackEntity = WeaponEntity.GetAttackEntity(CharacterAttackTypes.ForceJump);
+				var attackEntity = WeaponEntity.GetAttackEntity(CharacterAttackTypes.ForceJumpAttack);
 				if (attackEntity != null)
 				{
 					return attackEntity.IsCooldown;

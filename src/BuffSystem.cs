@@ -586,7 +586,7 @@ namespace ObmeRix
 				buffState.ApplyAnimation(Owner.characterAnimator);
 			}
 
-			if (buffState.NoWeaponType != NoWeaponTypes.None)
+			if (buffState.NoWeaponType != NoWeaponTypes.HaveWeapon)
 			{
 				buffState.ApplyNoWeaponType(Owner.characterRenderer);
 			}
@@ -688,7 +688,7 @@ namespace ObmeRix
 				if (buffState.Name == States[i].Name)
 					continue;
 
-				if (States[i].NoWeaponType == NoWeaponTypes.None)
+				if (States[i].NoWeaponType == NoWeaponTypes.HaveWeapon)
 					continue;
 
 				States[i].ApplyNoWeaponType(Owner.characterRenderer);

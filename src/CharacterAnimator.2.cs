@@ -2783,9 +2783,9 @@ namespace ObmeRix
         {
             if ((this.animator != null))
             {
-                if (this.attackAnimationNames.ContainsKey(CharacterAttackTypes.SubWeaponFire))
+                if (this.attackAnimationNames.ContainsKey(CharacterAttackTypes.SubWeapon))
                 {
-                    PlayAnimation(this.attackAnimationNames[CharacterAttackTypes.SubWeaponFire]);
+                    PlayAnimation(this.attackAnimationNames[CharacterAttackTypes.SubWeapon]);
                 }
                 else
                 {
@@ -2798,9 +2798,9 @@ namespace ObmeRix
         {
             if ((this.animator != null))
             {
-                if (this.attackAnimationNames.ContainsKey(CharacterAttackTypes.DiveAttack))
+                if (this.attackAnimationNames.ContainsKey(CharacterAttackTypes.DiveAttackStart))
                 {
-                    PlayAnimation(this.attackAnimationNames[CharacterAttackTypes.DiveAttack]);
+                    PlayAnimation(this.attackAnimationNames[CharacterAttackTypes.DiveAttackStart]);
                 }
                 else
                 {
@@ -2840,9 +2840,9 @@ namespace ObmeRix
         {
             if ((animator != null))
             {
-                if (this.attackAnimationNames.ContainsKey(CharacterAttackTypes.ActiveCore))
+                if (this.attackAnimationNames.ContainsKey(CharacterAttackTypes.HyperCore))
                 {
-                    PlayAnimation(this.attackAnimationNames[CharacterAttackTypes.ActiveCore]);
+                    PlayAnimation(this.attackAnimationNames[CharacterAttackTypes.HyperCore]);
                 }
                 else
                 {
@@ -2905,9 +2905,9 @@ namespace ObmeRix
         {
             // A configured Die name takes precedence over the custom die flag, which takes
             // precedence over "Die".
-            if (this.attackAnimationNames.ContainsKey(CharacterAttackTypes.Die))
+            if (this.attackAnimationNames.ContainsKey(CharacterAttackTypes.Dying))
             {
-                PlayAnimation(this.attackAnimationNames[CharacterAttackTypes.Die]);
+                PlayAnimation(this.attackAnimationNames[CharacterAttackTypes.Dying]);
             }
             else if (UseCustomDieAnimation)
             {

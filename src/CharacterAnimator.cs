@@ -78,7 +78,7 @@ namespace ObmeRix
         protected void CallRisingAnimationEvent()
         {
             FVInfo fvInfo = new FVInfo();
-            fvInfo.SetUp(FVNames.UpperMonsterForce, owner, owner);
+            fvInfo.SetUp(FVNames.FV_Rising, owner, owner);
             owner.SetForceVelocity(fvInfo);
         }
 

@@ -26,5 +26,6 @@ namespace ObmeRix
 		HyperCore,
 		BossAttack,
 		Dying,
+		ChargeAttackRelease,
 	}
 }

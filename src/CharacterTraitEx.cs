@@ -11,7 +11,7 @@ namespace ObmeRix
         /// <summary>
         /// 특성 이름에 따른 값 문자열 배열 반환
         /// </summary>
-        public static float[] GetValuesForString(TraitNames traitName, int level)
+        public static float[] GetValuesForString(this TraitNames traitName, int level)
         {
             // None is treated as "no trait" and yields null rather than an empty array, so callers
             // must null-check before formatting.

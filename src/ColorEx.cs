@@ -39,7 +39,7 @@ namespace ObmeRix
         /// </summary>
         private static Dictionary<string, Color> hexColorCache = new Dictionary<string, Color>(StringComparer.OrdinalIgnoreCase);
 
-        public static Color HexToColor(string hex, float alpha = 1.0f)
+        public static Color HexToColor(this string hex, float alpha = 1.0f)
         {
             // The cache is checked before the length check, so only strings that once parsed can
             // hit. A null hex throws from the dictionary lookup.

@@ -58,6 +58,17 @@ namespace ObmeRix {
         DirectionRight2,    // 오른쪽 방향
         Interaction2,       // 상호작용
         Talk2,              // 대화
+        CartoonAction_1,
+        CartoonAction_2,
+        CartoonAction_3,
+        CartoonAction_4,
+        CartoonAction_5,
+        CartoonAction_6,
+        CartoonAction_7,
+        CartoonAction_8,
+        Back,
+        DebugCommand,
+        DebugIngameMenu,
         /// <summary>
         /// Select jumps to 100, which leaves room for more implicit commands above Talk2 without
         /// colliding with it.

@@ -12,5 +12,6 @@ namespace ObmeRix {
         Rose = 3,  // 장미
         Chip = 4,  // 칩
         Cube = 5,  // 큐브
+        BronzeStar = 6,
     }
 }

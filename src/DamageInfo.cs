@@ -353,7 +353,7 @@ namespace ObmeRix {
 					defaultDamageValue = CalculateCoreDamage();
 				} else if (DataHitmark.LinkedGear != GearNames.None) {
 					defaultDamageValue = CalculateGearDamage();
-				} else if (DataHitmark.LinkedTrait != CharacterTraitNames.None) {
+				} else if (DataHitmark.LinkedTrait != TraitNames.None) {
 					defaultDamageValue = CalculateTraitDamage();
 				} else if (DataHitmark.LinkedEnhance != EnhanceNames.None) {
 					defaultDamageValue = CalculateWeaponEnhanceDamage();
@@ -479,7 +479,7 @@ namespace ObmeRix {
 
 				case ProportionalTypes.NormalAttack: {
 					if (attacker != null) {
-						AttackEntity normalAttackEntity = attacker.attackSystem.GetAttackEntity(CharacterAttackTypes.Normal);
+						AttackEntity normalAttackEntity = attacker.attackSystem.GetAttackEntity(CharacterAttackTypes.Attack);
 						if (normalAttackEntity != null) {
 							referenceValue = normalAttackEntity.GetDamage();
 						}
@@ -2241,7 +2241,7 @@ namespace ObmeRix {
 				return false;
 			}
 
-			if (DataHitmark.LinkedTrait != CharacterTraitNames.None) {
+			if (DataHitmark.LinkedTrait != TraitNames.None) {
 				return false;
 			}
 

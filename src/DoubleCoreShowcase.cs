@@ -79,7 +79,7 @@ namespace ObmeRix
         private Grades GachaCoreGrade(CoreNames coreName, CoreTypes coreType)
         {
             var coreData = JsonDataManager.FindCoreDataClone(coreName);
-            if (coreData.CustomGrade != Grades.Empty)
+            if (coreData.CustomGrade != Grades.None)
             {
                 return coreData.CustomGrade;
             }

@@ -284,7 +284,7 @@ namespace ObmeRix
 
 					switch (CustomCharacterType)
 					{
-						case CharacterTypes.Common:
+						case CharacterTypes.Monster:
 						case CharacterTypes.Elite:
 						case CharacterTypes.Boss:
 							{
@@ -329,7 +329,7 @@ namespace ObmeRix
 
 				switch (CustomCharacterType)
 				{
-					case CharacterTypes.Common:
+					case CharacterTypes.Monster:
 					case CharacterTypes.Elite:
 					case CharacterTypes.Boss:
 						{

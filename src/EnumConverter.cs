@@ -6,6 +6,17 @@ namespace ObmeRix {
     /// decimal position, and parses enum names from strings.
     /// </summary>
     public static class EnumConverter {
+        /// <summary>
+        /// Extension forms of BitConvert.Enum32ToInt and BitConvert.IntToEnum32.
+        /// </summary>
+        public static int Enum32ToInt<T>(this T e) where T : struct {
+            return BitConvert.Enum32ToInt(e);
+        }
+
+        public static T IntToEnum32<T>(this int value) where T : struct {
+            return BitConvert.IntToEnum32<T>(value);
+        }
+
         public static int ToInt(this HitmarkNames hitmarkName) {
             return hitmarkName.Enum32ToInt();
         }

@@ -1,4 +1,3 @@
-using Helper;
 using System.Collections.Generic;
 using UnityEngine;
 using ObmeRix.Data;

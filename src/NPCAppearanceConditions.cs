@@ -7,11 +7,11 @@ namespace ObmeRix
         public NPC Owner;                       // 이 컴포넌트를 소유하는 NPC
 
         [SerializeField]
-        public CharacterNames IgnorePlayerCharacterName = CharacterNames.NULL; //건너 뛰는 플레이어 캐릭터 이름
+        public CharacterNames IgnorePlayerCharacterName = CharacterNames.None; //건너 뛰는 플레이어 캐릭터 이름
         [SerializeField]
-        public TutorialNames ConditionAppearanceTutorial = TutorialNames.NULL; //NPC 등장 조건 튜토리얼
+        public TutorialNames ConditionAppearanceTutorial = TutorialNames.None; //NPC 등장 조건 튜토리얼
         [SerializeField]
-        public StageNames ConditionClearStage = StageNames.NULL; //NPC 등장 조건 스테이지 클리어
+        public StageNames ConditionClearStage = StageNames.None; //NPC 등장 조건 스테이지 클리어
 
         [SerializeField]
         public string IgnorePlayerCharacterNameString; //건너 뛰는 플레이어 캐릭터 이름
@@ -126,7 +126,7 @@ namespace ObmeRix
         /// </summary>
         private bool CheckIgnorePlayerCharacter()
         {
-            if (IgnorePlayerCharacterName == CharacterNames.NULL)
+            if (IgnorePlayerCharacterName == CharacterNames.None)
             {
                 return false;
             }
@@ -144,7 +144,7 @@ namespace ObmeRix
         /// </summary>
         private bool CheckCompleteTutorial()
         {
-            if (ConditionAppearanceTutorial == TutorialNames.NULL)
+            if (ConditionAppearanceTutorial == TutorialNames.None)
             {
                 // 데이터가 없을 때는 기본 리턴 true
                 return true;
@@ -158,7 +158,7 @@ namespace ObmeRix
         /// </summary>
         private bool CheckClearStage()
         {
-            if (ConditionClearStage == StageNames.NULL)
+            if (ConditionClearStage == StageNames.None)
             {
                 // 데이터가 없을 때는 기본 리턴 true
                 return true;

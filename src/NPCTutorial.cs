@@ -7,7 +7,7 @@ namespace ObmeRix
     {
         public NPC Owner; // 이 컴포넌트를 소유하는 NPC
 
-        public TutorialNames ConditionAppearanceTutorial = TutorialNames.NULL; //NPC 등장 조건 튜토리얼
+        public TutorialNames ConditionAppearanceTutorial = TutorialNames.None; //NPC 등장 조건 튜토리얼
         public string ConditionAppearanceTutorialString; //NPC 등장 조건 튜토리얼
 
         // MonoBehaviour - Start
@@ -33,7 +33,7 @@ namespace ObmeRix
             base.OnStart();
 
             //완료하지 못했다면..
-            if (ConditionAppearanceTutorial != TutorialNames.NULL)
+            if (ConditionAppearanceTutorial != TutorialNames.None)
             {
                 bool isTutorialComplete = GameApp.data.tutorial.IsComplete(ConditionAppearanceTutorial);
                 if (isTutorialComplete == false)

@@ -270,7 +270,7 @@ namespace ObmeRix
 			}
 
 			// 발동타입별 검사
-			if (passiveData.CoreType != PassiveCoreTypes.None)
+			if (passiveData.CoreType != CoreTypes.None)
 			{
 				if (damageInfo.DataHitmark.BlockEnchantCore)
 				{
@@ -993,7 +993,7 @@ namespace ObmeRix
 
 		private void ChangeBlink()
 		{
-			if (passiveData.AppliedOwnerBlink == BlinkEventTypes.None)
+			if (passiveData.AppliedOwnerBlink == BlinkNames.None)
 			{
 				return;
 			}
@@ -1716,7 +1716,7 @@ namespace ObmeRix
 
 		protected void ApplyOwnerFV()
 		{
-			if (passiveData.AppliedOwnerFV != FVTypes.None)
+			if (passiveData.AppliedOwnerFV != FVNames.None)
 			{
 				FVInfo fvInfo = new FVInfo();
 				fvInfo.SetUp(passiveData.AppliedOwnerFV, Owner, Owner);
@@ -1726,7 +1726,7 @@ namespace ObmeRix
 
 		protected void ApplyTargetFV(Vital targetVital)
 		{
-			if (passiveData.AppliedTargetFV != FVTypes.None)
+			if (passiveData.AppliedTargetFV != FVNames.None)
 			{
 				FVInfo fvInfo = new FVInfo();
 				// targetVital.Owner is dereferenced whenever a target force is configured. Damage
@@ -3044,7 +3044,7 @@ namespace ObmeRix
 				return;
 			}
 
-			if (passiveData.Gear != GearPassiveSpecNames.None)
+			if (passiveData.Gear != GearNames.None)
 			{
 				GameApp.data.gear.Upgrade(passiveData.Gear);
 			}

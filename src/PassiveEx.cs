@@ -84,7 +84,7 @@ namespace ObmeRix {
 
         //패시브 조건 관련 JsonData값 키워드
         private static float GetPassiveConditionValue(PassiveData passiveData, int grade, int level) {
-            if (passiveData.Condition != PassiveConditions.None) {
+            if (passiveData.Condition != PassiveConditionTypes.None) {
                 if (level > 1) {
                     // Grows linearly with level, e.g. 0.1 + 0.05 * (3 - 1) = 0.2 at level 3.
                     return passiveData.ConditionValue + (passiveData.ConditionAddValue * (level - 1));

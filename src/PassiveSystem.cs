@@ -204,11 +204,11 @@ namespace ObmeRix {
         }
 
         private void LogInfo(string format, params object[] args) {
-            AssetManager.LogInfo(LogInfoTypes.Passive, format, args);
+            Data.AssetManager.LogInfo(LogInfoTypes.Passive, format, args);
         }
 
         private void LogWarning(string format, params object[] args) {
-            AssetManager.LogWarning(LogInfoTypes.Passive, format, args);
+            Data.AssetManager.LogWarning(LogInfoTypes.Passive, format, args);
         }
 
         #endregion Methods

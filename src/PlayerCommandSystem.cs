@@ -880,13 +880,13 @@ namespace ObmeRix
 
         protected void CancelDash()
         {
-            if (Owner.physicsController.CheckAppliedForceVelocity(FVNames.Dash))
+            if (Owner.physicsController.CheckAppliedForceVelocity(FVNames.FV_KillDash))
             {
                 Owner.physicsController.ResetForceVelocityExtern();
             }
             else
             {
-                if (Owner.physicsController.CheckAppliedForceVelocity(FVNames.DashAttack))
+                if (Owner.physicsController.CheckAppliedForceVelocity(FVNames.FV_KillDashAttack))
                 {
                     Owner.physicsController.ResetForceVelocityExtern();
                 }

@@ -950,7 +950,7 @@ namespace ObmeRix
             if (dataClone != null)
             {
                 string prefebName = "AttackEntity";
-                if (dataClone.AttackEntityType != AttackEntityType.Base)
+                if (dataClone.AttackEntityType != AttackEntityTypes.None)
                 {
                     prefebName = $"Attack{dataClone.AttackEntityType}Entity";
                 }

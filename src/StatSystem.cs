@@ -531,7 +531,7 @@ namespace ObmeRix
                 return;
             }
 
-            BarrierBar barrierBar = m_owner.MyVital.barrier;
+            Barrier barrierBar = m_owner.MyVital.barrier;
 
             // Each source is rounded up separately before summing, so four sources of 0.1 give a
             // barrier of 4, not 1.

@@ -152,7 +152,7 @@ namespace ObmeRix
         public void CompleteTutorial()
         {
             // NONE is never completed. A delay of zero or less completes at once.
-            if (TutorialName != TutorialNames.NONE)
+            if (TutorialName != TutorialNames.None)
             {
                 if (DelayTimeCompleteTutorial > 0f)
                 {

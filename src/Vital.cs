@@ -153,9 +153,9 @@ namespace ObmeRix
                             StackNames stackName = damageInfo.LinkedStack;
                             switch (stackName)
                             {
-                                case StackNames.Bleed:
-                                case StackNames.BleedV2:
-                                case StackNames.StackableBleed:
+                                case StackNames.SniperAmmo3Bleeding:
+                                case StackNames.RazorBleeding:
+                                case StackNames.GigaDrillBleeding:
                                     return XFloatyTextManager.Instance.SpawnDamage(damageInfo.resultDamageValue, UI.XFloatyText.FontTypes.Bleeding, Owner.HUDPoint);
                                 case StackNames.PoisonousMushroomPoisoning:
                                     return XFloatyTextManager.Instance.SpawnDamage(damageInfo.resultDamageValue, UI.XFloatyText.FontTypes.Poisoning, Owner.HUDPoint);

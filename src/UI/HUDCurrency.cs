@@ -56,9 +56,9 @@ namespace ObmeRix.UI {
 			switch (stageType) {
 				// Stage, PotalStage and Dungeon use the in-game list; every other stage type uses
 				// the out-game list.
-				case StageTypes.Stage:
-				case StageTypes.PotalStage:
-				case StageTypes.Dungeon: {
+				case StageTypes.IngameStage:
+				case StageTypes.IngameShop:
+				case StageTypes.IngameStageBoss: {
 						for (int i = 0; i < ingameCurrenyNames.Length; i++) {
 							SetCurrencyActive(ingameCurrenyNames[i], true);
 						}

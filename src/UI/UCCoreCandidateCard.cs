@@ -97,7 +97,7 @@ namespace ObmeRix.UI {
             Data.CoreData data = Data.JsonDataManager.FindCoreDataClone(coreName);
             // This looks the core up a second time, and unlike Setup it does not check the result
             // for null.
-            if (data.CustomGrade != Grades.Empty) {
+            if (data.CustomGrade != Grades.None) {
                 return data.CustomGrade;
             }
 

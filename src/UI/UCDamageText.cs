@@ -46,7 +46,7 @@ namespace ObmeRix.UI
                 switch (Type)
                 {
                     case Types.NormalAttack:
-                        AttackEntity attackEntity = weaponEntity.GetAttackEntity(CharacterAttackTypes.Normal);
+                        AttackEntity attackEntity = weaponEntity.GetAttackEntity(CharacterAttackTypes.Attack);
                         SetText(attackEntity.DefaultDamage.ToString());
                         break;
 

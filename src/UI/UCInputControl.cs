@@ -28,7 +28,7 @@ namespace ObmeRix.UI {
         /// <summary>
         /// 디바이스 타입
         /// </summary>
-        public InputDevices DevInputDevice = InputDevices.Keyboard;
+        public InputDevices DevInputDevice = InputDevices.KeyBoard;
 
         private bool m_isDecidedKeybinds = false;
         #endregion Member
@@ -120,12 +120,12 @@ namespace ObmeRix.UI {
         public void Initialize(InputDevices inputDevice) {
             switch (inputDevice) {
 
-                case InputDevices.Keyboard:
+                case InputDevices.KeyBoard:
                     InitializeItems(KeyboardCommands, inputDevice);
                     break;
 
-                case InputDevices.Joystick01:
-                case InputDevices.Joystick02:
+                case InputDevices.XBoxPad:
+                case InputDevices.DualShock:
                     InitializeItems(JoystickCommands, inputDevice);
                     break;
             }
@@ -162,7 +162,7 @@ namespace ObmeRix.UI {
             }
 
             if (KeybindsOption != null) {
-                if (inputDevice == InputDevices.Keyboard) {
+                if (inputDevice == InputDevices.KeyBoard) {
                     KeybindsOption.SetActive(true);
                     // Worked number: 10 items and 3 hidden rows give MaxIndex 6; the jump option
                     // takes 5 and the reset row 6.

@@ -106,7 +106,7 @@ namespace ObmeRix.UI {
 
         private void RefreshLocked() {
             // Only non-keyboard devices lock, and only when IsLockedWithJoystick is set.
-            if (InputDevice != InputDevices.Keyboard) {
+            if (InputDevice != InputDevices.KeyBoard) {
                 if (IsLockedWithJoystick) {
                     isLocked = true;
                     return;

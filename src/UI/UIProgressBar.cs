@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Text;
 using Lean.Pool;
-using TbData;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;

@@ -1,4 +1,3 @@
-using PEPlayer.Combat;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;

@@ -1,0 +1,107 @@
+using System;
+using System.Security.Cryptography;
+using System.Text;
+using ObmeRix.Data;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+namespace ObmeRix
+{
+	/// <summary>
+	/// The app object. It lives for the whole run (it is kept across scene loads), loads on its
+	/// start what the game reads at run time (assets, JSON data, the saved game) and then goes on
+	/// to the first scene. A derived app hooks in before and after that start-up through
+	/// OnApplicationStart and OnApplicationStarted.
+	/// </summary>
+	public abstract class XGameApp : MonoBehaviour
+	{
+		/// <summary>
+		/// The scene loaded once the start-up is done.
+		/// </summary>
+		public const string FIRST_SCENE_NAME = SplashScene.SCENE_NAME;
+
+		/// <summary>
+		/// Fixed identifier of the app. The save file's symmetric key is derived from it, so
+		/// changing it makes every existing save file unreadable with that key.
+		/// </summary>
+		public const string GameSymmetricIdentifier = "ObmeRix.GameApp.SymmetricIdentifier";
+
+		private static string deviceUniqueIdentifier;
+
+		/// <summary>
+		/// A stable id of this machine and user (hex SHA-1 of the machine name and the user name).
+		/// The save file's public key is derived from it, so a save written with that key only
+		/// reads back on the same machine and account.
+		/// </summary>
+		public static string DeviceUniqueIdentifier
+		{
+			get
+			{
+				if (deviceUniqueIdentifier == null)
+				{
+					string source = string.Format("{0}/{1}", Environment.MachineName, Environment.UserName);
+					using (SHA1 sha1 = SHA1.Create())
+					{
+						byte[] hash = sha1.ComputeHash(Encoding.UTF8.GetBytes(source));
+						StringBuilder builder = new StringBuilder(hash.Length * 2);
+						for (int i = 0; i < hash.Length; i++)
+						{
+							builder.Append(hash[i].ToString("x2"));
+						}
+						deviceUniqueIdentifier = builder.ToString();
+					}
+				}
+
+				return deviceUniqueIdentifier;
+			}
+		}
+
+		/// <summary>
+		/// Name of the scene that is loaded now.
+		/// </summary>
+		public static string ActiveSceneName
+		{
+			get
+			{
+				return SceneManager.GetActiveScene().name;
+			}
+		}
+
+		/// <summary>
+		/// Called first on start, before anything is loaded.
+		/// </summary>
+		protected abstract void OnApplicationStart();
+
+		/// <summary>
+		/// Called once assets, data and the saved game are loaded, before the first scene is loaded.
+		/// </summary>
+		protected abstract void OnApplicationStarted();
+
+		private void Awake()
+		{
+			// The app object outlives every scene change.
+			DontDestroyOnLoad(this.gameObject);
+		}
+
+		private void Start()
+		{
+			Log.Process("Application starting. {0}", this.GetType().Name);
+			OnApplicationStart();
+
+			AssetManager.Load();
+			Log.Process("Assets loaded.");
+
+			JsonDataManager.Load();
+			Log.Process("JSON data loaded.");
+
+			// Needs the JSON data: a new default game data reads its constants.
+			GameApp.LoadGameData();
+			Log.Process("Game data ready. version: {0}", GameApp.data.version);
+
+			OnApplicationStarted();
+			Log.Process("Application started. Loading the first scene: {0}", FIRST_SCENE_NAME);
+
+			SceneManager.LoadScene(FIRST_SCENE_NAME);
+		}
+	}
+}

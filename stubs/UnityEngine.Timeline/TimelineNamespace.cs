@@ -1,0 +1,5 @@
+// Plain stand-in for Unity's UnityEngine.Timeline namespace: the game only names it in a using, so
+// the namespace is declared empty here.
+namespace UnityEngine.Timeline
+{
+}

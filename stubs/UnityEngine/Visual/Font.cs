@@ -1,0 +1,15 @@
+// Plain stand-in for Unity's Font (UnityEngine): a named font asset for the legacy UI Text.
+namespace UnityEngine
+{
+	public sealed class Font : Object
+	{
+		public Font()
+		{
+		}
+
+		public Font(string name)
+		{
+			this.name = name;
+		}
+	}
+}
