@@ -1267,15 +1267,15 @@ namespace ObmeRix
             switch (HitmarkName)
             {
                 case HitmarkNames.SpinBladeProjectile:
-                    duration += Owner.statSystem.FindValue(StatNames.IncreasedSpinBladeDuration);
+                    duration += Owner.statSystem.FindValue(StatNames.SpinBladeDuration);
                     break;
 
                 case HitmarkNames.BladeRiftProjectile:
-                    duration += Owner.statSystem.FindValue(StatNames.IncreasedBladeRiftDuration);
+                    duration += Owner.statSystem.FindValue(StatNames.BladeRiftDuration);
                     break;
 
                 case HitmarkNames.IgnitionBlazeProjectile:
-                    duration += Owner.statSystem.FindValue(StatNames.IncreasedIgnitionBlazeDuration);
+                    duration += Owner.statSystem.FindValue(StatNames.IgnitionBlazeProjectileDuration);
                     break;
             }
 

@@ -78,7 +78,7 @@ namespace ObmeRix
             {
                 if (DataHitmark != null && XAttackComparer.IsSkill(DataHitmark.AttackMethod))
                 {
-                    m_addtionalTimes += Owner.statSystem.FindValueToInt(StatNames.MultipleSkillProjectile);
+                    m_addtionalTimes += Owner.statSystem.FindValueToInt(StatNames.AdditionalSkillProjectileTimes);
                 }
 
                 if (projectileData != null)
@@ -96,10 +96,10 @@ namespace ObmeRix
                     switch (projectileData.Name)
                     {
                         case ProjectileNames.Proj_ChainRake:
-                            m_addtionalTimes += Owner.statSystem.FindValueToInt(StatNames.ChainRakeShotTimes);
+                            m_addtionalTimes += Owner.statSystem.FindValueToInt(StatNames.ChainRakeTimes);
                             break;
                         case ProjectileNames.Proj_ElectricThunder:
-                            m_addtionalTimes += Owner.statSystem.FindValueToInt(StatNames.ElectricThunder);
+                            m_addtionalTimes += Owner.statSystem.FindValueToInt(StatNames.ElectricThunderTimes);
                             break;
                         case ProjectileNames.Proj_DischargeDash:
                         case ProjectileNames.Proj_ElectricChainLighting:
@@ -107,13 +107,13 @@ namespace ObmeRix
                         case ProjectileNames.Proj_ElectronicCannon:
                         case ProjectileNames.Proj_ElectronicCannonHoming:
                         case ProjectileNames.Proj_ElectricDischargeDashAnother:
-                            m_addtionalTimes = Owner.statSystem.FindValueToInt(StatNames.ElectricProjectile);
+                            m_addtionalTimes = Owner.statSystem.FindValueToInt(StatNames.ElectricChainLightingTimes);
                             break;
                         case ProjectileNames.Proj_IgnitionFlameCannon:
-                            m_addtionalTimes = Owner.statSystem.FindValueToInt(StatNames.IgnitionBulletAddTimes);
+                            m_addtionalTimes = Owner.statSystem.FindValueToInt(StatNames.IgnitionFlameCannonTimes);
                             break;
                         case ProjectileNames.Proj_IgnitionGuidedFlameMissileSkill:
-                            m_addtionalTimes = Owner.statSystem.FindValueToInt(StatNames.IgnitionGuidedFlameMissileAddTimes);
+                            m_addtionalTimes = Owner.statSystem.FindValueToInt(StatNames.IgnitionGuidedFlameMissileSkillTimes);
                             break;
                     }
                 }
@@ -144,7 +144,7 @@ namespace ObmeRix
 
                 if (XAttackComparer.IsSkill(DataHitmark.AttackMethod))
                 {
-                    m_addtionalCountAtTime += Owner.statSystem.FindValueToInt(StatNames.MultipleSkillProjectileCountAtTime);
+                    m_addtionalCountAtTime += Owner.statSystem.FindValueToInt(StatNames.AdditionalSkillProjectileCountAtTime);
                 }
 
                 if (projectileData != null)
@@ -160,16 +160,16 @@ namespace ObmeRix
                     switch (projectileData.Name)
                     {
                         case ProjectileNames.Proj_ChainRake:
-                            m_addtionalCountAtTime = Owner.statSystem.FindValueToInt(StatNames.ChainRakeSpawnCountAtTime);
+                            m_addtionalCountAtTime = Owner.statSystem.FindValueToInt(StatNames.ChainRakeCountAtTime);
                             break;
                         case ProjectileNames.Proj_SpinBlade:
-                            m_addtionalCountAtTime = Owner.statSystem.FindValueToInt(StatNames.SpinBladeSpawnCountAtTime);
+                            m_addtionalCountAtTime = Owner.statSystem.FindValueToInt(StatNames.SpinBladeCountAtTime);
                             break;
                         case ProjectileNames.Proj_ElectricCombo:
-                            m_addtionalCountAtTime = Owner.statSystem.FindValueToInt(StatNames.ElectricComboSpawnCount);
+                            m_addtionalCountAtTime = Owner.statSystem.FindValueToInt(StatNames.ElectricComboCountAtTime);
                             break;
                         case ProjectileNames.Proj_DischargeDash:
-                            m_addtionalCountAtTime = Owner.statSystem.FindValueToInt(StatNames.DischargeDashProjectileCountAtTime);
+                            m_addtionalCountAtTime = Owner.statSystem.FindValueToInt(StatNames.ElectricDischargeDashCountAtTime);
                             break;
                     }
                 }

@@ -134,7 +134,7 @@ namespace ObmeRix
 		{
 			if (WeaponEntity != null)
 			{
-				WeaponEntity.WeaponAttack();
+				WeaponEntity.WeaponAttack(WeaponAttackOrder.current);
 			}
 		}
 
@@ -204,7 +204,7 @@ namespace ObmeRix
 		{
 			if (WeaponEntity != null)
 			{
-				WeaponEntity.DoParryingAttack();
+				WeaponEntity.DoParryingAttack(0);
 			}
 		}
 
@@ -220,7 +220,7 @@ namespace ObmeRix
 		{
 			if (WeaponEntity != null)
 			{
-				WeaponEntity.DoDyingAttack();
+				WeaponEntity.DoDyingAttack(0);
 			}
 		}
 
@@ -236,7 +236,7 @@ namespace ObmeRix
 		{
 			if (WeaponEntity != null)
 			{
-				WeaponEntity.StartDashAttack();
+				WeaponEntity.StartDashAttack(DashAttackOrder.current);
 			}
 		}
 
@@ -268,7 +268,7 @@ namespace ObmeRix
 		{
 			if (WeaponEntity != null)
 			{
-				WeaponEntity.StartForceJumpAttack();
+				WeaponEntity.StartForceJumpAttack(0);
 			}
 		}
 		public virtual void DoForceJumpAttack(int order)
@@ -283,7 +283,7 @@ namespace ObmeRix
 		{
 			if (WeaponEntity != null)
 			{
-				WeaponEntity.StopForceJumpAttack();
+				WeaponEntity.StopForceJumpAttack(0);
 			}
 		}
 		public virtual void StopForceJumpAttack(int order)
@@ -298,7 +298,7 @@ namespace ObmeRix
 		{
 			if (WeaponEntity != null)
 			{
-				WeaponEntity.StartDiveAttack();
+				WeaponEntity.StartDiveAttack(0);
 			}
 		}
 		public virtual void DoDiveAttack(int order)
@@ -313,7 +313,7 @@ namespace ObmeRix
 		{
 			if (WeaponEntity != null)
 			{
-				WeaponEntity.StopDiveAttack();
+				WeaponEntity.StopDiveAttack(0);
 			}
 		}
 		public virtual void StopDiveAttack(int order)

@@ -104,7 +104,7 @@ namespace ObmeRix
 			}
 
 			// Parented effects inherit facing from the parent, so only free effects copy it.
-			transform.localScale = parent.localScale.ApplyFacingRight(facingRight);
+			transform.localScale = VectorEx.ApplyFacingRight(parent.localScale, facingRight);
 		}
 
 		public void SetLevel(int value)

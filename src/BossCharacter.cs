@@ -1,7 +1,6 @@
 using DG.Tweening;
 using System;
 using ObmeRix;
-using ObmeRix.Battle;
 using ObmeRix.Data;
 using UnityEngine;
 using UnityEngine.Events;

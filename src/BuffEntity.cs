@@ -715,23 +715,23 @@ namespace ObmeRix
             switch (BuffName)
             {
                 case BuffNames.ElectricShock:
-                    return Owner.statSystem.FindValue(StatNames.ElectricShockEffectDuration);
+                    return Owner.statSystem.FindValue(StatNames.ElectricAdditionalDuration);
 
                 case BuffNames.IgnitionBurn:
                     // This extra time comes from the player's stats, not the owner's, so it still
                     // applies to buffs on enemies; it is 0 when there is no player.
                     if (CharacterManager.playerCharacter != null)
                     {
-                        return CharacterManager.playerCharacter.statSystem.FindValue(StatNames.IgnitionBurnEffectDuration);
+                        return CharacterManager.playerCharacter.statSystem.FindValue(StatNames.BurnAdditionalDuration);
                     }
                     break;
 
                 case BuffNames.Frozen:
                 case BuffNames.Frozen100:
-                    return Owner.statSystem.FindValue(StatNames.FrozenEffectDuration);
+                    return Owner.statSystem.FindValue(StatNames.FrozenAdditionalDuration);
 
                 case BuffNames.PlayerImmunity:
-                    return Owner.statSystem.FindValue(StatNames.ImmunityEffectDuration);
+                    return Owner.statSystem.FindValue(StatNames.AdditionalImmunityDuration);
             }
 
             return 0f;
@@ -748,10 +748,10 @@ namespace ObmeRix
             switch (BuffName)
             {
                 case BuffNames.DeadlyPoison:
-                    return CharacterManager.playerCharacter.statSystem.FindValue(StatNames.DeadlyPoisonEffectInterval);
+                    return CharacterManager.playerCharacter.statSystem.FindValue(StatNames.DeadlyPoisonInterval);
 
                 case BuffNames.IgnitionBurn:
-                    return CharacterManager.playerCharacter.statSystem.FindValue(StatNames.IgnitionBurnEffectInterval);
+                    return CharacterManager.playerCharacter.statSystem.FindValue(StatNames.BurnInterval);
             }
 
             return 0f;

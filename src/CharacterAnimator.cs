@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using ObmeRix.Data;
 using UnityEngine;
 using UnityEngine.Timeline;
-using static ObmeRix.DataController;
 
 namespace ObmeRix
 {

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using ObmeRix.Data;
+using Sirenix.OdinInspector;
 using UnityEngine;
 using UnityEngine.Events;
 

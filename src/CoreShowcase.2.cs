@@ -156,7 +156,7 @@ namespace ObmeRix {
 
         private void StartAcqireCoreHitEffect() {
             if (CoreType != CoreTypes.None) {
-                AcquireCore.xRenderer.StartHitEffect();
+                AcquireCore.xRenderer.StartHitEffect(0.2f);
             }
         }
 

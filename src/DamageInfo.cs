@@ -1420,7 +1420,7 @@ namespace ObmeRix {
 		// 출혈 상태 피해 추가
 		private void CalculateBleedingDamage() {
 			if (targetCharacter != null) {
-				float value = targetCharacter.statSystem.FindValue(StatNames.AdditionalDamageByBleeding);
+				float value = targetCharacter.statSystem.FindValue(StatNames.BleedingWeakness);
 				if (value > 0.0f) {
 					// The target's bleeding stat applies only when this hitmark is in the bleeding
 					// list. The loop stops at the first match, so a duplicate entry adds it only
@@ -1638,7 +1638,7 @@ namespace ObmeRix {
 				case AttackMethods.ProjectileSkill: {
 					// The flat chain damage is added even when it is zero or negative; only the
 					// log is gated.
-					float fixedDamage = attacker.statSystem.FindValueToInt(StatNames.AnotherFixedDamage);
+					float fixedDamage = attacker.statSystem.FindValueToInt(StatNames.FixedSkillAnotherDamage);
 					m_additionalFixedDamage += fixedDamage;
 					if (fixedDamage > 0) {
 						LogInfo("{0}, 연쇄 스킬 발사체 고정 피해량: {1}",
@@ -1646,8 +1646,8 @@ namespace ObmeRix {
 							fixedDamage);
 					}
 
-					float damageRate = attacker.statSystem.FindValue(StatNames.AnotherDamageRate);
-					float maxDamageRate = attacker.statSystem.FindValue(StatNames.AnotherMaxDamageRate);
+					float damageRate = attacker.statSystem.FindValue(StatNames.SkillAnotherDamage);
+					float maxDamageRate = attacker.statSystem.FindValue(StatNames.MaxSkillAnotherDamage);
 					// The chain bonus grows with anotherCount and is capped by the max rate.
 					// Example: 0.1 * 4 = 0.4, capped at 0.3.
 					float result = Mathf.Min(damageRate * anotherCount, maxDamageRate);
@@ -1691,7 +1691,7 @@ namespace ObmeRix {
 			switch (DataHitmark.AttackMethod) {
 				case AttackMethods.SkillAttack: // 근접 타격
 				case AttackMethods.ProjectileSkill: { // 발사체 타격
-					float fixedDamage = attacker.statSystem.FindValueToInt(StatNames.ContinousFixedDamage);
+					float fixedDamage = attacker.statSystem.FindValueToInt(StatNames.FixedSkillContinuousDamage);
 					m_additionalFixedDamage += fixedDamage;
 					if (fixedDamage > 0) {
 						LogInfo("{0}, 연속 스킬 고정 피해량: {1}",
@@ -1699,8 +1699,8 @@ namespace ObmeRix {
 							fixedDamage);
 					}
 
-					float damageRate = attacker.statSystem.FindValue(StatNames.ContinousDamageRate);
-					float maxDamageRate = attacker.statSystem.FindValue(StatNames.ContinousMaxDamageRate);
+					float damageRate = attacker.statSystem.FindValue(StatNames.SkillContinuousDamage);
+					float maxDamageRate = attacker.statSystem.FindValue(StatNames.MaxSkillContinuousDamage);
 					// DamageIndex is zero for the first hit, which is excluded above. Example:
 					// index 3 at 0.05 gives 0.15, capped by the max stat.
 					float result = Mathf.Min(damageRate * DamageIndex, maxDamageRate);
@@ -1799,7 +1799,7 @@ namespace ObmeRix {
 				case CoreTypes.Electric: {
 					// attacker is dereferenced without a check; CalculateResultDamage guarantees
 					// it is non-null.
-					float rateValue = attacker.statSystem.FindValue(StatNames.AdditionalDamageByElectricCore);
+					float rateValue = attacker.statSystem.FindValue(StatNames.ElectricDamage);
 					if (rateValue > 0) {
 						m_additionalDamageRate += rateValue;
 						LogInfo("{0}, 전류 코어 추가 비율 피해량: {1}",
@@ -1810,7 +1810,7 @@ namespace ObmeRix {
 				break;
 
 				case CoreTypes.Ignition: {
-					float rateValue = attacker.statSystem.FindValue(StatNames.AdditionalDamageByIgnitionCore);
+					float rateValue = attacker.statSystem.FindValue(StatNames.IgnitionDamage);
 					if (rateValue > 0) {
 						m_additionalDamageRate += rateValue;
 						LogInfo("{0}, 점화 코어 추가 비율 피해량: {1}",
@@ -1821,7 +1821,7 @@ namespace ObmeRix {
 				break;
 
 				case CoreTypes.Frozen: {
-					float rateValue = attacker.statSystem.FindValue(StatNames.AdditionalDamageByFrozenCore);
+					float rateValue = attacker.statSystem.FindValue(StatNames.FrozenDamage);
 					if (rateValue > 0) {
 						m_additionalDamageRate += rateValue;
 						LogInfo("{0}, 빙결 코어 추가 비율 피해량: {1}",
@@ -1839,7 +1839,7 @@ namespace ObmeRix {
 				// The burn flat bonus uses the player character's BurnDamage whoever the attacker
 				// is, and scales with DamageIndex. This step needs
 				// CharacterManager.playerCharacter to be set.
-				m_additionalFixedDamage += DamageIndex * CharacterManager.playerCharacter.statSystem.FindValueToInt(StatNames.BurnDamage);
+				m_additionalFixedDamage += DamageIndex * CharacterManager.playerCharacter.statSystem.FindValueToInt(StatNames.BurnGradualFixedDamage);
 			}
 
 			if (targetCharacter != null) {
@@ -1949,7 +1949,7 @@ namespace ObmeRix {
 					int stateEffect = targetCharacter.buffSystem.GetStateEffectBuffCount();
 					if (stateEffect > 0) {
 						float additionalCriticalChanceByStateEffect =
-							attacker.statSystem.FindValue(StatNames.AdditionalCriticalChanceByStateEffect);
+							attacker.statSystem.FindValue(StatNames.CriticalChanceAtStateEffect);
 						if (additionalCriticalChanceByStateEffect > 0) {
 							LogInfo("{0}, 상태이상 치명타 확률: {1}",
 								LogString.ToNameLogString(HitmarkName),
@@ -2017,7 +2017,7 @@ namespace ObmeRix {
 			// The general ratio is added to the melee or projectile ratio and to the frozen-core
 			// ratio below. All of them sum into one rate, so stacking stats can exceed 1; the 30
 			// percent floor then applies.
-			CalculateReductionDamageValue(StatNames.DamageReductionRatio);
+			CalculateReductionDamageValue(StatNames.DamageReduction);
 
 			switch (DataHitmark.DamageType) {
 				case DamageTypes.Melee: {
@@ -2060,7 +2060,7 @@ namespace ObmeRix {
 				m_reductionFixedDamage += damageReduction;
 				LogInfo("{0}, 체력 비례 고정 피해 감소량: {1}, {2} * {3} = {4}",
 					LogString.ToNameLogString(HitmarkName),
-					LogString.ToNameLogString(StatNames.HealthReduceReductionRatio),
+					LogString.ToNameLogString(StatNames.DamageReductionByHealth),
 					maxHelath,
 					LogString.ToStatString(decreaseValue),
 					StringGetter.ToSelectString(damageReduction));
@@ -2194,8 +2194,8 @@ namespace ObmeRix {
 				return;
 			}
 
-			float statValue = attacker.statSystem.FindValue(StatNames.AttackManaRecoveryValue);
-			float damageStatValue = attacker.statSystem.FindValueToInt(StatNames.AttackManaRecoveryDamageValue);
+			float statValue = attacker.statSystem.FindValue(StatNames.ManaRecovery);
+			float damageStatValue = attacker.statSystem.FindValueToInt(StatNames.FixedManaRecovery);
 			// Mana gained is (hitmark mana + damage stat) times the recovery stat. Example: (10 +
 			// 5) * 1.2 = 18. With the recovery stat at 0, no mana is gained.
 			int value = Mathf.RoundToInt((DataHitmark.ManaRecovery + damageStatValue) * statValue);

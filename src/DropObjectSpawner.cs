@@ -271,7 +271,7 @@ namespace ObmeRix
 			{
 				if (Owner != null)
 				{
-					return Owner.statSystem.FindValue(StatNames.GemDropGain);
+					return Owner.statSystem.FindValue(StatNames.GemAcquisition);
 				}
 				else
 				{
@@ -311,11 +311,11 @@ namespace ObmeRix
 			{
 				if (currencyName == CurrencyNames.Coin)
 				{
-					return Owner.statSystem.FindValueToInt(StatNames.CoinGainChange);
+					return Owner.statSystem.FindValueToInt(StatNames.FixedCoinAcquisition);
 				}
 				else if (currencyName == CurrencyNames.Chip)
 				{
-					return Owner.statSystem.FindValueToInt(StatNames.ChipGainChange);
+					return Owner.statSystem.FindValueToInt(StatNames.FixedChipAcquisition);
 				}
 			}
 			else

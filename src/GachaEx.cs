@@ -8,7 +8,7 @@ namespace ObmeRix
         /// <summary>
         /// 가챠 등급 뽑기
         /// </summary>
-        public static Grades GachaGrade(GachaNames gachaName)
+        public static Grades GachaGrade(this GachaNames gachaName)
         {
             GachaData gachaData = JsonDataManager.FindGachaDataClone(gachaName);
             // Grades entries are cumulative fractions in the same 0..1 range as Random.value.
@@ -30,7 +30,7 @@ namespace ObmeRix
         /// <summary>
         /// 가챠 등급 뽑기, minGrade를 최소 등급으로 설정 가능
         /// </summary>
-        public static Grades GachaGrade(GachaNames gachaName, int minGrade)
+        public static Grades GachaGrade(this GachaNames gachaName, int minGrade)
         {
             GachaData gachaData = JsonDataManager.FindGachaDataClone(gachaName);
             float randomPercent = Random.value;
@@ -51,7 +51,7 @@ namespace ObmeRix
 
             return BitConvert.IntToEnum32<Grades>(minGrade);
         }
-        public static Grades GachaGrade(GachaNames gachaName, int minGrade, float addEpicRate)
+        public static Grades GachaGrade(this GachaNames gachaName, int minGrade, float addEpicRate)
         {
             GachaData gachaData = JsonDataManager.FindGachaDataClone(gachaName);
             float randomPercent = Random.value;

@@ -1,4 +1,5 @@
 using ObmeRix.Data;
+using ObmeRix.Data.Game;
 using ObmeRix.UI;
 using UnityEngine;
 

@@ -255,7 +255,7 @@ namespace ObmeRix {
                     m_animator.Operated();
                 }
                 if (OnOperatedCallback != null) {
-                    OnOperatedCallback();
+                    OnOperatedCallback.Invoke();
                 }
                 DespawnOperateSFX();
                 SpawnOperatedVFX();
@@ -329,7 +329,7 @@ namespace ObmeRix {
 
         private void CallOnOperateEvent() {
             if (OnOperateCallback != null) {
-                OnOperateCallback();
+                OnOperateCallback.Invoke();
             }
         }
 

@@ -1,4 +1,5 @@
 using System.Collections;
+using ObmeRix.Data;
 using UnityEngine;
 
 namespace ObmeRix

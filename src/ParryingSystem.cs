@@ -117,7 +117,7 @@ namespace ObmeRix
         /// </summary>
         public bool TryParrying()
         {
-            if (Owner.statSystem.FindValueToInt(StatNames.ParryingDash) < 1)
+            if (Owner.statSystem.FindValueToInt(StatNames.Parrying) < 1)
             {
                 return false;
             }

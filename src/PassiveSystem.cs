@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using ObmeRix.Data;
 using UnityEngine;
 
 namespace ObmeRix {
@@ -204,11 +205,11 @@ namespace ObmeRix {
         }
 
         private void LogInfo(string format, params object[] args) {
-            Data.AssetManager.LogInfo(LogInfoTypes.Passive, format, args);
+            AssetManager.LogInfo(LogInfoTypes.Passive, format, args);
         }
 
         private void LogWarning(string format, params object[] args) {
-            Data.AssetManager.LogWarning(LogInfoTypes.Passive, format, args);
+            AssetManager.LogWarning(LogInfoTypes.Passive, format, args);
         }
 
         #endregion Methods

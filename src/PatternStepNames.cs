@@ -35,6 +35,8 @@ namespace ObmeRix
 
         Reload = 311,
 
+        _2_패턴2_VisibilityPower = 400,
+
         Complete = 999,
     }
 }

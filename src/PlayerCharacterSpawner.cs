@@ -1,5 +1,6 @@
 using System.Collections;
 using ObmeRix.Data;
+using Sirenix.OdinInspector;
 using UnityEngine;
 
 namespace ObmeRix

@@ -58,7 +58,6 @@ namespace ObmeRix
         private ProjectileMotionTypes m_motionType;
         private XChainProjectile m_chainInfo;
         private Vital m_homingTarget;
-        private CoreTypes m_coreType;
 
         private int m_damageMask;
         private int m_eraseMask;
@@ -152,6 +151,30 @@ namespace ObmeRix
         }
 
         /// <summary>
+        /// The kind of shot from its data (an attack, a follow-up Another, a Return).
+        /// </summary>
+        public ProjectileTypes ProjectileType
+        {
+            get { return m_data != null ? m_data.Type : ProjectileTypes.None; }
+        }
+
+        /// <summary>
+        /// How far the shot has travelled since it was spawned (or parried).
+        /// </summary>
+        public float MoveDistance
+        {
+            get { return m_travelledDistance; }
+        }
+
+        /// <summary>
+        /// How many targets a through shot has already passed through.
+        /// </summary>
+        public int ThroughCount
+        {
+            get { return m_throughCount; }
+        }
+
+        /// <summary>
         /// World height of the collider, 0 without one.
         /// </summary>
         public float ColliderHeight
@@ -193,6 +216,14 @@ namespace ObmeRix
             if (MyRigidbody == null)
             {
                 MyRigidbody = GetComponent<Rigidbody2D>();
+            }
+
+            // Trigger contacts need a moving body on one side, so a shot always carries one; it
+            // stays kinematic unless the shot is thrown (Physics motion).
+            if (MyRigidbody == null)
+            {
+                MyRigidbody = gameObject.AddComponent<Rigidbody2D>();
+                ResetRigidbody();
             }
 
             if (FXController == null)
@@ -330,21 +361,21 @@ namespace ObmeRix
         /// </summary>
         public void RefreshCoreMaterial()
         {
-            m_coreType = CoreTypes.None;
-            if (Attack != null && Attack.DataHitmark != null)
-            {
-                m_coreType = Attack.GetOwnerCoreType();
-            }
-
             if (Renderers == null || CoreColors == null)
             {
                 return;
             }
 
+            CoreTypes coreType = CoreTypes.None;
+            if (Attack != null && Attack.DataHitmark != null)
+            {
+                coreType = Attack.GetOwnerCoreType();
+            }
+
             XMaterialColor materialColor = null;
             for (int i = 0; i < CoreColors.Length; i++)
             {
-                if (CoreColors[i] != null && CoreColors[i].Core == m_coreType)
+                if (CoreColors[i] != null && CoreColors[i].Core == coreType)
                 {
                     materialColor = CoreColors[i].MaterialColor;
                     break;
@@ -1363,11 +1394,6 @@ namespace ObmeRix
                 m_chainInfo.AddTarget(vital);
             }
 
-            if (m_homingTarget == null)
-            {
-                m_homingTarget = vital;
-            }
-
             if (FXController != null)
             {
                 FXController.SpawnDamageFX(m_facingRight);
@@ -1778,6 +1804,9 @@ namespace ObmeRix
             if (DespawnEvent != null)
             {
                 DespawnEvent.Invoke(this);
+
+                // A pooled shot starts its next flight without the listeners of this one.
+                DespawnEvent.RemoveAllListeners();
             }
 
             if (FXController != null)
@@ -1803,6 +1832,9 @@ namespace ObmeRix
             {
                 m_owner.projectileTraceSystem.SkillProjectiles.Remove(this);
             }
+
+            m_chainInfo = null;
+            m_homingTarget = null;
 
             ResetRigidbody();
 

@@ -4,6 +4,7 @@ using ObmeRix.Audio;
 using ObmeRix.Data;
 using ObmeRix.ProCamera;
 using ObmeRix.UI;
+using Sirenix.OdinInspector;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.Serialization;

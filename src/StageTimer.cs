@@ -178,7 +178,7 @@ namespace ObmeRix
             if (CharacterManager.playerCharacter != null)
             {
                 float value = CharacterManager.playerCharacter.statSystem
-                    .FindValue(StatNames.RiskLevelUpTimeReduce);
+                    .FindValue(StatNames.RiskLevelChargeSpeed);
                 m_timeToNextLevel *= (1.0f - value);
             }
         }

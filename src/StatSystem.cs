@@ -331,7 +331,7 @@ namespace ObmeRix
                     break;
 
                 case StatNames.MoveSpeed:
-                case StatNames.FixedMoveSpeed:
+                case StatNames.AdditionalMoveSpeed:
                     ApplyMoveSpeedStat();
                     break;
 
@@ -614,7 +614,7 @@ namespace ObmeRix
             // the unclamped rate.
             float increaseValueRate = Mathf.Max(increaseRate, 0f);
 
-            float fixedValue = FindValue(StatNames.FixedMoveSpeed);
+            float fixedValue = FindValue(StatNames.AdditionalMoveSpeed);
 
             float moveSpeed = (baseSpeed + fixedValue) * increaseValueRate;
 
@@ -1133,23 +1133,23 @@ namespace ObmeRix
                     case WeaponNames.Katana:
                     case WeaponNames.ChainSickle:
                     case WeaponNames.JettWeapon1:
-                        weaponRate = FindValue(StatNames.Weapon1PercentCritical);
+                        weaponRate = FindValue(StatNames.CriticalWeapon1AttackChance);
                         break;
                     case WeaponNames.Axe:
                     case WeaponNames.Bow:
                     case WeaponNames.JennyWeapon2:
                     case WeaponNames.JettWeapon2:
-                        weaponRate = FindValue(StatNames.Weapon2PercentCritical);
+                        weaponRate = FindValue(StatNames.CriticalWeapon2AttackChance);
                         break;
                     case WeaponNames.Gun:
                     case WeaponNames.Spear:
                     case WeaponNames.JennyWeapon3:
                     case WeaponNames.JettWeapon3:
-                        weaponRate = FindValue(StatNames.Weapon3PercentCritical);
+                        weaponRate = FindValue(StatNames.CriticalWeapon3AttackChance);
                         break;
                 }
 
-                return weaponRate + FindValue(StatNames.WeaponPercentCritical);
+                return weaponRate + FindValue(StatNames.CriticalWeaponAttackChance);
             }
 
             return 0;
@@ -1158,7 +1158,7 @@ namespace ObmeRix
         // 공격 치명타 확률
         public float GetCriticalChance(AttackMethods method, bool isPowerAttack)
         {
-            float criticalChance = FindValue(StatNames.PercentCritical);
+            float criticalChance = FindValue(StatNames.CriticalTotalChance);
             float additionalChance = 0;
 
             // The base rate is always included in the total; the check here only controls logging.
@@ -1171,7 +1171,7 @@ namespace ObmeRix
             // below stack on top of it.
             if (XAttackComparer.IsAttack(method))
             {
-                additionalChance = FindValue(StatNames.AttackPercentCritical);
+                additionalChance = FindValue(StatNames.CriticalAttackChance);
                 if (additionalChance > 0)
                 {
                     LogInfo("일반 공격 치명타 확률: {0}", LogString.ToStatString(additionalChance));
@@ -1179,7 +1179,7 @@ namespace ObmeRix
             }
             else if (XAttackComparer.IsSkill(method))
             {
-                additionalChance = FindValue(StatNames.SkillPercentCritical);
+                additionalChance = FindValue(StatNames.CriticalSkillChance);
                 if (additionalChance > 0)
                 {
                     LogInfo("스킬 치명타 확률: {0}", LogString.ToStatString(additionalChance));
@@ -1187,7 +1187,7 @@ namespace ObmeRix
             }
             else if (XAttackComparer.IsSubWeapon(method))
             {
-                additionalChance = FindValue(StatNames.SubWeaponPercentCritical);
+                additionalChance = FindValue(StatNames.CriticalSubWeaponChance);
                 if (additionalChance > 0)
                 {
                     LogInfo("보조무기 치명타 확률: {0}", LogString.ToStatString(additionalChance));
@@ -1195,7 +1195,7 @@ namespace ObmeRix
             }
             else if (XAttackComparer.IsDash(method))
             {
-                additionalChance = FindValue(StatNames.DashPercentCritical);
+                additionalChance = FindValue(StatNames.CriticalDashChance);
                 if (additionalChance > 0)
                 {
                     LogInfo("대시 치명타 확률: {0}", LogString.ToStatString(additionalChance));
@@ -1205,7 +1205,7 @@ namespace ObmeRix
 
             if (isPowerAttack)
             {
-                float powerRate = FindValue(StatNames.PowerPercentCritical);
+                float powerRate = FindValue(StatNames.CriticalPowerAttackChance);
                 if (powerRate > 0)
                 {
                     LogInfo("강한 공격 치명타 확률: {0}", LogString.ToStatString(powerRate));
@@ -1235,13 +1235,13 @@ namespace ObmeRix
                 return 0;
             }
 
-            float criticalPerManaPoint = FindValue(StatNames.PercentCriticalPerMaxMana);
+            float criticalPerManaPoint = FindValue(StatNames.CriticalChanceByMana);
             if (Mathf.Approximately(0, criticalPerManaPoint))
             {
                 return 0;
             }
 
-            float manaRateRequiredPerPoint = FindValue(StatNames.ManaRateRequiredPerCriticalPoint);
+            float manaRateRequiredPerPoint = FindValue(StatNames.CriticalChanceByManaRate);
             if (Mathf.Approximately(0, manaRateRequiredPerPoint))
             {
                 return 0;
@@ -1267,11 +1267,11 @@ namespace ObmeRix
             float result = 0;
             if (m_owner.buffSystem.ContainsKey(BuffNames.Frozen))
             {
-                result += attacker.statSystem.FindValue(StatNames.AdditionalCriticalChanceAtFrozenTarget);
+                result += attacker.statSystem.FindValue(StatNames.CriticalFrozenChance);
             }
             else if (m_owner.buffSystem.ContainsKey(BuffNames.Frozen100))
             {
-                result += attacker.statSystem.FindValue(StatNames.AdditionalCriticalChanceAtFrozenTarget);
+                result += attacker.statSystem.FindValue(StatNames.CriticalFrozenChance);
             }
 
             return result;
@@ -1284,11 +1284,11 @@ namespace ObmeRix
 
             if (m_owner.buffSystem.ContainsKey(BuffNames.Frozen))
             {
-                result += attacker.statSystem.FindValue(StatNames.AdditionalCriticalDamageAtFrozenTarget);
+                result += attacker.statSystem.FindValue(StatNames.CriticalFrozenDamage);
             }
             else if (m_owner.buffSystem.ContainsKey(BuffNames.Frozen100))
             {
-                result += attacker.statSystem.FindValue(StatNames.AdditionalCriticalDamageAtFrozenTarget);
+                result += attacker.statSystem.FindValue(StatNames.CriticalFrozenDamage);
             }
 
             return result;
@@ -1297,7 +1297,7 @@ namespace ObmeRix
         // 치명타 피해
         public float CalculateCritialDamage(AttackMethods method)
         {
-            float criticalValue = FindValue(StatNames.CriticalDamage);
+            float criticalValue = FindValue(StatNames.CriticalTotalDamage);
             if (criticalValue > 0)
             {
                 LogInfo("모든 공격 치명타 피해: {0}", LogString.ToStatString(criticalValue));
@@ -1311,8 +1311,8 @@ namespace ObmeRix
                 case AttackMethods.ChargeAttack:
                 case AttackMethods.ProjectileNormal:
                 case AttackMethods.ProjectileCharge:
-                    float weaponCritialValue = FindValue(StatNames.CriticalDamageAtWeaponAttack);
-                    float additionalCritialValue_1 = FindValue(StatNames.AdditionalCriticalDamageAtAttack);
+                    float weaponCritialValue = FindValue(StatNames.CriticalWeaponDamage);
+                    float additionalCritialValue_1 = FindValue(StatNames.CriticalAttackDamage);
 
                     if (weaponCritialValue > 0)
                     {
@@ -1328,8 +1328,8 @@ namespace ObmeRix
 
                 case AttackMethods.SkillAttack:
                 case AttackMethods.ProjectileSkill:
-                    float weaponCritialValue2 = FindValue(StatNames.CriticalDamageAtWeaponAttack);
-                    float additionalCritialValue_2 = FindValue(StatNames.AdditionalCriticalDamageAtSkill);
+                    float weaponCritialValue2 = FindValue(StatNames.CriticalWeaponDamage);
+                    float additionalCritialValue_2 = FindValue(StatNames.CriticalSkillDamage);
 
                     if (weaponCritialValue2 > 0)
                     {
@@ -1345,7 +1345,7 @@ namespace ObmeRix
 
                 case AttackMethods.SubWeaponAttack:
                 case AttackMethods.ProjectileSubWeapon:
-                    float additionalCritialValue_3 = FindValue(StatNames.AdditionalCriticalDamageAtSubWeapon);
+                    float additionalCritialValue_3 = FindValue(StatNames.CriticalSubWeaponDamage);
 
                     if (additionalCritialValue_3 > 0)
                     {
@@ -1356,7 +1356,7 @@ namespace ObmeRix
 
                 case AttackMethods.DashAttack:
                 case AttackMethods.ProjectileDash:
-                    float additionalCritialValue_4 = FindValue(StatNames.AdditionalCriticalDamageAtDash);
+                    float additionalCritialValue_4 = FindValue(StatNames.CriticalDashDamage);
 
                     if (additionalCritialValue_4 > 0)
                     {

@@ -55,7 +55,7 @@ namespace ObmeRix
         {
             if (ClosedTalckCallback != null)
             {
-                ClosedTalckCallback();
+                ClosedTalckCallback.Invoke();
             }
 
             // The disappear cinematic mirrors the appear one that was played on open.

@@ -481,7 +481,7 @@ namespace ObmeRix
                 OnDie(damageInfo);
                 if (suicideCallback != null)
                 {
-                    suicideCallback();
+                    suicideCallback.Invoke();
                 }
             }
             else
@@ -601,7 +601,7 @@ namespace ObmeRix
 
             if (damageCallback != null)
             {
-                damageCallback();
+                damageCallback.Invoke();
             }
         }
 
@@ -614,7 +614,7 @@ namespace ObmeRix
 
             if (dieCallback != null)
             {
-                dieCallback();
+                dieCallback.Invoke();
             }
 
             // The collider is disabled and the layer moved to 0 so the dead target stops being hit
@@ -632,7 +632,7 @@ namespace ObmeRix
             {
                 // The heal is scaled by (1 + rate). Example: 100 with a rate of 0.2 heals 120.
                 // Owner must be set.
-                float magnification = Owner.statSystem.FindValue(StatNames.HealingByRate);
+                float magnification = Owner.statSystem.FindValue(StatNames.HealPower);
                 int hpValue = value;
                 if (!Mathf.Approximately(magnification, 0f))
                 {
@@ -649,7 +649,7 @@ namespace ObmeRix
         {
             if (health != null && health.TryHeal() == true)
             {
-                float magnification = Owner.statSystem.FindValue(StatNames.HealingByRate);
+                float magnification = Owner.statSystem.FindValue(StatNames.HealPower);
                 int hpValue = value;
                 if (!Mathf.Approximately(magnification, 0f))
                 {

@@ -129,10 +129,10 @@ namespace ObmeRix
                 case HitmarkNames.KatanaDashAttack:
                 case HitmarkNames.GaleBlade:
                 case HitmarkNames.GaleBlade2:
-                    return Owner.statSystem.FindValueToInt(StatNames.TomahawkDashAttackAmmoValue);
+                    return Owner.statSystem.FindValueToInt(StatNames.AdditionalDashCount);
                 case HitmarkNames.IgnitionFlameCannonFire:
                 case HitmarkNames.IgnitionFlameCannonProjectile:
-                    return Owner.statSystem.FindValueToInt(StatNames.AmmoBonus);
+                    return Owner.statSystem.FindValueToInt(StatNames.IgnitionFlameCannonAmmos);
                 default:
                     break;
             }

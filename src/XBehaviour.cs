@@ -1,3 +1,4 @@
+using DG.Tweening;
 using UnityEngine;
 using UnityEngine.Events;
 
@@ -85,6 +86,14 @@ namespace ObmeRix
 		{
 		}
 
+		/// <summary>
+		/// Reads the component's table data. Not called by the engine messages: the owner calls
+		/// it once the data it depends on is ready (Character.OnStart, PassiveSystem, GearSystem).
+		/// </summary>
+		public virtual void LoadData()
+		{
+		}
+
 		#endregion
 
 		#region Transform and GameObject
@@ -137,6 +146,62 @@ namespace ObmeRix
 		public T FindFirstParentCompnent<T>() where T : Component
 		{
 			return ComponentEx.FindFirstParentCompnent<T>(this);
+		}
+
+		#endregion
+
+		#region Punch
+
+		/// <summary>
+		/// The punch tweens (TweenEx presets) of this component. A new punch first completes the
+		/// running one, which puts the scale or position back to its rest value, so a punch never
+		/// starts from the middle of another.
+		/// </summary>
+		private Tweener m_punchScaleTweener;
+		private Tweener m_punchPositionTweener;
+
+		public virtual void PunchScale1Rewind()
+		{
+			PunchScale1RewindWithCustomTarget(transform);
+		}
+
+		public void PunchScale2Rewind()
+		{
+			CompletePunchScale();
+			m_punchScaleTweener = transform.PunchScale2Rewind(transform.localScale);
+		}
+
+		public void PunchScaleShort1Rewind()
+		{
+			CompletePunchScale();
+			m_punchScaleTweener = transform.PunchScaleShort1Rewind(transform.localScale);
+		}
+
+		public void PunchPosition1Rewind()
+		{
+			if (m_punchPositionTweener != null)
+			{
+				m_punchPositionTweener.Kill(true);
+			}
+			m_punchPositionTweener = transform.PunchPosition1Rewind(transform.localPosition, null);
+		}
+
+		/// <summary>
+		/// PunchScale1Rewind on another transform than this component's own, e.g. a child.
+		/// </summary>
+		protected void PunchScale1RewindWithCustomTarget(Transform target)
+		{
+			CompletePunchScale();
+			m_punchScaleTweener = target.PunchScale1Rewind(target.localScale);
+		}
+
+		private void CompletePunchScale()
+		{
+			if (m_punchScaleTweener != null)
+			{
+				m_punchScaleTweener.Kill(true);
+				m_punchScaleTweener = null;
+			}
 		}
 
 		#endregion

@@ -87,7 +87,7 @@ namespace ObmeRix
 		/// </summary>
 		public void ApplyAttackReductionStat(Character owner)
 		{
-			float value = owner.statSystem.FindValue(StatNames.AttackCooldown);
+			float value = owner.statSystem.FindValue(StatNames.AttackCooldownReduction);
 			reductionRate = value;
 
 			if (reductionRate > 0f)
@@ -104,7 +104,7 @@ namespace ObmeRix
 		public void ApplySkillReductionStat(Character owner)
 		{
 			// 스킬공격의 재사용 대기시간 감소율
-			float value = owner.statSystem.FindValue(StatNames.SkillCooldown);
+			float value = owner.statSystem.FindValue(StatNames.SkillCooldownReduction);
 			reductionRate = value;
 			if (reductionRate > 0f)
 			{
@@ -113,7 +113,7 @@ namespace ObmeRix
 					reductionRate);
 			}
 
-			value = owner.statSystem.FindValue(StatNames.SkillFixedCooldown);
+			value = owner.statSystem.FindValue(StatNames.FixedSkillCooldownReduction);
 			fixedReduction = value;
 			if (fixedReduction > 0f)
 			{
@@ -128,7 +128,7 @@ namespace ObmeRix
 		/// </summary>
 		public void ApplySubWeaponReductionStat(Character owner)
 		{
-			float value = owner.statSystem.FindValue(StatNames.SubWeaponCooldown);
+			float value = owner.statSystem.FindValue(StatNames.SubWeaponCooldownReduction);
 			reductionRate = value;
 
 			if (reductionRate > 0f)
@@ -151,7 +151,7 @@ namespace ObmeRix
 				return;
 			}
 
-			float value = owner.statSystem.FindValue(StatNames.HyperCoreCooldown);
+			float value = owner.statSystem.FindValue(StatNames.HyperCoreCooldownReduction);
 			reductionRate = value;
 
 			if (reductionRate > 0f)
@@ -174,7 +174,7 @@ namespace ObmeRix
 				return;
 			}
 
-			float value = owner.statSystem.FindValue(StatNames.ActiveSkillCooldown);
+			float value = owner.statSystem.FindValue(StatNames.ActiveGearCooldownReduction);
 			reductionRate = value;
 
 			if (reductionRate > 0f)

@@ -53,6 +53,14 @@ namespace ObmeRix.Data
 			return (data != null) ? data.Type : CoreTypes.None;
 		}
 
+		/// <summary>
+		/// The core's element as its number (0 for None).
+		/// </summary>
+		public int GetCoreTypeTID()
+		{
+			return BitConvert.Enum32ToInt(GetCoreType());
+		}
+
 		public XCore Clone()
 		{
 			return new XCore()

@@ -159,7 +159,7 @@ namespace ObmeRix.UI
 			// delay.
 			if (GameApp.data.stage.RiskLevel == 1)
 			{
-				Close(delay: 1.0f);
+				Close(delayTime: 1.0f);
 			}
 		}
 

@@ -1,5 +1,4 @@
 using System;
-using ObmeRix.Setting;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -154,11 +154,11 @@ namespace ObmeRix.UI {
 		/// </summary>
 		private void OnCharacterStatChanged(StatNames statName) {
 			switch (statName) {
-				case StatNames.CommonHyper:
-				case StatNames.EnergyHyper:
-				case StatNames.FireHyper:
-				case StatNames.WaterHyper:
-				case StatNames.WindHyper: {
+				case StatNames.ManaConsumption:
+				case StatNames.ManaFixedConsumption:
+				case StatNames.ChargeManaConsumption:
+				case StatNames.SkillManaConsumption:
+				case StatNames.SubWeaponManaConsumption: {
 						RefreshManaCost();
 						RefreshManaCostText();
 						break;

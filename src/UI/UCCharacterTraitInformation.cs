@@ -104,7 +104,7 @@ namespace ObmeRix.UI
 
 			int characterTraitType = BitConvert.Enum32ToInt(DataTrait.Type);
 			int traitStep = DataTrait.Step;
-			TraitNames currentTrait = GameApp.data.trait.GetTraitInPreset(characterTraitType, traitStep);
+			int currentTrait = GameApp.data.trait.GetTraitInPreset(characterTraitType, traitStep);
 			if (currentTrait == DataTrait.TID)
 			{
 				return false;

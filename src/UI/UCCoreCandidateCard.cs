@@ -296,7 +296,7 @@ namespace ObmeRix.UI {
             if (CoreItems != null) {
                 if (CoreItems.Length > 1) {
                     if (GameApp.data != null) {
-                        XCore xcore = GameApp.data.core.Find(m_selectedCoreAttackMethod);
+                        Data.XCore xcore = GameApp.data.core.Find(m_selectedCoreAttackMethod);
 
                         if (xcore != null && xcore.Name != this.CoreName) {
                             this.CoreItems[1].SetActive(true);

@@ -42,7 +42,7 @@ namespace ObmeRix.UI {
         /// Returns false and keeps the previous lines when the lookup yields null or empty, so the
         /// caller should not call Open then.
         /// </summary>
-        public bool Setup(NpcNames characterName, TutorialNames tutorial, bool isComplete, int affinity = 0) {
+        public bool Setup(NpcNames characterName, TutorialNames tutorial, bool isComplete = false, int affinity = 0) {
             StageNames stageName = GameApp.data.stage.CurrentStageName;
             TalkStringData[] talkDatas = JsonDataManager.FindTalkStringDataClone(characterName,
                 stageName, tutorial, isComplete, affinity);

@@ -34,6 +34,26 @@ namespace DG.Tweening
 			s_tweens.Add(tween);
 		}
 
+		/// <summary>
+		/// Kills every tween whose id equals targetOrId or whose target is targetOrId; with complete, each first goes
+		/// to its end value and calls onComplete. Returns how many.
+		/// </summary>
+		public static int Kill(object targetOrId, bool complete = false)
+		{
+			int count = 0;
+			var tweens = s_tweens.ToArray();
+			for (int i = 0; i < tweens.Length; i++)
+			{
+				Tween tween = tweens[i];
+				if (tween.m_active && (Equals(tween.id, targetOrId) || (tween.m_hasTarget && ReferenceEquals(tween.m_target, targetOrId))))
+				{
+					tween.DoKill(complete);
+					count++;
+				}
+			}
+			return count;
+		}
+
 		/// <summary>Kills every tween of that target; returns how many.</summary>
 		internal static int KillByTarget(Object target, bool complete)
 		{

@@ -76,7 +76,7 @@ namespace Com.LuisPedroFonseca.ProCamera2D
 		}
 
 		/// <summary>Follows targetTransform too; its influence grows from 0 over duration seconds (at once for 0).</summary>
-		public CameraTarget AddCameraTarget(Transform targetTransform, float targetInfluenceH, float targetInfluenceV, float duration)
+		public CameraTarget AddCameraTarget(Transform targetTransform, float targetInfluenceH, float targetInfluenceV, float duration = 0f)
 		{
 			var target = new CameraTarget
 			{

@@ -76,6 +76,7 @@ namespace UnityEngine.UI
 
 	public class ToggleGroup : UIBehaviour
 	{
+		[System.NonSerialized]
 		private List<Toggle> m_Toggles = new List<Toggle>();
 		private bool m_AllowSwitchOff;
 

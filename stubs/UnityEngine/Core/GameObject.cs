@@ -113,6 +113,8 @@ namespace UnityEngine
 				AddRequired(require.m_Type2);
 			}
 			Component component = (Component)Activator.CreateInstance(componentType, true);
+			if (!ObjectCopier.IsEngineType(componentType))
+				ObjectCopier.FillSerializedDefaults(component, 0);
 			AttachComponent(component);
 			if (activeInHierarchy)
 				EngineLoop.AwakeAndEnable(component);

@@ -156,7 +156,7 @@ namespace UnityEngine
 		}
 
 		// Unity's own types: all their fields are copied (native components keep all their state).
-		static bool IsEngineType(Type t)
+		internal static bool IsEngineType(Type t)
 		{
 			string ns = t.Namespace;
 			return ns != null && (ns == "UnityEngine" || ns.StartsWith("UnityEngine.") || ns == "TMPro");
@@ -191,6 +191,32 @@ namespace UnityEngine
 			{
 				object value;
 				if (TryCopyValue(f.GetValue(source), map, depth, out value))
+					f.SetValue(target, value);
+			}
+		}
+
+		// A new component gets what Unity's serializer gives a fresh one: its serialized fields that are still null become
+		// an empty string, an empty array or list, or a new instance of a [Serializable] class (filled the same way).
+		internal static void FillSerializedDefaults(object target, int depth)
+		{
+			foreach (FieldInfo f in CopiedFields(target.GetType()))
+			{
+				Type t = f.FieldType;
+				if (f.GetValue(target) != null || typeof(Object).IsAssignableFrom(t))
+					continue;
+				object value = null;
+				if (t == typeof(string))
+					value = "";
+				else if (t.IsArray && t.GetArrayRank() == 1 && IsCopiedElementType(t.GetElementType()))
+					value = Array.CreateInstance(t.GetElementType(), 0);
+				else if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>) && IsCopiedElementType(t.GetGenericArguments()[0]))
+					value = Activator.CreateInstance(t);
+				else if (depth < 7 && !t.IsValueType && IsSerializableClass(t) && t.GetConstructor(k_Fields, null, Type.EmptyTypes, null) != null)
+				{
+					value = Activator.CreateInstance(t, true);
+					FillSerializedDefaults(value, depth + 1);
+				}
+				if (value != null)
 					f.SetValue(target, value);
 			}
 		}

@@ -1,7 +1,5 @@
 // Stand-in for Unity's coroutine yield instructions (UnityEngine): YieldInstruction, WaitForSeconds (game time),
-// WaitForSecondsRealtime (unscaled time), WaitForEndOfFrame, WaitForFixedUpdate, CustomYieldInstruction,
-// WaitUntil and WaitWhile.
-using System;
+// WaitForSecondsRealtime (unscaled time), WaitForEndOfFrame, WaitForFixedUpdate and CustomYieldInstruction.
 using System.Collections;
 
 namespace UnityEngine
