@@ -150,7 +150,7 @@ namespace ObmeRix.UI {
 		}
 
 		/// <summary>
-		/// Only the hyper stats listed here trigger a mana cost refresh; any other stat is ignored.
+		/// Only the mana consumption stats listed here trigger a mana cost refresh; any other stat is ignored.
 		/// </summary>
 		private void OnCharacterStatChanged(StatNames statName) {
 			switch (statName) {

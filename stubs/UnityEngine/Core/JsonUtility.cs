@@ -1,8 +1,9 @@
 // Stand-in for Unity's JsonUtility and ISerializationCallbackReceiver (UnityEngine), on Newtonsoft.Json: fields only
 // (public ones and [SerializeField] non-public ones, inherited too, not [NonSerialized]; no dictionaries, sets,
 // delegates or interfaces, as in Unity), enums written as numbers and read from numbers or names, nested classes,
-// arrays and lists (replaced, not appended to). References to engine objects are not written (null inside lists).
-// OnBeforeSerialize/OnAfterDeserialize are called.
+// arrays and lists (replaced, not appended to). References to engine objects are not written (null inside lists);
+// read, a reference is the Resources path of the asset (as the asset files under Resources give them), loaded with
+// Resources.Load. OnBeforeSerialize/OnAfterDeserialize are called.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -30,6 +31,8 @@ namespace UnityEngine
 
 			public override object ReadJson(JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer)
 			{
+				if (reader.TokenType == JsonToken.String)
+					return Resources.Load((string)reader.Value, objectType);
 				reader.Skip();
 				return null;
 			}
@@ -91,7 +94,8 @@ namespace UnityEngine
 				Type type = property.PropertyType;
 				if (typeof(Object).IsAssignableFrom(type))
 				{
-					property.Ignored = true;
+					property.Converter = s_ObjectConverter;
+					property.ShouldSerialize = delegate { return false; };
 				}
 				else
 				{

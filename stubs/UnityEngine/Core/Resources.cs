@@ -118,8 +118,13 @@ namespace UnityEngine
 				if (wantsScriptable)
 				{
 					// Awake/OnEnable after the fields are read, as for a Unity asset.
+					// An asset file names its class in "m_Script"; asked for as another type, it is not that asset.
+					string json = File.ReadAllText(file);
+					string script = (string)Newtonsoft.Json.Linq.JObject.Parse(json)["m_Script"];
+					if (script != null && script != type.Name)
+						return null;
 					ScriptableObject so = ScriptableObject.CreateRaw(type);
-					JsonUtility.FromJsonOverwrite(File.ReadAllText(file), so);
+					JsonUtility.FromJsonOverwrite(json, so);
 					so.name = Path.GetFileName(path);
 					ScriptableObject.SendCreated(so);
 					asset = so;
