@@ -13,5 +13,8 @@ namespace ObmeRix {
         Dash,
         Active,
         Barrier,
+        Melee,
+        Range,
+        Throw,
     }
 }

@@ -54,6 +54,7 @@ namespace ObmeRix {
         private bool m_isFVStarted;
         private bool m_isFVLeftGround;
         private bool m_isFVReleasedY;
+        private bool m_isFVHitWall;
         private UnityAction<int> m_fvCompletedEvent;
 
         /// <summary>
@@ -272,8 +273,17 @@ namespace ObmeRix {
             }
 
             ForceVelocityData data = m_fvInfo.Data;
-            if (data.StopXOnHitWall && (collisionController.IsLeftCollision || collisionController.IsRightCollision)) {
+            bool hitWall = collisionController.IsLeftCollision || collisionController.IsRightCollision;
+            if (data.StopXOnHitWall && hitWall) {
                 m_forceVelocity.x = 0f;
+            }
+
+            // The first wall hit of a force velocity is told to the passives that trigger on it
+            // (PassiveTriggerConditions.CollideWithWall), once this step is done with it.
+            bool sendHitWall = hitWall && !m_isFVHitWall && Owner != null;
+            FVNames fvName = m_fvInfo.Name;
+            if (sendHitWall) {
+                m_isFVHitWall = true;
             }
 
             if (grounded) {
@@ -301,6 +311,10 @@ namespace ObmeRix {
                 if (landed || VectorEx.IsZero(m_forceVelocity)) {
                     EndForceVelocity();
                 }
+            }
+
+            if (sendHitWall) {
+                GlobalEvent<SID, FVNames>.Send(GlobalEventType.CHARACTER_COLLIDE_WITH_WALL, Owner.SID, fvName);
             }
         }
 
@@ -342,6 +356,7 @@ namespace ObmeRix {
             m_fvElapsedTime = 0f;
             m_isFVStarted = false;
             m_isFVReleasedY = false;
+            m_isFVHitWall = false;
             m_isFVLeftGround = collisionController != null && !collisionController.IsGrounded;
 
             m_velocity = Vector3.zero;

@@ -230,9 +230,9 @@ namespace ObmeRix
             CoreAttackMethods method = coreData.CoreAttackMethod;
             // Only these three attack methods get a per-weapon icon. All other methods fall back
             // to the core-only icon.
-            if (method == CoreAttackMethods.Weapon ||
-                method == CoreAttackMethods.Weapon ||
-                method == CoreAttackMethods.Weapon)
+            if (method == CoreAttackMethods.Melee ||
+                method == CoreAttackMethods.Range ||
+                method == CoreAttackMethods.Throw)
             {
                 // 무기타입 + 재질 묶음
                 var values = new string[] { weaponName.ToString().ToLower(), coreName.ToString().ToLower() };

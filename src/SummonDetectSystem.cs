@@ -24,7 +24,7 @@ namespace ObmeRix
             base.RegisterGlobalEvent();
 
             GlobalEvent<SID>.Register(GlobalEventType.MONSTER_CHARACTER_SPAWNED, OnMonsterCharacterSpawned);
-            GlobalEvent<SID>.Register(GlobalEventType.BOSS_MONSTER_CHARACTER_SPAWN, OnMonsterCharacterSpawned);
+            GlobalEvent<BossCharacter>.Register(GlobalEventType.BOSS_MONSTER_CHARACTER_SPAWN, OnBossCharacterSpawned);
             GlobalEvent<MonsterCharacter>.Register(GlobalEventType.MONSTER_CHARACTER_DIED, OnMonsterCharacterDied);
         }
 
@@ -33,7 +33,7 @@ namespace ObmeRix
             base.UnregisterGlobalEvent();
 
             GlobalEvent<SID>.Unregister(GlobalEventType.MONSTER_CHARACTER_SPAWNED, OnMonsterCharacterSpawned);
-            GlobalEvent<SID>.Unregister(GlobalEventType.BOSS_MONSTER_CHARACTER_SPAWN, OnMonsterCharacterSpawned);
+            GlobalEvent<BossCharacter>.Unregister(GlobalEventType.BOSS_MONSTER_CHARACTER_SPAWN, OnBossCharacterSpawned);
             GlobalEvent<MonsterCharacter>.Unregister(GlobalEventType.MONSTER_CHARACTER_DIED, OnMonsterCharacterDied);
         }
 
@@ -83,6 +83,11 @@ namespace ObmeRix
                 // it runs only while the owner has no target.
                 CoroutineNextFrame(DoDetect);
             }
+        }
+
+        private void OnBossCharacterSpawned(BossCharacter bossCharacter)
+        {
+            OnMonsterCharacterSpawned(bossCharacter.SID);
         }
 
         private void OnMonsterCharacterDied(MonsterCharacter monster)

@@ -83,10 +83,44 @@ namespace ObmeRix
 			DontDestroyOnLoad(this.gameObject);
 		}
 
+		/// <summary>
+		/// The app object is the one that outlives the scenes, so it carries out the scene changes
+		/// the game asks for (DialogPause, DialogSetting, DevelopCharacterGUI).
+		/// </summary>
+		private void OnEnable()
+		{
+			GlobalEvent.Register(GlobalEventType.COMMAND_GO_TO_TITLE_SCENE, OnGoToTitleScene);
+			GlobalEvent.Register(GlobalEventType.COMMAND_RESTART_SCENE, OnRestartScene);
+		}
+
+		private void OnDisable()
+		{
+			GlobalEvent.Unregister(GlobalEventType.COMMAND_GO_TO_TITLE_SCENE, OnGoToTitleScene);
+			GlobalEvent.Unregister(GlobalEventType.COMMAND_RESTART_SCENE, OnRestartScene);
+		}
+
+		private void OnGoToTitleScene()
+		{
+			Log.Process("Changing scene: {0} -> {1}", ActiveSceneName, GameTitleScene.SCENE_NAME);
+			SceneManager.LoadScene(GameTitleScene.SCENE_NAME);
+		}
+
+		/// <summary>
+		/// Loads the active scene again.
+		/// </summary>
+		private void OnRestartScene()
+		{
+			Log.Process("Restarting scene: {0}", ActiveSceneName);
+			SceneManager.LoadScene(SceneManager.GetActiveScene().buildIndex);
+		}
+
 		private void Start()
 		{
 			Log.Process("Application starting. {0}", this.GetType().Name);
 			OnApplicationStart();
+
+			// The display options saved in PlayerPrefs (full screen, borderless, screen size).
+			GameOption.Initialize();
 
 			AssetManager.Load();
 			Log.Process("Assets loaded.");

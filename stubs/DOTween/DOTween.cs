@@ -1,7 +1,6 @@
 // Small working replacement for DOTween's entry class (DG.Tweening.DOTween) and its runner
 // (DG.Tweening.Core.DOTweenComponent), written from the game's calls. Every tween made is stepped each frame by a
-// MonoBehaviour on a hidden GameObject, created on first use and kept across scenes, with Time.deltaTime
-// (Time.unscaledDeltaTime for tweens set to SetUpdate(true)).
+// MonoBehaviour on a hidden GameObject, created on first use and kept across scenes, with Time.deltaTime.
 using System.Collections.Generic;
 using DG.Tweening.Core;
 using DG.Tweening.Plugins.Options;
@@ -32,26 +31,6 @@ namespace DG.Tweening
 				s_component = go.AddComponent<DOTweenComponent>();
 			}
 			s_tweens.Add(tween);
-		}
-
-		/// <summary>
-		/// Kills every tween whose id equals targetOrId or whose target is targetOrId; with complete, each first goes
-		/// to its end value and calls onComplete. Returns how many.
-		/// </summary>
-		public static int Kill(object targetOrId, bool complete = false)
-		{
-			int count = 0;
-			var tweens = s_tweens.ToArray();
-			for (int i = 0; i < tweens.Length; i++)
-			{
-				Tween tween = tweens[i];
-				if (tween.m_active && (Equals(tween.id, targetOrId) || (tween.m_hasTarget && ReferenceEquals(tween.m_target, targetOrId))))
-				{
-					tween.DoKill(complete);
-					count++;
-				}
-			}
-			return count;
 		}
 
 		/// <summary>Kills every tween of that target; returns how many.</summary>

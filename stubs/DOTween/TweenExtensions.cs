@@ -1,5 +1,5 @@
 // Small working replacement for DOTween's settings and control calls (DG.Tweening: TweenSettingsExtensions,
-// TweenExtensions), written from the game's calls: SetEase, SetDelay, SetLoops, SetId, SetUpdate and Kill.
+// TweenExtensions), written from the game's calls: SetEase, SetDelay, SetLoops, SetId and Kill.
 namespace DG.Tweening
 {
 	public static class TweenSettingsExtensions
@@ -35,13 +35,6 @@ namespace DG.Tweening
 		public static T SetId<T>(this T t, object objectId) where T : Tween
 		{
 			t.id = objectId;
-			return t;
-		}
-
-		/// <summary>With isIndependentUpdate, the tween runs on unscaled time (Time.unscaledDeltaTime).</summary>
-		public static T SetUpdate<T>(this T t, bool isIndependentUpdate) where T : Tween
-		{
-			t.m_isIndependentUpdate = isIndependentUpdate;
 			return t;
 		}
 	}

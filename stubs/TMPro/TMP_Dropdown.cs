@@ -32,12 +32,6 @@ namespace TMPro
 		private int m_Value;
 		private DropdownEvent m_OnValueChanged = new DropdownEvent();
 
-		public List<OptionData> options
-		{
-			get { return m_Options; }
-			set { m_Options = value; }
-		}
-
 		public DropdownEvent onValueChanged
 		{
 			get { return m_OnValueChanged; }
@@ -52,11 +46,6 @@ namespace TMPro
 		{
 			get { return m_Value; }
 			set { SetValue(value, true); }
-		}
-
-		public void SetValueWithoutNotify(int input)
-		{
-			SetValue(input, false);
 		}
 
 		private void SetValue(int input, bool sendCallback)

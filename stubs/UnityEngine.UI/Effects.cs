@@ -1,5 +1,5 @@
 // Plain stand-in for Unity's Shadow and Outline (UnityEngine.UI): text/graphic effects that hold
-// their colour and offset; nothing is drawn.
+// their colour; nothing is drawn.
 using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
@@ -11,18 +11,11 @@ namespace UnityEngine.UI
 	public class Shadow : BaseMeshEffect
 	{
 		private Color m_EffectColor = new Color(0f, 0f, 0f, 0.5f);
-		private Vector2 m_EffectDistance = new Vector2(1f, -1f);
 
 		public Color effectColor
 		{
 			get { return m_EffectColor; }
 			set { m_EffectColor = value; }
-		}
-
-		public Vector2 effectDistance
-		{
-			get { return m_EffectDistance; }
-			set { m_EffectDistance = value; }
 		}
 	}
 

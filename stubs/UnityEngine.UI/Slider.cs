@@ -1,5 +1,5 @@
-// Plain stand-in for Unity's Slider (UnityEngine.UI): holds a value kept within minValue..maxValue
-// (rounded when wholeNumbers is set) and raises onValueChanged when it changes.
+// Plain stand-in for Unity's Slider (UnityEngine.UI): holds a value kept within Unity's default range
+// 0..1 (the game sets no other range and listens to no change).
 using System;
 using UnityEngine.Events;
 
@@ -23,51 +23,10 @@ namespace UnityEngine.UI
 		/// </summary>
 		public RectTransform fillRect;
 
-		public SliderEvent onValueChanged
-		{
-			get { return m_OnValueChanged; }
-			set { m_OnValueChanged = value; }
-		}
-
-		public float minValue
-		{
-			get { return m_MinValue; }
-			set
-			{
-				m_MinValue = value;
-				Set(m_Value, true);
-			}
-		}
-
-		public float maxValue
-		{
-			get { return m_MaxValue; }
-			set
-			{
-				m_MaxValue = value;
-				Set(m_Value, true);
-			}
-		}
-
-		public bool wholeNumbers
-		{
-			get { return m_WholeNumbers; }
-			set
-			{
-				m_WholeNumbers = value;
-				Set(m_Value, true);
-			}
-		}
-
 		public virtual float value
 		{
 			get { return m_Value; }
 			set { Set(value, true); }
-		}
-
-		public virtual void SetValueWithoutNotify(float input)
-		{
-			Set(input, false);
 		}
 
 		private void Set(float input, bool sendCallback)

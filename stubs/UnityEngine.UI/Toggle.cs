@@ -1,6 +1,6 @@
 // Plain stand-in for Unity's Toggle and ToggleGroup (UnityEngine.UI): a toggle holds isOn and raises
-// onValueChanged when it changes; in a group, turning one on turns the others off, and unless the
-// group allows switching off, the last one on cannot be turned off.
+// onValueChanged when it changes; the group holds allowSwitchOff. The game puts no toggle in a group
+// here, so a toggle's group stays null.
 using System;
 using System.Collections.Generic;
 using UnityEngine.Events;
@@ -19,27 +19,6 @@ namespace UnityEngine.UI
 		private ToggleGroup m_Group;
 
 		public ToggleEvent onValueChanged = new ToggleEvent();
-
-		public ToggleGroup group
-		{
-			get { return m_Group; }
-			set
-			{
-				if (m_Group != null)
-				{
-					m_Group.UnregisterToggle(this);
-				}
-				m_Group = value;
-				if (m_Group != null)
-				{
-					m_Group.RegisterToggle(this);
-					if (m_IsOn)
-					{
-						m_Group.NotifyToggleOn(this, true);
-					}
-				}
-			}
-		}
 
 		public bool isOn
 		{
@@ -86,19 +65,6 @@ namespace UnityEngine.UI
 			set { m_AllowSwitchOff = value; }
 		}
 
-		public void RegisterToggle(Toggle toggle)
-		{
-			if (!m_Toggles.Contains(toggle))
-			{
-				m_Toggles.Add(toggle);
-			}
-		}
-
-		public void UnregisterToggle(Toggle toggle)
-		{
-			m_Toggles.Remove(toggle);
-		}
-
 		/// <summary>
 		/// Turns every other toggle of the group off.
 		/// </summary>
@@ -134,35 +100,6 @@ namespace UnityEngine.UI
 				}
 			}
 			return false;
-		}
-
-		public bool AnyTogglesOn()
-		{
-			return AnyOtherToggleOn(null);
-		}
-
-		public IEnumerable<Toggle> ActiveToggles()
-		{
-			return m_Toggles.FindAll(t => t.isOn);
-		}
-
-		public void SetAllTogglesOff(bool sendCallback = true)
-		{
-			bool allowSwitchOff = m_AllowSwitchOff;
-			m_AllowSwitchOff = true;
-			Toggle[] toggles = m_Toggles.ToArray();
-			for (int i = 0; i < toggles.Length; ++i)
-			{
-				if (sendCallback)
-				{
-					toggles[i].isOn = false;
-				}
-				else
-				{
-					toggles[i].SetIsOnWithoutNotify(false);
-				}
-			}
-			m_AllowSwitchOff = allowSwitchOff;
 		}
 	}
 }

@@ -1,6 +1,5 @@
 // Stand-in for the XInput game pad (XInputDotNetPure), written from the game's calls (JoystickVibrate.cs). There is
-// no pad device here: every pad reports not connected, and the vibration asked for each pad is kept so the host can
-// read it. The pad enums are the game's own (src/XInputDotNetPure/Enums.cs).
+// no pad device here: the vibration asked for each pad is kept so the host can read it. The pad enums are the game's own (src/XInputDotNetPure/Enums.cs).
 namespace XInputDotNetPure
 {
 	public static class XInputGamePad
@@ -19,11 +18,6 @@ namespace XInputDotNetPure
 		{
 			leftMotor = s_leftMotor[(int)playerIndex];
 			rightMotor = s_rightMotor[(int)playerIndex];
-		}
-
-		public static bool IsConnected(PlayerGamePadIndex playerIndex)
-		{
-			return false;
 		}
 	}
 }

@@ -19,12 +19,6 @@ namespace UnityEngine
 		[SerializeField]
 		private int m_Mask;
 
-		public int value
-		{
-			get { return m_Mask; }
-			set { m_Mask = value; }
-		}
-
 		public static implicit operator int(LayerMask mask)
 		{
 			return mask.m_Mask;
@@ -44,40 +38,6 @@ namespace UnityEngine
 				return "";
 			}
 			return s_LayerNames[layer];
-		}
-
-		public static int NameToLayer(string layerName)
-		{
-			if (string.IsNullOrEmpty(layerName))
-			{
-				return -1;
-			}
-			for (int i = 0; i < s_LayerNames.Length; i++)
-			{
-				if (s_LayerNames[i] == layerName)
-				{
-					return i;
-				}
-			}
-			return -1;
-		}
-
-		public static int GetMask(params string[] layerNames)
-		{
-			if (layerNames == null)
-			{
-				throw new ArgumentNullException("layerNames");
-			}
-			int mask = 0;
-			foreach (string layerName in layerNames)
-			{
-				int layer = NameToLayer(layerName);
-				if (layer != -1)
-				{
-					mask |= 1 << layer;
-				}
-			}
-			return mask;
 		}
 	}
 }

@@ -1,5 +1,5 @@
 // Stand-in for Unity's Quaternion (UnityEngine): rotations as unit quaternions, with Unity's Euler order
-// (z, then x, then y, in degrees), AngleAxis, Slerp, products and eulerAngles read back in [0, 360).
+// (z, then x, then y, in degrees), AngleAxis, Slerp and products.
 using System;
 using System.Globalization;
 
@@ -25,64 +25,9 @@ namespace UnityEngine
 
 		public static Quaternion identity { get { return new Quaternion(0f, 0f, 0f, 1f); } }
 
-		public Vector3 eulerAngles
-		{
-			get
-			{
-				// Rotation matrix entries of R = Ry * Rx * Rz (Unity's order).
-				float m02 = 2f * (x * z + y * w);
-				float m22 = 1f - 2f * (x * x + y * y);
-				float m12 = 2f * (y * z - x * w);
-				float m10 = 2f * (x * y + z * w);
-				float m11 = 1f - 2f * (x * x + z * z);
-				float m00 = 1f - 2f * (y * y + z * z);
-				float m20 = 2f * (x * z - y * w);
-
-				float sx = Mathf.Clamp(-m12, -1f, 1f);
-				float ex = (float)Math.Asin(sx);
-				float ey;
-				float ez;
-				if (Math.Abs(sx) < 0.99999f)
-				{
-					ey = (float)Math.Atan2(m02, m22);
-					ez = (float)Math.Atan2(m10, m11);
-				}
-				else
-				{
-					ey = (float)Math.Atan2(-m20, m00);
-					ez = 0f;
-				}
-				return new Vector3(MakePositive(ex * Mathf.Rad2Deg), MakePositive(ey * Mathf.Rad2Deg), MakePositive(ez * Mathf.Rad2Deg));
-			}
-			set
-			{
-				this = Euler(value);
-			}
-		}
-
-		private static float MakePositive(float degrees)
-		{
-			float result = degrees % 360f;
-			if (result < 0f)
-			{
-				result += 360f;
-			}
-			if (result >= 360f || result == 0f)
-			{
-				// Also turns -0 into 0.
-				result = result >= 360f ? result - 360f : 0f;
-			}
-			return result;
-		}
-
 		public static Quaternion Euler(float x, float y, float z)
 		{
 			return AngleAxis(y, Vector3.up) * AngleAxis(x, Vector3.right) * AngleAxis(z, Vector3.forward);
-		}
-
-		public static Quaternion Euler(Vector3 euler)
-		{
-			return Euler(euler.x, euler.y, euler.z);
 		}
 
 		public static Quaternion AngleAxis(float angle, Vector3 axis)

@@ -60,21 +60,6 @@ namespace UnityEngine
 			return minInclusive;
 		}
 
-		public static Vector2 insideUnitCircle
-		{
-			get
-			{
-				while (true)
-				{
-					Vector2 p = new Vector2(Range(-1f, 1f), Range(-1f, 1f));
-					if (p.sqrMagnitude <= 1f)
-					{
-						return p;
-					}
-				}
-			}
-		}
-
 		public static Vector3 insideUnitSphere
 		{
 			get

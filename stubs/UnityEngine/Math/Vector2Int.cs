@@ -1,4 +1,4 @@
-// Stand-in for Unity's Vector2Int (UnityEngine): a 2D vector of ints, convertible to Vector2 as in Unity.
+// Stand-in for Unity's Vector2Int (UnityEngine): a 2D vector of ints.
 using System;
 using System.Globalization;
 
@@ -16,20 +16,8 @@ namespace UnityEngine
 			this.y = y;
 		}
 
-		public static Vector2Int zero { get { return new Vector2Int(0, 0); } }
-		public static Vector2Int one { get { return new Vector2Int(1, 1); } }
-
-		public static Vector2Int operator +(Vector2Int a, Vector2Int b) { return new Vector2Int(a.x + b.x, a.y + b.y); }
-		public static Vector2Int operator -(Vector2Int a, Vector2Int b) { return new Vector2Int(a.x - b.x, a.y - b.y); }
-		public static Vector2Int operator *(Vector2Int a, int d) { return new Vector2Int(a.x * d, a.y * d); }
-
 		public static bool operator ==(Vector2Int lhs, Vector2Int rhs) { return lhs.x == rhs.x && lhs.y == rhs.y; }
 		public static bool operator !=(Vector2Int lhs, Vector2Int rhs) { return !(lhs == rhs); }
-
-		public static implicit operator Vector2(Vector2Int v)
-		{
-			return new Vector2(v.x, v.y);
-		}
 
 		public override bool Equals(object other)
 		{

@@ -25,10 +25,5 @@ namespace UnityEngine
 			int count = Math.Min(positions.Length, m_Positions.Length);
 			Array.Copy(positions, m_Positions, count);
 		}
-
-		public Vector3 GetPosition(int index)
-		{
-			return m_Positions[index];
-		}
 	}
 }

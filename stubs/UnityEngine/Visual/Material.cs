@@ -1,5 +1,5 @@
 // Plain stand-in for Unity's Material (UnityEngine): a shader plus named float/colour/float-array
-// properties and keywords, so Get returns what Set stored. new Material(Material) and Instantiate
+// properties and keywords, kept as set (the game reads none back). new Material(Material) and Instantiate
 // copy them. The property tables are never changed in place (a Set that changes a value replaces the
 // table), so a copy made by Instantiate's plain clone does not share later changes with its original.
 using System.Collections.Generic;
@@ -61,23 +61,12 @@ namespace UnityEngine
 			m_Floats = floats;
 		}
 
-		public float GetFloat(string name)
-		{
-			float value;
-			return m_Floats.TryGetValue(name, out value) ? value : 0f;
-		}
-
 		/// <summary>
 		/// Ints are kept as floats, as Unity does.
 		/// </summary>
 		public void SetInt(string name, int value)
 		{
 			SetFloat(name, value);
-		}
-
-		public int GetInt(string name)
-		{
-			return (int)GetFloat(name);
 		}
 
 		public void SetColor(string name, Color value)
@@ -92,12 +81,6 @@ namespace UnityEngine
 			m_Colors = colors;
 		}
 
-		public Color GetColor(string name)
-		{
-			Color value;
-			return m_Colors.TryGetValue(name, out value) ? value : new Color(0f, 0f, 0f, 0f);
-		}
-
 		/// <summary>
 		/// Stores a copy of the values.
 		/// </summary>
@@ -106,15 +89,6 @@ namespace UnityEngine
 			Dictionary<string, float[]> arrays = new Dictionary<string, float[]>(m_FloatArrays);
 			arrays[name] = (float[])values.Clone();
 			m_FloatArrays = arrays;
-		}
-
-		/// <summary>
-		/// A copy of the stored values, or null when none were set.
-		/// </summary>
-		public float[] GetFloatArray(string name)
-		{
-			float[] values;
-			return m_FloatArrays.TryGetValue(name, out values) ? (float[])values.Clone() : null;
 		}
 
 		public void EnableKeyword(string keyword)
@@ -135,11 +109,6 @@ namespace UnityEngine
 				keywords.Remove(keyword);
 				m_Keywords = keywords;
 			}
-		}
-
-		public bool IsKeywordEnabled(string keyword)
-		{
-			return m_Keywords.Contains(keyword);
 		}
 	}
 }

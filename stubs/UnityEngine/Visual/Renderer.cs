@@ -20,12 +20,6 @@ namespace UnityEngine
 			set { m_Enabled = value; }
 		}
 
-		public int sortingLayerID
-		{
-			get { return m_SortingLayerID; }
-			set { m_SortingLayerID = SortingLayer.IsValid(value) ? value : 0; }
-		}
-
 		/// <summary>
 		/// An unknown name selects the Default layer.
 		/// </summary>

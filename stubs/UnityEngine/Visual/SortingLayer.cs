@@ -34,36 +34,6 @@ namespace UnityEngine
 			"ForeEffect"
 		};
 
-		private int m_Id;
-
-		public int id
-		{
-			get { return m_Id; }
-		}
-
-		public string name
-		{
-			get { return IDToName(m_Id); }
-		}
-
-		public int value
-		{
-			get { return GetLayerValueFromID(m_Id); }
-		}
-
-		public static SortingLayer[] layers
-		{
-			get
-			{
-				SortingLayer[] result = new SortingLayer[s_Names.Length];
-				for (int i = 0; i < s_Names.Length; ++i)
-				{
-					result[i].m_Id = i;
-				}
-				return result;
-			}
-		}
-
 		/// <summary>
 		/// Id of the named layer, or 0 when there is no such layer.
 		/// </summary>
@@ -79,24 +49,6 @@ namespace UnityEngine
 		public static string IDToName(int id)
 		{
 			return (0 <= id && id < s_Names.Length) ? s_Names[id] : "";
-		}
-
-		public static bool IsValid(int id)
-		{
-			return 0 <= id && id < s_Names.Length;
-		}
-
-		/// <summary>
-		/// Position of the layer in the drawing order (0 for the back-most), or 0 when unknown.
-		/// </summary>
-		public static int GetLayerValueFromID(int id)
-		{
-			return IsValid(id) ? id : 0;
-		}
-
-		public static int GetLayerValueFromName(string name)
-		{
-			return GetLayerValueFromID(NameToID(name));
 		}
 	}
 }

@@ -13,11 +13,6 @@ namespace UnityEngine
 		{
 		}
 
-		public Texture2D texture
-		{
-			get { return m_Texture; }
-		}
-
 		/// <summary>
 		/// Location of the sprite on its texture, in pixels.
 		/// </summary>
@@ -26,23 +21,9 @@ namespace UnityEngine
 			get { return m_Rect; }
 		}
 
-		/// <summary>
-		/// Pivot in pixels from the bottom left of the rect.
-		/// </summary>
-		public Vector2 pivot
-		{
-			get { return m_Pivot; }
-		}
-
 		public float pixelsPerUnit
 		{
 			get { return m_PixelsPerUnit; }
-		}
-
-		/// <param name="pivot">Pivot relative to the rect, (0.5, 0.5) being its centre.</param>
-		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
-		{
-			return Create(texture, rect, pivot, 100f);
 		}
 
 		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit)

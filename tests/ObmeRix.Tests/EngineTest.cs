@@ -1,0 +1,31 @@
+// Base of the tests that run the game on the Unity stand-in: each test starts from an empty engine
+// and keeps the save and the settings in a temporary folder of its own.
+using System;
+using System.IO;
+using UnityEngine;
+
+namespace ObmeRix.Tests
+{
+	public abstract class EngineTest : IDisposable
+	{
+		protected readonly string DataPath;
+
+		protected EngineTest()
+		{
+			EngineLoop.Reset();
+
+			DataPath = Path.Combine(Path.GetTempPath(), "obmerix-tests-" + Guid.NewGuid().ToString("N"));
+			Environment.SetEnvironmentVariable("OBMERIX_DATA_PATH", DataPath);
+		}
+
+		public virtual void Dispose()
+		{
+			EngineLoop.Reset();
+			Environment.SetEnvironmentVariable("OBMERIX_DATA_PATH", null);
+			if (Directory.Exists(DataPath))
+			{
+				Directory.Delete(DataPath, true);
+			}
+		}
+	}
+}
