@@ -30,6 +30,9 @@ namespace ObmeRix.Example
 			SceneManager.RegisterScene(SplashScene.SCENE_NAME, BuildSplashScene);
 			SceneManager.RegisterScene(GameTitleScene.SCENE_NAME, BuildTitleScene);
 
+			// The prefabs the game loads by name, before the app's start loads them.
+			Prefabs.Register();
+
 			DefaultGameApp.Create();
 
 			int frame = 0;

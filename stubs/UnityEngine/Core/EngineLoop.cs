@@ -93,7 +93,7 @@ namespace UnityEngine
 		}
 
 		// Destroys every object of the scene (DontDestroyOnLoad ones too), stops coroutines, and resets Time, Input,
-		// the active scene, FrameDelta and QuitRequested. For tests.
+		// the active scene, FrameDelta and QuitRequested; asset files are read again on their next load. For tests.
 		public static void Reset()
 		{
 			foreach (GameObject go in s_GameObjects.ToArray())
@@ -112,6 +112,7 @@ namespace UnityEngine
 			Time.Reset();
 			Input.Reset();
 			SceneManager.Reset();
+			Resources.ForgetLoaded();
 		}
 
 		internal static void RegisterGameObject(GameObject go)

@@ -39,6 +39,13 @@ namespace UnityEngine
 			assets.Add(asset);
 		}
 
+		// EngineLoop.Reset: the assets read from files are read again (the game fills them in as it runs, and the
+		// references in them resolve to the assets registered by then); the registered ones stay.
+		internal static void ForgetLoaded()
+		{
+			s_Loaded.Clear();
+		}
+
 		public static T Load<T>(string path) where T : Object
 		{
 			return (T)Load(path, typeof(T));
