@@ -4,9 +4,11 @@
 // - the controller's entry: a layer that has played nothing yet enters DefaultState;
 // - the controller's exit transitions: a state that does not loop, once played to its end, goes on to ExitState;
 // - the clips' animation events: when a state's time passes the time of an event in its clip, the event's function
-//   is called on the Animator's GameObject by name, with the event's int parameter, as Unity's animation events are.
+//   is called on the Animator's GameObject by name, with the event's int parameter, as Unity's animation events are
+//   (a function that takes an enum gets the int as that enum).
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 using UnityEngine;
 
 namespace ObmeRix.Example
@@ -139,7 +141,28 @@ namespace ObmeRix.Example
 			{
 				value = Mathf.RoundToInt(m_animator.GetFloat(clipEvent.IntParameterFromFloat));
 			}
-			gameObject.SendMessage(clipEvent.Function, value, SendMessageOptions.DontRequireReceiver);
+			gameObject.SendMessage(clipEvent.Function, ToParameter(clipEvent.Function, value),
+				SendMessageOptions.DontRequireReceiver);
+		}
+
+		/// <summary>
+		/// The int as the enum that a receiver's function of that name takes, else the int itself.
+		/// </summary>
+		private object ToParameter(string function, int value)
+		{
+			const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+			foreach (MonoBehaviour behaviour in GetComponents<MonoBehaviour>())
+			{
+				foreach (MethodInfo method in behaviour.GetType().GetMethods(flags))
+				{
+					ParameterInfo[] parameters = method.GetParameters();
+					if (method.Name == function && parameters.Length == 1 && parameters[0].ParameterType.IsEnum)
+					{
+						return Enum.ToObject(parameters[0].ParameterType, value);
+					}
+				}
+			}
+			return value;
 		}
 	}
 }

@@ -11,8 +11,12 @@
 // child with the Animator (its parameters and states declared, AnimatorStateMachineBehaviour on the states and an
 // AnimatorClipPlayer for the clips), the character animator and the renderer; a "Vital" child on the Player or Monster
 // layer with its trigger box, kinematic body, Vital and vital items; and a "Weapon" child whose WeaponEntity holds
-// one AttackAreaEntity per hitmark of the weapon.
+// one AttackAreaEntity per hitmark of the weapon. A monster also has its AI: the chase and patrol systems, a
+// "Detect" child (DetectSystem on a trigger box), a MonsterAttackableArea under each attack area (the reach the
+// behaviour tree checks) and a BehaviourTreeOwner with the ground monster's tree (CreateGroundMonsterTree), which is
+// an editor asset in Unity and is put together here from the game's own tasks.
 // Not built yet: Proj_KillSubWeapon and the floaty text UI (UIFloatyText, UIDamageFloatyText, UICurrencyFloatyText).
+using NodeCanvas.BehaviourTrees;
 using UnityEngine;
 
 namespace ObmeRix.Example
@@ -29,6 +33,9 @@ namespace ObmeRix.Example
 
 		// Where the melee attack areas sit, in front of the character.
 		private static readonly Vector3 AttackAreaPosition = new Vector3(0.9f, 0f, 0f);
+
+		// The box around a monster in which it sees a player.
+		private static readonly Vector2 MonsterDetectSize = new Vector2(12f, 4f);
 
 		/// <summary>
 		/// Registers the prefabs under their PrefabAsset paths. A second call does nothing.
@@ -99,6 +106,10 @@ namespace ObmeRix.Example
 			character.characterAnimator = body.AddComponent<PlayerCharacterAnimator>();
 			character.characterRenderer = body.AddComponent<PlayerCharacterRenderer>();
 			SetupAnimator(body, character.characterAnimator);
+			// The attack clips: the hit lands a third of the way in (the attack order picks the clip).
+			AnimatorClipPlayer clips = body.GetComponent<AnimatorClipPlayer>();
+			clips.AddEventWithFloatParameter("Attack", 0.3f, "CallAttackAnimationEvent", "AttackOrder");
+			clips.AddEventWithFloatParameter("AirAttack", 0.3f, "CallAirAttackAnimationEvent", "AttackOrder");
 
 			SetupVital(character, GameLayer.Player, PlayerBoxSize, PlayerBoxOffset, health);
 			character.MyVital.mana = character.MyVital.gameObject.AddComponent<Mana>();
@@ -136,14 +147,90 @@ namespace ObmeRix.Example
 			character.characterAnimator = body.AddComponent<MonsterCharacterAnimator>();
 			character.characterRenderer = body.AddComponent<CharacterRenderer>();
 			SetupAnimator(body, character.characterAnimator);
+			// The monster's attack clip: the hit lands a third of the way in.
+			body.GetComponent<AnimatorClipPlayer>().AddEvent("Attack", 0.3f, "CallAnimationEvent",
+				(int)AnimationEventTypes.Attack);
 
 			SetupVital(character, GameLayer.Monster, MonsterBoxSize, MonsterBoxOffset, health);
+			character.MyVital.mana = character.MyVital.gameObject.AddComponent<Mana>();
 
 			WeaponEntity weapon = CreateWeapon(character, weaponName);
 			weapon.Attacks = CreateAttackAreas(weapon, attack);
 			MonsterCharacterAttackSystem attackSystem = (MonsterCharacterAttackSystem)character.attackSystem;
 			attackSystem.entities = weapon.GetComponentsInChildren<AttackEntity>(true);
+			foreach (AttackEntity entity in attackSystem.entities)
+			{
+				CreateAttackableArea(entity);
+			}
+
+			SetupMonsterAI(character);
 			return root;
+		}
+
+		/// <summary>
+		/// What the ground monster's tree works with: the chase and patrol systems on the root, the detect box
+		/// on a child (its trigger sees the player's body box; a kinematic body so contacts are reported), and
+		/// the owner that runs the tree.
+		/// </summary>
+		private static void SetupMonsterAI(MonsterCharacter character)
+		{
+			GameObject root = character.gameObject;
+			character.chaseSystem = root.AddComponent<ChaseSystem>();
+			character.chaseSystem.Owner = character;
+			character.monsterPatrolSystem = root.AddComponent<MonsterPatrolSystem>();
+			character.monsterPatrolSystem.Owner = character;
+
+			GameObject detectObject = CreateChild(root, "Detect", GameLayer.Detectable);
+			BoxCollider2D box = detectObject.AddComponent<BoxCollider2D>();
+			box.size = MonsterDetectSize;
+			box.isTrigger = true;
+			detectObject.AddComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Kinematic;
+			detectObject.AddComponent<DetectSystem>().DetectArea = DetectSystem.Area.Box;
+
+			character.behaviourTree = root.AddComponent<BehaviourTreeOwner>();
+			character.behaviourTree.behaviour = CreateGroundMonsterTree();
+		}
+
+		/// <summary>
+		/// The ground monster's tree, from the game's tasks. While alive and detecting, with a target: a live
+		/// target in the attack's reach is attacked once the attack has cooled down (the monster stands while it
+		/// cools), one farther along the ground is chased, else the monster stands and faces it; a dead target
+		/// is dropped (and the detect area asked for another). With no target: a patrol point is picked and
+		/// walked to whenever the patrol is not cooling down; else the monster stands.
+		/// </summary>
+		private static BehaviourTree CreateGroundMonsterTree()
+		{
+			BTNode attack = new Sequencer(
+				new ConditionNode(new CheckTargetInAttackableArea()),
+				new Selector(
+					new Sequencer(new ConditionNode(new CheckForAttackCooldown()), new ActionNode(new ActionResetCommand())),
+					new ActionNode(new ActionAttackToTarget())));
+			BTNode chase = new Sequencer(
+				new ConditionNode(new CheckChaseGround()),
+				new ActionNode(new ActionChaseGround()));
+			BTNode face = new Sequencer(
+				new ActionNode(new ActionResetCommand()),
+				new Selector(new ConditionNode(new CheckFaceTarget()), new ActionNode(new ActionExecuteFaceTarget())));
+			BTNode target = new Sequencer(
+				new ConditionNode(new CheckOwnerAlive()),
+				new ConditionNode(new CheckDetectEnabled()),
+				new ConditionNode(new CheckOwnerSetTarget()),
+				new Selector(
+					new Sequencer(new ConditionNode(new CheckTargetAlive()), new Selector(attack, chase, face)),
+					new ActionNode(new ActionResetTarget())));
+
+			BTNode patrol = new Sequencer(
+				new ConditionNode(new CheckOwnerAlive()),
+				new ConditionNode(new CheckPatrolPossible()),
+				new Selector(
+					new ConditionNode(new CheckOwnerSetPatrolTargetPosition()),
+					new ActionNode(new ActionSetTargetPatrolPosition())),
+				new ConditionNode(new CheckOwnerSetPatrolTargetPosition()),
+				new ActionNode(new ActionPatrol()));
+
+			BehaviourTree tree = new BehaviourTree(new Selector(target, patrol, new ActionNode(new ActionResetCommand())));
+			tree.name = "GroundMonster";
+			return tree;
 		}
 
 		private static GameObject CreateEntity<T>(string name) where T : Component
@@ -237,10 +324,9 @@ namespace ObmeRix.Example
 			animator.AddState("Die", 0.6f, false);
 			animator.AddStateMachineBehaviour(ScriptableObject.CreateInstance<AnimatorStateMachineBehaviour>());
 
-			// The attack clips: the hit lands a third of the way in (the attack order picks the clip).
-			AnimatorClipPlayer clips = body.AddComponent<AnimatorClipPlayer>();
-			clips.AddEventWithFloatParameter("Attack", 0.3f, "CallAttackAnimationEvent", "AttackOrder");
-			clips.AddEventWithFloatParameter("AirAttack", 0.3f, "CallAirAttackAnimationEvent", "AttackOrder");
+			// The clips' events are added by the character's kind (the player's and the monster's attack clips
+			// call different functions).
+			body.AddComponent<AnimatorClipPlayer>();
 		}
 
 		/// <summary>
@@ -301,6 +387,19 @@ namespace ObmeRix.Example
 			area.ParentType = AttackEntity.ParentTypes.Weapon;
 			area.Owner = weapon.Owner;
 			return area;
+		}
+
+		/// <summary>
+		/// The reach the monster's tree checks for an attack entity: centred on the entity, on the Attackable
+		/// layer; the entity loads its data (AttackableAreaData of the hitmark) with its own.
+		/// </summary>
+		private static void CreateAttackableArea(AttackEntity entity)
+		{
+			GameObject areaObject = CreateChild(entity.gameObject, "AttackableArea", GameLayer.Attackable);
+			MonsterAttackableArea area = areaObject.AddComponent<MonsterAttackableArea>();
+			area.Owner = entity.Owner;
+			area.Parent = entity;
+			entity.AttackableArea = area;
 		}
 
 		private static GameObject CreateChild(GameObject parent, string name, int layer)

@@ -29,9 +29,11 @@ namespace ObmeRix.Example
 			// The scenes of the build, as the engine would load them from the scene files.
 			SceneManager.RegisterScene(SplashScene.SCENE_NAME, BuildSplashScene);
 			SceneManager.RegisterScene(GameTitleScene.SCENE_NAME, BuildTitleScene);
+			SceneManager.RegisterScene(GameMainScene.SCENE_NAME, Stages.BuildGameMainScene);
 
-			// The prefabs the game loads by name, before the app's start loads them.
+			// The prefabs the game loads by name and the stage prefabs, before the app's start loads them.
 			Prefabs.Register();
+			Stages.Register();
 
 			DefaultGameApp.Create();
 

@@ -17,6 +17,8 @@ namespace ObmeRix
 			{
 				agent.detectSystem.DoDetect();
 			}
+
+			EndAction();
 		}
 	}
 }

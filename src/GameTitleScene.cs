@@ -14,7 +14,7 @@ namespace ObmeRix
 		/// <summary>
 		/// The scene where the game is played (UCSettingOption checks for this name).
 		/// </summary>
-		private const string NEXT_SCENE_NAME = "GameMain";
+		private const string NEXT_SCENE_NAME = GameMainScene.SCENE_NAME;
 
 		/// <summary>
 		/// Loads the game's main scene after delay seconds.

@@ -5,7 +5,8 @@
 //         new Sequencer(new ConditionNode(new CheckTargetAlive()), new ActionNode(new ActionAttackToTarget())),
 //         new ActionNode(new ActionPatrol())));
 // and BehaviourTreeOwner ticks it once a frame (Update) while it runs; the tasks get their agent from the owner's
-// GameObject.
+// GameObject. As in NodeCanvas, the tree is an asset (a ScriptableObject, so the owners of a prefab's clones all
+// refer to it) and each owner runs an instance of its own, made when it first starts (nodes and tasks copied).
 using System.Collections.Generic;
 using NodeCanvas.Framework;
 using UnityEngine;
@@ -26,6 +27,9 @@ namespace NodeCanvas.BehaviourTrees
 
 		/// <summary>Forgets progress and interrupts running actions below this node.</summary>
 		internal abstract void Reset();
+
+		/// <summary>A copy of this node with copies of the nodes and tasks below it.</summary>
+		internal abstract BTNode Clone();
 	}
 
 	public abstract class BTComposite : BTNode
@@ -36,6 +40,16 @@ namespace NodeCanvas.BehaviourTrees
 		protected BTComposite(BTNode[] children)
 		{
 			this.children.AddRange(children);
+		}
+
+		protected BTNode[] CloneChildren()
+		{
+			BTNode[] copies = new BTNode[children.Count];
+			for (int i = 0; i < copies.Length; i++)
+			{
+				copies[i] = children[i].Clone();
+			}
+			return copies;
 		}
 
 		internal override void Reset()
@@ -79,6 +93,11 @@ namespace NodeCanvas.BehaviourTrees
 		{
 			return Run(runner, Status.Failure, Status.Success);
 		}
+
+		internal override BTNode Clone()
+		{
+			return new Sequencer(CloneChildren());
+		}
 	}
 
 	/// <summary>Runs its children in order until one succeeds (Success); Failure when all fail.</summary>
@@ -91,6 +110,11 @@ namespace NodeCanvas.BehaviourTrees
 		protected override Status OnExecute(Component runner)
 		{
 			return Run(runner, Status.Success, Status.Failure);
+		}
+
+		internal override BTNode Clone()
+		{
+			return new Selector(CloneChildren());
 		}
 	}
 
@@ -113,6 +137,11 @@ namespace NodeCanvas.BehaviourTrees
 		{
 			action.Interrupt();
 		}
+
+		internal override BTNode Clone()
+		{
+			return new ActionNode((ActionTask)action.Clone());
+		}
 	}
 
 	/// <summary>Checks a condition task: Success or Failure.</summary>
@@ -133,9 +162,14 @@ namespace NodeCanvas.BehaviourTrees
 		internal override void Reset()
 		{
 		}
+
+		internal override BTNode Clone()
+		{
+			return new ConditionNode((ConditionTask)condition.Clone());
+		}
 	}
 
-	public class BehaviourTree
+	public class BehaviourTree : ScriptableObject
 	{
 		public BTNode primeNode;
 
@@ -156,12 +190,26 @@ namespace NodeCanvas.BehaviourTrees
 		{
 			primeNode.Reset();
 		}
+
+		/// <summary>The instance an owner runs: the same tree with nodes and tasks of its own.</summary>
+		internal BehaviourTree Instantiate()
+		{
+			BehaviourTree instance = new BehaviourTree(primeNode.Clone());
+			instance.repeat = repeat;
+			instance.name = name;
+			return instance;
+		}
 	}
 
 	/// <summary>Runs its behaviour tree: started when enabled, stopped when disabled, ticked each frame while running.</summary>
 	public class BehaviourTreeOwner : MonoBehaviour
 	{
+		/// <summary>The tree asset; the owner runs its own instance of it.</summary>
 		public BehaviourTree behaviour;
+
+		// Not serialized: a clone of the owner makes its own instance.
+		private BehaviourTree m_instance;
+		private BehaviourTree m_instanceOf;
 
 		public bool isRunning { get; private set; }
 
@@ -169,6 +217,11 @@ namespace NodeCanvas.BehaviourTrees
 		{
 			if (behaviour != null && !isRunning)
 			{
+				if (m_instance == null || m_instanceOf != behaviour)
+				{
+					m_instance = behaviour.Instantiate();
+					m_instanceOf = behaviour;
+				}
 				isRunning = true;
 			}
 		}
@@ -178,7 +231,7 @@ namespace NodeCanvas.BehaviourTrees
 			if (isRunning)
 			{
 				isRunning = false;
-				behaviour.Reset();
+				m_instance.Reset();
 			}
 		}
 
@@ -205,8 +258,8 @@ namespace NodeCanvas.BehaviourTrees
 				return;
 			}
 
-			Status status = behaviour.Tick(this);
-			if (status != Status.Running && !behaviour.repeat)
+			Status status = m_instance.Tick(this);
+			if (status != Status.Running && !m_instance.repeat)
 			{
 				isRunning = false;
 			}

@@ -3,7 +3,10 @@
 // of the component that runs it (GetComponent of agentType), calls OnInit whenever that agent changes (a returned
 // string is an error and the task fails), then an action runs OnExecute once and OnUpdate each later tick until it
 // calls EndAction, and a condition answers OnCheck. The behaviour tree that runs them is in BehaviourTrees.cs.
+// Each tree instance gets its own copies of its tasks (Clone: a new task of the same type with the public and
+// [SerializeField] fields copied, as NodeCanvas's serializer does when it instances a graph).
 using System;
+using System.Reflection;
 using UnityEngine;
 
 namespace NodeCanvas.Framework
@@ -36,6 +39,25 @@ namespace NodeCanvas.Framework
 		protected virtual string OnInit()
 		{
 			return null;
+		}
+
+		/// <summary>A new task of this type with the serialized (public and [SerializeField]) fields of this one.</summary>
+		internal Task Clone()
+		{
+			Task copy = (Task)Activator.CreateInstance(GetType(), true);
+			for (Type type = GetType(); type != typeof(Task); type = type.BaseType)
+			{
+				FieldInfo[] fields = type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic
+					| BindingFlags.DeclaredOnly);
+				foreach (FieldInfo field in fields)
+				{
+					if (!field.IsInitOnly && (field.IsPublic || field.IsDefined(typeof(SerializeField), true)))
+					{
+						field.SetValue(copy, field.GetValue(this));
+					}
+				}
+			}
+			return copy;
 		}
 
 		/// <summary>Resolves the agent from runner (once per runner); false when there is none or OnInit failed.</summary>

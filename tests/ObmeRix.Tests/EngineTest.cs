@@ -2,6 +2,7 @@
 // and keeps the save and the settings in a temporary folder of its own.
 using System;
 using System.IO;
+using ObmeRix.Example;
 using UnityEngine;
 
 namespace ObmeRix.Tests
@@ -9,6 +10,15 @@ namespace ObmeRix.Tests
 	public abstract class EngineTest : IDisposable
 	{
 		protected readonly string DataPath;
+
+		/// <summary>
+		/// The game keeps the stage assets it read first for the whole process, with the stage prefabs they named then,
+		/// so the host's stage prefabs are registered before any test starts the game.
+		/// </summary>
+		static EngineTest()
+		{
+			Stages.Register();
+		}
 
 		protected EngineTest()
 		{

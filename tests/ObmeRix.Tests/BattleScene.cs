@@ -1,0 +1,62 @@
+// The small battle place of the play and monster tests, built the way a scene would have it: a floor on the
+// Collision layer, the managers (the camera's without cameras) and the keyboard input of a battle scene, the player
+// spawner (started as the stage starts it) and a RedHairRat spawner a few steps to the right, facing left. Start()
+// starts the game as the program starts it (the host's prefabs registered, then DefaultGameApp.Create) and loads it.
+using ObmeRix.Example;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+namespace ObmeRix.Tests
+{
+	internal static class BattleScene
+	{
+		private const string SCENE_NAME = "TestBattle";
+
+		public static void Start()
+		{
+			Prefabs.Register();
+			SceneManager.RegisterScene(SplashScene.SCENE_NAME, () => { });
+			SceneManager.RegisterScene(SCENE_NAME, Build);
+
+			DefaultGameApp.Create();
+			Frames(5);
+			SceneManager.LoadScene(SCENE_NAME);
+			Frames(30);
+		}
+
+		public static void Frames(int count)
+		{
+			for (int i = 0; i < count; i++)
+			{
+				EngineLoop.Frame();
+			}
+		}
+
+		private static void Build()
+		{
+			GameObject ground = new GameObject("Ground");
+			ground.layer = GameLayer.Collision;
+			ground.transform.position = new Vector3(0f, -1.5f, 0f);
+			ground.AddComponent<BoxCollider2D>().size = new Vector2(60f, 1f);
+
+			new GameObject("Managers", typeof(CharacterManager), typeof(VitalManager), typeof(XFloatyTextManager),
+				typeof(JoystickVibrate), typeof(XCameraManager), typeof(XTimeManager));
+			GameObject input = new GameObject("InputSystem");
+			input.SetActive(false);
+			input.AddComponent<InputSystem>();
+			GameObject keyboard = new GameObject("Keyboard");
+			keyboard.transform.SetParent(input.transform, false);
+			keyboard.AddComponent<InputKeyboard>();
+			input.SetActive(true);
+
+			GameObject monsterSpawner = new GameObject("MonsterSpawner");
+			monsterSpawner.SetActive(false);
+			monsterSpawner.transform.position = new Vector3(4f, 0f, 0f);
+			monsterSpawner.transform.localScale = new Vector3(-1f, 1f, 1f);
+			monsterSpawner.AddComponent<CharacterSpawnerInDev>().Monsters = new CharacterNames[] { CharacterNames.RedHairRat };
+			monsterSpawner.SetActive(true);
+
+			new GameObject("PlayerSpawner", typeof(PlayerCharacterSpawner)).GetComponent<PlayerCharacterSpawner>().StartSpawn();
+		}
+	}
+}
