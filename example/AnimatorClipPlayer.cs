@@ -110,8 +110,11 @@ namespace ObmeRix.Example
 					continue;
 				}
 
-				// Passed in this frame (once per loop for a looping clip).
-				if (Mathf.FloorToInt(time - clipEvent.NormalizedTime) > Mathf.FloorToInt(previous - clipEvent.NormalizedTime))
+				// Passed in this frame (once per loop for a looping clip, once for another).
+				bool passed = info.loop
+					? Mathf.FloorToInt(time - clipEvent.NormalizedTime) > Mathf.FloorToInt(previous - clipEvent.NormalizedTime)
+					: previous < clipEvent.NormalizedTime && time >= clipEvent.NormalizedTime;
+				if (passed)
 				{
 					Fire(clipEvent);
 					if (m_animator.GetCurrentAnimatorStateInfo(0).shortNameHash != m_stateHash)

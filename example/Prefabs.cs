@@ -15,13 +15,14 @@
 // "Detect" child (DetectSystem on a trigger box), a MonsterAttackableArea under each attack area (the reach the
 // behaviour tree checks) and a BehaviourTreeOwner with the ground monster's tree (CreateGroundMonsterTree), which is
 // an editor asset in Unity and is put together here from the game's own tasks.
-// Not built yet: Proj_KillSubWeapon and the floaty text UI (UIFloatyText, UIDamageFloatyText, UICurrencyFloatyText).
+// The player's abilities are added by Abilities.cs, the UI prefabs by Hud.cs, the drops by MapObjects.cs and the
+// boss and elite by Boss.cs.
 using NodeCanvas.BehaviourTrees;
 using UnityEngine;
 
 namespace ObmeRix.Example
 {
-	public static class Prefabs
+	public static partial class Prefabs
 	{
 		private const string FOLDER = "Prefabs/";
 
@@ -42,6 +43,7 @@ namespace ObmeRix.Example
 		/// </summary>
 		public static void Register()
 		{
+			Hud.Register();
 			if (Resources.Load<GameObject>(FOLDER + "Kill_Blade") != null)
 			{
 				return;
@@ -73,6 +75,7 @@ namespace ObmeRix.Example
 
 			RegisterPrefab(CreateMonster("ChainsawRat", CharacterNames.ChainsawRat, 90, WeaponNames.WeaponChainsawRat,
 				HitmarkNames.ChainsawRatAttack));
+			RegisterElites();
 
 			// What the character systems spawn under themselves: a buff, passive or stack each, and the attack
 			// areas of buffs, stacks and cores (AttackEntityType Area).
@@ -82,6 +85,7 @@ namespace ObmeRix.Example
 			GameObject attackArea = CreateEntity<AttackAreaEntity>("AttackAreaEntity");
 			attackArea.AddComponent<BoxCollider2D>().isTrigger = true;
 			RegisterPrefab(attackArea);
+			Abilities.Register();
 		}
 
 		private static void RegisterPrefab(GameObject prefab)
@@ -131,6 +135,7 @@ namespace ObmeRix.Example
 			}
 			weapon.DashAttack = CreateAttackAreas(weapon, dashAttack);
 			weapon.DiveAttack = CreateAttackAreas(weapon, diveAttack);
+			Abilities.SetupPlayer(character, weapon);
 			return root;
 		}
 
@@ -152,6 +157,7 @@ namespace ObmeRix.Example
 				(int)AnimationEventTypes.Attack);
 
 			SetupVital(character, GameLayer.Monster, MonsterBoxSize, MonsterBoxOffset, health);
+			character.MyVital.health.UseSpawnedProgressBar = true;
 			character.MyVital.mana = character.MyVital.gameObject.AddComponent<Mana>();
 
 			WeaponEntity weapon = CreateWeapon(character, weaponName);
@@ -282,6 +288,7 @@ namespace ObmeRix.Example
 			character.weaponSystem = root.AddComponent<WeaponSystem>();
 			character.weaponSystem.Owner = character;
 			character.attackSystem.Owner = character;
+			MapObjects.SetupCharacter(character);
 		}
 
 		private static GameObject CreateBody(GameObject root)

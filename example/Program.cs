@@ -28,7 +28,7 @@ namespace ObmeRix.Example
 
 			// The scenes of the build, as the engine would load them from the scene files.
 			SceneManager.RegisterScene(SplashScene.SCENE_NAME, BuildSplashScene);
-			SceneManager.RegisterScene(GameTitleScene.SCENE_NAME, BuildTitleScene);
+			SceneManager.RegisterScene(GameTitleScene.SCENE_NAME, Menus.BuildTitleScene);
 			SceneManager.RegisterScene(GameMainScene.SCENE_NAME, Stages.BuildGameMainScene);
 
 			// The prefabs the game loads by name and the stage prefabs, before the app's start loads them.
@@ -74,21 +74,6 @@ namespace ObmeRix.Example
 			hud.ObmeRix = logo;
 			evsavo.transform.SetParent(hudObject.transform, false);
 			logo.transform.SetParent(hudObject.transform, false);
-			hudObject.SetActive(true);
-		}
-
-		/// <summary>
-		/// The title scene: its controller and its HUD.
-		/// </summary>
-		private static void BuildTitleScene()
-		{
-			GameObject sceneObject = new GameObject("GameTitleScene");
-			GameTitleScene scene = sceneObject.AddComponent<GameTitleScene>();
-
-			GameObject hudObject = new GameObject("HUDTitleScene");
-			hudObject.SetActive(false);
-			HUDTitleScene hud = hudObject.AddComponent<HUDTitleScene>();
-			hud.Scene = scene;
 			hudObject.SetActive(true);
 		}
 

@@ -13,7 +13,7 @@ using ObmeRix.ProCamera;
 
 namespace ObmeRix.Example
 {
-	public static class Stages
+	public static partial class Stages
 	{
 		private const string FOLDER = "Stages/";
 
@@ -29,6 +29,8 @@ namespace ObmeRix.Example
 
 			RegisterStage(CreateStage(StageNames.Tutorial_Prison, new Vector3(-4f, 0f, 0f)));
 			RegisterStage(CreateStage(StageNames.Tutorial_PrisonWeapon, new Vector3(-6f, 0f, 0f)));
+			RegisterBossStages();
+			MapObjects.Register();
 		}
 
 		/// <summary>
@@ -52,12 +54,14 @@ namespace ObmeRix.Example
 			mainCamera.MyProCamera = mainCameraObject.AddComponent<ProCamera2D>();
 			mainCamera.CameraFollow = mainCameraObject.AddComponent<CameraFollowPro>();
 			cameraManager.MainCamera = mainCamera;
+			Cameras.Complete(cameraManager);
 			cameraManagerObject.SetActive(true);
 
-			new GameObject("HUDCanvas", typeof(HUDCanvas));
+			Hud.Build();
 
 			new GameObject("Managers", typeof(CharacterManager), typeof(VitalManager), typeof(XFloatyTextManager),
 				typeof(JoystickVibrate));
+			BuildTimeManager();
 			GameObject input = new GameObject("InputSystem");
 			input.SetActive(false);
 			input.AddComponent<InputSystem>();
@@ -65,6 +69,8 @@ namespace ObmeRix.Example
 			keyboard.transform.SetParent(input.transform, false);
 			keyboard.AddComponent<InputKeyboard>();
 			input.SetActive(true);
+			Menus.BuildGameMainDialogs();
+			MapObjects.BuildGameMainScene();
 		}
 
 		private static void RegisterStage(GameObject prefab)

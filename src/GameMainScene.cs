@@ -48,8 +48,10 @@ namespace ObmeRix
 		private void StartCurrentStage()
 		{
 			// The doors, teleporters and ports lock the player's input before they ask for the
-			// move and leave it locked; the new stage starts with it free.
+			// move and leave it locked; the new stage starts with it free. A stage that ended made
+			// the player invulnerable for the rest of it; the new stage starts with that off.
 			GameOption.ClearCharacterInput();
+			GameOption.SetPlayerInvulnerability(false);
 
 			int stageTID = GameApp.data.stage.CurrentStageTID;
 			StageAsset stageAsset = AssetManager.GetStageAsset(stageTID);

@@ -1,6 +1,6 @@
 // Small working replacement for NodeCanvas's behaviour trees (NodeCanvas.BehaviourTrees: BehaviourTree,
-// BehaviourTreeOwner, and the nodes Sequencer, Selector, ActionNode, ConditionNode). Tree graphs are editor assets and
-// are not read: a tree is put together in code from the project's own tasks, for example
+// BehaviourTreeOwner, and the nodes Sequencer, Selector, ActionNode, ConditionNode; a composite may be dynamic). Tree
+// graphs are editor assets and are not read: a tree is put together in code from the project's own tasks, for example
 //     owner.behaviour = new BehaviourTree(new Selector(
 //         new Sequencer(new ConditionNode(new CheckTargetAlive()), new ActionNode(new ActionAttackToTarget())),
 //         new ActionNode(new ActionPatrol())));
@@ -37,6 +37,12 @@ namespace NodeCanvas.BehaviourTrees
 		public readonly List<BTNode> children = new List<BTNode>();
 		protected int m_current;
 
+		/// <summary>
+		/// Checks the children before the one left running again on every tick: when one of them no longer lets the
+		/// run go on, the running child is interrupted (an action that never ends is left this way).
+		/// </summary>
+		public bool dynamic;
+
 		protected BTComposite(BTNode[] children)
 		{
 			this.children.AddRange(children);
@@ -64,9 +70,19 @@ namespace NodeCanvas.BehaviourTrees
 		/// <summary>Runs the children from the one left running: stops at the first that returns stopOn.</summary>
 		protected Status Run(Component runner, Status stopOn, Status whenAllPass)
 		{
+			int running = m_current;
+			if (dynamic)
+			{
+				m_current = 0;
+			}
 			for (; m_current < children.Count; m_current++)
 			{
 				Status childStatus = children[m_current].Tick(runner);
+				if (m_current < running && childStatus != whenAllPass)
+				{
+					children[running].Reset();
+					running = 0;
+				}
 				if (childStatus == Status.Running)
 				{
 					return Status.Running;
@@ -96,7 +112,9 @@ namespace NodeCanvas.BehaviourTrees
 
 		internal override BTNode Clone()
 		{
-			return new Sequencer(CloneChildren());
+			Sequencer copy = new Sequencer(CloneChildren());
+			copy.dynamic = dynamic;
+			return copy;
 		}
 	}
 
@@ -114,7 +132,9 @@ namespace NodeCanvas.BehaviourTrees
 
 		internal override BTNode Clone()
 		{
-			return new Selector(CloneChildren());
+			Selector copy = new Selector(CloneChildren());
+			copy.dynamic = dynamic;
+			return copy;
 		}
 	}
 

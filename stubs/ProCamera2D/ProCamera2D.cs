@@ -42,6 +42,9 @@ namespace Com.LuisPedroFonseca.ProCamera2D
 
 		private bool m_hasZoomTarget;
 		private float m_zoomTarget;
+		// The camera size as last set from outside the zoom, and the size the zoom wrote last (NaN before).
+		private float m_baseSize;
+		private float m_zoomWritten = float.NaN;
 		private float m_zoomSmoothness;
 		private float m_zoomVelocity;
 
@@ -116,7 +119,7 @@ namespace Com.LuisPedroFonseca.ProCamera2D
 
 		/// <summary>
 		/// Sets the size the zoom triggers start from: newSize is the screen size in world units, or zero for the
-		/// camera's current size.
+		/// camera's size as last set from outside the zoom (so a zoom trigger of 1 brings the camera back to it).
 		/// </summary>
 		public void ResetStartSize(Vector2 newSize)
 		{
@@ -126,8 +129,17 @@ namespace Com.LuisPedroFonseca.ProCamera2D
 			}
 			else if (m_camera != null)
 			{
-				m_startSize = m_camera.orthographicSize;
+				m_startSize = BaseSize();
 			}
+		}
+
+		private float BaseSize()
+		{
+			if (m_camera.orthographicSize != m_zoomWritten)
+			{
+				m_baseSize = m_camera.orthographicSize;
+			}
+			return m_baseSize;
 		}
 
 		/// <summary>Moves the camera size toward size, smoothed over smoothness seconds.</summary>
@@ -184,6 +196,7 @@ namespace Com.LuisPedroFonseca.ProCamera2D
 
 			if (m_hasZoomTarget && m_camera != null)
 			{
+				BaseSize();
 				float size = m_zoomSmoothness > 0f
 					? Mathf.SmoothDamp(m_camera.orthographicSize, m_zoomTarget, ref m_zoomVelocity, m_zoomSmoothness)
 					: m_zoomTarget;
@@ -193,6 +206,7 @@ namespace Com.LuisPedroFonseca.ProCamera2D
 					m_hasZoomTarget = false;
 				}
 				m_camera.orthographicSize = size;
+				m_zoomWritten = size;
 			}
 
 			Vector2 screen = ScreenSizeInWorld();

@@ -1,5 +1,5 @@
 // The small battle place of the play and monster tests, built the way a scene would have it: a floor on the
-// Collision layer, the managers (the camera's without cameras) and the keyboard input of a battle scene, the player
+// Collision layer, the managers (the camera's without cameras), the HUD and the keyboard input of a battle scene, the player
 // spawner (started as the stage starts it) and a RedHairRat spawner a few steps to the right, facing left. Start()
 // starts the game as the program starts it (the host's prefabs registered, then DefaultGameApp.Create) and loads it.
 using ObmeRix.Example;
@@ -40,7 +40,7 @@ namespace ObmeRix.Tests
 			ground.AddComponent<BoxCollider2D>().size = new Vector2(60f, 1f);
 
 			new GameObject("Managers", typeof(CharacterManager), typeof(VitalManager), typeof(XFloatyTextManager),
-				typeof(JoystickVibrate), typeof(XCameraManager), typeof(XTimeManager));
+				typeof(JoystickVibrate), typeof(XCameraManager), typeof(XTimeManager), typeof(SensorManager));
 			GameObject input = new GameObject("InputSystem");
 			input.SetActive(false);
 			input.AddComponent<InputSystem>();
@@ -48,6 +48,7 @@ namespace ObmeRix.Tests
 			keyboard.transform.SetParent(input.transform, false);
 			keyboard.AddComponent<InputKeyboard>();
 			input.SetActive(true);
+			Hud.BuildBattle();
 
 			GameObject monsterSpawner = new GameObject("MonsterSpawner");
 			monsterSpawner.SetActive(false);

@@ -3,6 +3,7 @@
 using System;
 using System.IO;
 using ObmeRix.Example;
+using ObmeRix.UI;
 using UnityEngine;
 
 namespace ObmeRix.Tests
@@ -28,9 +29,16 @@ namespace ObmeRix.Tests
 			Environment.SetEnvironmentVariable("OBMERIX_DATA_PATH", DataPath);
 		}
 
+		/// <summary>
+		/// Besides the engine, the game's own static state that outlives a scene is put back: a stage that ended leaves
+		/// the player invulnerable, doors and dialogs leave the character input locked and a dialog marked open.
+		/// </summary>
 		public virtual void Dispose()
 		{
 			EngineLoop.Reset();
+			GameOption.SetPlayerInvulnerability(false);
+			GameOption.ClearCharacterInput();
+			DialogManager.OpenedDialog = null;
 			Environment.SetEnvironmentVariable("OBMERIX_DATA_PATH", null);
 			if (Directory.Exists(DataPath))
 			{
