@@ -31,7 +31,7 @@ using UnityEngine.UI;
 
 namespace ObmeRix.Example
 {
-	public static class MapObjects
+	public static partial class MapObjects
 	{
 		private const string PREFAB_FOLDER = "Prefabs/";
 		private const string STAGE_FOLDER = "Stages/";
@@ -70,6 +70,8 @@ namespace ObmeRix.Example
 			Register(STAGE_FOLDER, CreateBattleStage(StageNames.Stage_01_01, true));
 			Register(STAGE_FOLDER, CreateBattleStage(StageNames.Stage_01_02, false));
 			Register(STAGE_FOLDER, CreateHankRoom());
+			Register(STAGE_FOLDER, CreateArmory());
+			RegisterShops();
 		}
 
 		/// <summary>
@@ -87,6 +89,7 @@ namespace ObmeRix.Example
 				sensorObject.AddComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Kinematic;
 				character.mapTriggerSensor = sensorObject.AddComponent<PlayerMapObjectSensor>();
 				character.mapTriggerSensor.Owner = (PlayerCharacter)character;
+				SetupPlayer((PlayerCharacter)character);
 			}
 			else if (character is MonsterCharacter)
 			{
@@ -119,6 +122,7 @@ namespace ObmeRix.Example
 			talkBox.InputIcon.CommandNameString = CommandNames.Submit.ToString();
 			talkBox.TypingText.InputIcon = talkBox.InputIcon;
 			talkBoxObject.SetActive(true);
+			BuildTradeDialog();
 		}
 
 		private static void Register(string folder, GameObject prefab)

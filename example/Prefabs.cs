@@ -86,6 +86,7 @@ namespace ObmeRix.Example
 			attackArea.AddComponent<BoxCollider2D>().isTrigger = true;
 			RegisterPrefab(attackArea);
 			Abilities.Register();
+			RegisterCombat();
 		}
 
 		private static void RegisterPrefab(GameObject prefab)
@@ -136,6 +137,7 @@ namespace ObmeRix.Example
 			weapon.DashAttack = CreateAttackAreas(weapon, dashAttack);
 			weapon.DiveAttack = CreateAttackAreas(weapon, diveAttack);
 			Abilities.SetupPlayer(character, weapon);
+			SetupCombat(character);
 			return root;
 		}
 
@@ -170,6 +172,7 @@ namespace ObmeRix.Example
 			}
 
 			SetupMonsterAI(character);
+			SetupMonsterCombat(character);
 			return root;
 		}
 

@@ -27,8 +27,8 @@ namespace ObmeRix.Example
 				return;
 			}
 
-			RegisterStage(CreateStage(StageNames.Tutorial_Prison, new Vector3(-4f, 0f, 0f)));
-			RegisterStage(CreateStage(StageNames.Tutorial_PrisonWeapon, new Vector3(-6f, 0f, 0f)));
+			RegisterStage(Tutorial.BuildPrison(CreateStage(StageNames.Tutorial_Prison, new Vector3(-4f, 0f, 0f))));
+			RegisterStage(Tutorial.BuildPrisonWeapon(CreateStage(StageNames.Tutorial_PrisonWeapon, new Vector3(-6f, 0f, 0f))));
 			RegisterBossStages();
 			MapObjects.Register();
 		}

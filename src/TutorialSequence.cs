@@ -82,6 +82,7 @@ namespace ObmeRix
                 // Only tutorials still incomplete here listen for the completion event, so already
                 // completed ones never get the end callback.
                 this.m_isRegistered = true;
+                GlobalEvent<TutorialNames>.Register(GlobalEventType.TUTORIAL_COMPLETED, OnTutorialCompleted);
             }
             else
             {

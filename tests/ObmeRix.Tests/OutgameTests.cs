@@ -1,0 +1,145 @@
+// Outgame tests, on the host's Armory stage started in the GameMain scene as the game starts a saved stage, with the
+// player moved by the keyboard: an armory locker equips its weapon and swaps the player for one holding it; Hank offers
+// the weapon's first enhance, bought at his price; the doctor opens the difficulty dialog, as often as
+// asked; the armory port moves on to the first in-game stage;
+// UncleMax's cooking buffs, kept in the save, are given to the player again when it spawns.
+using System;
+using ObmeRix.Example;
+using ObmeRix.UI;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+using Object = UnityEngine.Object;
+
+namespace ObmeRix.Tests
+{
+	public class OutgameTests : EngineTest
+	{
+		[Fact]
+		public void ArmoryLockerEquipsItsWeaponAndSwapsPlayer()
+		{
+			StartArmory(null);
+			PlayerCharacter before = CharacterManager.playerCharacter;
+			Assert.Equal(WeaponNames.Blade, GameApp.data.weapon.CurrentWeaponName);
+
+			WalkRightTo(-4f);
+			Press(CommandNames.Interaction);
+			BattleScene.Frames(60);
+			Assert.Equal(WeaponNames.Chainsaw, GameApp.data.weapon.CurrentWeaponName);
+			Assert.NotSame(before, CharacterManager.playerCharacter);
+			Assert.Equal(WeaponNames.Chainsaw, CharacterManager.playerCharacter.weaponSystem.WeaponName);
+		}
+
+		[Fact]
+		public void HankSellsFirstEnhanceAtHisPrice()
+		{
+			StartArmory(() =>
+			{
+				GameApp.data.tutorial.Complete(TutorialNames.EnterChapter1);
+				GameApp.data.affinity.Add(NpcNames.Hank, 1);
+				GameApp.data.weapon.SetWeaponExceptChangeScene(WeaponNames.Chainsaw);
+				GameApp.data.currency.Add(CurrencyNames.Chip, 10);
+			});
+
+			WalkRightTo(0.8f);
+			Press(CommandNames.Interaction);
+			Assert.Equal(DialogNames.StartWeaponEnhance, DialogManager.OpenedDialog.DialogName);
+			Press(CommandNames.Submit);
+			BattleScene.Frames(60);
+
+			Assert.Null(DialogManager.OpenedDialog);
+			Assert.Equal(1, GameApp.data.enhance.GetCount(WeaponNames.Chainsaw));
+			Assert.Equal(6, GameApp.data.currency.Get(CurrencyNames.Chip));
+			Assert.True(Object.FindObjectOfType<HankInArmory>().IsOperated, "the offer is made once");
+		}
+
+		[Fact]
+		public void DoctorOpensDifficultyDialogAgainOnceClosed()
+		{
+			StartArmory(null);
+			DoctorInArmory doctor = Object.FindObjectOfType<DoctorInArmory>();
+			WalkRightTo(3f);
+			for (int i = 0; i < 2; i++)
+			{
+				Press(CommandNames.Interaction);
+				Assert.Equal(DialogNames.Difficulty, DialogManager.OpenedDialog.DialogName);
+				Press(CommandNames.Cancel);
+				BattleScene.Frames(30);
+				Assert.Null(DialogManager.OpenedDialog);
+				Assert.False(doctor.IsOperated);
+			}
+			Assert.True(GameApp.data.tutorial.IsComplete(TutorialNames.OpenDialogDifficulty));
+		}
+
+		[Fact]
+		public void ArmoryPortMovesToFirstStage()
+		{
+			StartArmory(null);
+			WalkRightTo(5f);
+			Press(CommandNames.Interaction);
+			Assert.True(GameOption.IsLockCharacterInput);
+			BattleScene.Frames(150);
+			Assert.Equal(StageNames.Stage_01_01, GameApp.data.stage.CurrentStageName);
+			Assert.Equal(StageNames.Armory, GameApp.data.stage.PrevStageName);
+		}
+
+		[Fact]
+		public void CookingGivesItsBuffAgainOnSpawnAndLevelsUpWhenBoughtTwice()
+		{
+			int buffTID = (int)BuffNames.Cooking_1_MoveSpeed;
+			StartArmory(() => GameApp.data.cooking.Add(buffTID));
+			BuffSystem buffs = CharacterManager.playerCharacter.buffSystem;
+			Assert.Equal(1, buffs.Find(buffTID).Level);
+
+			GameApp.data.cooking.Add(buffTID);
+			Assert.Equal(2, buffs.Find(buffTID).Level);
+		}
+
+		/// <summary>
+		/// The game started as the program starts it, then the GameMain scene with the armory as the saved stage.
+		/// </summary>
+		private static void StartArmory(Action setup)
+		{
+			Prefabs.Register();
+			Stages.Register();
+			SceneManager.RegisterScene(SplashScene.SCENE_NAME, () => { });
+			SceneManager.RegisterScene(GameMainScene.SCENE_NAME, Stages.BuildGameMainScene);
+			DefaultGameApp.Create();
+			BattleScene.Frames(5);
+
+			GameApp.data.stage.CurrentStageTID = (int)StageNames.Armory;
+			if (setup != null)
+			{
+				setup();
+			}
+			SceneManager.LoadScene(GameMainScene.SCENE_NAME);
+			BattleScene.Frames(120);
+		}
+
+		private static void WalkRightTo(float x)
+		{
+			KeyCode right = KeyOf(CommandNames.DirectionRight);
+			Input.SetKey(right, true);
+			for (int i = 0; i < 600 && CharacterManager.playerCharacter.position.x < x; i++)
+			{
+				EngineLoop.Frame();
+			}
+			Input.SetKey(right, false);
+			BattleScene.Frames(10);
+		}
+
+		private static void Press(CommandNames command)
+		{
+			KeyCode key = KeyOf(command);
+			Input.SetKey(key, true);
+			BattleScene.Frames(2);
+			Input.SetKey(key, false);
+			BattleScene.Frames(2);
+		}
+
+		private static KeyCode KeyOf(CommandNames command)
+		{
+			return (KeyCode)GameApp.data.input.GetInputDeviceControl(InputDevices.KeyBoard)[command].Key;
+		}
+	}
+}

@@ -1,0 +1,138 @@
+// Tutorial tests, on the first stage of a new save (Tutorial_Prison) started in the GameMain scene: the step
+// MeetDoctorInPrison is prepared, the player walks to the doctor, whose talk opens; the talk closed marks the tutorial
+// complete in the save, and its end brings out the next step; the tutorial's buff keeps the player from attacking until
+// that tutorial is complete; the next step's manual point shows the dash's card while the player stands at it; and
+// the next stage keeps the bottom HUD hidden while its tutorial is not done.
+using ObmeRix.Data;
+using ObmeRix.Example;
+using ObmeRix.UI;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+using Object = UnityEngine.Object;
+
+namespace ObmeRix.Tests
+{
+	public class TutorialTests : EngineTest
+	{
+		[Fact]
+		public void DoctorTalkCompletesTutorialAndBringsOutNextStep()
+		{
+			StartPrison(false);
+			TutorialSequence step = FindSequence(TutorialNames.MeetDoctorInPrison);
+			GameObject doctor = step.GetComponentInChildren<NPCTrigger>(true).gameObject;
+			Assert.True(doctor.activeSelf, "the step is prepared");
+			Assert.False(UITalkBox.Instance.IsOpened);
+
+			Walk(CommandNames.DirectionLeft, () => UITalkBox.Instance.IsOpened);
+			Assert.True(UITalkBox.Instance.IsOpened, "the doctor's talk opens");
+			Assert.False(doctor.activeSelf);
+			Assert.False(GameApp.data.tutorial.IsComplete(TutorialNames.MeetDoctorInPrison));
+
+			for (int i = 0; i < 10 && UITalkBox.Instance.IsOpened; i++)
+			{
+				Press(CommandNames.Submit);
+			}
+			Assert.False(UITalkBox.Instance.IsOpened);
+			Assert.True(GameApp.data.tutorial.IsComplete(TutorialNames.MeetDoctorInPrison));
+			Assert.True(FindSequence(TutorialNames.ShowManualDash).gameObject.activeInHierarchy, "the next step comes out");
+		}
+
+		[Fact]
+		public void TutorialBuffBlocksAttackUntilTutorialIsComplete()
+		{
+			StartPrison(false);
+			PlayerCharacter player = CharacterManager.playerCharacter;
+			Assert.True(player.buffSystem.ContainsKey(BuffNames.PlayerIgnoreCommand));
+			Assert.True(player.buffSystem.IsBlocked(BuffState.NormalAttack));
+			Assert.False(player.buffSystem.IsBlocked(BuffState.Move));
+
+			GameApp.data.tutorial.Complete(TutorialNames.MeetDoctorInPrison);
+
+			Assert.False(player.buffSystem.ContainsKey(BuffNames.PlayerIgnoreCommand));
+			Assert.False(player.buffSystem.IsBlocked(BuffState.NormalAttack));
+		}
+
+		[Fact]
+		public void WeaponStageHidesBottomHudUntilMainWeaponIsEquipped()
+		{
+			StartPrison(false);
+			Vector2 shown = HUDCanvas.Instance.BottomHUD.anchoredPosition;
+			GameOption.LockCharacterInput();
+			GlobalEvent.Send(GlobalEventType.COMMAND_MOVE_NEXT_STAGE);
+			BattleScene.Frames(30);
+
+			Assert.Equal(StageNames.Tutorial_PrisonWeapon, GameApp.data.stage.CurrentStageName);
+			Assert.Equal(new Vector2(0f, -400f), HUDCanvas.Instance.BottomHUD.anchoredPosition);
+			Assert.Equal(Vector2.zero, shown);
+		}
+
+		[Fact]
+		public void ManualPointShowsDashCardWhileThePlayerStandsAtIt()
+		{
+			// The doctor met before: the stage starts with the next step out.
+			StartPrison(true);
+			Assert.Null(Object.FindObjectOfType<UITutorialManual>());
+
+			Walk(CommandNames.DirectionLeft, () => Object.FindObjectOfType<UITutorialManual>() != null);
+			UITutorialManual manual = Object.FindObjectOfType<UITutorialManual>();
+			Assert.NotNull(manual);
+			Assert.Equal("Dash", manual.ManualName.GetContent());
+			Assert.Equal(JsonDataManager.FindStringClone("Tutorial_Manual_Dash"), manual.ManualDesc.GetContent());
+
+			Walk(CommandNames.DirectionRight, () => CharacterManager.playerCharacter.position.x > -6f);
+			BattleScene.Frames(200);
+			Assert.False(manual.gameObject.activeInHierarchy, "the card is gone once the player left");
+		}
+
+		/// <summary>
+		/// The game started as the program starts it, then the GameMain scene with the first stage of a new save.
+		/// </summary>
+		private static void StartPrison(bool doctorMet)
+		{
+			Prefabs.Register();
+			Stages.Register();
+			SceneManager.RegisterScene(SplashScene.SCENE_NAME, () => { });
+			SceneManager.RegisterScene(GameMainScene.SCENE_NAME, Stages.BuildGameMainScene);
+			DefaultGameApp.Create();
+			BattleScene.Frames(5);
+			if (doctorMet)
+			{
+				GameApp.data.tutorial.Complete(TutorialNames.MeetDoctorInPrison);
+			}
+			SceneManager.LoadScene(GameMainScene.SCENE_NAME);
+			BattleScene.Frames(120);
+		}
+
+		private static void Walk(CommandNames direction, System.Func<bool> until)
+		{
+			KeyCode key = KeyOf(direction);
+			Input.SetKey(key, true);
+			for (int i = 0; i < 600 && !until(); i++)
+			{
+				EngineLoop.Frame();
+			}
+			Input.SetKey(key, false);
+		}
+
+		private static TutorialSequence FindSequence(TutorialNames tutorialName)
+		{
+			Transform stage = Object.FindObjectOfType<StageSystem>().transform;
+			return stage.Find(tutorialName.ToString()).GetComponent<TutorialSequence>();
+		}
+
+		private static void Press(CommandNames command)
+		{
+			KeyCode key = KeyOf(command);
+			Input.SetKey(key, true);
+			BattleScene.Frames(2);
+			Input.SetKey(key, false);
+			BattleScene.Frames(2);
+		}
+
+		private static KeyCode KeyOf(CommandNames command)
+		{
+			return (KeyCode)GameApp.data.input.GetInputDeviceControl(InputDevices.KeyBoard)[command].Key;
+		}
+	}
+}
