@@ -1,6 +1,7 @@
 // The host's stand-in for the animator controller and its clips (Unity editor assets) of the animators that Prefabs
 // builds: the Animator stand-in changes state only through Play and plays no clips. Put beside an Animator, this
-// component does at run time what the controller and the clips would do, and no more:
+// component does in the animator's update (OnAnimatorMove, which the Animator stand-in sends after it has switched to
+// the states played since its last update) what the controller and the clips would do, and no more:
 // - the controller's entry: a layer that has played nothing yet enters DefaultState;
 // - the controller's exit transitions: a state that does not loop, once played to its end, goes on to ExitState;
 // - the clips' animation events: when a state's time passes the time of an event in its clip, the event's function
@@ -70,9 +71,9 @@ namespace ObmeRix.Example
 			m_animator = GetComponent<Animator>();
 		}
 
-		private void Update()
+		private void OnAnimatorMove()
 		{
-			if (m_animator == null || !m_animator.isActiveAndEnabled)
+			if (m_animator == null)
 			{
 				return;
 			}
@@ -102,6 +103,12 @@ namespace ObmeRix.Example
 				time = Mathf.Min(time, 1f);
 			}
 
+			// The exit first: a state that an event plays comes later and wins.
+			if (!info.loop && info.normalizedTime >= 1f && !string.IsNullOrEmpty(ExitState) && !info.IsName(ExitState))
+			{
+				m_animator.Play(ExitState);
+			}
+
 			for (int i = 0; i < Events.Count; i++)
 			{
 				ClipEvent clipEvent = Events[i];
@@ -117,17 +124,7 @@ namespace ObmeRix.Example
 				if (passed)
 				{
 					Fire(clipEvent);
-					if (m_animator.GetCurrentAnimatorStateInfo(0).shortNameHash != m_stateHash)
-					{
-						// The event played another state.
-						return;
-					}
 				}
-			}
-
-			if (!info.loop && info.normalizedTime >= 1f && !string.IsNullOrEmpty(ExitState) && !info.IsName(ExitState))
-			{
-				m_animator.Play(ExitState);
 			}
 		}
 

@@ -82,12 +82,12 @@ namespace ObmeRix.Example
 			boss.attackSystem = root.AddComponent<MonsterCharacterAttackSystem>();
 			SetupCharacter(boss, CharacterNames.Ratmotan, BossBoxSize, BossBoxOffset, GameLayer.Player);
 
-			// The controller's transitions come ahead of the clip player's exit to Idle.
+			// The controller's transitions come after the clip player's exit to Idle, so the state they play wins.
 			GameObject body = CreateBody(root);
 			boss.characterAnimator = body.AddComponent<BossCharacterAnimator>();
 			boss.characterRenderer = body.AddComponent<BossCharacterRenderer>();
-			body.AddComponent<BossAnimatorTransitions>();
 			SetupAnimator(body, boss.characterAnimator);
+			body.AddComponent<BossAnimatorTransitions>();
 			body.GetComponent<Animator>().AddState("BattleReady", 1f, true);
 			body.GetComponent<AnimatorClipPlayer>().AddEvent("Attack", 0.3f, "CallAnimationEvent",
 				(int)AnimationEventTypes.Attack);
@@ -237,7 +237,7 @@ namespace ObmeRix.Example
 	}
 
 	/// <summary>
-	/// The boss animator controller's own transitions, beside the AnimatorClipPlayer and ahead of it: the spawn clip
+	/// The boss animator controller's own transitions, beside the AnimatorClipPlayer and after it: the spawn clip
 	/// ends in BattleReady, a loop held until the IsBattleReady parameter is set, which leaves it for Idle.
 	/// </summary>
 	public class BossAnimatorTransitions : MonoBehaviour
@@ -249,7 +249,7 @@ namespace ObmeRix.Example
 			m_animator = GetComponent<Animator>();
 		}
 
-		private void Update()
+		private void OnAnimatorMove()
 		{
 			AnimatorStateInfo info = m_animator.GetCurrentAnimatorStateInfo(0);
 			if (info.IsName("Spawn") && info.normalizedTime >= 1f)

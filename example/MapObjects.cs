@@ -504,7 +504,7 @@ namespace ObmeRix.Example
 			}
 		}
 
-		private void Update()
+		private void OnAnimatorMove()
 		{
 			foreach (Transition transition in Transitions)
 			{

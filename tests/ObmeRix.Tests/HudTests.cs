@@ -106,7 +106,7 @@ namespace ObmeRix.Tests
 			// BladeSkill cools down for 3 s.
 			Assert.True(cooldown.SliderProgress.value > 0.5f, "the skill button shows its cooldown");
 			Assert.Equal("3", cooldown.LastTimeText.GetContent());
-			BattleScene.Frames(150);
+			BattleScene.Frames(151);
 			Assert.Equal(0f, cooldown.SliderProgress.value);
 			Assert.Equal(string.Empty, cooldown.LastTimeText.GetContent());
 		}

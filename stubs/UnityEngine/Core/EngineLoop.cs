@@ -1,7 +1,7 @@
 // Stand-in for Unity's player loop (UnityEngine): the host calls EngineLoop.Frame() once per frame. A frame advances Time
 // by FrameDelta, runs the fixed steps that fit (FixedUpdate, Physics2D.Simulate, WaitForFixedUpdate coroutines), Start
-// for new behaviours, Update, coroutines, LateUpdate, WaitForEndOfFrame coroutines, then the deferred Destroys and a
-// pending scene load. It also keeps the scene's objects and sends the lifecycle messages.
+// for new behaviours, Update, coroutines, the animators' update, LateUpdate, WaitForEndOfFrame coroutines, then the
+// deferred Destroys and a pending scene load. It also keeps the scene's objects and sends the lifecycle messages.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -74,6 +74,7 @@ namespace UnityEngine
 				CallStarts();
 				CallFrameMessage(m => m.Update);
 				Coroutine.RunPhase(Coroutine.Phase.Update);
+				Animator.UpdateAnimators();
 				CallFrameMessage(m => m.LateUpdate);
 				Coroutine.RunPhase(Coroutine.Phase.EndOfFrame);
 

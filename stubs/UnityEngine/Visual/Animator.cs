@@ -1,6 +1,10 @@
 // Plain stand-in for Unity's Animator (UnityEngine): keeps declared parameters and their values, the
 // state last played and its normalized time (advancing with scaled time times speed). There is no
 // controller graph: states change only through Play, and triggers stay set until ResetTrigger.
+// As in Unity, Play only asks for the state: the switch, with the behaviours' OnStateExit and
+// OnStateEnter, happens in the animators' update that EngineLoop runs each frame after Update and
+// the coroutines, before LateUpdate. That update then sends OnAnimatorMove to the GameObject (where
+// the host plays what the controller and its clips would do) and carries out what it played.
 // Host-facing additions (not in Unity): AddParameter, AddState and AddStateMachineBehaviour.
 using System;
 using System.Collections.Generic;
@@ -132,7 +136,12 @@ namespace UnityEngine
 			public float length = kDefaultStateLength;
 			public bool loop;
 			public float normalizedTime;
+			// Asked for by Play, carried out by the animator's update.
+			public string pendingName;
+			public float pendingTime;
 		}
+
+		private static readonly List<Animator> s_Enabled = new List<Animator>();
 
 		// Declarations (copied by Instantiate, like the controller a prefab points at).
 		private List<AnimatorControllerParameter> m_Parameters = new List<AnimatorControllerParameter>();
@@ -202,7 +211,7 @@ namespace UnityEngine
 		}
 
 		/// <summary>
-		/// Adds a behaviour that Play calls on state exit and enter.
+		/// Adds a behaviour that gets the state exits and enters.
 		/// </summary>
 		public void AddStateMachineBehaviour(StateMachineBehaviour behaviour)
 		{
@@ -413,41 +422,14 @@ namespace UnityEngine
 		}
 
 		/// <summary>
-		/// Switches the layer (-1: the base layer) to the state, starting at normalizedTime (or at
-		/// 0 when it is not given). Behaviours get OnStateExit for the old state, then OnStateEnter.
+		/// Asks for the state on the layer (-1: the base layer), starting at normalizedTime (or at 0
+		/// when it is not given); the animator's update switches to it. The last call before the update wins.
 		/// </summary>
 		public void Play(string stateName, int layer, float normalizedTime)
 		{
-			int shortHash = StringToHash(stateName);
-			StateDefinition definition = m_States.Find(s => s.name == stateName);
-
-			Advance();
-			int layerIndex = layer < 0 ? 0 : layer;
-			LayerState state = GetLayer(layerIndex);
-			bool hadState = state.playing;
-			AnimatorStateInfo oldInfo = MakeInfo(state);
-
-			state.playing = true;
-			state.name = stateName;
-			state.shortNameHash = shortHash;
-			state.fullPathHash = StringToHash(kBaseLayerName + "." + stateName);
-			state.length = definition != null ? definition.length : kDefaultStateLength;
-			state.loop = definition != null && definition.loop;
-			state.normalizedTime = float.IsNegativeInfinity(normalizedTime) ? 0f : normalizedTime;
-
-			StateMachineBehaviour[] behaviours = m_Behaviours.ToArray();
-			if (hadState)
-			{
-				for (int i = 0; i < behaviours.Length; ++i)
-				{
-					behaviours[i].OnStateExit(this, oldInfo, layerIndex);
-				}
-			}
-			AnimatorStateInfo newInfo = MakeInfo(state);
-			for (int i = 0; i < behaviours.Length; ++i)
-			{
-				behaviours[i].OnStateEnter(this, newInfo, layerIndex);
-			}
+			LayerState state = GetLayer(layer < 0 ? 0 : layer);
+			state.pendingName = stateName;
+			state.pendingTime = normalizedTime;
 		}
 
 		public void Play(int stateNameHash)
@@ -472,12 +454,83 @@ namespace UnityEngine
 		}
 
 		/// <summary>
-		/// The state last played on the layer (an empty state before any Play).
+		/// The state the layer is in (an empty state before the first switch).
 		/// </summary>
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
 		{
 			Advance();
 			return MakeInfo(GetLayer(layerIndex));
+		}
+
+		private void OnEnable()
+		{
+			s_Enabled.Add(this);
+		}
+
+		private void OnDisable()
+		{
+			s_Enabled.Remove(this);
+		}
+
+		/// <summary>
+		/// The animators' part of the frame (EngineLoop calls it after Update and the coroutines).
+		/// </summary>
+		internal static void UpdateAnimators()
+		{
+			foreach (Animator animator in s_Enabled.ToArray())
+			{
+				if (animator.isActiveAndEnabled)
+				{
+					animator.SwitchStates();
+					animator.gameObject.SendMessage("OnAnimatorMove", null, SendMessageOptions.DontRequireReceiver);
+					animator.SwitchStates();
+				}
+			}
+		}
+
+		/// <summary>
+		/// Switches each layer to the state Play asked for. Behaviours get OnStateExit for the old
+		/// state, then OnStateEnter.
+		/// </summary>
+		private void SwitchStates()
+		{
+			Advance();
+			foreach (KeyValuePair<int, LayerState> layer in new List<KeyValuePair<int, LayerState>>(m_Layers))
+			{
+				LayerState state = layer.Value;
+				if (state.pendingName == null)
+				{
+					continue;
+				}
+				string stateName = state.pendingName;
+				float normalizedTime = state.pendingTime;
+				state.pendingName = null;
+				StateDefinition definition = m_States.Find(s => s.name == stateName);
+				bool hadState = state.playing;
+				AnimatorStateInfo oldInfo = MakeInfo(state);
+
+				state.playing = true;
+				state.name = stateName;
+				state.shortNameHash = StringToHash(stateName);
+				state.fullPathHash = StringToHash(kBaseLayerName + "." + stateName);
+				state.length = definition != null ? definition.length : kDefaultStateLength;
+				state.loop = definition != null && definition.loop;
+				state.normalizedTime = float.IsNegativeInfinity(normalizedTime) ? 0f : normalizedTime;
+
+				StateMachineBehaviour[] behaviours = m_Behaviours.ToArray();
+				if (hadState)
+				{
+					for (int i = 0; i < behaviours.Length; ++i)
+					{
+						behaviours[i].OnStateExit(this, oldInfo, layer.Key);
+					}
+				}
+				AnimatorStateInfo newInfo = MakeInfo(state);
+				for (int i = 0; i < behaviours.Length; ++i)
+				{
+					behaviours[i].OnStateEnter(this, newInfo, layer.Key);
+				}
+			}
 		}
 
 		private LayerState GetLayer(int layerIndex)
