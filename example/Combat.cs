@@ -85,24 +85,9 @@ namespace ObmeRix.Example
 		/// </summary>
 		private static BehaviourTree CreateAirMonsterTree()
 		{
-			BTNode attack = new Sequencer(
-				new ConditionNode(new CheckTargetInAttackableArea()),
-				new Selector(
-					new Sequencer(new ConditionNode(new CheckForAttackCooldown()), new ActionNode(new ActionResetCommand())),
-					new ActionNode(new ActionAttackToTarget())));
-			BTNode chase = new Sequencer(
+			BTNode target = CreateTargetBranch(new Sequencer(
 				new ConditionNode(new CheckChaseAir()),
-				new ActionNode(new ActionChaseAir()));
-			BTNode face = new Sequencer(
-				new ActionNode(new ActionResetCommand()),
-				new Selector(new ConditionNode(new CheckFaceTarget()), new ActionNode(new ActionExecuteFaceTarget())));
-			BTNode target = new Sequencer(
-				new ConditionNode(new CheckOwnerAlive()),
-				new ConditionNode(new CheckDetectEnabled()),
-				new ConditionNode(new CheckOwnerSetTarget()),
-				new Selector(
-					new Sequencer(new ConditionNode(new CheckTargetAlive()), new Selector(attack, chase, face)),
-					new ActionNode(new ActionResetTarget())));
+				new ActionNode(new ActionChaseAir())));
 
 			BehaviourTree tree = new BehaviourTree(new Selector(target, new ActionNode(new ActionResetCommand())));
 			tree.name = "AirMonster";

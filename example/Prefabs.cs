@@ -209,24 +209,9 @@ namespace ObmeRix.Example
 		/// </summary>
 		private static BehaviourTree CreateGroundMonsterTree()
 		{
-			BTNode attack = new Sequencer(
-				new ConditionNode(new CheckTargetInAttackableArea()),
-				new Selector(
-					new Sequencer(new ConditionNode(new CheckForAttackCooldown()), new ActionNode(new ActionResetCommand())),
-					new ActionNode(new ActionAttackToTarget())));
-			BTNode chase = new Sequencer(
+			BTNode target = CreateTargetBranch(new Sequencer(
 				new ConditionNode(new CheckChaseGround()),
-				new ActionNode(new ActionChaseGround()));
-			BTNode face = new Sequencer(
-				new ActionNode(new ActionResetCommand()),
-				new Selector(new ConditionNode(new CheckFaceTarget()), new ActionNode(new ActionExecuteFaceTarget())));
-			BTNode target = new Sequencer(
-				new ConditionNode(new CheckOwnerAlive()),
-				new ConditionNode(new CheckDetectEnabled()),
-				new ConditionNode(new CheckOwnerSetTarget()),
-				new Selector(
-					new Sequencer(new ConditionNode(new CheckTargetAlive()), new Selector(attack, chase, face)),
-					new ActionNode(new ActionResetTarget())));
+				new ActionNode(new ActionChaseGround())));
 
 			BTNode patrol = new Sequencer(
 				new ConditionNode(new CheckOwnerAlive()),
@@ -240,6 +225,29 @@ namespace ObmeRix.Example
 			BehaviourTree tree = new BehaviourTree(new Selector(target, patrol, new ActionNode(new ActionResetCommand())));
 			tree.name = "GroundMonster";
 			return tree;
+		}
+
+		/// <summary>
+		/// The branch of a monster with a target: attack it in reach once the attack has cooled down (standing while it
+		/// cools), else chase it, else stand and face it; a dead target is dropped.
+		/// </summary>
+		private static BTNode CreateTargetBranch(BTNode chase)
+		{
+			BTNode attack = new Sequencer(
+				new ConditionNode(new CheckTargetInAttackableArea()),
+				new Selector(
+					new Sequencer(new ConditionNode(new CheckForAttackCooldown()), new ActionNode(new ActionResetCommand())),
+					new ActionNode(new ActionAttackToTarget())));
+			BTNode face = new Sequencer(
+				new ActionNode(new ActionResetCommand()),
+				new Selector(new ConditionNode(new CheckFaceTarget()), new ActionNode(new ActionExecuteFaceTarget())));
+			return new Sequencer(
+				new ConditionNode(new CheckOwnerAlive()),
+				new ConditionNode(new CheckDetectEnabled()),
+				new ConditionNode(new CheckOwnerSetTarget()),
+				new Selector(
+					new Sequencer(new ConditionNode(new CheckTargetAlive()), new Selector(attack, chase, face)),
+					new ActionNode(new ActionResetTarget())));
 		}
 
 		private static GameObject CreateEntity<T>(string name) where T : Component

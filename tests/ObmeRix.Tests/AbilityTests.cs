@@ -5,6 +5,7 @@
 // through its gear, trait and drone systems.
 using UnityEngine;
 using Xunit;
+using static ObmeRix.Tests.BattleScene;
 
 namespace ObmeRix.Tests
 {
@@ -242,11 +243,6 @@ namespace ObmeRix.Tests
 			{
 				EngineLoop.Frame();
 			}
-		}
-
-		private static KeyCode KeyOf(CommandNames command)
-		{
-			return (KeyCode)GameApp.data.input.GetInputDeviceControl(InputDevices.KeyBoard)[command].Key;
 		}
 	}
 }

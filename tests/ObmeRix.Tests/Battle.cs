@@ -2,6 +2,7 @@
 // it, a floor, the managers, the keyboard input, the player and a RedHairRat) with the rat's behaviour tree stopped as
 // a dead monster's is, so that it stands and hits only when a test sets its attack off.
 using UnityEngine;
+using static ObmeRix.Tests.BattleScene;
 
 namespace ObmeRix.Tests
 {
@@ -48,19 +49,6 @@ namespace ObmeRix.Tests
 		public static void WaitPlayerImmunity()
 		{
 			Seconds(Data.JsonDataManager.FindBuffDataClone(BuffNames.PlayerImmunity).Duration + 0.1f);
-		}
-
-		public static KeyCode KeyOf(CommandNames command)
-		{
-			return (KeyCode)GameApp.data.input.GetInputDeviceControl(InputDevices.KeyBoard)[command].Key;
-		}
-
-		public static void Frames(int count)
-		{
-			for (int i = 0; i < count; i++)
-			{
-				EngineLoop.Frame();
-			}
 		}
 
 		public static void Seconds(float seconds)

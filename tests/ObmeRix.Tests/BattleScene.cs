@@ -32,6 +32,41 @@ namespace ObmeRix.Tests
 			}
 		}
 
+		/// <summary>
+		/// The key the game's keyboard binding gives the command.
+		/// </summary>
+		public static KeyCode KeyOf(CommandNames command)
+		{
+			return (KeyCode)GameApp.data.input.GetInputDeviceControl(InputDevices.KeyBoard)[command].Key;
+		}
+
+		/// <summary>
+		/// Presses and releases the command's key, two frames each.
+		/// </summary>
+		public static void Press(CommandNames command)
+		{
+			KeyCode key = KeyOf(command);
+			Input.SetKey(key, true);
+			Frames(2);
+			Input.SetKey(key, false);
+			Frames(2);
+		}
+
+		/// <summary>
+		/// Holds the right key until the player has walked past x.
+		/// </summary>
+		public static void WalkRightTo(float x)
+		{
+			KeyCode right = KeyOf(CommandNames.DirectionRight);
+			Input.SetKey(right, true);
+			for (int i = 0; i < 600 && CharacterManager.playerCharacter.position.x < x; i++)
+			{
+				EngineLoop.Frame();
+			}
+			Input.SetKey(right, false);
+			Frames(10);
+		}
+
 		private static void Build()
 		{
 			GameObject ground = new GameObject("Ground");

@@ -10,6 +10,7 @@ using ObmeRix.UI;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
+using static ObmeRix.Tests.BattleScene;
 
 namespace ObmeRix.Tests
 {
@@ -294,19 +295,6 @@ namespace ObmeRix.Tests
 		private static float LetterBoxHeight(UICinematicManager cinematics)
 		{
 			return cinematics.LetterBox.LetterBoxs[0].Image.rectTransform.sizeDelta.y;
-		}
-
-		private static KeyCode KeyOf(CommandNames command)
-		{
-			return (KeyCode)GameApp.data.input.GetInputDeviceControl(InputDevices.KeyBoard)[command].Key;
-		}
-
-		private static void Frames(int count)
-		{
-			for (int i = 0; i < count; i++)
-			{
-				EngineLoop.Frame();
-			}
 		}
 	}
 }

@@ -28,7 +28,7 @@ namespace ObmeRix.Tests
 
 			// The hit has given the player the PlayerImmunity buff: a hit within it takes nothing.
 			Assert.True(Battle.Player.buffSystem.ContainsKey(BuffNames.PlayerImmunity));
-			Battle.Frames(2);
+			BattleScene.Frames(2);
 			Battle.MonsterAttacks();
 			Assert.Equal(health - m_damage, vital.CurrentHealth);
 

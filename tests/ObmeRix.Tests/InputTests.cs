@@ -14,18 +14,18 @@ namespace ObmeRix.Tests
 			Battle.Start();
 			PlayerCharacter player = Battle.Player;
 			GameDataInput input = GameApp.data.input;
-			KeyCode jump = Battle.KeyOf(CommandNames.Jump);
-			KeyCode attack = Battle.KeyOf(CommandNames.Attack);
+			KeyCode jump = BattleScene.KeyOf(CommandNames.Jump);
+			KeyCode attack = BattleScene.KeyOf(CommandNames.Attack);
 
 			// The locked keys and commands keep their binding.
 			Assert.False(input.ChangeInputKey(CommandNames.Jump, KeyCode.Escape));
 			Assert.False(input.ChangeInputKey(CommandNames.Submit, attack));
-			Assert.Equal(jump, Battle.KeyOf(CommandNames.Jump));
+			Assert.Equal(jump, BattleScene.KeyOf(CommandNames.Jump));
 
 			// Jump takes the attack key; the attack gets the jump key in exchange.
 			Assert.True(input.ChangeInputKey(CommandNames.Jump, attack));
-			Assert.Equal(attack, Battle.KeyOf(CommandNames.Jump));
-			Assert.Equal(jump, Battle.KeyOf(CommandNames.Attack));
+			Assert.Equal(attack, BattleScene.KeyOf(CommandNames.Jump));
+			Assert.Equal(jump, BattleScene.KeyOf(CommandNames.Attack));
 
 			// The player now jumps on the old attack key.
 			float groundY = player.position.y;

@@ -7,6 +7,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static ObmeRix.Tests.BattleScene;
 
 namespace ObmeRix.Tests
 {
@@ -340,14 +341,6 @@ namespace ObmeRix.Tests
 			EngineLoop.Frame();
 			Input.SetKey(key, false);
 			Frames(20);
-		}
-
-		private static void Frames(int count)
-		{
-			for (int i = 0; i < count; i++)
-			{
-				EngineLoop.Frame();
-			}
 		}
 	}
 }

@@ -3,6 +3,7 @@
 // PlayerCharacterSpawner from its prefab, walks on keyboard input and hits a monster that the game's spawner put there.
 using UnityEngine;
 using Xunit;
+using static ObmeRix.Tests.BattleScene;
 
 namespace ObmeRix.Tests
 {
@@ -41,11 +42,6 @@ namespace ObmeRix.Tests
 			Input.SetKey(attack, false);
 			BattleScene.Frames(30);
 			Assert.True(monster.MyVital.CurrentHealth < health, "the attack hit the monster");
-		}
-
-		private static KeyCode KeyOf(CommandNames command)
-		{
-			return (KeyCode)GameApp.data.input.GetInputDeviceControl(InputDevices.KeyBoard)[command].Key;
 		}
 	}
 }

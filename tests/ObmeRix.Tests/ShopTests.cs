@@ -13,6 +13,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 using Object = UnityEngine.Object;
+using static ObmeRix.Tests.BattleScene;
 
 namespace ObmeRix.Tests
 {
@@ -212,32 +213,6 @@ namespace ObmeRix.Tests
 			SceneManager.LoadScene(GameMainScene.SCENE_NAME);
 			// The player comes in immune for a moment and a half.
 			BattleScene.Frames(120);
-		}
-
-		private static void WalkRightTo(float x)
-		{
-			KeyCode right = KeyOf(CommandNames.DirectionRight);
-			Input.SetKey(right, true);
-			for (int i = 0; i < 600 && CharacterManager.playerCharacter.position.x < x; i++)
-			{
-				EngineLoop.Frame();
-			}
-			Input.SetKey(right, false);
-			BattleScene.Frames(10);
-		}
-
-		private static void Press(CommandNames command)
-		{
-			KeyCode key = KeyOf(command);
-			Input.SetKey(key, true);
-			BattleScene.Frames(2);
-			Input.SetKey(key, false);
-			BattleScene.Frames(2);
-		}
-
-		private static KeyCode KeyOf(CommandNames command)
-		{
-			return (KeyCode)GameApp.data.input.GetInputDeviceControl(InputDevices.KeyBoard)[command].Key;
 		}
 	}
 }

@@ -5,6 +5,7 @@ using ObmeRix.Example;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
+using static ObmeRix.Tests.BattleScene;
 
 namespace ObmeRix.Tests
 {
@@ -70,14 +71,6 @@ namespace ObmeRix.Tests
 			Assert.NotNull(player);
 			Assert.Equal(spawnX, player.position.x, 1);
 			Assert.True(player.collisionController.IsGrounded);
-		}
-
-		private static void Frames(int count)
-		{
-			for (int i = 0; i < count; i++)
-			{
-				EngineLoop.Frame();
-			}
 		}
 	}
 }

@@ -56,16 +56,16 @@ namespace ObmeRix.Tests
 		/// </summary>
 		private static float WalkHalfASecond(PlayerCharacter player)
 		{
-			KeyCode right = Battle.KeyOf(CommandNames.DirectionRight);
+			KeyCode right = BattleScene.KeyOf(CommandNames.DirectionRight);
 			player.position = new Vector3(-8f, player.position.y, 0f);
-			Battle.Frames(10);
+			BattleScene.Frames(10);
 			Input.SetKey(right, true);
 			Battle.Seconds(0.5f);
 			float startX = player.position.x;
 			Battle.Seconds(0.5f);
 			float distance = player.position.x - startX;
 			Input.SetKey(right, false);
-			Battle.Frames(30);
+			BattleScene.Frames(30);
 			return distance;
 		}
 	}

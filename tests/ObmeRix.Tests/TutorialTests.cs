@@ -10,6 +10,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 using Object = UnityEngine.Object;
+using static ObmeRix.Tests.BattleScene;
 
 namespace ObmeRix.Tests
 {
@@ -119,20 +120,6 @@ namespace ObmeRix.Tests
 		{
 			Transform stage = Object.FindObjectOfType<StageSystem>().transform;
 			return stage.Find(tutorialName.ToString()).GetComponent<TutorialSequence>();
-		}
-
-		private static void Press(CommandNames command)
-		{
-			KeyCode key = KeyOf(command);
-			Input.SetKey(key, true);
-			BattleScene.Frames(2);
-			Input.SetKey(key, false);
-			BattleScene.Frames(2);
-		}
-
-		private static KeyCode KeyOf(CommandNames command)
-		{
-			return (KeyCode)GameApp.data.input.GetInputDeviceControl(InputDevices.KeyBoard)[command].Key;
 		}
 	}
 }
