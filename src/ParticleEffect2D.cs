@@ -31,18 +31,6 @@ namespace ObmeRix {
             public bool IsAlive;
         }
 
-        public bool IsPlaying {
-            get {
-                for (int i = 0; i < m_particles.Count; i++) {
-                    if (m_particles[i].IsAlive) {
-                        return true;
-                    }
-                }
-
-                return false;
-            }
-        }
-
         public void SetDirection(bool facingRight) {
             m_facingRight = facingRight;
         }

@@ -71,10 +71,6 @@ namespace ObmeRix {
             get { return m_forceVelocity; }
         }
 
-        public Vector2 DirectionalInput {
-            get { return m_directionalInput; }
-        }
-
         /// <summary>
         /// True while the force velocity applied is steered by the directional input.
         /// </summary>
@@ -84,10 +80,6 @@ namespace ObmeRix {
 
         public bool IsFlying {
             get { return Owner != null && Owner.DataCharacter != null && Owner.DataCharacter.IsFlying; }
-        }
-
-        public float Gravity {
-            get { return m_gravity; }
         }
 
         protected override void OnInit() {

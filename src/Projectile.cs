@@ -95,21 +95,6 @@ namespace ObmeRix
 
         #region Properties
 
-        public ProjectileData Data
-        {
-            get { return m_data; }
-        }
-
-        public Character Owner
-        {
-            get { return m_owner; }
-        }
-
-        public bool FacingRight
-        {
-            get { return m_facingRight; }
-        }
-
         /// <summary>
         /// The unit direction the shot is flying in.
         /// </summary>
@@ -128,26 +113,6 @@ namespace ObmeRix
 
                 return m_direction;
             }
-        }
-
-        public ProjectileMotionTypes MotionType
-        {
-            get { return m_motionType; }
-        }
-
-        public Vital HomingTarget
-        {
-            get { return m_homingTarget; }
-        }
-
-        public XChainProjectile ChainProjectileInfo
-        {
-            get { return m_chainInfo; }
-        }
-
-        public bool IsDespawned
-        {
-            get { return m_isDespawned; }
         }
 
         /// <summary>

@@ -4,9 +4,9 @@ using UnityEngine.Events;
 namespace ObmeRix.Develop
 {
 	/// <summary>
-	/// Base of the developer windows (IMGUI). Switch opens or closes the window; while open,
-	/// every OnGUI pass draws ShowWindow inside a box. The helpers below draw labels, buttons,
-	/// toggles and selection grids at the shared button size.
+	/// Base of the developer windows (IMGUI). While isShow is set, every OnGUI pass draws
+	/// ShowWindow inside a box. The helpers below draw labels, buttons, toggles and selection
+	/// grids at the shared button size.
 	/// </summary>
 	public abstract class XDevelopGUI : XBehaviour
 	{
@@ -38,16 +38,7 @@ namespace ObmeRix.Develop
 		}
 
 		/// <summary>
-		/// Opens the window when closed and closes it when open, then runs OnSwitch.
-		/// </summary>
-		public void Switch()
-		{
-			isShow = !isShow;
-			OnSwitch();
-		}
-
-		/// <summary>
-		/// Runs after every open or close; isShow tells which.
+		/// The windows' hook for being opened or closed (isShow tells which); the base does nothing.
 		/// </summary>
 		protected virtual void OnSwitch()
 		{

@@ -4,12 +4,5 @@ namespace UnityEngine.EventSystems
 {
 	public abstract class UIBehaviour : MonoBehaviour
 	{
-		/// <summary>
-		/// True while the component is enabled and its GameObject is active in the hierarchy.
-		/// </summary>
-		public virtual bool IsActive()
-		{
-			return isActiveAndEnabled;
-		}
 	}
 }

@@ -17,7 +17,6 @@ namespace UnityEngine
 
 	public abstract class PropertyAttribute : Attribute
 	{
-		public int order { get; set; }
 	}
 
 	[AttributeUsage(AttributeTargets.Field, Inherited = true, AllowMultiple = true)]
@@ -75,25 +74,10 @@ namespace UnityEngine
 	public sealed class RequireComponent : Attribute
 	{
 		public Type m_Type0;
-		public Type m_Type1;
-		public Type m_Type2;
 
 		public RequireComponent(Type requiredComponent)
 		{
 			m_Type0 = requiredComponent;
-		}
-
-		public RequireComponent(Type requiredComponent, Type requiredComponent2)
-		{
-			m_Type0 = requiredComponent;
-			m_Type1 = requiredComponent2;
-		}
-
-		public RequireComponent(Type requiredComponent, Type requiredComponent2, Type requiredComponent3)
-		{
-			m_Type0 = requiredComponent;
-			m_Type1 = requiredComponent2;
-			m_Type2 = requiredComponent3;
 		}
 	}
 
@@ -132,17 +116,10 @@ namespace UnityEngine
 	public sealed class AddComponentMenu : Attribute
 	{
 		public string componentMenu { get; private set; }
-		public int componentOrder { get; private set; }
 
 		public AddComponentMenu(string menuName)
 		{
 			componentMenu = menuName;
-		}
-
-		public AddComponentMenu(string menuName, int order)
-		{
-			componentMenu = menuName;
-			componentOrder = order;
 		}
 	}
 
@@ -157,13 +134,8 @@ namespace UnityEngine.Serialization
 	[AttributeUsage(AttributeTargets.Field, AllowMultiple = true, Inherited = false)]
 	public class FormerlySerializedAsAttribute : Attribute
 	{
-		string m_oldName;
-
 		public FormerlySerializedAsAttribute(string oldName)
 		{
-			m_oldName = oldName;
 		}
-
-		public string oldName { get { return m_oldName; } }
 	}
 }

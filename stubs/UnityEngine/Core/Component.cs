@@ -34,12 +34,6 @@ namespace UnityEngine
 			}
 		}
 
-		public string tag
-		{
-			get { return m_GameObject.tag; }
-			set { m_GameObject.tag = value; }
-		}
-
 		// Whether the component itself is switched on (Behaviour.enabled; always true for other components).
 		internal virtual bool IsEnabledSelf
 		{

@@ -30,7 +30,6 @@ namespace UnityEngine
 		static readonly List<Coroutine> s_Running = new List<Coroutine>();
 
 		internal MonoBehaviour m_Owner;
-		IEnumerator m_Root;
 		readonly Stack<IEnumerator> m_Stack = new Stack<IEnumerator>();
 		bool m_Done;
 		bool m_Stopped;
@@ -49,7 +48,6 @@ namespace UnityEngine
 		{
 			Coroutine c = new Coroutine();
 			c.m_Owner = owner;
-			c.m_Root = routine;
 			c.m_Stack.Push(routine);
 			s_Running.Add(c);
 			c.Step();
@@ -63,15 +61,6 @@ namespace UnityEngine
 			m_Stopped = true;
 			if (!m_Stepping)
 				Finish();
-		}
-
-		internal static void StopRoutine(MonoBehaviour owner, IEnumerator routine)
-		{
-			foreach (Coroutine c in s_Running.ToArray())
-			{
-				if (ReferenceEquals(c.m_Owner, owner) && ReferenceEquals(c.m_Root, routine))
-					c.Stop();
-			}
 		}
 
 		internal static void StopAll(MonoBehaviour owner)

@@ -147,15 +147,6 @@ namespace UnityEngine
 				MarkAsset(child.m_GameObject);
 		}
 
-		internal static IEnumerable<GameObject> GameObjects()
-		{
-			foreach (GameObject go in s_GameObjects.ToArray())
-			{
-				if (!go.m_Destroyed)
-					yield return go;
-			}
-		}
-
 		// Objects of that type on active GameObjects of the scene, in creation order.
 		internal static IEnumerable<Object> FindObjects(Type type)
 		{

@@ -44,11 +44,6 @@ namespace UnityEngine
 			get { return m_Transform; }
 		}
 
-		public GameObject gameObject
-		{
-			get { return this; }
-		}
-
 		public int layer { get; set; }
 
 		public string tag
@@ -109,8 +104,6 @@ namespace UnityEngine
 			foreach (RequireComponent require in componentType.GetCustomAttributes(typeof(RequireComponent), true))
 			{
 				AddRequired(require.m_Type0);
-				AddRequired(require.m_Type1);
-				AddRequired(require.m_Type2);
 			}
 			Component component = (Component)Activator.CreateInstance(componentType, true);
 			if (!ObjectCopier.IsEngineType(componentType))

@@ -1,6 +1,6 @@
-// Stand-in for Unity's Input (UnityEngine): keys, buttons and axes as the host feeds them with Input.SetKey,
-// Input.SetButton and Input.SetAxis. GetKeyDown/GetKeyUp (and the button ones) are true during the frame after the change.
-// No joysticks are attached.
+// Stand-in for Unity's Input (UnityEngine): keys as the host feeds them with Input.SetKey. GetKeyDown/GetKeyUp are
+// true during the frame after the change. No joysticks are attached, so the joystick buttons the game asks for are
+// never down and its joystick axes read 0.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -15,8 +15,6 @@ namespace UnityEngine
 		}
 
 		static readonly Dictionary<KeyCode, State> s_Keys = new Dictionary<KeyCode, State>();
-		static readonly Dictionary<string, State> s_Buttons = new Dictionary<string, State>();
-		static readonly Dictionary<string, float> s_Axes = new Dictionary<string, float>();
 		static int s_AnyPressedFrame = -1;
 
 		// Host: a key goes down (true) or up (false).
@@ -29,24 +27,6 @@ namespace UnityEngine
 				s_Keys[key] = state;
 			}
 			Change(state, down);
-		}
-
-		// Host: a named button (as in Unity's Input Manager, e.g. "joystick 1 button 0") goes down or up.
-		public static void SetButton(string buttonName, bool down)
-		{
-			State state;
-			if (!s_Buttons.TryGetValue(buttonName, out state))
-			{
-				state = new State();
-				s_Buttons[buttonName] = state;
-			}
-			Change(state, down);
-		}
-
-		// Host: the value (-1..1) of a named axis.
-		public static void SetAxis(string axisName, float value)
-		{
-			s_Axes[axisName] = value;
 		}
 
 		static void Change(State state, bool down)
@@ -70,8 +50,6 @@ namespace UnityEngine
 		internal static void Reset()
 		{
 			s_Keys.Clear();
-			s_Buttons.Clear();
-			s_Axes.Clear();
 			s_AnyPressedFrame = -1;
 		}
 
@@ -95,27 +73,22 @@ namespace UnityEngine
 
 		public static bool GetButton(string buttonName)
 		{
-			State state;
-			return s_Buttons.TryGetValue(buttonName, out state) && state.down;
+			return false;
 		}
 
 		public static bool GetButtonDown(string buttonName)
 		{
-			State state;
-			return s_Buttons.TryGetValue(buttonName, out state) && state.pressedFrame == Time.frameCount;
+			return false;
 		}
 
 		public static bool GetButtonUp(string buttonName)
 		{
-			State state;
-			return s_Buttons.TryGetValue(buttonName, out state) && state.releasedFrame == Time.frameCount;
+			return false;
 		}
 
-		// The value the host set (no smoothing); 0 for an axis never set.
 		public static float GetAxis(string axisName)
 		{
-			float value;
-			return s_Axes.TryGetValue(axisName, out value) ? value : 0f;
+			return 0f;
 		}
 
 		public static bool anyKeyDown

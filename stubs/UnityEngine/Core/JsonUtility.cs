@@ -131,11 +131,6 @@ namespace UnityEngine
 			ObjectCreationHandling = ObjectCreationHandling.Replace
 		};
 
-		public static string ToJson(object obj)
-		{
-			return ToJson(obj, false);
-		}
-
 		public static string ToJson(object obj, bool prettyPrint)
 		{
 			if (obj == null)

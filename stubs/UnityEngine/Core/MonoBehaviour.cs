@@ -21,12 +21,6 @@ namespace UnityEngine
 			return Coroutine.Start(this, routine);
 		}
 
-		public void StopCoroutine(IEnumerator routine)
-		{
-			if (routine != null)
-				Coroutine.StopRoutine(this, routine);
-		}
-
 		public void StopCoroutine(Coroutine routine)
 		{
 			if (routine != null && ReferenceEquals(routine.m_Owner, this))

@@ -30,7 +30,7 @@ namespace UnityEngine
 
 		static readonly Dictionary<Type, FieldInfo[]> s_CopiedFields = new Dictionary<Type, FieldInfo[]>();
 
-		public static Object Instantiate(Object original, Transform parent, bool worldPositionStays, bool hasPose, Vector3 position, Quaternion rotation)
+		public static Object Instantiate(Object original, Transform parent, bool hasPose, Vector3 position, Quaternion rotation)
 		{
 			if (ReferenceEquals(original, null) || original.m_Destroyed)
 				throw new ArgumentException("The Object you want to instantiate is null.");
@@ -73,10 +73,6 @@ namespace UnityEngine
 				t.SetParentRaw(parent);
 				t.position = position;
 				t.rotation = rotation;
-			}
-			else if (parent != null && !worldPositionStays)
-			{
-				t.SetParentRaw(parent);
 			}
 			else
 			{

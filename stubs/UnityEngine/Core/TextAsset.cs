@@ -1,4 +1,4 @@
-// Stand-in for Unity's TextAsset (UnityEngine): text or bytes of a file loaded through Resources.
+// Stand-in for Unity's TextAsset (UnityEngine): the text of a file loaded through Resources.
 using System.Text;
 
 namespace UnityEngine
@@ -30,11 +30,6 @@ namespace UnityEngine
 					return Encoding.UTF8.GetString(m_Bytes, 3, m_Bytes.Length - 3);
 				return Encoding.UTF8.GetString(m_Bytes);
 			}
-		}
-
-		public byte[] bytes
-		{
-			get { return m_Bytes; }
 		}
 
 		public override string ToString()

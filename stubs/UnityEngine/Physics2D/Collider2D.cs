@@ -46,19 +46,6 @@ namespace UnityEngine
 			}
 		}
 
-		public bool OverlapPoint(Vector2 point)
-		{
-			Vector2 center;
-			Vector2 halfSize;
-			float radius;
-			GetWorldShape(out center, out halfSize, out radius);
-			if (radius >= 0f)
-			{
-				return (point - center).sqrMagnitude <= radius * radius;
-			}
-			return Mathf.Abs(point.x - center.x) <= halfSize.x && Mathf.Abs(point.y - center.y) <= halfSize.y;
-		}
-
 		/// <summary>
 		/// World centre and half size of the shape; radius is the world radius for a circle and -1 for a box.
 		/// </summary>

@@ -10,22 +10,12 @@ namespace UnityEngine
 {
 	public static class Physics2D
 	{
-		public const int IgnoreRaycastLayer = 1 << 2;
-		public const int DefaultRaycastLayers = ~IgnoreRaycastLayer;
-		public const int AllLayers = ~0;
-
 		private static Vector2 s_Gravity = new Vector2(0f, -9.81f);
 		private static readonly List<Collider2D> s_Colliders = new List<Collider2D>();
 
 		// Trigger pairs that overlapped at the end of the previous step, in the order they began.
 		private static List<ContactPair> s_Contacts = new List<ContactPair>();
 		private static HashSet<long> s_ContactKeys = new HashSet<long>();
-
-		public static Vector2 gravity
-		{
-			get { return s_Gravity; }
-			set { s_Gravity = value; }
-		}
 
 		public static bool queriesHitTriggers { get; set; } = true;
 
@@ -142,30 +132,10 @@ namespace UnityEngine
 		#endregion
 
 		#region - Raycast -
-		public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction)
-		{
-			return Raycast(origin, direction, float.PositiveInfinity, DefaultRaycastLayers);
-		}
-
-		public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance)
-		{
-			return Raycast(origin, direction, distance, DefaultRaycastLayers);
-		}
-
 		public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance, int layerMask)
 		{
 			List<RaycastHit2D> hits = CastAll(origin, Vector2.zero, direction, distance, layerMask);
 			return hits.Count > 0 ? hits[0] : default(RaycastHit2D);
-		}
-
-		public static RaycastHit2D[] RaycastAll(Vector2 origin, Vector2 direction)
-		{
-			return RaycastAll(origin, direction, float.PositiveInfinity, DefaultRaycastLayers);
-		}
-
-		public static RaycastHit2D[] RaycastAll(Vector2 origin, Vector2 direction, float distance)
-		{
-			return RaycastAll(origin, direction, distance, DefaultRaycastLayers);
 		}
 
 		public static RaycastHit2D[] RaycastAll(Vector2 origin, Vector2 direction, float distance, int layerMask)
@@ -174,16 +144,6 @@ namespace UnityEngine
 		}
 
 		/// <summary>Sweeps an axis-aligned box of the given (full) size; angle is ignored.</summary>
-		public static RaycastHit2D[] BoxCastAll(Vector2 origin, Vector2 size, float angle, Vector2 direction)
-		{
-			return BoxCastAll(origin, size, angle, direction, float.PositiveInfinity, DefaultRaycastLayers);
-		}
-
-		public static RaycastHit2D[] BoxCastAll(Vector2 origin, Vector2 size, float angle, Vector2 direction, float distance)
-		{
-			return BoxCastAll(origin, size, angle, direction, distance, DefaultRaycastLayers);
-		}
-
 		public static RaycastHit2D[] BoxCastAll(Vector2 origin, Vector2 size, float angle, Vector2 direction, float distance, int layerMask)
 		{
 			Vector2 half = new Vector2(Mathf.Abs(size.x) * 0.5f, Mathf.Abs(size.y) * 0.5f);
@@ -228,8 +188,7 @@ namespace UnityEngine
 				}
 				Vector2 centroid = origin + dir * t;
 				Vector2 point = ContactPoint(shape, centroid, castHalf, normal, t);
-				float fraction = float.IsInfinity(distance) || distance <= 0f ? 0f : t / distance;
-				hits.Add(new RaycastHit2D(shape.collider, centroid, point, normal, t, fraction));
+				hits.Add(new RaycastHit2D(shape.collider, point, t));
 			}
 			// Stable sort by distance (registration order breaks ties).
 			List<KeyValuePair<int, RaycastHit2D>> ordered = new List<KeyValuePair<int, RaycastHit2D>>();

@@ -1,5 +1,5 @@
 // Stand-in for Unity's Rigidbody2D (UnityEngine): a body moved by Physics2D.Simulate each fixed step.
-// Dynamic bodies get gravity (times gravityScale), accumulated forces and linear drag; Kinematic bodies move
+// Dynamic bodies get gravity (times gravityScale) and accumulated forces (mass 1); Kinematic bodies move
 // by their velocity only; Static bodies do not move. Movement is written to the transform; there is no
 // collision response.
 using System.Collections.Generic;
@@ -11,12 +11,9 @@ namespace UnityEngine
 		internal static readonly List<Rigidbody2D> s_Bodies = new List<Rigidbody2D>();
 
 		private Vector2 m_Velocity;
-		private float m_AngularVelocity;
 		private float m_GravityScale = 1f;
 		private RigidbodyType2D m_BodyType = RigidbodyType2D.Dynamic;
 		private bool m_Simulated = true;
-		private float m_Mass = 1f;
-		private float m_Drag;
 		private Vector2 m_Force;
 
 		public Rigidbody2D()
@@ -28,13 +25,6 @@ namespace UnityEngine
 		{
 			get { return m_Velocity; }
 			set { m_Velocity = value; }
-		}
-
-		/// <summary>Degrees per second around z.</summary>
-		public float angularVelocity
-		{
-			get { return m_AngularVelocity; }
-			set { m_AngularVelocity = value; }
 		}
 
 		public float gravityScale
@@ -52,15 +42,8 @@ namespace UnityEngine
 				if (value == RigidbodyType2D.Static)
 				{
 					m_Velocity = Vector2.zero;
-					m_AngularVelocity = 0f;
 				}
 			}
-		}
-
-		public bool isKinematic
-		{
-			get { return m_BodyType == RigidbodyType2D.Kinematic; }
-			set { bodyType = value ? RigidbodyType2D.Kinematic : RigidbodyType2D.Dynamic; }
 		}
 
 		public bool simulated
@@ -69,38 +52,14 @@ namespace UnityEngine
 			set { m_Simulated = value; }
 		}
 
-		public float mass
-		{
-			get { return m_Mass; }
-			set { m_Mass = Mathf.Max(value, 0.0001f); }
-		}
-
-		public float drag
-		{
-			get { return m_Drag; }
-			set { m_Drag = Mathf.Max(value, 0f); }
-		}
-
-		public Vector2 position
-		{
-			get { return transform != null ? (Vector2)transform.position : Vector2.zero; }
-			set
-			{
-				if (transform != null)
-				{
-					transform.position = new Vector3(value.x, value.y, transform.position.z);
-				}
-			}
-		}
-
 		public void AddForce(Vector2 force)
 		{
 			AddForce(force, ForceMode2D.Force);
 		}
 
 		/// <summary>
-		/// Force: applied over the next fixed step (velocity += force / mass * step). Impulse: velocity +=
-		/// force / mass at once. Only Dynamic bodies respond.
+		/// Force: applied over the next fixed step (velocity += force * step). Impulse: velocity += force at
+		/// once. Only Dynamic bodies respond.
 		/// </summary>
 		public void AddForce(Vector2 force, ForceMode2D mode)
 		{
@@ -110,7 +69,7 @@ namespace UnityEngine
 			}
 			if (mode == ForceMode2D.Impulse)
 			{
-				m_Velocity += force / m_Mass;
+				m_Velocity += force;
 			}
 			else
 			{
@@ -127,8 +86,7 @@ namespace UnityEngine
 			}
 			if (m_BodyType == RigidbodyType2D.Dynamic)
 			{
-				m_Velocity += (gravity * m_GravityScale + m_Force / m_Mass) * step;
-				m_Velocity *= 1f / (1f + m_Drag * step);
+				m_Velocity += (gravity * m_GravityScale + m_Force) * step;
 			}
 			m_Force = Vector2.zero;
 
@@ -137,10 +95,6 @@ namespace UnityEngine
 			{
 				Vector3 p = t.position;
 				t.position = new Vector3(p.x + m_Velocity.x * step, p.y + m_Velocity.y * step, p.z);
-			}
-			if (m_AngularVelocity != 0f)
-			{
-				t.rotation = Quaternion.AngleAxis(m_AngularVelocity * step, Vector3.forward) * t.rotation;
 			}
 		}
 	}

@@ -34,31 +34,22 @@ namespace UnityEngine
 	}
 
 	/// <summary>
-	/// Describes an animator state: its name hashes, length, loop flag and normalized time (whole
-	/// part = completed loops).
+	/// Describes an animator state: its name, loop flag and normalized time (whole part =
+	/// completed loops).
 	/// </summary>
 	public struct AnimatorStateInfo
 	{
 		private int m_FullPath;
 		private int m_ShortName;
 		private float m_NormalizedTime;
-		private float m_Length;
-		private float m_Speed;
 		private bool m_Loop;
 
-		internal AnimatorStateInfo(int fullPath, int shortName, float normalizedTime, float length, float speed, bool loop)
+		internal AnimatorStateInfo(int fullPath, int shortName, float normalizedTime, bool loop)
 		{
 			m_FullPath = fullPath;
 			m_ShortName = shortName;
 			m_NormalizedTime = normalizedTime;
-			m_Length = length;
-			m_Speed = speed;
 			m_Loop = loop;
-		}
-
-		public int fullPathHash
-		{
-			get { return m_FullPath; }
 		}
 
 		public int shortNameHash
@@ -66,24 +57,9 @@ namespace UnityEngine
 			get { return m_ShortName; }
 		}
 
-		public int nameHash
-		{
-			get { return m_FullPath; }
-		}
-
 		public float normalizedTime
 		{
 			get { return m_NormalizedTime; }
-		}
-
-		public float length
-		{
-			get { return m_Length; }
-		}
-
-		public float speed
-		{
-			get { return m_Speed; }
 		}
 
 		public bool loop
@@ -228,11 +204,6 @@ namespace UnityEngine
 			get { return m_Parameters.ToArray(); }
 		}
 
-		public int parameterCount
-		{
-			get { return m_Parameters.Count; }
-		}
-
 		public float speed
 		{
 			get { return m_Speed; }
@@ -241,33 +212,6 @@ namespace UnityEngine
 				Advance();
 				m_Speed = value;
 			}
-		}
-
-		public T GetBehaviour<T>() where T : StateMachineBehaviour
-		{
-			for (int i = 0; i < m_Behaviours.Count; ++i)
-			{
-				T behaviour = m_Behaviours[i] as T;
-				if (behaviour != null)
-				{
-					return behaviour;
-				}
-			}
-			return null;
-		}
-
-		public T[] GetBehaviours<T>() where T : StateMachineBehaviour
-		{
-			List<T> result = new List<T>();
-			for (int i = 0; i < m_Behaviours.Count; ++i)
-			{
-				T behaviour = m_Behaviours[i] as T;
-				if (behaviour != null)
-				{
-					result.Add(behaviour);
-				}
-			}
-			return result.ToArray();
 		}
 
 		private AnimatorControllerParameter FindParameter(int hash)
@@ -348,26 +292,6 @@ namespace UnityEngine
 			return GetValue(id);
 		}
 
-		public void SetInteger(string name, int value)
-		{
-			SetInteger(StringToHash(name), value);
-		}
-
-		public void SetInteger(int id, int value)
-		{
-			SetValue(id, value, AnimatorControllerParameterType.Int, AnimatorControllerParameterType.Int);
-		}
-
-		public int GetInteger(string name)
-		{
-			return GetInteger(StringToHash(name));
-		}
-
-		public int GetInteger(int id)
-		{
-			return (int)GetValue(id);
-		}
-
 		public void SetBool(string name, bool value)
 		{
 			SetBool(StringToHash(name), value);
@@ -414,11 +338,6 @@ namespace UnityEngine
 		public void Play(string stateName)
 		{
 			Play(stateName, -1, float.NegativeInfinity);
-		}
-
-		public void Play(string stateName, int layer)
-		{
-			Play(stateName, layer, float.NegativeInfinity);
 		}
 
 		/// <summary>
@@ -546,7 +465,7 @@ namespace UnityEngine
 
 		private AnimatorStateInfo MakeInfo(LayerState state)
 		{
-			return new AnimatorStateInfo(state.fullPathHash, state.shortNameHash, state.normalizedTime, state.length, m_Speed, state.loop);
+			return new AnimatorStateInfo(state.fullPathHash, state.shortNameHash, state.normalizedTime, state.loop);
 		}
 
 		/// <summary>

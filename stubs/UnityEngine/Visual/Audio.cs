@@ -1,6 +1,7 @@
-// Plain stand-in for Unity's AudioClip and AudioSource (UnityEngine): a clip has a name and a length;
-// a source keeps its settings and a play position that runs on unscaled time, so a one-shot stops
-// playing once its clip length has passed. No sound is made.
+// Plain stand-in for Unity's AudioClip and AudioSource (UnityEngine): a clip has a name and a length
+// (nothing here creates clips, so the clip fields the game reads stay null); a source keeps its settings
+// and a play position that runs on unscaled time, so a one-shot stops playing once its clip length has
+// passed. No sound is made.
 using System;
 
 namespace UnityEngine
@@ -19,17 +20,6 @@ namespace UnityEngine
 		public float length
 		{
 			get { return m_Length; }
-		}
-
-		/// <summary>
-		/// A clip of lengthSamples samples per channel at frequency samples per second.
-		/// </summary>
-		public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
-		{
-			AudioClip clip = new AudioClip();
-			clip.name = name;
-			clip.m_Length = frequency > 0 ? (float)lengthSamples / frequency : 0f;
-			return clip;
 		}
 	}
 
