@@ -12,7 +12,7 @@
 //   reward (a core showcase, or the treasure box on a door-reward stage) spawns, and taking it opens the way on:
 //   Stage_01_01's stage door, Stage_01_02's teleporter (unlocked by the port); and on the way, an item box bought with
 //   roses;
-// - the stage HankRoom: Hank, an NPC who talks.
+// - the stage HankRoom: Hank, an NPC who talks, then UncleMax and Django with his gear shelf (Npcs.cs).
 // SetupCharacter() (from Prefabs.SetupCharacter) gives a player the sensor that finds the map objects and NPCs it
 // touches, and a monster the spawner of its drops. BuildGameMainScene() puts in the GameMain scene the SensorManager
 // and the talk box (UITalkBox).
@@ -123,6 +123,7 @@ namespace ObmeRix.Example
 			talkBox.TypingText.InputIcon = talkBox.InputIcon;
 			talkBoxObject.SetActive(true);
 			BuildTradeDialog();
+			BuildCookingDialog();
 		}
 
 		private static void Register(string folder, GameObject prefab)
@@ -303,6 +304,8 @@ namespace ObmeRix.Example
 			NPC hank = CreateNPC<NPC>(root, "Hank", 0f);
 			hank.Name = NpcNames.Hank;
 			hank.UseTalk = true;
+			CreateUncleMax(root, 4f);
+			CreateDjango(root, 8f);
 			return root;
 		}
 

@@ -15,7 +15,7 @@
 // except those that go on beside their owner and close a moment after the choice (risk level, armory enhance,
 // researcher).
 //
-// Not built: the trade, affinity, trait, cooking and unlock-enhance dialogs.
+// Not built here: the trade and cooking dialogs (Shops.cs, Npcs.cs); not built: the affinity, trait and unlock-enhance dialogs.
 using System.Collections.Generic;
 using System.Reflection;
 using ObmeRix.UI;

@@ -87,6 +87,7 @@ namespace ObmeRix.Example
 			RegisterPrefab(attackArea);
 			Abilities.Register();
 			RegisterCombat();
+			RegisterMonsters();
 		}
 
 		private static void RegisterPrefab(GameObject prefab)
