@@ -48,6 +48,7 @@ namespace ObmeRix.Example
 			boss.transform.position = BossPosition;
 			boss.gameObject.SetActive(true);
 			wave.SpawnedCharacter = boss;
+			MapObjects.CreateThrone(root, 3.5f);
 			return root;
 		}
 

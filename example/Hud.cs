@@ -100,6 +100,7 @@ namespace ObmeRix.Example
 
 			RegisterPrefab(CreateMissionText());
 			RegisterPrefab(CreateRiskLevelIcon());
+			Ui2.Register();
 		}
 
 		/// <summary>

@@ -206,6 +206,7 @@ namespace ObmeRix.Example
 			itemBox.RewardSpawner.Name = DropObjectNames.ItemBox;
 			itemBox.RewardSpawner.LoadDataOnStart = true;
 			itemBox.GetComponentInChildren<AnimatorClipPlayer>(true).AddEvent("Operate", 0.5f, "AnimationOperateEvent");
+			CreateBreakableObject(root, -9.5f);
 
 			StageSection section = CreateChild(root, "Section", GameLayer.Default).AddComponent<StageSection>();
 			section.SectionCollisions = new MapObject[] { CreateSectionDoor(section.gameObject, 2f) };

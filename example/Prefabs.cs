@@ -88,6 +88,7 @@ namespace ObmeRix.Example
 			Abilities.Register();
 			RegisterCombat();
 			RegisterMonsters();
+			RegisterFlashingMonster();
 		}
 
 		private static void RegisterPrefab(GameObject prefab)

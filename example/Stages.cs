@@ -28,7 +28,7 @@ namespace ObmeRix.Example
 			}
 
 			RegisterStage(Tutorial.BuildPrison(CreateStage(StageNames.Tutorial_Prison, new Vector3(-4f, 0f, 0f))));
-			RegisterStage(Tutorial.BuildPrisonWeapon(CreateStage(StageNames.Tutorial_PrisonWeapon, new Vector3(-6f, 0f, 0f))));
+			RegisterStage(Tutorial2.BuildMainWeapon(Tutorial.BuildPrisonWeapon(CreateStage(StageNames.Tutorial_PrisonWeapon, new Vector3(-6f, 0f, 0f)))));
 			RegisterBossStages();
 			MapObjects.Register();
 		}

@@ -1,0 +1,38 @@
+// Tutorial2 test: the stage after the first one (Tutorial_PrisonWeapon) gives the player the Gun and equips it in
+// place of the new save's Blade, and completes its tutorial a moment later with its coin reward.
+using ObmeRix.Example;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+namespace ObmeRix.Tests
+{
+	public class Tutorial2Tests : EngineTest
+	{
+		[Fact]
+		public void WeaponStageEquipsGunThenCompletesTutorialWithReward()
+		{
+			Prefabs.Register();
+			Stages.Register();
+			SceneManager.RegisterScene(SplashScene.SCENE_NAME, () => { });
+			SceneManager.RegisterScene(GameMainScene.SCENE_NAME, Stages.BuildGameMainScene);
+			DefaultGameApp.Create();
+			BattleScene.Frames(5);
+			SceneManager.LoadScene(GameMainScene.SCENE_NAME);
+			BattleScene.Frames(120);
+			Assert.Equal(WeaponNames.Blade, GameApp.data.weapon.CurrentWeaponName);
+			int coins = GameApp.data.currency.Get(CurrencyNames.Coin);
+
+			GameOption.LockCharacterInput();
+			GlobalEvent.Send(GlobalEventType.COMMAND_MOVE_NEXT_STAGE);
+			BattleScene.Frames(30);
+			Assert.Equal(StageNames.Tutorial_PrisonWeapon, GameApp.data.stage.CurrentStageName);
+			Assert.Equal(WeaponNames.Gun, GameApp.data.weapon.CurrentWeaponName);
+			Assert.False(GameApp.data.tutorial.IsComplete(TutorialNames.EquipEsperanzaMainWeapon));
+
+			BattleScene.Frames(60);
+			Assert.True(GameApp.data.tutorial.IsComplete(TutorialNames.EquipEsperanzaMainWeapon));
+			Assert.Equal(coins + 10, GameApp.data.currency.Get(CurrencyNames.Coin));
+		}
+	}
+}

@@ -1,0 +1,62 @@
+// Details panel tests, in the host's stages started in the GameMain scene: standing at a gear of a bought multishop
+// gear box (shop room) shows the gear details panel over it with that gear's name and level 1 (the player holds none),
+// and the gear taken there is the one shown; standing at an armory locker shows its weapon's details, gone on leaving.
+using System;
+using System.Linq;
+using ObmeRix.Example;
+using ObmeRix.UI;
+using UnityEngine.SceneManagement;
+using Xunit;
+using Object = UnityEngine.Object;
+using static ObmeRix.Tests.BattleScene;
+
+namespace ObmeRix.Tests
+{
+	public class Ui2Tests : EngineTest
+	{
+		[Fact]
+		public void StandingAtAGearShowsItsDetails()
+		{
+			Start(StageNames.Stage_01_03, () => GameApp.data.currency.Add(CurrencyNames.Gem, 150));
+			WalkRightTo(19f);
+			Press(CommandNames.Interaction);
+			Frames(60);
+
+			WalkRightTo(21.5f);
+			UIGearDetails details = Object.FindObjectOfType<UIGearDetails>();
+			Assert.NotNull(details);
+			string name = details.GearNameText.TextPro.text;
+			Assert.False(string.IsNullOrEmpty(name));
+			Assert.Equal(StringGetter.GetColorLevel(1), details.GearLevelText.TextPro.text);
+			Press(CommandNames.Interaction);
+			Assert.Equal(name, StringGetter.GetGearName(GameApp.data.gear.MyGears.Values.Single().TID));
+		}
+
+		[Fact]
+		public void StandingAtAnArmoryLockerShowsItsWeaponDetails()
+		{
+			Start(StageNames.Armory, () => { });
+			WalkRightTo(-4f);
+			UIWeaponDetails details = Object.FindObjectOfType<UIWeaponDetails>();
+			Assert.Equal(WeaponNames.Chainsaw, details.WeapoName);
+			Assert.Equal(StringGetter.GetWeaponDetails(WeaponNames.Chainsaw), details.WeaponDetailsText.TextPro.text);
+
+			WalkRightTo(0.8f);
+			Assert.Null(Object.FindObjectOfType<UIWeaponDetails>());
+		}
+
+		private static void Start(StageNames stage, Action setup)
+		{
+			Prefabs.Register();
+			Stages.Register();
+			SceneManager.RegisterScene(SplashScene.SCENE_NAME, () => { });
+			SceneManager.RegisterScene(GameMainScene.SCENE_NAME, Stages.BuildGameMainScene);
+			DefaultGameApp.Create();
+			Frames(5);
+			GameApp.data.stage.CurrentStageTID = (int)stage;
+			setup();
+			SceneManager.LoadScene(GameMainScene.SCENE_NAME);
+			Frames(120);
+		}
+	}
+}
