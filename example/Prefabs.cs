@@ -44,6 +44,7 @@ namespace ObmeRix.Example
 		public static void Register()
 		{
 			Hud.Register();
+			Sounds.Register();
 			if (Resources.Load<GameObject>(FOLDER + "Kill_Blade") != null)
 			{
 				return;

@@ -46,6 +46,11 @@ namespace ObmeRix {
         protected override void OnStart() {
             base.OnStart();
 
+            m_globalWaypoints = new Vector3[LocalWaypoints.Length];
+            for (int i = 0; i < LocalWaypoints.Length; i++) {
+                m_globalWaypoints[i] = LocalWaypoints[i] + transform.position;
+            }
+
             // m_firstMoveTime stays 0 when no first wait is set, and FixedUpdate treats 0 as "no
             // initial wait".
             if (!Mathf.Approximately(0f, FirstMoveWaitTime)) {

@@ -1,5 +1,5 @@
 // Plain stand-in for Unity's AudioClip and AudioSource (UnityEngine): a clip has a name and a length
-// (nothing here creates clips, so the clip fields the game reads stay null); a source keeps its settings
+// (the host makes blank clips with AudioClip.Create; they hold no samples); a source keeps its settings
 // and a play position that runs on unscaled time, so a one-shot stops playing once its clip length has
 // passed. No sound is made.
 using System;
@@ -12,6 +12,17 @@ namespace UnityEngine
 
 		private AudioClip()
 		{
+		}
+
+		/// <summary>
+		/// A blank clip of lengthSamples / frequency seconds (the samples are not kept).
+		/// </summary>
+		public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
+		{
+			AudioClip clip = new AudioClip();
+			clip.name = name;
+			clip.m_Length = (float)lengthSamples / frequency;
+			return clip;
 		}
 
 		/// <summary>
