@@ -33,6 +33,28 @@ namespace ObmeRix.Tests
 		}
 
 		/// <summary>
+		/// The game started as the program starts it, then the GameMain scene on the stage given as the saved one, after
+		/// setup (if any) has changed the save; the frames let the player come in (immune for a moment and a half).
+		/// </summary>
+		public static void StartStage(StageNames stageName, System.Action setup, int frames = 120)
+		{
+			Prefabs.Register();
+			Stages.Register();
+			SceneManager.RegisterScene(SplashScene.SCENE_NAME, () => { });
+			SceneManager.RegisterScene(GameMainScene.SCENE_NAME, Stages.BuildGameMainScene);
+			DefaultGameApp.Create();
+			Frames(5);
+
+			GameApp.data.stage.CurrentStageTID = (int)stageName;
+			if (setup != null)
+			{
+				setup();
+			}
+			SceneManager.LoadScene(GameMainScene.SCENE_NAME);
+			Frames(frames);
+		}
+
+		/// <summary>
 		/// The key the game's keyboard binding gives the command.
 		/// </summary>
 		public static KeyCode KeyOf(CommandNames command)

@@ -159,7 +159,7 @@ namespace ObmeRix.Tests
 		[Fact]
 		public void BossHealthBarShowsBossUntilItDies()
 		{
-			StartGameMain(StageNames.Stage_01_Boss, null);
+			BattleScene.StartStage(StageNames.Stage_01_Boss, null, 60);
 			HUDBossHealthProgressBar bar = null;
 			BossCharacter boss = null;
 			RunUntil(() =>
@@ -189,7 +189,7 @@ namespace ObmeRix.Tests
 		[Fact]
 		public void StageEnterCinematicHidesHudThenBringsItBack()
 		{
-			StartGameMain(StageNames.Tutorial_Prison, UseStageEnterCinematic);
+			BattleScene.StartStage(StageNames.Tutorial_Prison, UseStageEnterCinematic, 60);
 			HUDCanvas hud = HUDCanvas.Instance;
 			Assert.True(GameOption.IsLockCharacterInput, "the cinematic plays");
 			Assert.Equal(new Vector2(0f, 400f), hud.TopHUD.anchoredPosition);
@@ -204,7 +204,7 @@ namespace ObmeRix.Tests
 		[Fact]
 		public void BattleMissionShowsAndIsCheckedOffWhenDone()
 		{
-			StartGameMain(StageNames.Stage_01_01, null);
+			BattleScene.StartStage(StageNames.Stage_01_01, null, 60);
 			HUDMission missions = Object.FindObjectOfType<HUDMission>();
 			Assert.True(missions.MissionTexts.ContainsKey(BattleMissions.KillAllMonsters));
 			UCMissionText text = missions.MissionTexts[BattleMissions.KillAllMonsters];
@@ -234,7 +234,7 @@ namespace ObmeRix.Tests
 		[Fact]
 		public void RiskTimerWarnsThenRaisesRiskLevel()
 		{
-			StartGameMain(StageNames.Stage_01_01, () => GameApp.data.stage.ElapsedTime = 55f);
+			BattleScene.StartStage(StageNames.Stage_01_01, () => GameApp.data.stage.ElapsedTime = 55f, 60);
 			HUDStageRisk risk = HUDCanvas.Instance.StageRisk;
 			UIGameNotice notice = UIGameNotice.Instance;
 			// The time saved at the last stage's end goes on; the last 10 s of the 60 s of risk level 0 are warned of.
@@ -256,7 +256,7 @@ namespace ObmeRix.Tests
 		[Fact]
 		public void StageStartShowsStageNameRiskAndCurrencies()
 		{
-			StartGameMain(StageNames.Tutorial_Prison, null);
+			BattleScene.StartStage(StageNames.Tutorial_Prison, null, 60);
 			string stageName = StringGetter.GetStageName(StageNames.Tutorial_Prison);
 			Assert.False(string.IsNullOrEmpty(stageName));
 
@@ -279,7 +279,7 @@ namespace ObmeRix.Tests
 		[Fact]
 		public void CurrencyGainedShowsInHudCurrency()
 		{
-			StartGameMain(StageNames.Tutorial_Prison, null);
+			BattleScene.StartStage(StageNames.Tutorial_Prison, null, 60);
 			UCCurrency coin = Array.Find(HUDCanvas.Instance.PlayerCurrency.GetComponentsInChildren<UCCurrency>(),
 				c => c.Name == CurrencyNames.Coin);
 			int coins = GameApp.data.currency.Get(CurrencyNames.Coin);
@@ -308,25 +308,6 @@ namespace ObmeRix.Tests
 			BattleScene.Frames(30);
 			Assert.False(last.BuffIconImage.enabled);
 			Assert.True(items[0].BuffIconImage.enabled);
-		}
-
-		/// <summary>
-		/// Starts the game and loads the main scene with the saved stage, after setup (when given).
-		/// </summary>
-		private static void StartGameMain(StageNames stageName, Action setup)
-		{
-			Prefabs.Register();
-			SceneManager.RegisterScene(SplashScene.SCENE_NAME, () => { });
-			SceneManager.RegisterScene(GameMainScene.SCENE_NAME, Stages.BuildGameMainScene);
-			DefaultGameApp.Create();
-			BattleScene.Frames(5);
-			GameApp.data.stage.CurrentStageTID = (int)stageName;
-			if (setup != null)
-			{
-				setup();
-			}
-			SceneManager.LoadScene(GameMainScene.SCENE_NAME);
-			BattleScene.Frames(60);
 		}
 
 		/// <summary>

@@ -21,7 +21,7 @@ namespace ObmeRix.Tests
 		public void KilledEliteDropsGemsAndHealthThatFlyToPlayer()
 		{
 			// A stage whose section is cleared, and an elite spawned by name in front of the player, as spawners do.
-			StartStage(StageNames.Stage_01_01, () => GameApp.data.progress.IsBattleReady = true);
+			BattleScene.StartStage(StageNames.Stage_01_01, () => GameApp.data.progress.IsBattleReady = true);
 			PlayerCharacter player = CharacterManager.playerCharacter;
 			Character elite = ResourceManager.SpawnPrefab<Character>("RedHairRatElite", player.position + new Vector3(1f, 0f, 0f));
 			BattleScene.Frames(60);
@@ -48,7 +48,7 @@ namespace ObmeRix.Tests
 		public void BoughtItemBoxTakesItsPriceAndDrops()
 		{
 			// The box on Stage_01_01's way costs 3 roses.
-			StartStage(StageNames.Stage_01_01, () => GameApp.data.currency.Add(CurrencyNames.Rose, 5));
+			BattleScene.StartStage(StageNames.Stage_01_01, () => GameApp.data.currency.Add(CurrencyNames.Rose, 5));
 			int roses = GameApp.data.currency.Get(CurrencyNames.Rose);
 			int before = Drops();
 
@@ -62,7 +62,7 @@ namespace ObmeRix.Tests
 		[Fact]
 		public void DeadSectionMonstersUnlockStagePort()
 		{
-			StartStage(StageNames.Stage_01_01, null);
+			BattleScene.StartStage(StageNames.Stage_01_01, null);
 			StagePort port = Object.FindObjectOfType<StagePort>();
 			SectionDoor sectionDoor = Object.FindObjectOfType<SectionDoor>();
 			Assert.True(port.IsLocked);
@@ -85,7 +85,7 @@ namespace ObmeRix.Tests
 		public void StagePortStartsRoomBattleWhoseClearBringsReward()
 		{
 			// Saved with the port unlocked: the section's monsters are gone.
-			StartStage(StageNames.Stage_01_01, () => GameApp.data.progress.IsBattleReady = true);
+			BattleScene.StartStage(StageNames.Stage_01_01, () => GameApp.data.progress.IsBattleReady = true);
 			StagePort port = Object.FindObjectOfType<StagePort>();
 			Assert.False(port.IsLocked);
 			Assert.Null(Object.FindObjectOfType<MonsterCharacter>());
@@ -114,7 +114,7 @@ namespace ObmeRix.Tests
 		public void CoreShowcaseGivesPickedCoreAndUnlocksStageDoor()
 		{
 			// Saved after the battle: the reward is out, a core showcase.
-			StartStage(StageNames.Stage_01_01, () => GameApp.data.progress.IsBattleEnd = true);
+			BattleScene.StartStage(StageNames.Stage_01_01, () => GameApp.data.progress.IsBattleEnd = true);
 			CoreShowcase showcase = Object.FindObjectOfType<CoreShowcase>();
 			CoreTypes coreType = showcase.CoreType;
 			StageDoor door = Object.FindObjectOfType<StageDoor>();
@@ -138,7 +138,7 @@ namespace ObmeRix.Tests
 		public void TakenRewardUnlocksStageDoorWhichMovesToNextStage()
 		{
 			// Saved after the battle, on a stage reached through a door that showed gems: the treasure box is out.
-			StartStage(StageNames.Stage_01_01, () =>
+			BattleScene.StartStage(StageNames.Stage_01_01, () =>
 			{
 				GameApp.data.stage.SetChapter(ChapterNames.Chapter1);
 				GameApp.data.progress.IsBattleEnd = true;
@@ -168,7 +168,7 @@ namespace ObmeRix.Tests
 		public void TakenRewardUnlocksTeleporterWhichMovesToNextStage()
 		{
 			// A stage left through its port's teleporter, saved after the battle like the one above.
-			StartStage(StageNames.Stage_01_02, () =>
+			BattleScene.StartStage(StageNames.Stage_01_02, () =>
 			{
 				GameApp.data.stage.SetChapter(ChapterNames.Chapter1);
 				GameApp.data.progress.IsBattleEnd = true;
@@ -192,7 +192,7 @@ namespace ObmeRix.Tests
 		[Fact]
 		public void TalkToNpcOpensTalkBoxWhoseCloseRunsCallback()
 		{
-			StartStage(StageNames.HankRoom, null);
+			BattleScene.StartStage(StageNames.HankRoom, null);
 			NPC hank = Object.FindObjectOfType<NPC>();
 			bool closed = false;
 			hank.OnClosedTalkCallback.AddListener(() => closed = true);
@@ -212,29 +212,6 @@ namespace ObmeRix.Tests
 			// Once the talk's cinematic has gone, the player moves again.
 			BattleScene.Frames(60);
 			Assert.False(GameOption.IsLockCharacterInput);
-		}
-
-		/// <summary>
-		/// The game started as the program starts it, then the GameMain scene with the saved stage (and the saved
-		/// progress that setup gives it).
-		/// </summary>
-		private static void StartStage(StageNames stageName, Action setup)
-		{
-			Prefabs.Register();
-			Stages.Register();
-			SceneManager.RegisterScene(SplashScene.SCENE_NAME, () => { });
-			SceneManager.RegisterScene(GameMainScene.SCENE_NAME, Stages.BuildGameMainScene);
-			DefaultGameApp.Create();
-			BattleScene.Frames(5);
-
-			GameApp.data.stage.CurrentStageTID = (int)stageName;
-			if (setup != null)
-			{
-				setup();
-			}
-			SceneManager.LoadScene(GameMainScene.SCENE_NAME);
-			// The player comes in immune for a moment and a half.
-			BattleScene.Frames(120);
 		}
 
 		/// <summary>

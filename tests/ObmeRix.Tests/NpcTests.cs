@@ -17,7 +17,7 @@ namespace ObmeRix.Tests
 		[Fact]
 		public void UncleMaxSellsDishWhoseBuffPlayerGets()
 		{
-			StartHankRoom(() =>
+			BattleScene.StartStage(StageNames.HankRoom, () =>
 			{
 				GameApp.data.tutorial.Complete(TutorialNames.MeetUncleMax);
 				GameApp.data.currency.Add(CurrencyNames.Gem, 70);
@@ -39,7 +39,7 @@ namespace ObmeRix.Tests
 		[Fact]
 		public void DjangoLaysOutGearsAndUnlockedSlotSellsItsGear()
 		{
-			StartHankRoom(() =>
+			BattleScene.StartStage(StageNames.HankRoom, () =>
 			{
 				GameApp.data.tutorial.Complete(TutorialNames.MeetDjango);
 				GameApp.data.affinity.Add(NpcNames.Django, 1);
@@ -65,23 +65,6 @@ namespace ObmeRix.Tests
 			BattleScene.Frames(30);
 			Assert.False(GameApp.data.gear.ContainsKey(gears[1]));
 			Assert.Equal(gems, GameApp.data.currency.Get(CurrencyNames.Gem));
-		}
-
-		/// <summary>
-		/// The game started as the program starts it, then the GameMain scene with HankRoom as the saved stage.
-		/// </summary>
-		private static void StartHankRoom(Action setup)
-		{
-			Prefabs.Register();
-			Stages.Register();
-			SceneManager.RegisterScene(SplashScene.SCENE_NAME, () => { });
-			SceneManager.RegisterScene(GameMainScene.SCENE_NAME, Stages.BuildGameMainScene);
-			DefaultGameApp.Create();
-			BattleScene.Frames(5);
-			GameApp.data.stage.CurrentStageTID = (int)StageNames.HankRoom;
-			setup();
-			SceneManager.LoadScene(GameMainScene.SCENE_NAME);
-			BattleScene.Frames(120);
 		}
 	}
 }

@@ -19,7 +19,7 @@ namespace ObmeRix.Tests
 		[Fact]
 		public void ArmoryLockerEquipsItsWeaponAndSwapsPlayer()
 		{
-			StartArmory(null);
+			BattleScene.StartStage(StageNames.Armory, null);
 			PlayerCharacter before = CharacterManager.playerCharacter;
 			Assert.Equal(WeaponNames.Blade, GameApp.data.weapon.CurrentWeaponName);
 
@@ -34,7 +34,7 @@ namespace ObmeRix.Tests
 		[Fact]
 		public void HankSellsFirstEnhanceAtHisPrice()
 		{
-			StartArmory(() =>
+			BattleScene.StartStage(StageNames.Armory, () =>
 			{
 				GameApp.data.tutorial.Complete(TutorialNames.EnterChapter1);
 				GameApp.data.affinity.Add(NpcNames.Hank, 1);
@@ -57,7 +57,7 @@ namespace ObmeRix.Tests
 		[Fact]
 		public void DoctorOpensDifficultyDialogAgainOnceClosed()
 		{
-			StartArmory(null);
+			BattleScene.StartStage(StageNames.Armory, null);
 			DoctorInArmory doctor = Object.FindObjectOfType<DoctorInArmory>();
 			WalkRightTo(3f);
 			for (int i = 0; i < 2; i++)
@@ -75,7 +75,7 @@ namespace ObmeRix.Tests
 		[Fact]
 		public void ArmoryPortMovesToFirstStage()
 		{
-			StartArmory(null);
+			BattleScene.StartStage(StageNames.Armory, null);
 			WalkRightTo(5f);
 			Press(CommandNames.Interaction);
 			Assert.True(GameOption.IsLockCharacterInput);
@@ -88,33 +88,12 @@ namespace ObmeRix.Tests
 		public void CookingGivesItsBuffAgainOnSpawnAndLevelsUpWhenBoughtTwice()
 		{
 			int buffTID = (int)BuffNames.Cooking_1_MoveSpeed;
-			StartArmory(() => GameApp.data.cooking.Add(buffTID));
+			BattleScene.StartStage(StageNames.Armory, () => GameApp.data.cooking.Add(buffTID));
 			BuffSystem buffs = CharacterManager.playerCharacter.buffSystem;
 			Assert.Equal(1, buffs.Find(buffTID).Level);
 
 			GameApp.data.cooking.Add(buffTID);
 			Assert.Equal(2, buffs.Find(buffTID).Level);
-		}
-
-		/// <summary>
-		/// The game started as the program starts it, then the GameMain scene with the armory as the saved stage.
-		/// </summary>
-		private static void StartArmory(Action setup)
-		{
-			Prefabs.Register();
-			Stages.Register();
-			SceneManager.RegisterScene(SplashScene.SCENE_NAME, () => { });
-			SceneManager.RegisterScene(GameMainScene.SCENE_NAME, Stages.BuildGameMainScene);
-			DefaultGameApp.Create();
-			BattleScene.Frames(5);
-
-			GameApp.data.stage.CurrentStageTID = (int)StageNames.Armory;
-			if (setup != null)
-			{
-				setup();
-			}
-			SceneManager.LoadScene(GameMainScene.SCENE_NAME);
-			BattleScene.Frames(120);
 		}
 	}
 }

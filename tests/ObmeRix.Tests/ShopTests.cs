@@ -22,7 +22,7 @@ namespace ObmeRix.Tests
 		[Fact]
 		public void DoubleCoreShowcaseSellsCoreOfItsRolledType()
 		{
-			StartShop(() => GameApp.data.currency.Add(CurrencyNames.Gem, 150));
+			BattleScene.StartStage(StageNames.Stage_01_03, () => GameApp.data.currency.Add(CurrencyNames.Gem, 150));
 			DoubleCoreShowcase showcase = Object.FindObjectOfType<DoubleCoreShowcase>();
 			CoreTypes coreType = showcase.CoreType;
 			Assert.NotEqual(CoreTypes.None, coreType);
@@ -43,7 +43,7 @@ namespace ObmeRix.Tests
 		public void PriceCoreShowcaseSellsCoreUpgradeForItsPrice()
 		{
 			// The showcase shows an Electric core's upgrade, so it is lit for a player who holds one.
-			StartShop(() =>
+			BattleScene.StartStage(StageNames.Stage_01_03, () =>
 			{
 				GameApp.data.core.Add(CoreNames.ElectricWeapon, Grades.Normal);
 				GameApp.data.currency.Add(CurrencyNames.Gem, 150);
@@ -69,7 +69,7 @@ namespace ObmeRix.Tests
 		[Fact]
 		public void PriceCoreShowcaseRefusesPlayerWhoCannotPay()
 		{
-			StartShop(() =>
+			BattleScene.StartStage(StageNames.Stage_01_03, () =>
 			{
 				GameApp.data.core.Add(CoreNames.ElectricWeapon, Grades.Normal);
 				GameApp.data.currency.Set(CurrencyNames.Gem, 50);
@@ -87,7 +87,7 @@ namespace ObmeRix.Tests
 		[Fact]
 		public void GearBoxTakesItsPriceAndGivesGear()
 		{
-			StartShop(() => GameApp.data.currency.Add(CurrencyNames.Gem, 150));
+			BattleScene.StartStage(StageNames.Stage_01_03, () => GameApp.data.currency.Add(CurrencyNames.Gem, 150));
 			GearBox box = Object.FindObjectOfType<GearBox>();
 			int gems = GameApp.data.currency.Get(CurrencyNames.Gem);
 			Assert.Empty(GameApp.data.gear.MyGears);
@@ -113,7 +113,7 @@ namespace ObmeRix.Tests
 		[Fact]
 		public void TradingMachineTradesRosesForGemsWhileThePlayerCanPay()
 		{
-			StartShop(() => GameApp.data.currency.Add(CurrencyNames.Rose, 7));
+			BattleScene.StartStage(StageNames.Stage_01_03, () => GameApp.data.currency.Add(CurrencyNames.Rose, 7));
 			int gems = GameApp.data.currency.Get(CurrencyNames.Gem);
 
 			WalkRightTo(4f);
@@ -140,7 +140,7 @@ namespace ObmeRix.Tests
 			// The player holds, at level 1, every gear of the grades the printer prints, so its first slot trades one.
 			GearNames[] held = { GearNames.GunScope, GearNames.OldSneakers, GearNames.Guracell, GearNames.WoodenShield,
 				GearNames.Calculator, GearNames.StarBadge };
-			StartShop(() =>
+			BattleScene.StartStage(StageNames.Stage_01_03, () =>
 			{
 				foreach (GearNames gear in held)
 				{
@@ -170,7 +170,7 @@ namespace ObmeRix.Tests
 		[Fact]
 		public void MultishopGearBoxLetsThePlayerTakeOneOfItsGears()
 		{
-			StartShop(() => GameApp.data.currency.Add(CurrencyNames.Gem, 150));
+			BattleScene.StartStage(StageNames.Stage_01_03, () => GameApp.data.currency.Add(CurrencyNames.Gem, 150));
 			MultishopGearBox box = Object.FindObjectOfType<MultishopGearBox>();
 			int gems = GameApp.data.currency.Get(CurrencyNames.Gem);
 
@@ -193,26 +193,6 @@ namespace ObmeRix.Tests
 		private static int ElectricLevels()
 		{
 			return GameApp.data.core.FindCoresByType(CoreTypes.Electric).Sum(core => core.Level);
-		}
-
-		/// <summary>
-		/// The game started as the program starts it, then the GameMain scene with the shop room (and the saved
-		/// progress that setup gives it).
-		/// </summary>
-		private static void StartShop(Action setup)
-		{
-			Prefabs.Register();
-			Stages.Register();
-			SceneManager.RegisterScene(SplashScene.SCENE_NAME, () => { });
-			SceneManager.RegisterScene(GameMainScene.SCENE_NAME, Stages.BuildGameMainScene);
-			DefaultGameApp.Create();
-			BattleScene.Frames(5);
-
-			GameApp.data.stage.CurrentStageTID = (int)StageNames.Stage_01_03;
-			setup();
-			SceneManager.LoadScene(GameMainScene.SCENE_NAME);
-			// The player comes in immune for a moment and a half.
-			BattleScene.Frames(120);
 		}
 	}
 }

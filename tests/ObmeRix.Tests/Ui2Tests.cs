@@ -17,7 +17,7 @@ namespace ObmeRix.Tests
 		[Fact]
 		public void StandingAtAGearShowsItsDetails()
 		{
-			Start(StageNames.Stage_01_03, () => GameApp.data.currency.Add(CurrencyNames.Gem, 150));
+			BattleScene.StartStage(StageNames.Stage_01_03, () => GameApp.data.currency.Add(CurrencyNames.Gem, 150));
 			WalkRightTo(19f);
 			Press(CommandNames.Interaction);
 			Frames(60);
@@ -35,7 +35,7 @@ namespace ObmeRix.Tests
 		[Fact]
 		public void StandingAtAnArmoryLockerShowsItsWeaponDetails()
 		{
-			Start(StageNames.Armory, () => { });
+			BattleScene.StartStage(StageNames.Armory, () => { });
 			WalkRightTo(-4f);
 			UIWeaponDetails details = Object.FindObjectOfType<UIWeaponDetails>();
 			Assert.Equal(WeaponNames.Chainsaw, details.WeapoName);
@@ -43,20 +43,6 @@ namespace ObmeRix.Tests
 
 			WalkRightTo(0.8f);
 			Assert.Null(Object.FindObjectOfType<UIWeaponDetails>());
-		}
-
-		private static void Start(StageNames stage, Action setup)
-		{
-			Prefabs.Register();
-			Stages.Register();
-			SceneManager.RegisterScene(SplashScene.SCENE_NAME, () => { });
-			SceneManager.RegisterScene(GameMainScene.SCENE_NAME, Stages.BuildGameMainScene);
-			DefaultGameApp.Create();
-			Frames(5);
-			GameApp.data.stage.CurrentStageTID = (int)stage;
-			setup();
-			SceneManager.LoadScene(GameMainScene.SCENE_NAME);
-			Frames(120);
 		}
 	}
 }
