@@ -24,6 +24,8 @@ namespace ObmeRix.Tests
 		protected EngineTest()
 		{
 			EngineLoop.Reset();
+			// The game draws criticals, drops, rewards and patrol points at random: each test draws the same sequence.
+			UnityEngine.Random.InitState(12345);
 
 			DataPath = Path.Combine(Path.GetTempPath(), "obmerix-tests-" + Guid.NewGuid().ToString("N"));
 			Environment.SetEnvironmentVariable("OBMERIX_DATA_PATH", DataPath);
