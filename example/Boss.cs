@@ -102,12 +102,7 @@ namespace ObmeRix.Example
 			{
 				CreateAttackArea(weapon, hitmark);
 			}
-			MonsterCharacterAttackSystem attackSystem = (MonsterCharacterAttackSystem)boss.attackSystem;
-			attackSystem.entities = weapon.GetComponentsInChildren<AttackEntity>(true);
-			foreach (AttackEntity entity in attackSystem.entities)
-			{
-				CreateAttackableArea(entity);
-			}
+			SetupMonsterAttacks(boss, weapon);
 
 			// The swing: a turn to the target, then the first attack after a wind-up. The charge, once the health is
 			// down to a half: a run at the target, then the second attack, facing it.
@@ -164,12 +159,7 @@ namespace ObmeRix.Example
 
 			WeaponEntity weapon = CreateWeapon(character, weaponName);
 			weapon.Attacks = CreateAttackAreas(weapon, attack);
-			MonsterCharacterAttackSystem attackSystem = (MonsterCharacterAttackSystem)character.attackSystem;
-			attackSystem.entities = weapon.GetComponentsInChildren<AttackEntity>(true);
-			foreach (AttackEntity entity in attackSystem.entities)
-			{
-				CreateAttackableArea(entity);
-			}
+			SetupMonsterAttacks(character, weapon);
 
 			root.AddComponent<MonsterBlinkSystem>().Owner = character;
 			SetupMonsterAI(character);

@@ -167,16 +167,24 @@ namespace ObmeRix.Example
 
 			WeaponEntity weapon = CreateWeapon(character, weaponName);
 			weapon.Attacks = CreateAttackAreas(weapon, attack);
+			SetupMonsterAttacks(character, weapon);
+
+			SetupMonsterAI(character);
+			SetupMonsterCombat(character);
+			return root;
+		}
+
+		/// <summary>
+		/// The monster's attack system holds its weapon's attack entities, each with the reach its tree checks.
+		/// </summary>
+		private static void SetupMonsterAttacks(MonsterCharacter character, WeaponEntity weapon)
+		{
 			MonsterCharacterAttackSystem attackSystem = (MonsterCharacterAttackSystem)character.attackSystem;
 			attackSystem.entities = weapon.GetComponentsInChildren<AttackEntity>(true);
 			foreach (AttackEntity entity in attackSystem.entities)
 			{
 				CreateAttackableArea(entity);
 			}
-
-			SetupMonsterAI(character);
-			SetupMonsterCombat(character);
-			return root;
 		}
 
 		/// <summary>
