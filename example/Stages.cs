@@ -71,6 +71,7 @@ namespace ObmeRix.Example
 			input.SetActive(true);
 			Menus.BuildGameMainDialogs();
 			MapObjects.BuildGameMainScene();
+			DevelopGUI.Build();
 		}
 
 		private static void RegisterStage(GameObject prefab)

@@ -21,6 +21,26 @@ namespace ObmeRix
 		[Conditional("DEVELOPMENT_BUILD")]
 		public void CheatInput()
 		{
+			// ` shows or hides the development canvas; H, [ and ] are the keys its windows name.
+			if (Input.GetKeyDown(KeyCode.BackQuote) && DevelopmentCanvas.Instance != null)
+			{
+				DevelopmentCanvas.Instance.Switch();
+			}
+
+			if (Input.GetKeyDown(KeyCode.H) && CharacterManager.playerCharacter != null)
+			{
+				CharacterManager.playerCharacter.MyVital.HealHealth(10);
+			}
+
+			if (Input.GetKeyDown(KeyCode.LeftBracket))
+			{
+				GlobalEvent.Send(GlobalEventType.COMMAND_MOVE_PREV_STAGE);
+			}
+
+			if (Input.GetKeyDown(KeyCode.RightBracket))
+			{
+				GlobalEvent.Send(GlobalEventType.COMMAND_MOVE_NEXT_STAGE);
+			}
 		}
 
 		[Conditional("UNITY_EDITOR")]
@@ -112,6 +132,8 @@ namespace ObmeRix
 		[Conditional("DEVELOPMENT_BUILD")]
 		private void Update()
 		{
+			CheatInput();
+
 			// Text is refreshed only while it is active, and the buffer is cleared first so
 			// entries do not pile up across frames.
 			if (null != Text && Text.ActiveInHierarchy)

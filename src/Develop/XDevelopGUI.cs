@@ -38,6 +38,15 @@ namespace ObmeRix.Develop
 		}
 
 		/// <summary>
+		/// Opens the window when closed and closes it when open (the development canvas's button for it).
+		/// </summary>
+		public void Switch()
+		{
+			isShow = !isShow;
+			OnSwitch();
+		}
+
+		/// <summary>
 		/// The windows' hook for being opened or closed (isShow tells which); the base does nothing.
 		/// </summary>
 		protected virtual void OnSwitch()

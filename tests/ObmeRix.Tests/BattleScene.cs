@@ -67,7 +67,14 @@ namespace ObmeRix.Tests
 		/// </summary>
 		public static void Press(CommandNames command)
 		{
-			KeyCode key = KeyOf(command);
+			Press(KeyOf(command));
+		}
+
+		/// <summary>
+		/// Presses and releases the key, two frames each.
+		/// </summary>
+		public static void Press(KeyCode key)
+		{
 			Input.SetKey(key, true);
 			Frames(2);
 			Input.SetKey(key, false);

@@ -1,7 +1,8 @@
 // Stand-in for Unity's player loop (UnityEngine): the host calls EngineLoop.Frame() once per frame. A frame advances Time
 // by FrameDelta, runs the fixed steps that fit (FixedUpdate, Physics2D.Simulate, WaitForFixedUpdate coroutines), Start
-// for new behaviours, Update, coroutines, the animators' update, LateUpdate, WaitForEndOfFrame coroutines, then the
-// deferred Destroys and a pending scene load. It also keeps the scene's objects and sends the lifecycle messages.
+// for new behaviours, Update, coroutines, the animators' update, LateUpdate, one OnGUI pass, WaitForEndOfFrame
+// coroutines, then the deferred Destroys and a pending scene load. It also keeps the scene's objects and sends the
+// lifecycle messages.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -76,6 +77,9 @@ namespace UnityEngine
 				Coroutine.RunPhase(Coroutine.Phase.Update);
 				Animator.UpdateAnimators();
 				CallFrameMessage(m => m.LateUpdate);
+				GUILayout.BeginPass();
+				CallFrameMessage(m => m.OnGUI);
+				GUILayout.EndPass();
 				Coroutine.RunPhase(Coroutine.Phase.EndOfFrame);
 
 				ProcessDestroys();

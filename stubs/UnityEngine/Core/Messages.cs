@@ -20,13 +20,14 @@ namespace UnityEngine
 		public MethodInfo Update;
 		public MethodInfo FixedUpdate;
 		public MethodInfo LateUpdate;
+		public MethodInfo OnGUI;
 		public MethodInfo OnDisable;
 		public MethodInfo OnDestroy;
 		public MethodInfo OnApplicationQuit;
 
 		public bool HasFrameMessages
 		{
-			get { return Start != null || Update != null || FixedUpdate != null || LateUpdate != null; }
+			get { return Start != null || Update != null || FixedUpdate != null || LateUpdate != null || OnGUI != null; }
 		}
 
 		public static Messages For(Type type)
@@ -41,6 +42,7 @@ namespace UnityEngine
 				m.Update = Find(type, "Update");
 				m.FixedUpdate = Find(type, "FixedUpdate");
 				m.LateUpdate = Find(type, "LateUpdate");
+				m.OnGUI = Find(type, "OnGUI");
 				m.OnDisable = Find(type, "OnDisable");
 				m.OnDestroy = Find(type, "OnDestroy");
 				m.OnApplicationQuit = Find(type, "OnApplicationQuit");

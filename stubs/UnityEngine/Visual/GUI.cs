@@ -1,6 +1,9 @@
 // Plain stand-in for Unity's immediate-mode GUI (UnityEngine): GUILayout, GUIStyle and GUILayoutOption,
-// used by the game's develop windows. Nothing is drawn and there is no pointer, so
-// buttons are never pressed and every field returns the value it was given.
+// used by the game's develop windows. Nothing is drawn and there is no pointer: the host clicks a button or toggle by
+// its text with GUILayout.Click, which lands in the next OnGUI pass (EngineLoop runs one a frame); the labels of the
+// last pass are kept in GUILayout.Labels. Every other field returns the value it was given.
+using System.Collections.Generic;
+
 namespace UnityEngine
 {
 	public class GUIStyle
@@ -38,6 +41,38 @@ namespace UnityEngine
 
 	public class GUILayout
 	{
+		static string s_Clicked;
+		static string s_Clicking;
+
+		// The label texts of the last OnGUI pass, in the order drawn.
+		public static readonly List<string> Labels = new List<string>();
+
+		// Host: the user clicks the first button or toggle showing that text in the next OnGUI pass.
+		public static void Click(string text)
+		{
+			s_Clicked = text;
+		}
+
+		internal static void BeginPass()
+		{
+			Labels.Clear();
+			s_Clicking = s_Clicked;
+			s_Clicked = null;
+		}
+
+		internal static void EndPass()
+		{
+			s_Clicking = null;
+		}
+
+		static bool Clicked(string text)
+		{
+			if (s_Clicking != text)
+				return false;
+			s_Clicking = null;
+			return true;
+		}
+
 		public static GUILayoutOption Width(float width)
 		{
 			return new GUILayoutOption(GUILayoutOption.Type.Width, width);
@@ -87,16 +122,17 @@ namespace UnityEngine
 
 		public static void Label(string text, params GUILayoutOption[] options)
 		{
+			Labels.Add(text);
 		}
 
 		public static bool Button(string text, params GUILayoutOption[] options)
 		{
-			return false;
+			return Clicked(text);
 		}
 
 		public static bool Toggle(bool value, string text, params GUILayoutOption[] options)
 		{
-			return value;
+			return Clicked(text) ? !value : value;
 		}
 
 		public static float HorizontalSlider(float value, float leftValue, float rightValue, params GUILayoutOption[] options)
