@@ -12,7 +12,8 @@
 //   reward (a core showcase, or the treasure box on a door-reward stage) spawns, and taking it opens the way on:
 //   Stage_01_01's stage door, Stage_01_02's teleporter (unlocked by the port); and on the way, an item box bought with
 //   roses;
-// - the stage HankRoom: Hank, an NPC who talks, then UncleMax and Django with his gear shelf (Npcs.cs).
+// - the stage HankRoom: Hank, an NPC who talks, then UncleMax and Django with his gear shelf (Npcs.cs), and the
+//   teleporter to the Armory; and the prologue's stages after Tutorial_PrisonWeapon (Tutorial3.cs).
 // SetupCharacter() (from Prefabs.SetupCharacter) gives a player the sensor that finds the map objects and NPCs it
 // touches, and a monster the spawner of its drops. BuildGameMainScene() puts in the GameMain scene the SensorManager
 // and the talk box (UITalkBox).
@@ -71,6 +72,7 @@ namespace ObmeRix.Example
 			Register(STAGE_FOLDER, CreateBattleStage(StageNames.Stage_01_02, false));
 			Register(STAGE_FOLDER, CreateHankRoom());
 			Register(STAGE_FOLDER, CreateArmory());
+			RegisterTutorialChain();
 			RegisterShops();
 		}
 
@@ -185,6 +187,7 @@ namespace ObmeRix.Example
 			GameObject spawner = CreateChild(root, "PlayerCharacterSpawner", GameLayer.Default);
 			spawner.transform.localPosition = new Vector3(spawnX, 0f, 0f);
 			stageSystem.PlayerCharacterSpawner = spawner.AddComponent<PlayerCharacterSpawner>();
+			SetupPlayerSpawner(stageSystem.PlayerCharacterSpawner);
 			return root;
 		}
 
@@ -246,6 +249,7 @@ namespace ObmeRix.Example
 			calls.Add(trigger, "OnEnter", groups, "ActivateSection");
 
 			StagePort port = CreateMapObject<StagePort>(root, "StagePort", 5f);
+			SetupPortAnimator(port);
 			stageSystem.StagePort = port;
 
 			// The room: its battle closes the section until its one wave, two monsters, is cleared.
@@ -297,7 +301,7 @@ namespace ObmeRix.Example
 		}
 
 		/// <summary>
-		/// HankRoom: Hank, who talks to the player, a few steps right of the player's spawner.
+		/// HankRoom: Hank, who talks to the player, a few steps right of the player's spawner; far right, the teleporter.
 		/// </summary>
 		private static GameObject CreateHankRoom()
 		{
@@ -307,6 +311,7 @@ namespace ObmeRix.Example
 			hank.UseTalk = true;
 			CreateUncleMax(root, 4f);
 			CreateDjango(root, 8f);
+			CreateTeleport(root, 17f);
 			return root;
 		}
 

@@ -3,8 +3,9 @@
 // together in code from the game's own components. Register() must run before DefaultGameApp.Create(), whose start
 // loads the stage assets and with them these prefabs; BuildGameMainScene() is what the "GameMain" scene holds.
 //
-// Built: the stages Tutorial_Prison (the first stage of a new save) and Tutorial_PrisonWeapon (its next stage). A stage
-// is a root with its StageSystem, a floor on the Collision layer and the PlayerCharacterSpawner the StageSystem starts.
+// Built: the stages Tutorial_Prison (the first stage of a new save) and Tutorial_PrisonWeapon (its next stage), with
+// their ways out (Tutorial3.cs). A stage is a root with its StageSystem, a floor on the Collision layer and the
+// PlayerCharacterSpawner the StageSystem starts.
 // The scene holds the GameMainScene controller, the camera manager with the main camera (Camera, ProCamera2D and its
 // follow), the HUD canvas, the managers and the keyboard input; the controller puts the current stage in it.
 using UnityEngine;
@@ -27,8 +28,8 @@ namespace ObmeRix.Example
 				return;
 			}
 
-			RegisterStage(Tutorial.BuildPrison(CreateStage(StageNames.Tutorial_Prison, new Vector3(-4f, 0f, 0f))));
-			RegisterStage(Tutorial2.BuildMainWeapon(Tutorial.BuildPrisonWeapon(CreateStage(StageNames.Tutorial_PrisonWeapon, new Vector3(-6f, 0f, 0f)))));
+			RegisterStage(MapObjects.AddPrisonExit(Tutorial.BuildPrison(CreateStage(StageNames.Tutorial_Prison, new Vector3(-4f, 0f, 0f)))));
+			RegisterStage(MapObjects.AddPrisonWeaponExit(Tutorial2.BuildMainWeapon(Tutorial.BuildPrisonWeapon(CreateStage(StageNames.Tutorial_PrisonWeapon, new Vector3(-6f, 0f, 0f))))));
 			RegisterBossStages();
 			MapObjects.Register();
 		}
@@ -99,6 +100,7 @@ namespace ObmeRix.Example
 			spawner.transform.SetParent(root.transform, false);
 			spawner.transform.position = spawnPosition;
 			stageSystem.PlayerCharacterSpawner = spawner.AddComponent<PlayerCharacterSpawner>();
+			MapObjects.SetupPlayerSpawner(stageSystem.PlayerCharacterSpawner);
 
 			return root;
 		}

@@ -108,7 +108,7 @@ namespace ObmeRix.Example
 			return text;
 		}
 
-		private static NPCTrigger AddTrigger(GameObject owner, Vector2 size)
+		internal static NPCTrigger AddTrigger(GameObject owner, Vector2 size)
 		{
 			NPCTrigger trigger = owner.AddComponent<NPCTrigger>();
 			BoxCollider2D box = owner.AddComponent<BoxCollider2D>();
@@ -122,7 +122,7 @@ namespace ObmeRix.Example
 			return trigger;
 		}
 
-		private static TutorialSequence AddSequence(GameObject owner, TutorialNames tutorialName)
+		internal static TutorialSequence AddSequence(GameObject owner, TutorialNames tutorialName)
 		{
 			TutorialSequence sequence = owner.AddComponent<TutorialSequence>();
 			sequence.TutorialName = tutorialName;

@@ -105,7 +105,7 @@ namespace ObmeRix.Tests
 			BattleScene.Frames(120);
 		}
 
-		private static void Walk(CommandNames direction, System.Func<bool> until)
+		internal static void Walk(CommandNames direction, System.Func<bool> until)
 		{
 			KeyCode key = KeyOf(direction);
 			Input.SetKey(key, true);

@@ -1,0 +1,117 @@
+// Stage chain tests, played by keys: a new save, from the title's Start and its save slot, goes through the prologue's
+// stages (the doctor's talk opens Tutorial_Prison's teleporter, the main weapon's step Tutorial_PrisonWeapon's, and
+// brings the HUD back) to HankRoom and through its teleporter to the Armory; a death with no revives restarts the scene
+// on the stage the game went back to; and Stage_01_02's operated port starts its room and the stage stays.
+using ObmeRix.Example;
+using ObmeRix.UI;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+using Object = UnityEngine.Object;
+using static ObmeRix.Tests.BattleScene;
+
+namespace ObmeRix.Tests
+{
+	public class StageChainTests : EngineTest
+	{
+		[Fact]
+		public void NewSaveGoesThroughThePrologueToHankRoomAndTheArmory()
+		{
+			Prefabs.Register();
+			Stages.Register();
+			SceneManager.RegisterScene(SplashScene.SCENE_NAME, () => { });
+			SceneManager.RegisterScene(GameTitleScene.SCENE_NAME, Menus.BuildTitleScene);
+			SceneManager.RegisterScene(GameMainScene.SCENE_NAME, Stages.BuildGameMainScene);
+			DefaultGameApp.Create();
+			Frames(5);
+			SceneManager.LoadScene(GameTitleScene.SCENE_NAME);
+			Frames(30);
+			Press(CommandNames.Submit);
+			Frames(20);
+			Press(CommandNames.Submit);
+			Frames(150);
+			AssertStage(StageNames.Tutorial_Prison);
+
+			// The teleporter opens once the doctor's talk is over.
+			Assert.True(Object.FindObjectOfType<StageTeleport>().IsLocked);
+			TutorialTests.Walk(CommandNames.DirectionLeft, () => UITalkBox.Instance.IsOpened);
+			for (int i = 0; i < 10 && UITalkBox.Instance.IsOpened; i++)
+			{
+				Press(CommandNames.Submit);
+			}
+			Frames(10);
+			Teleport(StageNames.Tutorial_PrisonWeapon);
+
+			// The bottom HUD, hidden until the main weapon is in hand, comes back with the way out.
+			Assert.Equal(new Vector2(0f, -400f), HUDCanvas.Instance.BottomHUD.anchoredPosition);
+			Assert.True(Object.FindObjectOfType<StageTeleport>().IsLocked);
+			Frames(60);
+			Assert.Equal(Vector2.zero, HUDCanvas.Instance.BottomHUD.anchoredPosition);
+			Assert.False(Object.FindObjectOfType<StageTeleport>().IsLocked);
+			Teleport(StageNames.Tutorial_PrisonHallWay);
+			Teleport(StageNames.Tutorial_ElectraOffice);
+			Teleport(StageNames.Tutorial_Esperanza);
+
+			// Electra met, the cinematic goes on, and its stage's timer after it.
+			TutorialTests.Walk(CommandNames.DirectionRight,
+				() => GameApp.data.stage.CurrentStageName == StageNames.Tutorial_Esperanza_Cinematic);
+			Frames(30);
+			AssertStage(StageNames.Tutorial_Esperanza_Cinematic);
+			Frames(150);
+			AssertStage(StageNames.Tutorial_FallToGround);
+			Teleport(StageNames.HankRoom);
+			Assert.True(GameApp.data.tutorial.IsComplete(TutorialNames.MeetElectra));
+			Assert.True(GameApp.data.tutorial.IsComplete(TutorialNames.FallToGround));
+			Teleport(StageNames.Armory, 17f);
+		}
+
+		[Fact]
+		public void DeathWithNoRevivesRestartsOnTheStageTheGameWentBackTo()
+		{
+			// Past Electra's office, before the escape is reported: the game goes back to Tutorial_Esperanza.
+			BattleScene.StartStage(StageNames.Tutorial_ElectraOffice, null);
+			Assert.Equal(0, GameApp.data.character.ReviveCount);
+			CharacterManager.playerCharacter.MyVital.Suicide();
+			Frames(60);
+			Assert.Equal(StageNames.Tutorial_ElectraOffice, Object.FindObjectOfType<StageSystem>().StageName);
+
+			Frames(240);
+			AssertStage(StageNames.Tutorial_Esperanza);
+		}
+
+		[Fact]
+		public void OperatedPortStartsTheRoomAndTheStageStaysWhileItsMonstersLive()
+		{
+			BattleScene.StartStage(StageNames.Stage_01_02, () => GameApp.data.progress.IsBattleReady = true);
+			WalkRightTo(5f);
+			Press(CommandNames.Interaction);
+			Frames(120);
+
+			Assert.True(Object.FindObjectOfType<StagePort>().IsOperated);
+			Assert.Equal(2, Object.FindObjectsOfType<MonsterCharacter>().Length);
+			Assert.Equal(StageNames.Stage_01_02, GameApp.data.stage.CurrentStageName);
+		}
+
+		/// <summary>
+		/// Walks to the stage's teleporter and uses it: the next stage starts with the player in it.
+		/// </summary>
+		private static void Teleport(StageNames next, float x = 8f)
+		{
+			WalkRightTo(x);
+			Press(CommandNames.Interaction);
+			for (int i = 0; i < 120 && GameApp.data.stage.CurrentStageName != next; i++)
+			{
+				EngineLoop.Frame();
+			}
+			Frames(30);
+			AssertStage(next);
+		}
+
+		private static void AssertStage(StageNames stageName)
+		{
+			Assert.Equal(stageName, GameApp.data.stage.CurrentStageName);
+			Assert.Equal(stageName, Object.FindObjectOfType<StageSystem>().StageName);
+			Assert.NotNull(CharacterManager.playerCharacter);
+		}
+	}
+}
