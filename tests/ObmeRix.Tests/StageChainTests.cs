@@ -1,7 +1,8 @@
 // Stage chain tests, played by keys: a new save, from the title's Start and its save slot, goes through the prologue's
 // stages (the doctor's talk opens Tutorial_Prison's teleporter, the main weapon's step Tutorial_PrisonWeapon's, and
 // brings the HUD back) to HankRoom and through its teleporter to the Armory; a death with no revives restarts the scene
-// on the stage the game went back to; and Stage_01_02's operated port starts its room and the stage stays.
+// on the stage the game went back to; the prison entered again with its step done has its way out open; and
+// Stage_01_02's operated port starts its room and the stage stays.
 using ObmeRix.Example;
 using ObmeRix.UI;
 using UnityEngine;
@@ -68,15 +69,22 @@ namespace ObmeRix.Tests
 		[Fact]
 		public void DeathWithNoRevivesRestartsOnTheStageTheGameWentBackTo()
 		{
-			// Past Electra's office, before the escape is reported: the game goes back to Tutorial_Esperanza.
-			BattleScene.StartStage(StageNames.Tutorial_ElectraOffice, null);
+			// Past the prologue, the game goes back to HankRoom.
+			BattleScene.StartStage(StageNames.Stage_01_01, () => GameApp.data.tutorial.CompleteAllPrologue());
 			Assert.Equal(0, GameApp.data.character.ReviveCount);
 			CharacterManager.playerCharacter.MyVital.Suicide();
 			Frames(60);
-			Assert.Equal(StageNames.Tutorial_ElectraOffice, Object.FindObjectOfType<StageSystem>().StageName);
+			Assert.Equal(StageNames.Stage_01_01, Object.FindObjectOfType<StageSystem>().StageName);
 
 			Frames(240);
-			AssertStage(StageNames.Tutorial_Esperanza);
+			AssertStage(StageNames.HankRoom);
+		}
+
+		[Fact]
+		public void PrisonEnteredAgainWithTheDoctorMetHasItsWayOutOpen()
+		{
+			BattleScene.StartStage(StageNames.Tutorial_Prison, () => GameApp.data.tutorial.Complete(TutorialNames.MeetDoctorInPrison));
+			Teleport(StageNames.Tutorial_PrisonWeapon);
 		}
 
 		[Fact]
