@@ -96,8 +96,19 @@ namespace ObmeRix.Tests
 			Frames(120);
 
 			Assert.True(Object.FindObjectOfType<StagePort>().IsOperated);
-			Assert.Equal(2, Object.FindObjectsOfType<MonsterCharacter>().Length);
+			MonsterCharacter[] monsters = Object.FindObjectsOfType<MonsterCharacter>();
+			Assert.Equal(2, monsters.Length);
 			Assert.Equal(StageNames.Stage_01_02, GameApp.data.stage.CurrentStageName);
+
+			// The room cleared, the port is done; the way on is still the teleporter, locked until the reward is taken.
+			foreach (MonsterCharacter monster in monsters)
+			{
+				monster.MyVital.Suicide();
+			}
+			Frames(120);
+			Assert.True(GameApp.data.progress.IsBattleEnd);
+			Assert.Equal(StageNames.Stage_01_02, GameApp.data.stage.CurrentStageName);
+			Assert.True(Object.FindObjectOfType<StageTeleport>().IsLocked);
 		}
 
 		/// <summary>
