@@ -92,6 +92,9 @@ namespace ObmeRix.Example
 		/// </summary>
 		public static void BuildGameMainDialogs()
 		{
+			// The project's script execution order: the pause dialog reads the keys before the event system, so that
+			// the cancel key that closes one of its panels is spent there and does not close the whole pause too.
+			EngineLoop.SetExecutionOrder(typeof(DialogPause), -100);
 			GameObject canvas = new GameObject("DialogCanvas");
 			canvas.SetActive(false);
 			canvas.AddComponent<DialogEventSystem>();

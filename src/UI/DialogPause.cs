@@ -110,6 +110,7 @@ namespace ObmeRix.UI
         public void ChangeLanguage()
         {
             GameApp.data.setting.NextLanguage();
+            GameApp.SaveGameData();
         }
 
         /// <summary>

@@ -99,6 +99,7 @@ namespace ObmeRix.UI
 		public void ChangeLanguage()
 		{
 			GameApp.data.setting.NextLanguage();
+			GameApp.SaveGameData();
 		}
 
 		public void ChangeScene()

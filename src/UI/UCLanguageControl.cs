@@ -15,6 +15,8 @@ namespace ObmeRix.UI {
         public override void Cancel() {
             base.Cancel();
 
+            GameApp.SaveGameData();
+
             Deactivate();
             DeactivateDialog();
         }

@@ -303,7 +303,7 @@ namespace ObmeRix.Tests
 		/// <summary>
 		/// The game started as the program starts it, then the given scene loaded.
 		/// </summary>
-		private static void Start(string sceneName)
+		internal static void Start(string sceneName)
 		{
 			Prefabs.Register();
 			Stages.Register();
@@ -319,7 +319,7 @@ namespace ObmeRix.Tests
 		/// <summary>
 		/// At the title, the setting dialog open with the panel at the given choice.
 		/// </summary>
-		private static void OpenTitleSetting(int panel)
+		internal static void OpenTitleSetting(int panel)
 		{
 			Start(GameTitleScene.SCENE_NAME);
 			Press(KeyCode.DownArrow);
@@ -335,7 +335,7 @@ namespace ObmeRix.Tests
 		/// <summary>
 		/// One press of a key, then the frames for the menus' move wait to pass.
 		/// </summary>
-		private static void Press(KeyCode key)
+		internal static void Press(KeyCode key)
 		{
 			Input.SetKey(key, true);
 			EngineLoop.Frame();

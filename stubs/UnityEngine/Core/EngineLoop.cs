@@ -2,6 +2,8 @@
 // by FrameDelta, runs the fixed steps that fit (FixedUpdate, Physics2D.Simulate, WaitForFixedUpdate coroutines), Start
 // for new behaviours, Update, coroutines, the animators' update, LateUpdate, WaitForEndOfFrame coroutines, then the
 // deferred Destroys and a pending scene load. It also keeps the scene's objects and sends the lifecycle messages.
+// Behaviours get Start, Update, FixedUpdate and LateUpdate in the project's script execution order (SetExecutionOrder,
+// the host's part as the project settings are; default 0), then in creation order.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -22,6 +24,7 @@ namespace UnityEngine
 		static readonly List<GameObject> s_GameObjects = new List<GameObject>();
 		static readonly List<Component> s_Updated = new List<Component>();
 		static readonly List<PendingDestroy> s_PendingDestroys = new List<PendingDestroy>();
+		static readonly Dictionary<Type, int> s_ExecutionOrders = new Dictionary<Type, int>();
 		static bool s_InFrame;
 		static bool s_QuitSent;
 		static bool s_NeedsCompact;
@@ -123,8 +126,29 @@ namespace UnityEngine
 
 		internal static void RegisterComponent(Component component)
 		{
-			if (Messages.For(component.GetType()).HasFrameMessages)
-				s_Updated.Add(component);
+			if (!Messages.For(component.GetType()).HasFrameMessages)
+				return;
+			int order = ExecutionOrderOf(component);
+			int i = s_Updated.Count;
+			while (i > 0 && ExecutionOrderOf(s_Updated[i - 1]) > order)
+				i--;
+			s_Updated.Insert(i, component);
+		}
+
+		// The script execution order of the project settings: a script of a lower order gets its messages first.
+		public static void SetExecutionOrder(Type type, int order)
+		{
+			s_ExecutionOrders[type] = order;
+			List<Component> sorted = new List<Component>(s_Updated);
+			s_Updated.Clear();
+			foreach (Component c in sorted)
+				RegisterComponent(c);
+		}
+
+		static int ExecutionOrderOf(Component c)
+		{
+			int order;
+			return s_ExecutionOrders.TryGetValue(c.GetType(), out order) ? order : 0;
 		}
 
 		// Takes a GameObject tree out of the scene: it becomes an asset (a prefab) and gets no more messages
