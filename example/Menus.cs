@@ -69,6 +69,12 @@ namespace ObmeRix.Example
 			DialogSelectSaveSlot saveSlot = CreateDialog<DialogSelectSaveSlot>(hudObject, true);
 			GameObject card = CreateChild(saveSlot.gameObject, "Slot");
 			UCSelectSaveSlotCard slotCard = card.AddComponent<UCSelectSaveSlotCard>();
+			slotCard.LevelText = CreateText<UCBaseText>(card, "Level");
+			slotCard.EmptyText = CreateText<UCBaseText>(card, "Empty");
+			slotCard.LocationText = CreateText<UCBaseText>(card, "Location");
+			slotCard.DifficultyText = CreateText<UCBaseText>(card, "Difficulty");
+			slotCard.PlayTimeText = CreateText<UCBaseText>(card, "PlayTime");
+			slotCard.LastSaveTimeText = CreateText<UCBaseText>(card, "LastSaveTime");
 			slotCard.SelectedImage = CreateImage(card, "Selected");
 			slotCard.DecidedImage = CreateImage(card, "Decided");
 			// The game keeps one saved game.

@@ -39,7 +39,7 @@ namespace ObmeRix
 
 		/// <summary>
 		/// Loads the saved game. When there is none (or it cannot be read), the manager keeps its
-		/// new default data, which is saved at once.
+		/// new default data, saved with the game's first save: until then the slot shows empty.
 		/// </summary>
 		public static void LoadGameData()
 		{
@@ -48,7 +48,6 @@ namespace ObmeRix
 			if (!gameDataManager.Load(GAME_DATA_INDEX))
 			{
 				Log.Process("No saved game could be loaded. A new game data is created. {0}", GAME_DATA_INDEX);
-				gameDataManager.Save();
 			}
 		}
 

@@ -3,8 +3,8 @@ using UnityEngine;
 
 namespace ObmeRix.UI {
     /// <summary>
-    /// One save-slot card. Setup leaves the contents as they are; the Activate, Deactivate and
-    /// Refresh helpers are there to switch between a filled slot and an empty-slot label.
+    /// One save-slot card. Setup reads the slot's saved game as the game loads its own and shows
+    /// its details, or the empty-slot label when the slot holds none that can be read.
     /// </summary>
     public class UCSelectSaveSlotCard : XBehaviour {
 
@@ -22,6 +22,13 @@ namespace ObmeRix.UI {
         #region Refresh
 
         public void Setup(int index) {
+            Data.Game.GameDataManager gameDataManager = new Data.Game.GameDataManager();
+            if (gameDataManager.Load(index)) {
+                ActivateContents();
+                RefreshContents(gameDataManager.Data);
+            } else {
+                DeactivateContents();
+            }
         }
 
         /// <summary>

@@ -107,7 +107,8 @@ namespace ObmeRix.Tests
 			GameApp.LoadGameData();
 
 			Assert.Equal(0, GameApp.data.currency.Get(CurrencyNames.Coin));
-			// The new game has been written over the unreadable file.
+			// The game's first save writes the new game over the unreadable file.
+			GameApp.SaveGameData();
 			GameDataManager reread = new GameDataManager();
 			Assert.True(reread.Load(0));
 			Assert.Equal(ToJson(GameApp.data), ToJson(reread.Data));

@@ -11,6 +11,33 @@ namespace ObmeRix.Tests
 	public class SaveSlotPadTests : EngineTest
 	{
 		[Fact]
+		public void SlotCardShowsEmptyThenTheSavedGameAfterAPlay()
+		{
+			Start(GameTitleScene.SCENE_NAME);
+			UCSelectSaveSlotCard card = OpenSaveSlot();
+			Assert.True(card.EmptyText.gameObject.activeSelf);
+			Assert.False(card.LevelText.gameObject.activeSelf);
+
+			// The slot chosen, the first stage starts; the pause's title choice goes back.
+			Press(KeyCode.Space);
+			BattleScene.Frames(150);
+			Press(KeyCode.Escape);
+			BattleScene.Frames(60);
+			for (int i = 0; i < 5; i++)
+			{
+				Press(KeyCode.DownArrow);
+			}
+			Press(KeyCode.Space);
+			BattleScene.Frames(30);
+
+			card = OpenSaveSlot();
+			Assert.False(card.EmptyText.gameObject.activeSelf);
+			Assert.Equal(StringGetter.GetStageName(GameApp.data.stage.CurrentStageTID), card.LocationText.Text.text);
+			Assert.Equal("ASSAULT LEVEL " + GameApp.data.stage.GetDifficulty(), card.DifficultyText.Text.text);
+			Assert.NotEmpty(card.LastSaveTimeText.Text.text);
+		}
+
+		[Fact]
 		public void ChosenLanguageIsSavedWhenThePanelCloses()
 		{
 			OpenTitleSetting(2);
@@ -35,6 +62,12 @@ namespace ObmeRix.Tests
 			Assert.IsType<DialogPause>(DialogManager.OpenedDialog);
 			GameApp.LoadGameData();
 			Assert.Equal(0.8f, GameApp.data.setting.MasterVolume, 3);
+		}
+
+		private static UCSelectSaveSlotCard OpenSaveSlot()
+		{
+			Press(KeyCode.Space);
+			return Assert.IsType<DialogSelectSaveSlot>(DialogManager.OpenedDialog).Cards[0];
 		}
 	}
 }

@@ -1,5 +1,5 @@
 // Tests of the game's start: DefaultGameApp.Create() on the Unity stand-in loads the game's data and
-// a saved game (a new default one, saved at once, when there is none).
+// a saved game (a new default one, not written until the game saves, when there is none).
 using System.IO;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -27,8 +27,8 @@ namespace ObmeRix.Tests
 			Assert.NotNull(GameApp.data);
 			Assert.True(GameApp.data.version > 0);
 			Assert.NotNull(GameApp.data.setting);
-			// No save existed, so the new default one has been written.
-			Assert.NotEmpty(Directory.GetFiles(Application.persistentDataPath, "*.dat"));
+			// No save existed: the new default one waits for the game's first save.
+			Assert.Empty(Directory.GetFiles(Application.persistentDataPath, "*.dat"));
 			Assert.Equal(SplashScene.SCENE_NAME, XGameApp.ActiveSceneName);
 		}
 	}
