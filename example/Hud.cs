@@ -101,6 +101,7 @@ namespace ObmeRix.Example
 			RegisterPrefab(CreateMissionText());
 			RegisterPrefab(CreateRiskLevelIcon());
 			Ui2.Register();
+			Menus.RegisterItems();
 		}
 
 		/// <summary>

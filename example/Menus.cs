@@ -25,7 +25,7 @@ using UnityEngine.UI;
 
 namespace ObmeRix.Example
 {
-	public static class Menus
+	public static partial class Menus
 	{
 		/// <summary>
 		/// The resolutions the display panel offers.
@@ -340,6 +340,8 @@ namespace ObmeRix.Example
 
 			menu.CoreItemScrollView = CreateScrollView<UCCoreItemScrollView>(menu, "Cores");
 			menu.GearItemScrollView = CreateScrollView<UCGearItemScrollView>(menu, "Gears");
+			menu.CoreItemScrollView.CoreItemDesc = CreateCoreItemDesc(menu.gameObject);
+			menu.GearItemScrollView.GearItemDesc = CreateGearItemDesc(menu.gameObject);
 			menu.HPProgressBar = CreateProgressBar(menu.gameObject, "HP");
 			menu.MPProgressBar = CreateProgressBar(menu.gameObject, "MP");
 		}

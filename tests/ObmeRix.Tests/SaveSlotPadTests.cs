@@ -1,5 +1,6 @@
 // The save-slot card, the pause panels, the language, the menu's core and gear lists and play by pad, each from the
 // game's start by keys (and a pad fed to the stand-in's input): what each keeps is read again from the save.
+using ObmeRix.Data;
 using ObmeRix.Data.Game;
 using ObmeRix.UI;
 using UnityEngine;
@@ -62,6 +63,31 @@ namespace ObmeRix.Tests
 			Assert.IsType<DialogPause>(DialogManager.OpenedDialog);
 			GameApp.LoadGameData();
 			Assert.Equal(0.8f, GameApp.data.setting.MasterVolume, 3);
+		}
+
+		[Fact]
+		public void MenuListsAHeldCoreAndGearWithTheirDetails()
+		{
+			BattleScene.StartStage(StageNames.Tutorial_Prison, () =>
+			{
+				GameApp.data.core.Add(CoreNames.FlareBlitz, Grades.Normal);
+				GameApp.data.gear.Add(GearNames.Calculator);
+			});
+			Press(KeyCode.Tab);
+			BattleScene.Frames(60);
+			DialogMenu menu = Assert.IsType<DialogMenu>(DialogManager.OpenedDialog);
+			Press(KeyCode.Space);
+			Assert.Equal(CoreNames.FlareBlitz, Assert.Single(menu.CoreItemScrollView.MyCoreItems).CoreName);
+			Assert.True(menu.CoreItemScrollView.CoreItemDesc.gameObject.activeSelf);
+			Assert.NotEmpty(menu.CoreItemScrollView.CoreItemDesc.NameText.Text.text);
+
+			Press(KeyCode.Escape);
+			Press(KeyCode.DownArrow);
+			Press(KeyCode.Space);
+			UCGearItemDesc gear = menu.GearItemScrollView.GearItemDesc;
+			Assert.True(gear.gameObject.activeSelf);
+			Assert.False(menu.CoreItemScrollView.CoreItemDesc.gameObject.activeSelf);
+			Assert.Equal(StringGetter.GetGearName(GearNames.Calculator), gear.NameText.Text.text);
 		}
 
 		private static UCSelectSaveSlotCard OpenSaveSlot()
