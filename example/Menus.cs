@@ -4,7 +4,7 @@
 // with DialogManager when it wakes and hides until it is opened. Art is not shipped: images and texts hold no sprite
 // or font.
 //
-// BuildTitleScene() is the "GameTitle" scene: its controller, the keyboard input, the HUD with the title menu (start,
+// BuildTitleScene() is the "GameTitle" scene: its controller, the input (keyboard and pads), the HUD with the title menu (start,
 // setting, language, quit) and the dialogs the title opens: the save slot picker (start) and the setting dialog with
 // its panels (sound and options, key bindings, language, display). The title's dialogs do not stop time.
 // BuildGameMainDialogs() is what the "GameMain" scene holds for the dialogs: the event system that opens the pause
@@ -54,7 +54,7 @@ namespace ObmeRix.Example
 		public static void BuildTitleScene()
 		{
 			GameTitleScene scene = new GameObject("GameTitleScene").AddComponent<GameTitleScene>();
-			CreateInputSystem();
+			Pads.BuildInputSystem();
 
 			// Built inactive so the fields are set before anything wakes, as a scene file would have them.
 			GameObject hudObject = new GameObject("HUDTitleScene");
@@ -133,15 +133,6 @@ namespace ObmeRix.Example
 			CreateSelectWeaponPassive(canvas);
 
 			canvas.SetActive(true);
-		}
-
-		private static void CreateInputSystem()
-		{
-			GameObject input = new GameObject("InputSystem");
-			input.SetActive(false);
-			input.AddComponent<InputSystem>();
-			CreateChild(input, "Keyboard").AddComponent<InputKeyboard>();
-			input.SetActive(true);
 		}
 
 		private static T CreateDialog<T>(GameObject parent, bool blockStopTimer) where T : XDialog

@@ -6,7 +6,7 @@
 // Built: the stages Tutorial_Prison (the first stage of a new save) and Tutorial_PrisonWeapon (its next stage). A stage
 // is a root with its StageSystem, a floor on the Collision layer and the PlayerCharacterSpawner the StageSystem starts.
 // The scene holds the GameMainScene controller, the camera manager with the main camera (Camera, ProCamera2D and its
-// follow), the HUD canvas, the managers and the keyboard input; the controller puts the current stage in it.
+// follow), the HUD canvas, the managers and the input (keyboard and pads); the controller puts the current stage in it.
 using UnityEngine;
 using Com.LuisPedroFonseca.ProCamera2D;
 using ObmeRix.ProCamera;
@@ -60,15 +60,9 @@ namespace ObmeRix.Example
 			Hud.Build();
 
 			new GameObject("Managers", typeof(CharacterManager), typeof(VitalManager), typeof(XFloatyTextManager),
-				typeof(JoystickVibrate));
+				typeof(JoystickVibrate)).GetComponent<JoystickVibrate>().Vibrations = Pads.Vibrations();
 			BuildTimeManager();
-			GameObject input = new GameObject("InputSystem");
-			input.SetActive(false);
-			input.AddComponent<InputSystem>();
-			GameObject keyboard = new GameObject("Keyboard");
-			keyboard.transform.SetParent(input.transform, false);
-			keyboard.AddComponent<InputKeyboard>();
-			input.SetActive(true);
+			Pads.BuildInputSystem();
 			Menus.BuildGameMainDialogs();
 			MapObjects.BuildGameMainScene();
 		}

@@ -4,6 +4,7 @@ using ObmeRix.Data;
 using ObmeRix.Data.Game;
 using ObmeRix.UI;
 using UnityEngine;
+using XInputDotNetPure;
 using Xunit;
 using static ObmeRix.Tests.MenuTests;
 
@@ -88,6 +89,59 @@ namespace ObmeRix.Tests
 			Assert.True(gear.gameObject.activeSelf);
 			Assert.False(menu.CoreItemScrollView.CoreItemDesc.gameObject.activeSelf);
 			Assert.Equal(StringGetter.GetGearName(GearNames.Calculator), gear.NameText.Text.text);
+		}
+
+		[Fact]
+		public void PluggedPadDrivesThePlayerVibratesAndRebinds()
+		{
+			Start(GameMainScene.SCENE_NAME);
+			PlayerCharacter player = CharacterManager.playerCharacter;
+			float x = player.position.x;
+			// The input system looks for pads every five seconds.
+			Input.SetJoystickNames("Controller (Xbox One For Windows)");
+			BattleScene.Frames(300);
+			Input.SetJoystickAxis(1, 0, 1f);
+			BattleScene.Frames(30);
+			Input.SetJoystickAxis(1, 0, 0f);
+			BattleScene.Frames(20);
+			Assert.Equal(InputDevices.XBoxPad, GameApp.data.input.InputDevice);
+			Assert.True(player.position.x > x + 1f, "the stick walks the player");
+			JoystickVibrate.Instance.SetVibration(VibrateTypes.PlayerDamage);
+			XInputGamePad.GetVibration(PlayerGamePadIndex.One, out float motor, out _);
+			Assert.Equal(0.8f, motor);
+
+			// Start pauses; down to the key panel, open it, pick its first row (the jump) and press Y; B closes both.
+			PressPad(7);
+			BattleScene.Frames(60);
+			Input.SetJoystickAxis(1, 1, -1f);
+			BattleScene.Frames(1);
+			Input.SetJoystickAxis(1, 1, 0f);
+			BattleScene.Frames(20);
+			PressPad(0);
+			PressPad(0);
+			PressPad(3);
+			PressPad(1);
+			PressPad(1);
+			Assert.Null(DialogManager.OpenedDialog);
+			float y = player.position.y;
+			PressPad(3);
+			Assert.True(player.position.y > y + 0.3f, "Y jumps");
+			GameApp.LoadGameData();
+			Assert.Equal(3, GameApp.data.input.InputXboxPad[CommandNames.Jump].ButtonID);
+		}
+
+		public override void Dispose()
+		{
+			GameOption.RemoveJoystickID(InputDevices.XBoxPad);
+			base.Dispose();
+		}
+
+		private static void PressPad(int button)
+		{
+			Input.SetJoystickButton(1, button, true);
+			EngineLoop.Frame();
+			Input.SetJoystickButton(1, button, false);
+			BattleScene.Frames(20);
 		}
 
 		private static UCSelectSaveSlotCard OpenSaveSlot()

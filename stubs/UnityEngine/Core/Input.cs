@@ -1,7 +1,10 @@
 // Stand-in for Unity's Input (UnityEngine): keys as the host feeds them with Input.SetKey. GetKeyDown/GetKeyUp are
-// true during the frame after the change. No joysticks are attached, so the joystick buttons the game asks for are
-// never down and its joystick axes read 0.
+// true during the frame after the change. The host plugs pads with SetJoystickNames and feeds their buttons and axes
+// with SetJoystickButton and SetJoystickAxis: a pad's button is also a key, as in Unity (JoystickButton{b} and
+// Joystick{j}Button{b}). The project's input settings name a pad's virtual buttons by those keys' names
+// ("joystick {j} button {b}") and its axes "joystick {j} analog {a}", which GetButton and GetAxis read.
 using System.Collections.Generic;
+using System.Text.RegularExpressions;
 
 namespace UnityEngine
 {
@@ -15,7 +18,41 @@ namespace UnityEngine
 		}
 
 		static readonly Dictionary<KeyCode, State> s_Keys = new Dictionary<KeyCode, State>();
+		static readonly Dictionary<string, float> s_Axes = new Dictionary<string, float>();
+		static readonly Regex s_ButtonName = new Regex(@"^joystick (?:(\d+) )?button (\d+)$");
+		static string[] s_JoystickNames = new string[0];
 		static int s_AnyPressedFrame = -1;
+
+		// Host: the names of the pads plugged in, a pad's number (joystick j) being its place here plus one.
+		public static void SetJoystickNames(params string[] names)
+		{
+			s_JoystickNames = names;
+		}
+
+		// Host: button b (0 to 19) of pad j goes down (true) or up (false).
+		public static void SetJoystickButton(int joystick, int button, bool down)
+		{
+			SetKey(KeyCode.JoystickButton0 + button, down);
+			SetKey(KeyCode.Joystick1Button0 + (joystick - 1) * 20 + button, down);
+		}
+
+		// Host: axis a of pad j reads value (-1 to 1) until set again.
+		public static void SetJoystickAxis(int joystick, int axis, float value)
+		{
+			s_Axes["joystick " + joystick + " analog " + axis] = value;
+		}
+
+		// The key of a button named as Unity names the pad's keys, or None.
+		static KeyCode ButtonKey(string buttonName)
+		{
+			Match match = s_ButtonName.Match(buttonName);
+			if (!match.Success)
+				return KeyCode.None;
+			int button = int.Parse(match.Groups[2].Value);
+			if (!match.Groups[1].Success)
+				return KeyCode.JoystickButton0 + button;
+			return KeyCode.Joystick1Button0 + (int.Parse(match.Groups[1].Value) - 1) * 20 + button;
+		}
 
 		// Host: a key goes down (true) or up (false).
 		public static void SetKey(KeyCode key, bool down)
@@ -50,6 +87,8 @@ namespace UnityEngine
 		internal static void Reset()
 		{
 			s_Keys.Clear();
+			s_Axes.Clear();
+			s_JoystickNames = new string[0];
 			s_AnyPressedFrame = -1;
 		}
 
@@ -73,22 +112,23 @@ namespace UnityEngine
 
 		public static bool GetButton(string buttonName)
 		{
-			return false;
+			return GetKey(ButtonKey(buttonName));
 		}
 
 		public static bool GetButtonDown(string buttonName)
 		{
-			return false;
+			return GetKeyDown(ButtonKey(buttonName));
 		}
 
 		public static bool GetButtonUp(string buttonName)
 		{
-			return false;
+			return GetKeyUp(ButtonKey(buttonName));
 		}
 
 		public static float GetAxis(string axisName)
 		{
-			return 0f;
+			float value;
+			return s_Axes.TryGetValue(axisName, out value) ? value : 0f;
 		}
 
 		public static bool anyKeyDown
@@ -98,7 +138,7 @@ namespace UnityEngine
 
 		public static string[] GetJoystickNames()
 		{
-			return new string[0];
+			return (string[])s_JoystickNames.Clone();
 		}
 	}
 }
