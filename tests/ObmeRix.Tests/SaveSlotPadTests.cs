@@ -61,7 +61,8 @@ namespace ObmeRix.Tests
 			Press(KeyCode.RightArrow);
 			Press(KeyCode.Escape);
 
-			Assert.IsType<DialogPause>(DialogManager.OpenedDialog);
+			DialogPause pause = Assert.IsType<DialogPause>(DialogManager.OpenedDialog);
+			Assert.False(pause.SettingControl.Rect.activeSelf);
 			GameApp.LoadGameData();
 			Assert.Equal(0.8f, GameApp.data.setting.MasterVolume, 3);
 		}
