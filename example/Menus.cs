@@ -4,7 +4,7 @@
 // with DialogManager when it wakes and hides until it is opened. Art is not shipped: images and texts hold no sprite
 // or font.
 //
-// BuildTitleScene() is the "GameTitle" scene: its controller, the keyboard input, the HUD with the title menu (start,
+// BuildTitleScene() is the "GameTitle" scene: its controller, the input (keyboard and pads), the HUD with the title menu (start,
 // setting, language, quit) and the dialogs the title opens: the save slot picker (start) and the setting dialog with
 // its panels (sound and options, key bindings, language, display). The title's dialogs do not stop time.
 // BuildGameMainDialogs() is what the "GameMain" scene holds for the dialogs: the event system that opens the pause
@@ -25,7 +25,7 @@ using UnityEngine.UI;
 
 namespace ObmeRix.Example
 {
-	public static class Menus
+	public static partial class Menus
 	{
 		/// <summary>
 		/// The resolutions the display panel offers.
@@ -54,7 +54,7 @@ namespace ObmeRix.Example
 		public static void BuildTitleScene()
 		{
 			GameTitleScene scene = new GameObject("GameTitleScene").AddComponent<GameTitleScene>();
-			CreateInputSystem();
+			Pads.BuildInputSystem();
 
 			// Built inactive so the fields are set before anything wakes, as a scene file would have them.
 			GameObject hudObject = new GameObject("HUDTitleScene");
@@ -69,6 +69,12 @@ namespace ObmeRix.Example
 			DialogSelectSaveSlot saveSlot = CreateDialog<DialogSelectSaveSlot>(hudObject, true);
 			GameObject card = CreateChild(saveSlot.gameObject, "Slot");
 			UCSelectSaveSlotCard slotCard = card.AddComponent<UCSelectSaveSlotCard>();
+			slotCard.LevelText = CreateText<UCBaseText>(card, "Level");
+			slotCard.EmptyText = CreateText<UCBaseText>(card, "Empty");
+			slotCard.LocationText = CreateText<UCBaseText>(card, "Location");
+			slotCard.DifficultyText = CreateText<UCBaseText>(card, "Difficulty");
+			slotCard.PlayTimeText = CreateText<UCBaseText>(card, "PlayTime");
+			slotCard.LastSaveTimeText = CreateText<UCBaseText>(card, "LastSaveTime");
 			slotCard.SelectedImage = CreateImage(card, "Selected");
 			slotCard.DecidedImage = CreateImage(card, "Decided");
 			// The game keeps one saved game.
@@ -92,6 +98,9 @@ namespace ObmeRix.Example
 		/// </summary>
 		public static void BuildGameMainDialogs()
 		{
+			// The project's script execution order: the pause dialog reads the keys before the event system, so that
+			// the cancel key that closes one of its panels is spent there and does not close the whole pause too.
+			EngineLoop.SetExecutionOrder(typeof(DialogPause), -100);
 			GameObject canvas = new GameObject("DialogCanvas");
 			canvas.SetActive(false);
 			canvas.AddComponent<DialogEventSystem>();
@@ -124,15 +133,6 @@ namespace ObmeRix.Example
 			CreateSelectWeaponPassive(canvas);
 
 			canvas.SetActive(true);
-		}
-
-		private static void CreateInputSystem()
-		{
-			GameObject input = new GameObject("InputSystem");
-			input.SetActive(false);
-			input.AddComponent<InputSystem>();
-			CreateChild(input, "Keyboard").AddComponent<InputKeyboard>();
-			input.SetActive(true);
 		}
 
 		private static T CreateDialog<T>(GameObject parent, bool blockStopTimer) where T : XDialog
@@ -331,6 +331,8 @@ namespace ObmeRix.Example
 
 			menu.CoreItemScrollView = CreateScrollView<UCCoreItemScrollView>(menu, "Cores");
 			menu.GearItemScrollView = CreateScrollView<UCGearItemScrollView>(menu, "Gears");
+			menu.CoreItemScrollView.CoreItemDesc = CreateCoreItemDesc(menu.gameObject);
+			menu.GearItemScrollView.GearItemDesc = CreateGearItemDesc(menu.gameObject);
 			menu.HPProgressBar = CreateProgressBar(menu.gameObject, "HP");
 			menu.MPProgressBar = CreateProgressBar(menu.gameObject, "MP");
 		}
