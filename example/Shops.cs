@@ -11,8 +11,8 @@
 //   upgrade for 100 gems, lit only for a player who holds an Electric core); a gear box (a Gear1 gacha for 100 gems,
 //   its price shown while the player stands at it); a trading machine (5 roses for 50 gems), used again and again;
 //   a gear printer, whose print brings out its three exchange slots: a level of a held gear, traded at a slot,
-//   prints the printer's gear; and a multishop gear box (a Gear2 gacha for 100 gems), whose opening brings out three
-//   gears to choose one from.
+//   prints the printer's gear; a multishop gear box (a Gear2 gacha for 100 gems), whose opening brings out three
+//   gears to choose one from; and the teleporter on to Stage_01_04 (CreateStageTeleport, Stages2.cs).
 // BuildTradeDialog() (from MapObjects.BuildGameMainScene) puts in the GameMain scene the trade dialog the machine
 // opens: one row a trade, and the player's balances.
 using ObmeRix.UI;
@@ -58,6 +58,7 @@ namespace ObmeRix.Example
 
 			CreateGearPrinter(root, 8f);
 			CreateMultishopGearBox(root, 19f);
+			CreateStageTeleport(root, 29f);
 			return root;
 		}
 

@@ -31,6 +31,7 @@ namespace ObmeRix.Example
 			RegisterStage(Tutorial2.BuildMainWeapon(Tutorial.BuildPrisonWeapon(CreateStage(StageNames.Tutorial_PrisonWeapon, new Vector3(-6f, 0f, 0f)))));
 			RegisterBossStages();
 			MapObjects.Register();
+			MapObjects.RegisterStageChain();
 		}
 
 		/// <summary>

@@ -1,0 +1,122 @@
+// The host's part for the stages of the run past the shop room: in Unity editor prefabs named by their stage assets
+// under src/Resources/Assets/Stage/. Here they are put together in code, with MapObjects' helpers, from the game's own
+// components, set up as their inspector fields would be. No art: each is a floor, the player's spawner and what
+// leads on.
+//
+// RegisterStageChain() (from Stages.Register) registers:
+// - the battle stages Stage_01_04, Stage_01_08, Stage01_06_A (the door stage of Stage_01_04) and Stage_02_04, built
+//   as Stage_01_01 (CreateBattleStage), left through their stage door;
+// - Aircraft: Armstrong (ArmstrongInAircraft) and the teleporter he holds locked until his talk is over;
+// - MeetingPlace: the phone booth, operated, brings out Honk's limousine (HonkLimusine), which moves to HonkCar; talked
+//   to (once Sophia likes the player), it opens the manhole to SophiaLaboratory;
+// - HonkCar: Honk at the wheel (HonkCarDriver), operated, drives on; SophiaLaboratory: a teleporter on;
+// - Stage_01_Boss_Cinematic: nothing but its floor (its asset's timer moves on); Stage_01_Elevator: the elevator;
+// - Stage_04_FinalBoss: a boss room with its boss, as Stage_01_Boss holds Ratmotan (the one boss built), whose
+//   sequence ends the battle with the stage mover (CustomStageMover) back to HankRoom.
+// CreateStageTeleport() also gives Stage_01_03 its teleporter on (from CreateShopRoom).
+using UnityEngine;
+
+namespace ObmeRix.Example
+{
+	public static partial class MapObjects
+	{
+		public static void RegisterStageChain()
+		{
+			Register(STAGE_FOLDER, CreateBattleStage(StageNames.Stage_01_04, true));
+			Register(STAGE_FOLDER, CreateBattleStage(StageNames.Stage_01_08, true));
+			Register(STAGE_FOLDER, CreateBattleStage(StageNames.Stage01_06_A, true));
+			Register(STAGE_FOLDER, CreateBattleStage(StageNames.Stage_02_04, true));
+			Register(STAGE_FOLDER, CreateAircraft());
+			Register(STAGE_FOLDER, CreateMeetingPlace());
+			Register(STAGE_FOLDER, CreateHonkCar());
+			GameObject laboratory = CreateStage(StageNames.SophiaLaboratory, -8f);
+			CreateStageTeleport(laboratory, 4f);
+			Register(STAGE_FOLDER, laboratory);
+			Register(STAGE_FOLDER, CreateStage(StageNames.Stage_01_Boss_Cinematic, -8f));
+			GameObject elevator = CreateStage(StageNames.Stage_01_Elevator, -8f);
+			CreateMapObject<Elevator>(elevator, "Elevator", 0f);
+			Register(STAGE_FOLDER, elevator);
+			Register(STAGE_FOLDER, CreateFinalBossStage());
+		}
+
+		/// <summary>
+		/// A teleporter on to the next stage, open from the start; its operate clip is chosen by the character, and it
+		/// plays once the teleport is asked for.
+		/// </summary>
+		private static StageTeleport CreateStageTeleport(GameObject parent, float x)
+		{
+			StageTeleport teleport = CreateMapObject<StageTeleport>(parent, "StageTeleport", x);
+			Animator animator = teleport.GetComponentInChildren<Animator>(true);
+			animator.AddParameter("Character", AnimatorControllerParameterType.Float);
+			animator.AddParameter("IsOperatedTeleport", AnimatorControllerParameterType.Bool);
+			teleport.GetComponentInChildren<AnimatorTransitions>(true).Add("IsOperatedTeleport", true, "Operate");
+			return teleport;
+		}
+
+		private static GameObject CreateAircraft()
+		{
+			GameObject root = CreateStage(StageNames.Aircraft, -8f);
+			ArmstrongInAircraft armstrong = CreateNPC<ArmstrongInAircraft>(root, "Armstrong", -4f);
+			armstrong.Name = NpcNames.Armstrong;
+			armstrong.UseTalk = true;
+			armstrong.LinkedStageTeleport = CreateStageTeleport(root, 4f);
+			return root;
+		}
+
+		/// <summary>
+		/// The phone booth, the limousine it calls (out of sight and locked until its spawn is over) and the manhole
+		/// cover it opens (used only by the booth).
+		/// </summary>
+		private static GameObject CreateMeetingPlace()
+		{
+			GameObject root = CreateStage(StageNames.MeetingPlace, -8f);
+			PhoneBooth booth = CreateNPC<PhoneBooth>(root, "PhoneBooth", -4f);
+			booth.UseTalk = true;
+			HonkLimusine limousine = CreateMapObject<HonkLimusine>(root, "HonkLimusine", 0f);
+			limousine.DefaultLocked = true;
+			limousine.gameObject.SetActive(false);
+			booth.HonkCar = limousine;
+			booth.ManholeCover = CreateMapObject<MapObject>(root, "ManholeCover", -6f);
+			booth.ManholeCover.DefaultLocked = true;
+			return root;
+		}
+
+		private static GameObject CreateHonkCar()
+		{
+			GameObject root = CreateStage(StageNames.HonkCar, -8f);
+			CreateNPC<HonkCarDriver>(root, "HonkCarDriver", -4f);
+			return root;
+		}
+
+		/// <summary>
+		/// The final boss's room, as Stage_01_Boss's: its wave holds the boss placed in the stage; the room's sequence
+		/// calls the stage mover when the battle ends.
+		/// </summary>
+		private static GameObject CreateFinalBossStage()
+		{
+			GameObject root = CreateStage(StageNames.Stage_04_FinalBoss, 0.3f);
+			StageSystem stageSystem = root.GetComponent<StageSystem>();
+			stageSystem.PlayerCharacterSpawner.SpawnDelayTime = 0.5f;
+
+			GameObject roomObject = CreateChild(root, "BossRoom", GameLayer.Default);
+			BossRoom room = roomObject.AddComponent<BossRoom>();
+			room.Sequence = roomObject.AddComponent<BattleSequence>();
+			room.Sequence.OnEndBattleCallback = new SequenceEvent();
+			stageSystem.Room = room;
+			CustomStageMover mover = roomObject.AddComponent<CustomStageMover>();
+			mover.DelayTimeForMoveStage = 5f;
+			mover.StageNameWithNotTutorial = StageNames.HankRoom;
+			mover.StageNameWithTutorial = StageNames.HankRoom;
+			root.GetComponent<PersistentCalls>().Add(room.Sequence, "OnEndBattleCallback", mover, "MoveStage");
+
+			BossWave wave = CreateChild(roomObject, "BossWave", GameLayer.Default).AddComponent<BossWave>();
+			wave.Room = room;
+			BossCharacter boss = Prefabs.CreateRatmotan();
+			boss.transform.SetParent(root.transform, false);
+			boss.transform.position = new Vector3(1.8f, 0f, 0f);
+			boss.gameObject.SetActive(true);
+			wave.SpawnedCharacter = boss;
+			return root;
+		}
+	}
+}
