@@ -123,7 +123,9 @@ namespace ObmeRix.Tests
 			KillBoss();
 			Assert.Equal(1, GameApp.data.stage.MaxDifficulty);
 			Assert.Single(GameApp.data.statistics.GameClearTimes);
+			// The clear ends the run: its data goes, and the game is back in HankRoom.
 			AssertMovedTo(StageNames.HankRoom, 600);
+			Assert.DoesNotContain((int)StageNames.Stage_04_FinalBoss, GameApp.data.stage.EnteredStage);
 		}
 
 		/// <summary>
