@@ -4,12 +4,10 @@
 // its teleporter) to Stage_01_08, whose door detours through the meeting place; the phone booth's limousine to HonkCar,
 // whose driver goes on, or its manhole to Sophia's laboratory; the first kill of the boss through its cinematic stage
 // and the elevator to Stage_02_04; and the final boss, whose clear raises the max difficulty and ends the run.
-using System;
 using ObmeRix.Example;
 using ObmeRix.UI;
 using UnityEngine;
 using Xunit;
-using Object = UnityEngine.Object;
 using static ObmeRix.Tests.BattleScene;
 
 namespace ObmeRix.Tests
