@@ -32,6 +32,7 @@ namespace ObmeRix.Example
 			RegisterStage(MapObjects.AddPrisonWeaponExit(Tutorial2.BuildMainWeapon(Tutorial.BuildPrisonWeapon(CreateStage(StageNames.Tutorial_PrisonWeapon, new Vector3(-6f, 0f, 0f))))));
 			RegisterBossStages();
 			MapObjects.Register();
+			MapObjects.RegisterStageChain();
 		}
 
 		/// <summary>
