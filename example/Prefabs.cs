@@ -252,13 +252,19 @@ namespace ObmeRix.Example
 			BTNode face = new Sequencer(
 				new ActionNode(new ActionResetCommand()),
 				new Selector(new ConditionNode(new CheckFaceTarget()), new ActionNode(new ActionExecuteFaceTarget())));
-			return new Sequencer(
+			// Dropping the target never ends by itself: both composites are dynamic, so the branch gives way once the
+			// target is gone and the dropping stops once a live target is found.
+			Selector live = new Selector(
+				new Sequencer(new ConditionNode(new CheckTargetAlive()), new Selector(attack, chase, face)),
+				new ActionNode(new ActionResetTarget()));
+			live.dynamic = true;
+			Sequencer branch = new Sequencer(
 				new ConditionNode(new CheckOwnerAlive()),
 				new ConditionNode(new CheckDetectEnabled()),
 				new ConditionNode(new CheckOwnerSetTarget()),
-				new Selector(
-					new Sequencer(new ConditionNode(new CheckTargetAlive()), new Selector(attack, chase, face)),
-					new ActionNode(new ActionResetTarget())));
+				live);
+			branch.dynamic = true;
+			return branch;
 		}
 
 		private static GameObject CreateEntity<T>(string name) where T : Component

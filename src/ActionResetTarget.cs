@@ -17,8 +17,6 @@ namespace ObmeRix
 			{
 				agent.detectSystem.DoDetect();
 			}
-
-			EndAction();
 		}
 	}
 }

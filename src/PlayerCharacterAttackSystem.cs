@@ -16,7 +16,7 @@ namespace ObmeRix
             RefreshMaxAttackOrder();
 
             // The maximum dash order is the last index of DashAttack, so an empty array gives -1.
-            SetMaxDashOrder(WeaponEntity.DashAttack.Length - 1);
+            SetMaxDashOrder(DataWeapon.DashAttack.Length - 1);
 
             // 각각의 공격 또한 초기화한다.
             Owner.ResetAttackOrder();

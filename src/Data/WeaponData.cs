@@ -12,12 +12,12 @@ namespace ObmeRix.Data
 		public int TID;
 		public WeaponNames Name;
 
-		// Attacks (the first hitmark of each attack type)
+		// Attacks (the first hitmark of each attack type; the dash attacks in their order)
 		public HitmarkNames Attack;
 		public HitmarkNames AirAttack;
 		public HitmarkNames Skill;
 		public HitmarkNames ChargeAttack;
-		public HitmarkNames DashAttack;
+		public HitmarkNames[] DashAttack;
 
 		/// <summary>
 		/// The number of hits in the normal attack combo.
@@ -55,6 +55,7 @@ namespace ObmeRix.Data
 			Passives = new PassiveNames[1];
 			WeaponPassives = new WeaponPassiveNames[0];
 			WeaponEnhances = new EnhanceNames[0];
+			DashAttack = new HitmarkNames[0];
 		}
 
 		public int GetKey()

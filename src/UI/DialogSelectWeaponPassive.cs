@@ -42,7 +42,7 @@ namespace ObmeRix.UI
 				WeaponPassiveCandidates = new List<UCWeaponPassiveCandidateCard>();
 			}
 			WeaponPassiveCandidates.Clear();
-			UCWeaponPassiveCandidateCard[] componentsInChildren = GetComponentsInChildren<UCWeaponPassiveCandidateCard>(true);
+			UCWeaponPassiveCandidateCard[] componentsInChildren = GetComponentsInChildren<UCWeaponPassiveCandidateCard>();
 			WeaponPassiveCandidates.AddRange(componentsInChildren);
 		}
 

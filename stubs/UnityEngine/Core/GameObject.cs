@@ -228,13 +228,16 @@ namespace UnityEngine
 		public T[] GetComponentsInChildren<T>(bool includeInactive)
 		{
 			List<T> results = new List<T>();
-			CollectInChildren(includeInactive, results);
+			CollectInChildren(includeInactive, true, results);
 			return results.ToArray();
 		}
 
-		void CollectInChildren<T>(bool includeInactive, List<T> results)
+		// The object it is called on is searched whatever its state (a dialog that hides itself as it wakes still
+		// finds its parts); below it, an object that is inactive itself counts, with its children, only with
+		// includeInactive.
+		void CollectInChildren<T>(bool includeInactive, bool root, List<T> results)
 		{
-			if (!includeInactive && !activeInHierarchy)
+			if (!includeInactive && !root && !m_ActiveSelf)
 				return;
 			foreach (Component c in m_Components)
 			{
@@ -242,7 +245,7 @@ namespace UnityEngine
 					results.Add((T)(object)c);
 			}
 			foreach (Transform child in m_Transform.m_Children.ToArray())
-				child.m_GameObject.CollectInChildren(includeInactive, results);
+				child.m_GameObject.CollectInChildren(includeInactive, false, results);
 		}
 
 		// Calls the method of that name on every MonoBehaviour of this object (disabled ones too, as Unity does).
