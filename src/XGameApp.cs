@@ -1,6 +1,3 @@
-using System;
-using System.Security.Cryptography;
-using System.Text;
 using ObmeRix.Data;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -26,33 +23,15 @@ namespace ObmeRix
 		/// </summary>
 		public const string GameSymmetricIdentifier = "ObmeRix.GameApp.SymmetricIdentifier";
 
-		private static string deviceUniqueIdentifier;
-
 		/// <summary>
-		/// A stable id of this machine and user (hex SHA-1 of the machine name and the user name).
-		/// The save file's public key is derived from it, so a save written with that key only
-		/// reads back on the same machine and account.
+		/// The id of this device (Unity's SystemInfo.deviceUniqueIdentifier). The save file's public key is derived
+		/// from it, so a save written with that key only reads back on the same device.
 		/// </summary>
 		public static string DeviceUniqueIdentifier
 		{
 			get
 			{
-				if (deviceUniqueIdentifier == null)
-				{
-					string source = string.Format("{0}/{1}", Environment.MachineName, Environment.UserName);
-					using (SHA1 sha1 = SHA1.Create())
-					{
-						byte[] hash = sha1.ComputeHash(Encoding.UTF8.GetBytes(source));
-						StringBuilder builder = new StringBuilder(hash.Length * 2);
-						for (int i = 0; i < hash.Length; i++)
-						{
-							builder.Append(hash[i].ToString("x2"));
-						}
-						deviceUniqueIdentifier = builder.ToString();
-					}
-				}
-
-				return deviceUniqueIdentifier;
+				return SystemInfo.deviceUniqueIdentifier;
 			}
 		}
 

@@ -72,7 +72,8 @@ namespace ObmeRix.Data
 		}
 
 		/// <summary>
-		/// The core of a table row as it is when first gained: Normal grade, level 1.
+		/// The core a table row names, for reading what the row says of it (CoreAttackMethod); no grade or level, as
+		/// no core is owned.
 		/// </summary>
 		public static implicit operator XCore(CoreData data)
 		{
@@ -81,7 +82,7 @@ namespace ObmeRix.Data
 				return null;
 			}
 
-			return new XCore(data.TID, BitConvert.Enum32ToInt(Grades.Normal));
+			return new XCore() { TID = data.TID };
 		}
 	}
 }

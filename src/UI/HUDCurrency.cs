@@ -54,7 +54,7 @@ namespace ObmeRix.UI {
 
 			StageTypes stageType = stageAsset.Data.StageType;
 			switch (stageType) {
-				// Stage, PotalStage and Dungeon use the in-game list; every other stage type uses
+				// IngameStage, IngameShop and IngameStageBoss use the in-game list; every other stage type uses
 				// the out-game list.
 				case StageTypes.IngameStage:
 				case StageTypes.IngameShop:

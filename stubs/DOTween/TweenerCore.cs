@@ -1,12 +1,10 @@
-// Small working replacement for DOTween's typed tweener (DG.Tweening.Core: TweenerCore, DOGetter, DOSetter) and its
+// Small working replacement for DOTween's typed tweener (DG.Tweening.Core: TweenerCore, DOSetter) and its
 // option types (DG.Tweening.Plugins.Options), written from the game's calls: the value goes through the setter, from
 // a start value (fixed, or read through a reader when the tween starts) to an end value.
 using System;
 
 namespace DG.Tweening.Core
 {
-	public delegate T DOGetter<out T>();
-
 	public delegate void DOSetter<in T>(T pNewValue);
 
 	public class TweenerCore<T1, T2, TPlugOptions> : Tweener where TPlugOptions : struct

@@ -13,10 +13,6 @@ namespace TMPro
 		{
 			public string text;
 
-			public OptionData()
-			{
-			}
-
 			public OptionData(string text)
 			{
 				this.text = text;

@@ -34,7 +34,7 @@ namespace ObmeRix.Tests
 		{
 			BattleScene.Start();
 			PlayerCharacter player = CharacterManager.playerCharacter;
-			Character monster = Object.FindObjectOfType<MonsterCharacter>();
+			Character monster = (MonsterCharacter)Object.FindObjectOfType(typeof(MonsterCharacter));
 			WaitForMonster(player, monster, 2.8f);
 			int mana = player.MyVital.CurrentMana;
 			int health = monster.MyVital.CurrentHealth;
@@ -51,7 +51,7 @@ namespace ObmeRix.Tests
 		{
 			BattleScene.Start();
 			PlayerCharacter player = CharacterManager.playerCharacter;
-			Character monster = Object.FindObjectOfType<MonsterCharacter>();
+			Character monster = (MonsterCharacter)Object.FindObjectOfType(typeof(MonsterCharacter));
 			int mana = player.MyVital.CurrentMana;
 			int health = monster.MyVital.CurrentHealth;
 
@@ -60,7 +60,7 @@ namespace ObmeRix.Tests
 			for (int i = 0; i < 30 && projectile == null; i++)
 			{
 				EngineLoop.Frame();
-				projectile = Object.FindObjectOfType<Projectile>();
+				projectile = (Projectile)Object.FindObjectOfType(typeof(Projectile));
 			}
 			Assert.NotNull(projectile);
 			float x = projectile.position.x;
@@ -70,7 +70,7 @@ namespace ObmeRix.Tests
 
 			Assert.Equal(mana - 20, player.MyVital.CurrentMana);
 			Assert.True(monster.MyVital.CurrentHealth < health, "the projectile hit the monster");
-			Assert.Null(Object.FindObjectOfType<Projectile>());
+			Assert.Null((Projectile)Object.FindObjectOfType(typeof(Projectile)));
 		}
 
 		[Fact]
@@ -78,7 +78,7 @@ namespace ObmeRix.Tests
 		{
 			BattleScene.Start();
 			PlayerCharacter player = CharacterManager.playerCharacter;
-			Character monster = Object.FindObjectOfType<MonsterCharacter>();
+			Character monster = (MonsterCharacter)Object.FindObjectOfType(typeof(MonsterCharacter));
 			WaitForMonster(player, monster, 1.6f);
 			int health = monster.MyVital.CurrentHealth;
 
@@ -98,7 +98,7 @@ namespace ObmeRix.Tests
 		{
 			BattleScene.Start();
 			PlayerCharacter player = CharacterManager.playerCharacter;
-			Character monster = Object.FindObjectOfType<MonsterCharacter>();
+			Character monster = (MonsterCharacter)Object.FindObjectOfType(typeof(MonsterCharacter));
 			GameApp.data.core.Add(CoreNames.FlareBlitz, Grades.Normal);
 			BattleScene.Frames(2);
 			Assert.True(player.passiveSystem.ContainsKey(PassiveNames.IgnitionFlareBlitz), "the core's passive is on");
@@ -124,7 +124,7 @@ namespace ObmeRix.Tests
 			GameApp.data.weapon.AddWeapon(WeaponNames.Chainsaw);
 			GameApp.data.weapon.SetWeapon(WeaponNames.Chainsaw);
 			GameApp.data.weapon.SetWeaponPassive(WeaponNames.Chainsaw, WeaponPassiveNames.CriticalChain);
-			Object.FindObjectOfType<PlayerCharacterSpawner>().ChangePlayerCharacterWithWeapon();
+			((PlayerCharacterSpawner)Object.FindObjectOfType(typeof(PlayerCharacterSpawner))).ChangePlayerCharacterWithWeapon();
 			BattleScene.Frames(10);
 
 			PlayerCharacter player = CharacterManager.playerCharacter;

@@ -23,7 +23,7 @@ namespace ObmeRix.Tests
 			Input.SetKey(KeyOf(CommandNames.Attack), false);
 			Frames(10);
 
-			AudioObject sound = Object.FindObjectsOfType<AudioObject>().FirstOrDefault(a => a.Source.isPlaying && a.Clip.name == "sfx_attack");
+			AudioObject sound = Object.FindObjectsOfType(typeof(AudioObject)).Cast<AudioObject>().FirstOrDefault(a => a.Source.isPlaying && a.Clip.name == "sfx_attack");
 			Assert.NotNull(sound);
 			Assert.Equal(0.4f, sound.Source.volume, 3);
 

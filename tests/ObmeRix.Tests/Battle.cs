@@ -23,7 +23,7 @@ namespace ObmeRix.Tests
 
 		public static MonsterCharacter Monster
 		{
-			get { return Object.FindObjectOfType<MonsterCharacter>(); }
+			get { return (MonsterCharacter)Object.FindObjectOfType(typeof(MonsterCharacter)); }
 		}
 
 		/// <summary>

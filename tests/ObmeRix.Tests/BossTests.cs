@@ -176,7 +176,7 @@ namespace ObmeRix.Tests
 			{
 				GlobalEvent<SID>.Unregister(GlobalEventType.BOSS_MONSTER_CHARACTER_BATTLE_READY, OnBattleReady);
 			}
-			return Object.FindObjectOfType<BossCharacter>();
+			return (BossCharacter)Object.FindObjectOfType(typeof(BossCharacter));
 		}
 
 		private void OnBattleReady(SID sid)

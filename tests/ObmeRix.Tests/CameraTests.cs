@@ -219,7 +219,7 @@ namespace ObmeRix.Tests
 			// The black-and-white camera is drawn on top, on red, with the characters in black, for 3 seconds.
 			Camera main = cameras.MainCamera.MyCamera;
 			Camera blackNWhite = cameras.BlackNWhiteCamera.MyCamera;
-			SpriteRenderer monster = Object.FindObjectOfType<MonsterCharacter>().characterRenderer.MainRenderer;
+			SpriteRenderer monster = ((MonsterCharacter)Object.FindObjectOfType(typeof(MonsterCharacter))).characterRenderer.MainRenderer;
 			Assert.True(blackNWhite.depth > main.depth);
 			Assert.Equal(Color.red, blackNWhite.backgroundColor);
 			Assert.Equal(Color.black, monster.color);

@@ -48,7 +48,7 @@ namespace ObmeRix.Tests
 		{
 			BattleScene.Start();
 			PlayerCharacter player = CharacterManager.playerCharacter;
-			Character monster = Object.FindObjectOfType<MonsterCharacter>();
+			Character monster = (MonsterCharacter)Object.FindObjectOfType(typeof(MonsterCharacter));
 			// The Parrying trait gives the Parrying stat that the parry needs.
 			int parrying = (int)TraitNames.Parrying;
 			GameApp.data.trait.Add((int)CharacterNames.Kill, parrying);
@@ -84,7 +84,7 @@ namespace ObmeRix.Tests
 			spawner.SetActive(true);
 			BattleScene.Frames(60);
 			MonsterCharacter hornetis = null;
-			foreach (MonsterCharacter monster in Object.FindObjectsOfType<MonsterCharacter>())
+			foreach (MonsterCharacter monster in Object.FindObjectsOfType(typeof(MonsterCharacter)))
 			{
 				if (monster.Name == CharacterNames.Hornetis)
 				{
@@ -115,7 +115,7 @@ namespace ObmeRix.Tests
 			for (int i = 0; i < 29; i++)
 			{
 				EngineLoop.Frame();
-				fired |= Object.FindObjectOfType<Projectile>() != null;
+				fired |= (Projectile)Object.FindObjectOfType(typeof(Projectile)) != null;
 			}
 			return fired;
 		}

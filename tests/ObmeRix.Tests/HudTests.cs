@@ -3,6 +3,7 @@
 // the bars, stacks and floaty texts over characters, the boss's gauge, the battle's missions, the stage's name, risk
 // (with its timer) and currencies, the buff list's toggle, and the HUD's panels that a linked cinematic hides.
 using System;
+using System.Linq;
 using ObmeRix.Data;
 using ObmeRix.Example;
 using ObmeRix.ProCamera;
@@ -34,7 +35,7 @@ namespace ObmeRix.Tests
 		{
 			BattleScene.Start();
 			Vital vital = CharacterManager.playerCharacter.MyVital;
-			HUDPlayerHealthProgressBar bar = Object.FindObjectOfType<HUDPlayerHealthProgressBar>();
+			HUDPlayerHealthProgressBar bar = (HUDPlayerHealthProgressBar)Object.FindObjectOfType(typeof(HUDPlayerHealthProgressBar));
 			Assert.Equal(1f, bar.sliderProgress.value);
 			Assert.Equal(vital.MaxHealth.ToString(), bar.MaxValueTextPro.GetContent());
 
@@ -57,7 +58,7 @@ namespace ObmeRix.Tests
 			RunUntil(() => player.MyVital.CurrentHealth < health, 300);
 			BattleScene.Frames(2);
 
-			XFloatyText text = Array.Find(Object.FindObjectsOfType<XFloatyText>(),
+			XFloatyText text = Array.Find(Object.FindObjectsOfType(typeof(XFloatyText)).Cast<XFloatyText>().ToArray(),
 				t => t.NumberText != null && t.FollowObject.m_followingPoint == player.HUDPoint);
 			Assert.NotNull(text);
 			Assert.Equal((health - player.MyVital.CurrentHealth).ToString(), text.NumberText.GetContent());
@@ -69,7 +70,7 @@ namespace ObmeRix.Tests
 		{
 			BattleScene.Start();
 			PlayerCharacter player = CharacterManager.playerCharacter;
-			MonsterCharacter monster = Object.FindObjectOfType<MonsterCharacter>();
+			MonsterCharacter monster = (MonsterCharacter)Object.FindObjectOfType(typeof(MonsterCharacter));
 			Assert.Null(monster.MyVital.health.ProgressBar);
 			RunUntil(() => monster.position.x - player.position.x <= 2.8f, 300);
 
@@ -90,8 +91,8 @@ namespace ObmeRix.Tests
 		{
 			BattleScene.Start();
 			Vital vital = CharacterManager.playerCharacter.MyVital;
-			HUDPlayerManaProgressBar manaBar = Object.FindObjectOfType<HUDPlayerManaProgressBar>();
-			HUDPlayerAttack skill = Array.Find(Object.FindObjectsOfType<HUDPlayerAttack>(),
+			HUDPlayerManaProgressBar manaBar = (HUDPlayerManaProgressBar)Object.FindObjectOfType(typeof(HUDPlayerManaProgressBar));
+			HUDPlayerAttack skill = Array.Find(Object.FindObjectsOfType(typeof(HUDPlayerAttack)).Cast<HUDPlayerAttack>().ToArray(),
 				b => b.Type == HUDPlayerAttack.Types.Skill);
 			UICooldownProgressBar cooldown = skill.CooldownProgressbar;
 			Assert.Equal(1f, manaBar.sliderProgress.value);
@@ -115,8 +116,8 @@ namespace ObmeRix.Tests
 		public void ActiveCoreAndGearShowOnTheirButtons()
 		{
 			BattleScene.Start();
-			HUDPlayerActiveCore core = Object.FindObjectOfType<HUDPlayerActiveCore>();
-			HUDPlayerActiveGear gear = Object.FindObjectOfType<HUDPlayerActiveGear>();
+			HUDPlayerActiveCore core = (HUDPlayerActiveCore)Object.FindObjectOfType(typeof(HUDPlayerActiveCore));
+			HUDPlayerActiveGear gear = (HUDPlayerActiveGear)Object.FindObjectOfType(typeof(HUDPlayerActiveGear));
 			Assert.False(core.LevelGroup.activeSelf);
 			Assert.True(gear.CoverImage.gameObject.activeSelf);
 
@@ -132,8 +133,8 @@ namespace ObmeRix.Tests
 		public void StackShowsInGroupOverCharacter()
 		{
 			BattleScene.Start();
-			MonsterCharacter monster = Object.FindObjectOfType<MonsterCharacter>();
-			UIStackGroup group = Array.Find(Object.FindObjectsOfType<UIStackGroup>(), g =>
+			MonsterCharacter monster = (MonsterCharacter)Object.FindObjectOfType(typeof(MonsterCharacter));
+			UIStackGroup group = Array.Find(Object.FindObjectsOfType(typeof(UIStackGroup)).Cast<UIStackGroup>().ToArray(), g =>
 				g.GetComponent<UIFollowObject>() != null && g.GetComponent<UIFollowObject>().m_followingPoint == monster.HUDPoint);
 			Assert.NotNull(group);
 			UIStackGauge gauge = Array.Find(group.GetComponentsInChildren<UIStackGauge>(true),
@@ -164,8 +165,8 @@ namespace ObmeRix.Tests
 			BossCharacter boss = null;
 			RunUntil(() =>
 			{
-				bar = Object.FindObjectOfType<HUDBossHealthProgressBar>();
-				boss = Object.FindObjectOfType<BossCharacter>();
+				bar = (HUDBossHealthProgressBar)Object.FindObjectOfType(typeof(HUDBossHealthProgressBar));
+				boss = (BossCharacter)Object.FindObjectOfType(typeof(BossCharacter));
 				return boss != null && boss.MyVital.health.ProgressBar == bar;
 			}, 600);
 			CanvasGroup group = bar.GetComponent<CanvasGroup>();
@@ -205,7 +206,7 @@ namespace ObmeRix.Tests
 		public void BattleMissionShowsAndIsCheckedOffWhenDone()
 		{
 			BattleScene.StartStage(StageNames.Stage_01_01, null, 60);
-			HUDMission missions = Object.FindObjectOfType<HUDMission>();
+			HUDMission missions = (HUDMission)Object.FindObjectOfType(typeof(HUDMission));
 			Assert.True(missions.MissionTexts.ContainsKey(BattleMissions.KillAllMonsters));
 			UCMissionText text = missions.MissionTexts[BattleMissions.KillAllMonsters];
 			Assert.Same(missions.transform, text.transform.parent);
@@ -218,7 +219,7 @@ namespace ObmeRix.Tests
 			RunUntil(() => CharacterManager.playerCharacter.position.x >= -4.5f, 600);
 			Input.SetKey(right, false);
 			BattleScene.Frames(10);
-			Object.FindObjectOfType<MonsterCharacter>().MyVital.Suicide();
+			((MonsterCharacter)Object.FindObjectOfType(typeof(MonsterCharacter))).MyVital.Suicide();
 			BattleScene.Frames(2);
 
 			Assert.False(missions.MissionTexts.ContainsKey(BattleMissions.KillAllMonsters));
@@ -260,7 +261,7 @@ namespace ObmeRix.Tests
 			string stageName = StringGetter.GetStageName(StageNames.Tutorial_Prison);
 			Assert.False(string.IsNullOrEmpty(stageName));
 
-			UIStageName intro = Object.FindObjectOfType<UIStageName>();
+			UIStageName intro = (UIStageName)Object.FindObjectOfType(typeof(UIStageName));
 			Assert.Equal(stageName, intro.StageNameText.GetContent());
 			Assert.True(intro.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("Enable"));
 
@@ -293,7 +294,7 @@ namespace ObmeRix.Tests
 		public void BuffListToggleShowsAndHidesTheOtherSlots()
 		{
 			BattleScene.Start();
-			HUDBuffManager list = Object.FindObjectOfType<HUDBuffManager>();
+			HUDBuffManager list = (HUDBuffManager)Object.FindObjectOfType(typeof(HUDBuffManager));
 			HUDBuffItem[] items = list.GetComponentsInChildren<HUDBuffItem>();
 			HUDBuffItem last = items[items.Length - 1];
 			Toggle toggle = list.GetComponentInChildren<Toggle>();

@@ -5,6 +5,7 @@
 // picked at the showcase, or the treasure box's gems) unlocks the stage door, which moves on to the next stage, or the
 // teleporter, which does the same; and talking to an NPC opens the talk box, whose close runs the NPC's callback.
 using System;
+using System.Linq;
 using ObmeRix.Example;
 using ObmeRix.UI;
 using UnityEngine;
@@ -63,14 +64,14 @@ namespace ObmeRix.Tests
 		public void DeadSectionMonstersUnlockStagePort()
 		{
 			BattleScene.StartStage(StageNames.Stage_01_01, null);
-			StagePort port = Object.FindObjectOfType<StagePort>();
-			SectionDoor sectionDoor = Object.FindObjectOfType<SectionDoor>();
+			StagePort port = (StagePort)Object.FindObjectOfType(typeof(StagePort));
+			SectionDoor sectionDoor = (SectionDoor)Object.FindObjectOfType(typeof(SectionDoor));
 			Assert.True(port.IsLocked);
 			Assert.False(sectionDoor.IsLocked);
 
 			// The section's entrance starts its monster and closes its door.
 			WalkRightTo(-4.5f);
-			MonsterCharacter monster = Object.FindObjectOfType<MonsterCharacter>();
+			MonsterCharacter monster = (MonsterCharacter)Object.FindObjectOfType(typeof(MonsterCharacter));
 			Assert.NotNull(monster);
 			Assert.True(sectionDoor.IsLocked);
 
@@ -86,16 +87,16 @@ namespace ObmeRix.Tests
 		{
 			// Saved with the port unlocked: the section's monsters are gone.
 			BattleScene.StartStage(StageNames.Stage_01_01, () => GameApp.data.progress.IsBattleReady = true);
-			StagePort port = Object.FindObjectOfType<StagePort>();
+			StagePort port = (StagePort)Object.FindObjectOfType(typeof(StagePort));
 			Assert.False(port.IsLocked);
-			Assert.Null(Object.FindObjectOfType<MonsterCharacter>());
+			Assert.Null((MonsterCharacter)Object.FindObjectOfType(typeof(MonsterCharacter)));
 
 			WalkRightTo(5f);
 			Press(CommandNames.Interaction);
 			BattleScene.Frames(10);
 			Assert.True(port.IsOperated);
 			Assert.True(GameApp.data.progress.IsBattleStart);
-			MonsterCharacter[] monsters = Object.FindObjectsOfType<MonsterCharacter>();
+			MonsterCharacter[] monsters = Object.FindObjectsOfType(typeof(MonsterCharacter)).Cast<MonsterCharacter>().ToArray();
 			Assert.Equal(2, monsters.Length);
 
 			foreach (MonsterCharacter monster in monsters)
@@ -105,7 +106,7 @@ namespace ObmeRix.Tests
 			BattleScene.Frames(60);
 			Assert.True(GameApp.data.progress.IsBattleEnd);
 			Assert.True(GameApp.data.stage.CheckClearedStage(StageNames.Stage_01_01));
-			CoreShowcase showcase = Object.FindObjectOfType<CoreShowcase>();
+			CoreShowcase showcase = (CoreShowcase)Object.FindObjectOfType(typeof(CoreShowcase));
 			Assert.NotEqual(CoreTypes.None, showcase.CoreType);
 			Assert.True(showcase.GetComponentInChildren<MapObjectSensor>().gameObject.activeSelf, "the reward can be taken");
 		}
@@ -115,9 +116,9 @@ namespace ObmeRix.Tests
 		{
 			// Saved after the battle: the reward is out, a core showcase.
 			BattleScene.StartStage(StageNames.Stage_01_01, () => GameApp.data.progress.IsBattleEnd = true);
-			CoreShowcase showcase = Object.FindObjectOfType<CoreShowcase>();
+			CoreShowcase showcase = (CoreShowcase)Object.FindObjectOfType(typeof(CoreShowcase));
 			CoreTypes coreType = showcase.CoreType;
-			StageDoor door = Object.FindObjectOfType<StageDoor>();
+			StageDoor door = (StageDoor)Object.FindObjectOfType(typeof(StageDoor));
 			Assert.NotEqual(CoreTypes.None, coreType);
 
 			// The showcase opens the core pick a moment after it is used; the pick closes it.
@@ -145,7 +146,7 @@ namespace ObmeRix.Tests
 				GameApp.data.stage.SetDoorStageRewardType(DoorStageRewardTypes.Currency);
 				GameApp.data.stage.SetDoorStageRewardTID((int)CurrencyNames.Gem);
 			});
-			StageDoor door = Object.FindObjectOfType<StageDoor>();
+			StageDoor door = (StageDoor)Object.FindObjectOfType(typeof(StageDoor));
 			Assert.True(door.IsLocked);
 			int gems = GameApp.data.currency.Get(CurrencyNames.Gem);
 
@@ -175,7 +176,7 @@ namespace ObmeRix.Tests
 				GameApp.data.stage.SetDoorStageRewardType(DoorStageRewardTypes.Currency);
 				GameApp.data.stage.SetDoorStageRewardTID((int)CurrencyNames.Gem);
 			});
-			StageTeleport teleport = Object.FindObjectOfType<StageTeleport>();
+			StageTeleport teleport = (StageTeleport)Object.FindObjectOfType(typeof(StageTeleport));
 			Assert.True(teleport.IsLocked);
 
 			WalkRightTo(8f);
@@ -193,7 +194,7 @@ namespace ObmeRix.Tests
 		public void TalkToNpcOpensTalkBoxWhoseCloseRunsCallback()
 		{
 			BattleScene.StartStage(StageNames.HankRoom, null);
-			NPC hank = Object.FindObjectOfType<NPC>();
+			NPC hank = (NPC)Object.FindObjectOfType(typeof(NPC));
 			bool closed = false;
 			hank.OnClosedTalkCallback.AddListener(() => closed = true);
 

@@ -19,7 +19,7 @@ namespace ObmeRix.Tests
 			Assert.Equal(0, Program.Main(new string[] { "600" }));
 
 			Assert.Equal(GameTitleScene.SCENE_NAME, XGameApp.ActiveSceneName);
-			HUDTitleScene hud = Object.FindObjectOfType<HUDTitleScene>();
+			HUDTitleScene hud = (HUDTitleScene)Object.FindObjectOfType(typeof(HUDTitleScene));
 			Assert.Equal(0, hud.ToggleGroup.SelectedIndex);
 			Assert.True(hud.ToggleGroup.GetComponentInChildren<Toggle>().isOn);
 		}
@@ -130,7 +130,7 @@ namespace ObmeRix.Tests
 			Frames(30);
 
 			Assert.Equal(StageNames.Tutorial_Prison, GameApp.data.stage.CurrentStageName);
-			Assert.Equal(StageNames.Tutorial_Prison, Object.FindObjectOfType<StageSystem>().StageName);
+			Assert.Equal(StageNames.Tutorial_Prison, ((StageSystem)Object.FindObjectOfType(typeof(StageSystem))).StageName);
 		}
 
 		[Fact]

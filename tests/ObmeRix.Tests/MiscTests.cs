@@ -24,7 +24,7 @@ namespace ObmeRix.Tests
 			GameApp.data.stage.CurrentStageTID = (int)StageNames.Stage_01_01;
 			SceneManager.LoadScene(GameMainScene.SCENE_NAME);
 			Frames(120);
-			BreakableObject breakable = Object.FindObjectOfType<BreakableObject>();
+			BreakableObject breakable = (BreakableObject)Object.FindObjectOfType(typeof(BreakableObject));
 			int gems = GameApp.data.currency.Get(CurrencyNames.Gem);
 
 			// The player turns left to the object and attacks until it breaks.
@@ -54,8 +54,8 @@ namespace ObmeRix.Tests
 			Assert.True(GameApp.data.stage.MoveCustomStage((int)StageNames.Stage_01_Boss));
 			SceneManager.LoadScene(GameMainScene.SCENE_NAME);
 			Frames(240);
-			BossCharacter boss = Object.FindObjectOfType<BossCharacter>();
-			Throne throne = Object.FindObjectOfType<Throne>();
+			BossCharacter boss = (BossCharacter)Object.FindObjectOfType(typeof(BossCharacter));
+			Throne throne = (Throne)Object.FindObjectOfType(typeof(Throne));
 			Assert.False(throne.IsOperated);
 
 			// The boss may be out of reach while it moves: the player attacks until it is dead.

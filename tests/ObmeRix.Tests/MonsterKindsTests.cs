@@ -20,7 +20,7 @@ namespace ObmeRix.Tests
 			for (int i = 0; i < 240; i++)
 			{
 				EngineLoop.Frame();
-				foreach (Projectile projectile in Object.FindObjectsOfType<Projectile>())
+				foreach (Projectile projectile in Object.FindObjectsOfType(typeof(Projectile)))
 				{
 					shot |= projectile.ProjectileName == ProjectileNames.Proj_GunRatFire;
 				}
@@ -66,7 +66,7 @@ namespace ObmeRix.Tests
 			spawner.AddComponent<CharacterSpawnerInDev>().Monsters = new CharacterNames[] { name };
 			spawner.SetActive(true);
 			BattleScene.Frames(2);
-			foreach (MonsterCharacter monster in Object.FindObjectsOfType<MonsterCharacter>())
+			foreach (MonsterCharacter monster in Object.FindObjectsOfType(typeof(MonsterCharacter)))
 			{
 				if (monster.Name == name)
 				{

@@ -19,7 +19,7 @@ namespace ObmeRix.Tests
 			spawner.AddComponent<CharacterSpawnerInDev>().Monsters = new CharacterNames[] { CharacterNames.Stalker };
 			spawner.SetActive(true);
 			BattleScene.Frames(2);
-			MonsterCharacter stalker = Object.FindObjectOfType<MonsterFlashSystem>().Owner;
+			MonsterCharacter stalker = ((MonsterFlashSystem)Object.FindObjectOfType(typeof(MonsterFlashSystem))).Owner;
 
 			float jump = 0f;
 			for (int i = 0; i < 120 && jump < 2f; i++)

@@ -13,7 +13,7 @@ namespace ObmeRix.Tests
 		{
 			BattleScene.Start();
 			PlayerCharacter player = CharacterManager.playerCharacter;
-			MonsterCharacter monster = Object.FindObjectOfType<MonsterCharacter>();
+			MonsterCharacter monster = (MonsterCharacter)Object.FindObjectOfType(typeof(MonsterCharacter));
 			Assert.NotNull(player);
 			Assert.NotNull(monster);
 
@@ -34,7 +34,7 @@ namespace ObmeRix.Tests
 		{
 			BattleScene.Start();
 			PlayerCharacter player = CharacterManager.playerCharacter;
-			MonsterCharacter monster = Object.FindObjectOfType<MonsterCharacter>();
+			MonsterCharacter monster = (MonsterCharacter)Object.FindObjectOfType(typeof(MonsterCharacter));
 			player.MyVital.health.SetCurrentValue(1);
 			for (int i = 0; i < 300 && !player.MyVital.CheckDied(); i++)
 			{

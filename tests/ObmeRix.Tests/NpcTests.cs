@@ -33,7 +33,7 @@ namespace ObmeRix.Tests
 			Assert.Null(DialogManager.OpenedDialog);
 			Assert.Equal(20, GameApp.data.currency.Get(CurrencyNames.Gem));
 			Assert.Equal(1, CharacterManager.playerCharacter.buffSystem.Find(buffTID).Level);
-			Assert.True(Object.FindObjectOfType<UncleMax>().IsOperated, "a bought dish leaves him operated");
+			Assert.True(((UncleMax)Object.FindObjectOfType(typeof(UncleMax))).IsOperated, "a bought dish leaves him operated");
 		}
 
 		[Fact]

@@ -51,14 +51,14 @@ namespace ObmeRix.Tests
 			Assert.Null(DialogManager.OpenedDialog);
 			Assert.Equal(1, GameApp.data.enhance.GetCount(WeaponNames.Chainsaw));
 			Assert.Equal(6, GameApp.data.currency.Get(CurrencyNames.Chip));
-			Assert.True(Object.FindObjectOfType<HankInArmory>().IsOperated, "the offer is made once");
+			Assert.True(((HankInArmory)Object.FindObjectOfType(typeof(HankInArmory))).IsOperated, "the offer is made once");
 		}
 
 		[Fact]
 		public void DoctorOpensDifficultyDialogAgainOnceClosed()
 		{
 			BattleScene.StartStage(StageNames.Armory, null);
-			DoctorInArmory doctor = Object.FindObjectOfType<DoctorInArmory>();
+			DoctorInArmory doctor = (DoctorInArmory)Object.FindObjectOfType(typeof(DoctorInArmory));
 			WalkRightTo(3f);
 			for (int i = 0; i < 2; i++)
 			{

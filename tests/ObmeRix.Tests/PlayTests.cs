@@ -17,7 +17,7 @@ namespace ObmeRix.Tests
 			PlayerCharacter player = CharacterManager.playerCharacter;
 			Assert.NotNull(player);
 			Assert.True(player.collisionController.IsGrounded);
-			Character monster = Object.FindObjectOfType<MonsterCharacter>();
+			Character monster = (MonsterCharacter)Object.FindObjectOfType(typeof(MonsterCharacter));
 			Assert.NotNull(monster);
 
 			// Walk right with the game's key binding until the monster is within reach.

@@ -23,7 +23,7 @@ namespace ObmeRix.Tests
 		public void DoubleCoreShowcaseSellsCoreOfItsRolledType()
 		{
 			BattleScene.StartStage(StageNames.Stage_01_03, () => GameApp.data.currency.Add(CurrencyNames.Gem, 150));
-			DoubleCoreShowcase showcase = Object.FindObjectOfType<DoubleCoreShowcase>();
+			DoubleCoreShowcase showcase = (DoubleCoreShowcase)Object.FindObjectOfType(typeof(DoubleCoreShowcase));
 			CoreTypes coreType = showcase.CoreType;
 			Assert.NotEqual(CoreTypes.None, coreType);
 			int gems = GameApp.data.currency.Get(CurrencyNames.Gem);
@@ -48,7 +48,7 @@ namespace ObmeRix.Tests
 				GameApp.data.core.Add(CoreNames.ElectricWeapon, Grades.Normal);
 				GameApp.data.currency.Add(CurrencyNames.Gem, 150);
 			});
-			PriceCoreShowcase showcase = Object.FindObjectOfType<PriceCoreShowcase>();
+			PriceCoreShowcase showcase = (PriceCoreShowcase)Object.FindObjectOfType(typeof(PriceCoreShowcase));
 			int gems = GameApp.data.currency.Get(CurrencyNames.Gem);
 			int levels = ElectricLevels();
 
@@ -74,7 +74,7 @@ namespace ObmeRix.Tests
 				GameApp.data.core.Add(CoreNames.ElectricWeapon, Grades.Normal);
 				GameApp.data.currency.Set(CurrencyNames.Gem, 50);
 			});
-			PriceCoreShowcase showcase = Object.FindObjectOfType<PriceCoreShowcase>();
+			PriceCoreShowcase showcase = (PriceCoreShowcase)Object.FindObjectOfType(typeof(PriceCoreShowcase));
 
 			WalkRightTo(-4f);
 			Press(CommandNames.Interaction);
@@ -88,13 +88,13 @@ namespace ObmeRix.Tests
 		public void GearBoxTakesItsPriceAndGivesGear()
 		{
 			BattleScene.StartStage(StageNames.Stage_01_03, () => GameApp.data.currency.Add(CurrencyNames.Gem, 150));
-			GearBox box = Object.FindObjectOfType<GearBox>();
+			GearBox box = (GearBox)Object.FindObjectOfType(typeof(GearBox));
 			int gems = GameApp.data.currency.Get(CurrencyNames.Gem);
 			Assert.Empty(GameApp.data.gear.MyGears);
 
 			// At the box its price shows, white while the player can pay.
 			WalkRightTo(0f);
-			UIPriceInteraction price = Object.FindObjectOfType<UIPriceInteraction>();
+			UIPriceInteraction price = (UIPriceInteraction)Object.FindObjectOfType(typeof(UIPriceInteraction));
 			Assert.Equal("100", price.PriceText.TextPro.text);
 			Assert.Equal(Color.white, price.PriceText.TextPro.color);
 			Press(CommandNames.Interaction);
@@ -102,7 +102,7 @@ namespace ObmeRix.Tests
 			Assert.Equal(gems - 100, GameApp.data.currency.Get(CurrencyNames.Gem));
 			Assert.Single(GameApp.data.gear.MyGears);
 			Assert.True(box.IsOperated);
-			Assert.Null(Object.FindObjectOfType<UIPriceInteraction>());
+			Assert.Null((UIPriceInteraction)Object.FindObjectOfType(typeof(UIPriceInteraction)));
 
 			// Once bought, the box gives no more.
 			Press(CommandNames.Interaction);
@@ -149,7 +149,7 @@ namespace ObmeRix.Tests
 			});
 			GearNames printed = GearNames.None;
 			GlobalEvent<GearNames>.Register(GlobalEventType.UI_GEAR_NOTICE_OPEN, gear => printed = gear);
-			GearForExchange slot = Object.FindObjectOfType<GearPrinter>().CurrencyGears[0];
+			GearForExchange slot = ((GearPrinter)Object.FindObjectOfType(typeof(GearPrinter))).CurrencyGears[0];
 			Assert.False(slot.gameObject.activeSelf);
 
 			WalkRightTo(8f);
@@ -171,7 +171,7 @@ namespace ObmeRix.Tests
 		public void MultishopGearBoxLetsThePlayerTakeOneOfItsGears()
 		{
 			BattleScene.StartStage(StageNames.Stage_01_03, () => GameApp.data.currency.Add(CurrencyNames.Gem, 150));
-			MultishopGearBox box = Object.FindObjectOfType<MultishopGearBox>();
+			MultishopGearBox box = (MultishopGearBox)Object.FindObjectOfType(typeof(MultishopGearBox));
 			int gems = GameApp.data.currency.Get(CurrencyNames.Gem);
 
 			WalkRightTo(19f);

@@ -1,6 +1,7 @@
 // Stage test: the title's command loads the main scene, whose controller puts the saved current stage's prefab
 // (registered by the host) in the scene and starts its StageSystem; a move to the next stage, asked for as a
 // teleporter does (input locked, then the command), advances the saved stage and starts that stage afresh.
+using System.Linq;
 using ObmeRix.Example;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -28,7 +29,7 @@ namespace ObmeRix.Tests
 				Frames(5);
 				SceneManager.LoadScene(GameTitleScene.SCENE_NAME);
 				Frames(2);
-				Object.FindObjectOfType<GameTitleScene>().ChangeSceneWithDelay(0f);
+				((GameTitleScene)Object.FindObjectOfType(typeof(GameTitleScene))).ChangeSceneWithDelay(0f);
 				Frames(30);
 
 				// A new save starts at Tutorial_Prison.
@@ -64,7 +65,7 @@ namespace ObmeRix.Tests
 		/// </summary>
 		private static void AssertStageStarted(StageNames stageName, float spawnX)
 		{
-			StageSystem[] stages = Object.FindObjectsOfType<StageSystem>();
+			StageSystem[] stages = Object.FindObjectsOfType(typeof(StageSystem)).Cast<StageSystem>().ToArray();
 			Assert.Single(stages);
 			Assert.Equal(stageName, stages[0].StageName);
 			PlayerCharacter player = CharacterManager.playerCharacter;

@@ -73,10 +73,10 @@ namespace ObmeRix.Tests
 		{
 			// The doctor met before: the stage starts with the next step out.
 			StartPrison(true);
-			Assert.Null(Object.FindObjectOfType<UITutorialManual>());
+			Assert.Null((UITutorialManual)Object.FindObjectOfType(typeof(UITutorialManual)));
 
-			Walk(CommandNames.DirectionLeft, () => Object.FindObjectOfType<UITutorialManual>() != null);
-			UITutorialManual manual = Object.FindObjectOfType<UITutorialManual>();
+			Walk(CommandNames.DirectionLeft, () => (UITutorialManual)Object.FindObjectOfType(typeof(UITutorialManual)) != null);
+			UITutorialManual manual = (UITutorialManual)Object.FindObjectOfType(typeof(UITutorialManual));
 			Assert.NotNull(manual);
 			Assert.Equal("Dash", manual.ManualName.GetContent());
 			Assert.Equal(JsonDataManager.FindStringClone("Tutorial_Manual_Dash"), manual.ManualDesc.GetContent());
@@ -118,7 +118,7 @@ namespace ObmeRix.Tests
 
 		private static TutorialSequence FindSequence(TutorialNames tutorialName)
 		{
-			Transform stage = Object.FindObjectOfType<StageSystem>().transform;
+			Transform stage = ((StageSystem)Object.FindObjectOfType(typeof(StageSystem))).transform;
 			return stage.Find(tutorialName.ToString()).GetComponent<TutorialSequence>();
 		}
 	}

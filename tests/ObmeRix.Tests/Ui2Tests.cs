@@ -23,7 +23,7 @@ namespace ObmeRix.Tests
 			Frames(60);
 
 			WalkRightTo(21.5f);
-			UIGearDetails details = Object.FindObjectOfType<UIGearDetails>();
+			UIGearDetails details = (UIGearDetails)Object.FindObjectOfType(typeof(UIGearDetails));
 			Assert.NotNull(details);
 			string name = details.GearNameText.TextPro.text;
 			Assert.False(string.IsNullOrEmpty(name));
@@ -37,12 +37,12 @@ namespace ObmeRix.Tests
 		{
 			BattleScene.StartStage(StageNames.Armory, () => { });
 			WalkRightTo(-4f);
-			UIWeaponDetails details = Object.FindObjectOfType<UIWeaponDetails>();
+			UIWeaponDetails details = (UIWeaponDetails)Object.FindObjectOfType(typeof(UIWeaponDetails));
 			Assert.Equal(WeaponNames.Chainsaw, details.WeapoName);
 			Assert.Equal(StringGetter.GetWeaponDetails(WeaponNames.Chainsaw), details.WeaponDetailsText.TextPro.text);
 
 			WalkRightTo(0.8f);
-			Assert.Null(Object.FindObjectOfType<UIWeaponDetails>());
+			Assert.Null((UIWeaponDetails)Object.FindObjectOfType(typeof(UIWeaponDetails)));
 		}
 	}
 }

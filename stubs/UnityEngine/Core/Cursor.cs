@@ -4,13 +4,11 @@ namespace UnityEngine
 	public enum CursorLockMode
 	{
 		None = 0,
-		Locked = 1,
-		Confined = 2
+		Locked = 1
 	}
 
 	public enum CursorMode
 	{
-		Auto = 0,
 		ForceSoftware = 1
 	}
 

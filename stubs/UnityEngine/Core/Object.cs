@@ -149,25 +149,12 @@ namespace UnityEngine
 			return (T)Instantiate((Object)original, position, rotation, parent);
 		}
 
-		public static T FindObjectOfType<T>() where T : Object
-		{
-			return (T)FindObjectOfType(typeof(T));
-		}
-
 		// The first object of that type on an active GameObject of the scene.
 		public static Object FindObjectOfType(Type type)
 		{
 			foreach (Object found in EngineLoop.FindObjects(type))
 				return found;
 			return null;
-		}
-
-		public static T[] FindObjectsOfType<T>() where T : Object
-		{
-			List<T> results = new List<T>();
-			foreach (Object found in EngineLoop.FindObjects(typeof(T)))
-				results.Add((T)found);
-			return results.ToArray();
 		}
 
 		public static Object[] FindObjectsOfType(Type type)

@@ -29,16 +29,6 @@ namespace UnityEngine
 			m_Center = min + m_Extents;
 		}
 
-		public static bool operator ==(Bounds lhs, Bounds rhs)
-		{
-			return lhs.m_Center == rhs.m_Center && lhs.m_Extents == rhs.m_Extents;
-		}
-
-		public static bool operator !=(Bounds lhs, Bounds rhs)
-		{
-			return !(lhs == rhs);
-		}
-
 		public override bool Equals(object other)
 		{
 			return other is Bounds && Equals((Bounds)other);

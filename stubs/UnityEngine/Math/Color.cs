@@ -1,5 +1,5 @@
 // Stand-in for Unity's Color (UnityEngine): an RGBA colour of floats in 0..1, with Unity's named colours
-// and arithmetic (== compares with a small tolerance as Unity does).
+// and arithmetic.
 using System;
 using System.Globalization;
 
@@ -35,20 +35,6 @@ namespace UnityEngine
 
 		public static Color operator +(Color a, Color b) { return new Color(a.r + b.r, a.g + b.g, a.b + b.b, a.a + b.a); }
 		public static Color operator *(Color a, float b) { return new Color(a.r * b, a.g * b, a.b * b, a.a * b); }
-
-		public static bool operator ==(Color lhs, Color rhs)
-		{
-			float dr = lhs.r - rhs.r;
-			float dg = lhs.g - rhs.g;
-			float db = lhs.b - rhs.b;
-			float da = lhs.a - rhs.a;
-			return dr * dr + dg * dg + db * db + da * da < 9.99999944E-11f;
-		}
-
-		public static bool operator !=(Color lhs, Color rhs)
-		{
-			return !(lhs == rhs);
-		}
 
 		public override bool Equals(object other)
 		{

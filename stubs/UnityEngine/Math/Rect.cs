@@ -59,16 +59,6 @@ namespace UnityEngine
 			return other.xMax > xMin && other.xMin < xMax && other.yMax > yMin && other.yMin < yMax;
 		}
 
-		public static bool operator ==(Rect lhs, Rect rhs)
-		{
-			return lhs.m_XMin == rhs.m_XMin && lhs.m_YMin == rhs.m_YMin && lhs.m_Width == rhs.m_Width && lhs.m_Height == rhs.m_Height;
-		}
-
-		public static bool operator !=(Rect lhs, Rect rhs)
-		{
-			return !(lhs == rhs);
-		}
-
 		public override bool Equals(object other)
 		{
 			return other is Rect && Equals((Rect)other);
@@ -76,7 +66,7 @@ namespace UnityEngine
 
 		public bool Equals(Rect other)
 		{
-			return this == other;
+			return m_XMin == other.m_XMin && m_YMin == other.m_YMin && m_Width == other.m_Width && m_Height == other.m_Height;
 		}
 
 		public override int GetHashCode()

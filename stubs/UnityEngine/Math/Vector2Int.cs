@@ -16,9 +16,6 @@ namespace UnityEngine
 			this.y = y;
 		}
 
-		public static bool operator ==(Vector2Int lhs, Vector2Int rhs) { return lhs.x == rhs.x && lhs.y == rhs.y; }
-		public static bool operator !=(Vector2Int lhs, Vector2Int rhs) { return !(lhs == rhs); }
-
 		public override bool Equals(object other)
 		{
 			return other is Vector2Int && Equals((Vector2Int)other);
