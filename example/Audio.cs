@@ -1,8 +1,9 @@
 // The game's sound, as the host gives it: the clips the audio asset and the stage assets name by Resources path are
 // editor assets with no file here, so each path gets a blank clip (a name and a length, no samples), registered before
-// the app's start reads those assets.
+// the app's start reads those assets. AddBGMPlayer gives a stage prefab the music player its StageSystem plays on.
 using System;
 using System.Collections.Generic;
+using ObmeRix.Audio;
 using UnityEngine;
 
 namespace ObmeRix.Example
@@ -51,6 +52,24 @@ namespace ObmeRix.Example
 				RegisterClip(paths.ResultBGM);
 				RegisterClip(paths.SceneOpeningSFX);
 			}
+		}
+
+		/// <summary>
+		/// The music player a stage prefab holds for its StageSystem: a looping source, its volume (master x music) and
+		/// the player that fades the stage's clips on it.
+		/// </summary>
+		public static void AddBGMPlayer(StageSystem stageSystem)
+		{
+			GameObject bgm = new GameObject("BGMPlayer");
+			bgm.transform.SetParent(stageSystem.transform, false);
+			AudioSource source = bgm.AddComponent<AudioSource>();
+			source.loop = true;
+			RefreshVolume volume = bgm.AddComponent<RefreshVolume>();
+			volume.AudioType = AudioTypes.Music;
+			volume.Source = source;
+			stageSystem.BGMPlayer = bgm.AddComponent<AudioBGMPlayer>();
+			stageSystem.BGMPlayer.Source = source;
+			stageSystem.BGMPlayer.Volume = volume;
 		}
 
 		private static void RegisterClip(string path)

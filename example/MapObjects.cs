@@ -177,6 +177,7 @@ namespace ObmeRix.Example
 			stageSystem.StageName = stageName;
 			stageSystem.StageNameString = stageName.ToString();
 			root.AddComponent<PersistentCalls>();
+			Sounds.AddBGMPlayer(stageSystem);
 
 			GameObject ground = CreateChild(root, "Ground", GameLayer.Collision);
 			ground.transform.localPosition = new Vector3(0f, -1.5f, 0f);

@@ -4,7 +4,8 @@
 // loads the stage assets and with them these prefabs; BuildGameMainScene() is what the "GameMain" scene holds.
 //
 // Built: the stages Tutorial_Prison (the first stage of a new save) and Tutorial_PrisonWeapon (its next stage). A stage
-// is a root with its StageSystem, a floor on the Collision layer and the PlayerCharacterSpawner the StageSystem starts.
+// is a root with its StageSystem and music player, a floor on the Collision layer and the PlayerCharacterSpawner the
+// StageSystem starts.
 // The scene holds the GameMainScene controller, the camera manager with the main camera (Camera, ProCamera2D and its
 // follow), the HUD canvas, the managers and the keyboard input; the controller puts the current stage in it.
 using UnityEngine;
@@ -88,6 +89,7 @@ namespace ObmeRix.Example
 			StageSystem stageSystem = root.AddComponent<StageSystem>();
 			stageSystem.StageName = stageName;
 			stageSystem.StageNameString = stageName.ToString();
+			Sounds.AddBGMPlayer(stageSystem);
 
 			GameObject ground = new GameObject("Ground");
 			ground.transform.SetParent(root.transform, false);

@@ -36,12 +36,8 @@ namespace ObmeRix.Audio
                 // previous level.
                 Volume.SetVolumeScale(0f);
 
-                float targetVolume = GameApp.data.setting.MusicVolume;
-                // With music volume at zero there is no fade, and the clip plays silently.
-                if (Mathf.Approximately(0f, targetVolume) == false)
-                {
-                    StartCoroutine(ProcessFadeIn(targetVolume));
-                }
+                // Volume applies master × music itself; the fade only scales that up to 1.
+                StartCoroutine(ProcessFadeIn(1f));
             }
         }
 
@@ -110,8 +106,8 @@ namespace ObmeRix.Audio
         }
 
         /// <summary>
-        /// Fades out, swaps the clip at silence, then fades back in to full scale 1, ignoring the
-        /// music volume setting. Calls that overlap share m_elapsedTime.
+        /// Fades out, swaps the clip at silence, then fades back in to full scale 1. Calls that
+        /// overlap share m_elapsedTime.
         /// </summary>
         private IEnumerator ProcessFadeOutIn(AudioClip clip)
         {
