@@ -1,0 +1,137 @@
+// Stage chain tests, played by keys: a new save, from the title's Start and its save slot, goes through the prologue's
+// stages (the doctor's talk opens Tutorial_Prison's teleporter, the main weapon's step Tutorial_PrisonWeapon's, and
+// brings the HUD back) to HankRoom and through its teleporter to the Armory; a death with no revives restarts the scene
+// on the stage the game went back to; the prison entered again with its step done has its way out open; and
+// Stage_01_02's operated port starts its room and the stage stays.
+using System.Linq;
+using ObmeRix.Example;
+using ObmeRix.UI;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+using Object = UnityEngine.Object;
+using static ObmeRix.Tests.BattleScene;
+
+namespace ObmeRix.Tests
+{
+	public class StageChainTests : EngineTest
+	{
+		[Fact]
+		public void NewSaveGoesThroughThePrologueToHankRoomAndTheArmory()
+		{
+			Prefabs.Register();
+			Stages.Register();
+			SceneManager.RegisterScene(SplashScene.SCENE_NAME, () => { });
+			SceneManager.RegisterScene(GameTitleScene.SCENE_NAME, Menus.BuildTitleScene);
+			SceneManager.RegisterScene(GameMainScene.SCENE_NAME, Stages.BuildGameMainScene);
+			DefaultGameApp.Create();
+			Frames(5);
+			SceneManager.LoadScene(GameTitleScene.SCENE_NAME);
+			Frames(30);
+			Press(CommandNames.Submit);
+			Frames(20);
+			Press(CommandNames.Submit);
+			Frames(150);
+			AssertStage(StageNames.Tutorial_Prison);
+
+			// The teleporter opens once the doctor's talk is over.
+			Assert.True(((StageTeleport)Object.FindObjectOfType(typeof(StageTeleport))).IsLocked);
+			TutorialTests.Walk(CommandNames.DirectionLeft, () => UITalkBox.Instance.IsOpened);
+			for (int i = 0; i < 10 && UITalkBox.Instance.IsOpened; i++)
+			{
+				Press(CommandNames.Submit);
+			}
+			Frames(10);
+			Teleport(StageNames.Tutorial_PrisonWeapon);
+
+			// The bottom HUD, hidden until the main weapon is in hand, comes back with the way out.
+			Assert.Equal(new Vector2(0f, -400f), HUDCanvas.Instance.BottomHUD.anchoredPosition);
+			Assert.True(((StageTeleport)Object.FindObjectOfType(typeof(StageTeleport))).IsLocked);
+			Frames(60);
+			Assert.Equal(Vector2.zero, HUDCanvas.Instance.BottomHUD.anchoredPosition);
+			Assert.False(((StageTeleport)Object.FindObjectOfType(typeof(StageTeleport))).IsLocked);
+			Teleport(StageNames.Tutorial_PrisonHallWay);
+			Teleport(StageNames.Tutorial_ElectraOffice);
+			Teleport(StageNames.Tutorial_Esperanza);
+
+			// Electra met, the cinematic goes on, and its stage's timer after it.
+			TutorialTests.Walk(CommandNames.DirectionRight,
+				() => GameApp.data.stage.CurrentStageName == StageNames.Tutorial_Esperanza_Cinematic);
+			Frames(30);
+			AssertStage(StageNames.Tutorial_Esperanza_Cinematic);
+			Frames(150);
+			AssertStage(StageNames.Tutorial_FallToGround);
+			Teleport(StageNames.HankRoom);
+			Assert.True(GameApp.data.tutorial.IsComplete(TutorialNames.MeetElectra));
+			Assert.True(GameApp.data.tutorial.IsComplete(TutorialNames.FallToGround));
+			Teleport(StageNames.Armory, 17f);
+		}
+
+		[Fact]
+		public void DeathWithNoRevivesRestartsOnTheStageTheGameWentBackTo()
+		{
+			// Past the prologue, the game goes back to HankRoom.
+			BattleScene.StartStage(StageNames.Stage_01_01, () => GameApp.data.tutorial.CompleteAllPrologue());
+			Assert.Equal(0, GameApp.data.character.ReviveCount);
+			CharacterManager.playerCharacter.MyVital.Suicide();
+			Frames(60);
+			Assert.Equal(StageNames.Stage_01_01, ((StageSystem)Object.FindObjectOfType(typeof(StageSystem))).StageName);
+
+			Frames(240);
+			AssertStage(StageNames.HankRoom);
+		}
+
+		[Fact]
+		public void PrisonEnteredAgainWithTheDoctorMetHasItsWayOutOpen()
+		{
+			BattleScene.StartStage(StageNames.Tutorial_Prison, () => GameApp.data.tutorial.Complete(TutorialNames.MeetDoctorInPrison));
+			Teleport(StageNames.Tutorial_PrisonWeapon);
+		}
+
+		[Fact]
+		public void OperatedPortStartsTheRoomAndTheStageStaysWhileItsMonstersLive()
+		{
+			BattleScene.StartStage(StageNames.Stage_01_02, () => GameApp.data.progress.IsBattleReady = true);
+			WalkRightTo(5f);
+			Press(CommandNames.Interaction);
+			Frames(120);
+
+			Assert.True(((StagePort)Object.FindObjectOfType(typeof(StagePort))).IsOperated);
+			MonsterCharacter[] monsters = Object.FindObjectsOfType(typeof(MonsterCharacter)).Cast<MonsterCharacter>().ToArray();
+			Assert.Equal(2, monsters.Length);
+			Assert.Equal(StageNames.Stage_01_02, GameApp.data.stage.CurrentStageName);
+
+			// The room cleared, the port is done; the way on is still the teleporter, locked until the reward is taken.
+			foreach (MonsterCharacter monster in monsters)
+			{
+				monster.MyVital.Suicide();
+			}
+			Frames(120);
+			Assert.True(GameApp.data.progress.IsBattleEnd);
+			Assert.Equal(StageNames.Stage_01_02, GameApp.data.stage.CurrentStageName);
+			Assert.True(((StageTeleport)Object.FindObjectOfType(typeof(StageTeleport))).IsLocked);
+		}
+
+		/// <summary>
+		/// Walks to the stage's teleporter and uses it: the next stage starts with the player in it.
+		/// </summary>
+		private static void Teleport(StageNames next, float x = 8f)
+		{
+			WalkRightTo(x);
+			Press(CommandNames.Interaction);
+			for (int i = 0; i < 120 && GameApp.data.stage.CurrentStageName != next; i++)
+			{
+				EngineLoop.Frame();
+			}
+			Frames(30);
+			AssertStage(next);
+		}
+
+		private static void AssertStage(StageNames stageName)
+		{
+			Assert.Equal(stageName, GameApp.data.stage.CurrentStageName);
+			Assert.Equal(stageName, ((StageSystem)Object.FindObjectOfType(typeof(StageSystem))).StageName);
+			Assert.NotNull(CharacterManager.playerCharacter);
+		}
+	}
+}
