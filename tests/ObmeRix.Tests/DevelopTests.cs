@@ -49,10 +49,10 @@ namespace ObmeRix.Tests
 
 			Press(KeyCode.RightBracket);
 			Frames(30);
-			Assert.Equal(StageNames.Tutorial_PrisonWeapon, Object.FindObjectOfType<StageSystem>().StageName);
+			Assert.Equal(StageNames.Tutorial_PrisonWeapon, ((StageSystem)Object.FindObjectOfType(typeof(StageSystem))).StageName);
 			Press(KeyCode.LeftBracket);
 			Frames(30);
-			Assert.Equal(StageNames.Tutorial_Prison, Object.FindObjectOfType<StageSystem>().StageName);
+			Assert.Equal(StageNames.Tutorial_Prison, ((StageSystem)Object.FindObjectOfType(typeof(StageSystem))).StageName);
 		}
 
 		[Fact]

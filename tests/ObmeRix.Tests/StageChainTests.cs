@@ -3,6 +3,7 @@
 // brings the HUD back) to HankRoom and through its teleporter to the Armory; a death with no revives restarts the scene
 // on the stage the game went back to; the prison entered again with its step done has its way out open; and
 // Stage_01_02's operated port starts its room and the stage stays.
+using System.Linq;
 using ObmeRix.Example;
 using ObmeRix.UI;
 using UnityEngine;
@@ -34,7 +35,7 @@ namespace ObmeRix.Tests
 			AssertStage(StageNames.Tutorial_Prison);
 
 			// The teleporter opens once the doctor's talk is over.
-			Assert.True(Object.FindObjectOfType<StageTeleport>().IsLocked);
+			Assert.True(((StageTeleport)Object.FindObjectOfType(typeof(StageTeleport))).IsLocked);
 			TutorialTests.Walk(CommandNames.DirectionLeft, () => UITalkBox.Instance.IsOpened);
 			for (int i = 0; i < 10 && UITalkBox.Instance.IsOpened; i++)
 			{
@@ -45,10 +46,10 @@ namespace ObmeRix.Tests
 
 			// The bottom HUD, hidden until the main weapon is in hand, comes back with the way out.
 			Assert.Equal(new Vector2(0f, -400f), HUDCanvas.Instance.BottomHUD.anchoredPosition);
-			Assert.True(Object.FindObjectOfType<StageTeleport>().IsLocked);
+			Assert.True(((StageTeleport)Object.FindObjectOfType(typeof(StageTeleport))).IsLocked);
 			Frames(60);
 			Assert.Equal(Vector2.zero, HUDCanvas.Instance.BottomHUD.anchoredPosition);
-			Assert.False(Object.FindObjectOfType<StageTeleport>().IsLocked);
+			Assert.False(((StageTeleport)Object.FindObjectOfType(typeof(StageTeleport))).IsLocked);
 			Teleport(StageNames.Tutorial_PrisonHallWay);
 			Teleport(StageNames.Tutorial_ElectraOffice);
 			Teleport(StageNames.Tutorial_Esperanza);
@@ -74,7 +75,7 @@ namespace ObmeRix.Tests
 			Assert.Equal(0, GameApp.data.character.ReviveCount);
 			CharacterManager.playerCharacter.MyVital.Suicide();
 			Frames(60);
-			Assert.Equal(StageNames.Stage_01_01, Object.FindObjectOfType<StageSystem>().StageName);
+			Assert.Equal(StageNames.Stage_01_01, ((StageSystem)Object.FindObjectOfType(typeof(StageSystem))).StageName);
 
 			Frames(240);
 			AssertStage(StageNames.HankRoom);
@@ -95,8 +96,8 @@ namespace ObmeRix.Tests
 			Press(CommandNames.Interaction);
 			Frames(120);
 
-			Assert.True(Object.FindObjectOfType<StagePort>().IsOperated);
-			MonsterCharacter[] monsters = Object.FindObjectsOfType<MonsterCharacter>();
+			Assert.True(((StagePort)Object.FindObjectOfType(typeof(StagePort))).IsOperated);
+			MonsterCharacter[] monsters = Object.FindObjectsOfType(typeof(MonsterCharacter)).Cast<MonsterCharacter>().ToArray();
 			Assert.Equal(2, monsters.Length);
 			Assert.Equal(StageNames.Stage_01_02, GameApp.data.stage.CurrentStageName);
 
@@ -108,7 +109,7 @@ namespace ObmeRix.Tests
 			Frames(120);
 			Assert.True(GameApp.data.progress.IsBattleEnd);
 			Assert.Equal(StageNames.Stage_01_02, GameApp.data.stage.CurrentStageName);
-			Assert.True(Object.FindObjectOfType<StageTeleport>().IsLocked);
+			Assert.True(((StageTeleport)Object.FindObjectOfType(typeof(StageTeleport))).IsLocked);
 		}
 
 		/// <summary>
@@ -129,7 +130,7 @@ namespace ObmeRix.Tests
 		private static void AssertStage(StageNames stageName)
 		{
 			Assert.Equal(stageName, GameApp.data.stage.CurrentStageName);
-			Assert.Equal(stageName, Object.FindObjectOfType<StageSystem>().StageName);
+			Assert.Equal(stageName, ((StageSystem)Object.FindObjectOfType(typeof(StageSystem))).StageName);
 			Assert.NotNull(CharacterManager.playerCharacter);
 		}
 	}
