@@ -4,6 +4,7 @@
 // its teleporter) to Stage_01_08, whose door detours through the meeting place; the phone booth's limousine to HonkCar,
 // whose driver goes on, or its manhole to Sophia's laboratory; the first kill of the boss through its cinematic stage
 // and the elevator to Stage_02_04; and the final boss, whose clear raises the max difficulty and ends the run.
+using System.Linq;
 using ObmeRix.Example;
 using ObmeRix.UI;
 using UnityEngine;
@@ -36,7 +37,7 @@ namespace ObmeRix.Tests
 			Assert.Equal(StageNames.Stage_01_08, GameApp.data.stage.NextStageName);
 
 			// Stage_01_04 cleared: Armstrong holds the teleporter until his talk is over.
-			StageTeleport teleport = Object.FindObjectOfType<StageTeleport>();
+			StageTeleport teleport = ((StageTeleport)Object.FindObjectOfType(typeof(StageTeleport)));
 			Assert.True(teleport.IsLocked);
 			WalkRightTo(-4.5f);
 			Talk();
@@ -60,7 +61,7 @@ namespace ObmeRix.Tests
 		public void PhoneBoothCallsLimousineToHonkCarWhoseDriverGoesOn()
 		{
 			StartStage(StageNames.MeetingPlace, () => GameApp.data.stage.NextStageTID = (int)StageNames.Stage_01_Boss);
-			MapObject limousine = Object.FindObjectOfType<PhoneBooth>().HonkCar;
+			MapObject limousine = ((PhoneBooth)Object.FindObjectOfType(typeof(PhoneBooth))).HonkCar;
 			Assert.False(limousine.gameObject.activeSelf);
 
 			WalkRightTo(-4.5f);
@@ -87,7 +88,7 @@ namespace ObmeRix.Tests
 			});
 			WalkRightTo(-4.5f);
 			Press(CommandNames.Talk);
-			Assert.True(Object.FindObjectOfType<PhoneBooth>().ManholeCover.IsOperated);
+			Assert.True(((PhoneBooth)Object.FindObjectOfType(typeof(PhoneBooth))).ManholeCover.IsOperated);
 			AssertMovedTo(StageNames.SophiaLaboratory, 240);
 
 			WalkRightTo(4f);
@@ -133,15 +134,15 @@ namespace ObmeRix.Tests
 		private static void ClearBattleStage()
 		{
 			WalkRightTo(-4.5f);
-			Object.FindObjectOfType<MonsterCharacter>().MyVital.Suicide();
+			((MonsterCharacter)Object.FindObjectOfType(typeof(MonsterCharacter))).MyVital.Suicide();
 			Frames(10);
 			WalkRightTo(5f);
 			Press(CommandNames.Interaction);
-			for (int i = 0; i < 180 && Object.FindObjectsOfType<MonsterCharacter>().Length < 2; i++)
+			for (int i = 0; i < 180 && Object.FindObjectsOfType(typeof(MonsterCharacter)).Cast<MonsterCharacter>().ToArray().Length < 2; i++)
 			{
 				EngineLoop.Frame();
 			}
-			foreach (MonsterCharacter monster in Object.FindObjectsOfType<MonsterCharacter>())
+			foreach (MonsterCharacter monster in Object.FindObjectsOfType(typeof(MonsterCharacter)).Cast<MonsterCharacter>().ToArray())
 			{
 				monster.MyVital.Suicide();
 			}
@@ -177,7 +178,7 @@ namespace ObmeRix.Tests
 		/// </summary>
 		private static void KillBoss()
 		{
-			BossCharacter boss = Object.FindObjectOfType<BossCharacter>();
+			BossCharacter boss = ((BossCharacter)Object.FindObjectOfType(typeof(BossCharacter)));
 			for (int i = 0; i < 600 && boss.TargetVital == null; i++)
 			{
 				EngineLoop.Frame();
@@ -199,7 +200,7 @@ namespace ObmeRix.Tests
 			}
 			Assert.Equal(stageName, GameApp.data.stage.CurrentStageName);
 			Frames(60);
-			StageSystem stage = Object.FindObjectOfType<StageSystem>();
+			StageSystem stage = ((StageSystem)Object.FindObjectOfType(typeof(StageSystem)));
 			Assert.Equal(stageName, stage.StageName);
 			Assert.NotNull(CharacterManager.playerCharacter);
 		}
