@@ -67,8 +67,12 @@ namespace ObmeRix.Example
 			cheese.AcquireDelayTime = 0.5f;
 			Register(PREFAB_FOLDER, cheese.gameObject);
 
-			Register(STAGE_FOLDER, CreateBattleStage(StageNames.Stage_01_01, true));
-			Register(STAGE_FOLDER, CreateBattleStage(StageNames.Stage_01_02, false));
+			Register(STAGE_FOLDER, SetMonsters(CreateBattleStage(StageNames.Stage_01_01, true),
+				new CharacterNames[] { CharacterNames.RedHairRat },
+				new CharacterNames[] { CharacterNames.ChainsawRat, CharacterNames.RedHairRat }, CharacterNames.RedHairRatElite));
+			Register(STAGE_FOLDER, SetMonsters(CreateBattleStage(StageNames.Stage_01_02, false),
+				new CharacterNames[] { CharacterNames.GunRat, CharacterNames.JumpSpider, CharacterNames.Hornetis, CharacterNames.Stalker },
+				new CharacterNames[] { CharacterNames.RedHairRat, CharacterNames.RedHairRat }, CharacterNames.None));
 			Register(STAGE_FOLDER, CreateHankRoom());
 			Register(STAGE_FOLDER, CreateArmory());
 			RegisterShops();

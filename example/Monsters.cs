@@ -44,6 +44,9 @@ namespace ObmeRix.Example
 		// Where the gun rat's shots start, in front of it.
 		private static readonly Vector3 GunRatMuzzlePosition = new Vector3(0.5f, 0f, 0f);
 
+		// The centre of its reach (GunRatFire's, 14 wide): in front of the muzzle, so the reach starts there.
+		private static readonly Vector3 GunRatReachPosition = new Vector3(7f, 0f, 0f);
+
 		// The heights of a target above the jumping monster below which it takes each of its force jumps.
 		private static readonly float[] ForceJumpHeights = new float[] { 2f, 5f };
 
@@ -63,6 +66,7 @@ namespace ObmeRix.Example
 			fire.ParentType = AttackEntity.ParentTypes.Weapon;
 			fire.Owner = character;
 			CreateAttackableArea(fire);
+			fire.AttackableArea.transform.localPosition = GunRatReachPosition;
 			weapon.Attacks = new HitmarkNames[] { HitmarkNames.GunRatFire };
 			((MonsterCharacterAttackSystem)character.attackSystem).entities = new AttackEntity[] { fire };
 			RegisterPrefab(root);

@@ -240,7 +240,7 @@ namespace ObmeRix.Example
 
 		/// <summary>
 		/// The branch of a monster with a target: attack it in reach once the attack has cooled down (standing while it
-		/// cools), else chase it, else stand and face it; a dead target is dropped.
+		/// cools; turning to it first), else chase it, else stand and face it; a dead target is dropped.
 		/// </summary>
 		private static BTNode CreateTargetBranch(BTNode chase)
 		{
@@ -248,7 +248,8 @@ namespace ObmeRix.Example
 				new ConditionNode(new CheckTargetInAttackableArea()),
 				new Selector(
 					new Sequencer(new ConditionNode(new CheckForAttackCooldown()), new ActionNode(new ActionResetCommand())),
-					new ActionNode(new ActionAttackToTarget())));
+					new Sequencer(new ConditionNode(new CheckFaceTarget()), new ActionNode(new ActionAttackToTarget())),
+					new ActionNode(new ActionExecuteFaceTarget())));
 			BTNode face = new Sequencer(
 				new ActionNode(new ActionResetCommand()),
 				new Selector(new ConditionNode(new CheckFaceTarget()), new ActionNode(new ActionExecuteFaceTarget())));
@@ -310,6 +311,8 @@ namespace ObmeRix.Example
 			character.weaponSystem = root.AddComponent<WeaponSystem>();
 			character.weaponSystem.Owner = character;
 			character.attackSystem.Owner = character;
+			character.difficultySystem = root.AddComponent<CharacterDifficultySystem>();
+			character.difficultySystem.Owner = character;
 			MapObjects.SetupCharacter(character);
 		}
 

@@ -1,0 +1,115 @@
+// Monsters met in play, on the host's battle stages started in the GameMain scene as the game starts a saved stage, with
+// the player moved by the keyboard: at the top assault level the elite of Stage_01_01's room (spawned by its spawner,
+// with its trait and skill) hits half again as hard and drops half again as many gems, the room's chainsaw rat reaches
+// the player it chases, and the player's risk level charges half again as fast; Stage_01_02's section brings out a
+// kiting, a jumping, a flying and a flashing monster, each of which hurts the player (the kiting one shooting to its
+// left) and dies to the player's attacks.
+using System;
+using System.Collections.Generic;
+using ObmeRix.UI;
+using UnityEngine;
+using Xunit;
+using Object = UnityEngine.Object;
+using static ObmeRix.Tests.BattleScene;
+
+namespace ObmeRix.Tests
+{
+	public class MonstersInPlayTests : EngineTest
+	{
+		[Fact]
+		public void TopAssaultLevelRaisesEliteDamageDropsAndRiskCharge()
+		{
+			StartStage(StageNames.Stage_01_01, () =>
+			{
+				GameApp.data.progress.IsBattleReady = true;
+				GameApp.data.stage.RiskLevel = 3;
+				GameApp.data.stage.SetDifficulty(5);
+			});
+			PlayerCharacter player = CharacterManager.playerCharacter;
+			Assert.Equal(0.5f, player.statSystem.FindValue(StatNames.RiskLevelChargeSpeed), 3);
+
+			// The port starts the room's battle; the player steps back, and its monsters come after it.
+			WalkRightTo(5f);
+			Press(CommandNames.Interaction);
+			Input.SetKey(KeyOf(CommandNames.DirectionLeft), true);
+			Frames(20);
+			Input.SetKey(KeyOf(CommandNames.DirectionLeft), false);
+			EliteCharacter elite = Object.FindObjectOfType<EliteCharacter>();
+			Assert.Equal(CharacterNames.RedHairRatElite, elite.Name);
+			Assert.NotNull(elite.StateGroup);
+			Assert.IsType<UIEliteHealthBar>(elite.MyVital.health.ProgressBar);
+
+			// Once the chainsaw rat has reached the player, it is left out; the elite's hit: RedHairRatEliteAttack's 12,
+			// and half again.
+			HitsUntil(HitmarkNames.ChainsawRatAttack).Find(hit => hit.HitmarkName == HitmarkNames.ChainsawRatAttack).attacker
+				.MyVital.Suicide();
+			Assert.Equal(18, HitsUntil(HitmarkNames.RedHairRatEliteAttack)[0].resultDamageValue);
+
+			// RedHairRatElite's 9 gems and half again, 14, in its three drops: three of 4. The player turns to it (its
+			// hits turn the player away) and attacks.
+			int gems = GameApp.data.currency.Get(CurrencyNames.Gem);
+			elite.MyVital.health.SetCurrentValue(1);
+			for (int i = 0; i < 10 && !elite.MyVital.CheckDied(); i++)
+			{
+				Input.SetKey(KeyOf(CommandNames.DirectionRight), true);
+				Frames(1);
+				Input.SetKey(KeyOf(CommandNames.DirectionRight), false);
+				Press(CommandNames.Attack);
+				Frames(30);
+			}
+			Assert.True(elite.MyVital.CheckDied(), "the player killed the elite");
+			Frames(180);
+			Assert.Equal(gems + 12, GameApp.data.currency.Get(CurrencyNames.Gem));
+		}
+
+		[Fact]
+		public void SectionMonstersEachHurtThePlayerAndDie()
+		{
+			StartStage(StageNames.Stage_01_02, null);
+			WalkRightTo(-4.5f);
+			HitsUntil(HitmarkNames.GunRatFireProjectile, HitmarkNames.JumpSpiderAttack, HitmarkNames.HornetisAttack,
+				HitmarkNames.StalkerAttack);
+
+			// The player attacks its way along the section until its monsters are dead, which unlocks the stage port.
+			MonsterCharacter[] monsters = Object.FindObjectsOfType<MonsterCharacter>();
+			Assert.Equal(4, monsters.Length);
+			foreach (MonsterCharacter monster in monsters)
+			{
+				monster.MyVital.health.SetCurrentValue(1);
+			}
+			for (int i = 0; i < 20 && !Array.TrueForAll(monsters, m => m.MyVital.CheckDied()); i++)
+			{
+				Press(CommandNames.Attack);
+				Frames(20);
+				WalkRightTo(CharacterManager.playerCharacter.position.x + 0.5f);
+			}
+			Assert.False(Object.FindObjectOfType<StagePort>().IsLocked);
+		}
+
+		/// <summary>
+		/// The hits the player takes (its health kept full) until each of the attacks has hurt it; asserts they all did.
+		/// </summary>
+		private static List<DamageInfo> HitsUntil(params HitmarkNames[] attacks)
+		{
+			List<DamageInfo> hits = new List<DamageInfo>();
+			GlobalCallback<DamageInfo> onDamaged = hits.Add;
+			Predicate<HitmarkNames> hurt = attack => hits.Exists(hit => hit.HitmarkName == attack);
+			GlobalEvent<DamageInfo>.Register(GlobalEventType.PLAYER_CHARACTER_DAMAGED, onDamaged);
+			try
+			{
+				Vital vital = CharacterManager.playerCharacter.MyVital;
+				for (int i = 0; i < 1200 && !Array.TrueForAll(attacks, hurt); i++)
+				{
+					vital.health.SetCurrentValue(vital.MaxHealth);
+					EngineLoop.Frame();
+				}
+			}
+			finally
+			{
+				GlobalEvent<DamageInfo>.Unregister(GlobalEventType.PLAYER_CHARACTER_DAMAGED, onDamaged);
+			}
+			Assert.All(attacks, attack => Assert.True(hurt(attack), attack + " hurt the player"));
+			return hits;
+		}
+	}
+}
