@@ -39,6 +39,7 @@ namespace ObmeRix.Example
 
 			SetupVital(drone, GameLayer.Default, DroneBoxSize, Vector2.zero, 1);
 			CreateWeapon(drone, weaponName).Attacks = new HitmarkNames[0];
+			SetupDrone(drone);
 			RegisterPrefab(root);
 		}
 	}

@@ -1,9 +1,14 @@
 // The host's part for the monsters the battle stages hold: in Unity the spawners of a stage prefab (editor asset) name
 // the monsters they spawn in the inspector. MapObjects.Register calls SetMonsters on the battle stages it builds.
 //
-// Set: the monsters of the stage's section (one spawner each, the first the section's own spawner, the others left
+// SetMonsters sets the monsters of the stage's section (one spawner each, the first the section's own spawner, the others left
 // of it), those of its room's wave spawners, and the elite of the wave's last spawner (an elite spawner spawns its
 // elite in place of its monster).
+// PlaceDrone puts in a stage a DroneSpawner and, before it, a trigger whose entering spawns its drone. A drone
+// (SetupDrone, from Prefabs.RegisterDrone) is picked up when the player touches it: its own trigger makes it the
+// player's (Drone.SetPlayerAsOwner); it sees monsters with its detect box and its tree attacks a live one
+// (ActionExecuteAttackCommand).
+using NodeCanvas.BehaviourTrees;
 using UnityEngine;
 
 namespace ObmeRix.Example
@@ -36,6 +41,76 @@ namespace ObmeRix.Example
 				wave.WaveSpawners[wave.WaveSpawners.Length - 1].EliteMonsters = new CharacterNames[] { elite };
 			}
 			return stage;
+		}
+
+		/// <summary>
+		/// A DroneSpawner of the drone at droneX and, at triggerX, the trigger that spawns it as the player passes.
+		/// </summary>
+		private static GameObject PlaceDrone(GameObject stage, CharacterNames droneName, float triggerX, float droneX)
+		{
+			DroneSpawner spawner = CreateSpawner<DroneSpawner>(stage, droneX);
+			spawner.droneName = droneName;
+			MapObjectTrigger trigger = CreatePlayerTrigger(stage, "DroneTrigger", triggerX);
+			stage.GetComponent<PersistentCalls>().Add(trigger, "OnEnter", spawner, "StartSpawn");
+			return stage;
+		}
+
+		/// <summary>
+		/// A trigger box that the player's entering sets off, once.
+		/// </summary>
+		internal static MapObjectTrigger CreatePlayerTrigger(GameObject parent, string name, float x)
+		{
+			MapObjectTrigger trigger = CreateChild(parent, name, GameLayer.Default).AddComponent<MapObjectTrigger>();
+			trigger.transform.localPosition = new Vector3(x, 0f, 0f);
+			BoxCollider2D box = trigger.gameObject.AddComponent<BoxCollider2D>();
+			box.size = new Vector2(1f, 6f);
+			box.isTrigger = true;
+			trigger.TriggerCollider = box;
+			trigger.TargetTag = GameTags.None;
+			trigger.TargetLayerMask = GameLayer.Mask.Player;
+			trigger.UseOnce = true;
+			trigger.OnEnter = new MapObjectTriggerEnterEvent();
+			trigger.OnExit = new MapObjectTriggerEnterEvent();
+			return trigger;
+		}
+	}
+
+	public static partial class Prefabs
+	{
+		/// <summary>
+		/// What a drone has besides its body: the trigger the player picks it up by, the detect box it sees monsters
+		/// with and its tree.
+		/// </summary>
+		internal static void SetupDrone(Drone drone)
+		{
+			GameObject root = drone.gameObject;
+			MapObjectTrigger pickUp = MapObjects.CreatePlayerTrigger(root, "PickUp", 0f);
+			pickUp.GetComponent<BoxCollider2D>().size = DroneBoxSize;
+			root.AddComponent<PersistentCalls>().Add(pickUp, "OnEnter", drone, "SetPlayerAsOwner");
+
+			GameObject detectObject = CreateChild(root, "Detect", GameLayer.Detectable);
+			BoxCollider2D box = detectObject.AddComponent<BoxCollider2D>();
+			box.size = MonsterDetectSize;
+			box.isTrigger = true;
+			detectObject.AddComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Kinematic;
+			detectObject.AddComponent<DetectSystem>().DetectArea = DetectSystem.Area.Box;
+
+			drone.behaviourTree = root.AddComponent<BehaviourTreeOwner>();
+			drone.behaviourTree.behaviour = CreateDroneTree();
+		}
+
+		/// <summary>
+		/// The drone's tree: it attacks a live target (its attack system keeps the pace); with none, it drops the one it
+		/// has and looks for another in its detect box.
+		/// </summary>
+		private static BehaviourTree CreateDroneTree()
+		{
+			BehaviourTree tree = new BehaviourTree(new Selector(
+				new Sequencer(new ConditionNode(new CheckOwnerSetTarget()), new ConditionNode(new CheckTargetAlive()),
+					new ActionNode(new ActionExecuteAttackCommand())),
+				new ActionNode(new ActionResetTarget())));
+			tree.name = "Drone";
+			return tree;
 		}
 	}
 }

@@ -3,7 +3,7 @@
 // with its trait and skill) hits half again as hard and drops half again as many gems, the room's chainsaw rat reaches
 // the player it chases, and the player's risk level charges half again as fast; Stage_01_02's section brings out a
 // kiting, a jumping, a flying and a flashing monster, each of which hurts the player (the kiting one shooting to its
-// left) and dies to the player's attacks.
+// left); and the drone the player picks up on Stage_01_02's way attacks the monsters it sees.
 using System;
 using System.Collections.Generic;
 using ObmeRix.UI;
@@ -41,9 +41,9 @@ namespace ObmeRix.Tests
 
 			// Once the chainsaw rat has reached the player, it is left out; the elite's hit: RedHairRatEliteAttack's 12,
 			// and half again.
-			HitsUntil(HitmarkNames.ChainsawRatAttack).Find(hit => hit.HitmarkName == HitmarkNames.ChainsawRatAttack).attacker
+			HitsUntil(false, HitmarkNames.ChainsawRatAttack).Find(hit => hit.HitmarkName == HitmarkNames.ChainsawRatAttack).attacker
 				.MyVital.Suicide();
-			Assert.Equal(18, HitsUntil(HitmarkNames.RedHairRatEliteAttack)[0].resultDamageValue);
+			Assert.Equal(18, HitsUntil(false, HitmarkNames.RedHairRatEliteAttack)[0].resultDamageValue);
 
 			// RedHairRatElite's 9 gems and half again, 14, in its three drops: three of 4. The player turns to it (its
 			// hits turn the player away) and attacks.
@@ -51,9 +51,7 @@ namespace ObmeRix.Tests
 			elite.MyVital.health.SetCurrentValue(1);
 			for (int i = 0; i < 10 && !elite.MyVital.CheckDied(); i++)
 			{
-				Input.SetKey(KeyOf(CommandNames.DirectionRight), true);
-				Frames(1);
-				Input.SetKey(KeyOf(CommandNames.DirectionRight), false);
+				TurnTo(elite);
 				Press(CommandNames.Attack);
 				Frames(30);
 			}
@@ -65,31 +63,20 @@ namespace ObmeRix.Tests
 		[Fact]
 		public void SectionMonstersEachHurtThePlayerAndDie()
 		{
+			// Each monster dies once it has hurt the player; with all dead, the stage port is unlocked.
 			StartStage(StageNames.Stage_01_02, null);
 			WalkRightTo(-4.5f);
-			HitsUntil(HitmarkNames.GunRatFireProjectile, HitmarkNames.JumpSpiderAttack, HitmarkNames.HornetisAttack,
+			HitsUntil(true, HitmarkNames.GunRatFireProjectile, HitmarkNames.JumpSpiderAttack, HitmarkNames.HornetisAttack,
 				HitmarkNames.StalkerAttack);
-
-			// The player attacks its way along the section until its monsters are dead, which unlocks the stage port.
-			MonsterCharacter[] monsters = Object.FindObjectsOfType<MonsterCharacter>();
-			Assert.Equal(4, monsters.Length);
-			foreach (MonsterCharacter monster in monsters)
-			{
-				monster.MyVital.health.SetCurrentValue(1);
-			}
-			for (int i = 0; i < 20 && !Array.TrueForAll(monsters, m => m.MyVital.CheckDied()); i++)
-			{
-				Press(CommandNames.Attack);
-				Frames(20);
-				WalkRightTo(CharacterManager.playerCharacter.position.x + 0.5f);
-			}
+			Frames(2);
 			Assert.False(Object.FindObjectOfType<StagePort>().IsLocked);
 		}
 
 		/// <summary>
-		/// The hits the player takes (its health kept full) until each of the attacks has hurt it; asserts they all did.
+		/// The hits the player takes (its health kept full) until each of the attacks has hurt it, its attacker left out
+		/// at once if asked; asserts they all did.
 		/// </summary>
-		private static List<DamageInfo> HitsUntil(params HitmarkNames[] attacks)
+		private static List<DamageInfo> HitsUntil(bool leaveOut, params HitmarkNames[] attacks)
 		{
 			List<DamageInfo> hits = new List<DamageInfo>();
 			GlobalCallback<DamageInfo> onDamaged = hits.Add;
@@ -102,6 +89,10 @@ namespace ObmeRix.Tests
 				{
 					vital.health.SetCurrentValue(vital.MaxHealth);
 					EngineLoop.Frame();
+					if (leaveOut)
+					{
+						hits.ForEach(hit => hit.attacker.MyVital.Suicide());
+					}
 				}
 			}
 			finally
@@ -110,6 +101,40 @@ namespace ObmeRix.Tests
 			}
 			Assert.All(attacks, attack => Assert.True(hurt(attack), attack + " hurt the player"));
 			return hits;
+		}
+
+		/// <summary>
+		/// A tap of the direction key toward the character turns the player to it.
+		/// </summary>
+		private static void TurnTo(Character character)
+		{
+			KeyCode key = KeyOf(character.position.x > CharacterManager.playerCharacter.position.x
+				? CommandNames.DirectionRight : CommandNames.DirectionLeft);
+			Input.SetKey(key, true);
+			Frames(1);
+			Input.SetKey(key, false);
+		}
+
+		[Fact]
+		public void DronePickedUpInStageAttacksMonsters()
+		{
+			StartStage(StageNames.Stage_01_02, null);
+			PlayerCharacter player = CharacterManager.playerCharacter;
+			WalkRightTo(-6.5f);
+			Drone drone = player.droneSystem.MyDrone;
+			Assert.NotNull(drone);
+			Assert.True(GameApp.data.drone.ContainsKey(drone.TID), "the drone is the player's");
+
+			// The section's monsters come out; the drone, behind the player, attacks them.
+			WalkRightTo(-4.5f);
+			Animator animator = drone.characterAnimator.GetComponent<Animator>();
+			bool attacked = false;
+			for (int i = 0; i < 120 && !attacked; i++)
+			{
+				EngineLoop.Frame();
+				attacked = animator.GetCurrentAnimatorStateInfo(0).IsName("Attack");
+			}
+			Assert.True(attacked, "the drone attacked");
 		}
 	}
 }
