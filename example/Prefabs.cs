@@ -188,7 +188,8 @@ namespace ObmeRix.Example
 		}
 
 		/// <summary>
-		/// What the ground monster's tree works with: the chase and patrol systems on the root, the detect box
+		/// What the ground monster's tree works with: the chase and patrol systems on the root (the collision
+		/// controller looking for the ground ahead), the detect box
 		/// on a child (its trigger sees the player's body box; a kinematic body so contacts are reported), and
 		/// the owner that runs the tree.
 		/// </summary>
@@ -199,6 +200,7 @@ namespace ObmeRix.Example
 			character.chaseSystem.Owner = character;
 			character.monsterPatrolSystem = root.AddComponent<MonsterPatrolSystem>();
 			character.monsterPatrolSystem.Owner = character;
+			character.collisionController.UseCheckFrontGround = true;
 
 			GameObject detectObject = CreateChild(root, "Detect", GameLayer.Detectable);
 			BoxCollider2D box = detectObject.AddComponent<BoxCollider2D>();
@@ -216,7 +218,8 @@ namespace ObmeRix.Example
 		/// target in the attack's reach is attacked once the attack has cooled down (the monster stands while it
 		/// cools), one farther along the ground is chased, else the monster stands and faces it; a dead target
 		/// is dropped (and the detect area asked for another). With no target: a patrol point is picked and
-		/// walked to whenever the patrol is not cooling down; else the monster stands.
+		/// walked to whenever the patrol is not cooling down, while there is ground ahead (at a ledge the point is
+		/// dropped and the patrol cools down); else the monster stands.
 		/// </summary>
 		private static BehaviourTree CreateGroundMonsterTree()
 		{
@@ -231,7 +234,9 @@ namespace ObmeRix.Example
 					new ConditionNode(new CheckOwnerSetPatrolTargetPosition()),
 					new ActionNode(new ActionSetTargetPatrolPosition())),
 				new ConditionNode(new CheckOwnerSetPatrolTargetPosition()),
-				new ActionNode(new ActionPatrol()));
+				new Selector(
+					new Sequencer(new ConditionNode(new CheckForPatrolFrontGround()), new ActionNode(new ActionPatrol())),
+					new ActionNode(new ActionResetTargetPatrolPosition())));
 
 			BehaviourTree tree = new BehaviourTree(new Selector(target, patrol, new ActionNode(new ActionResetCommand())));
 			tree.name = "GroundMonster";

@@ -27,6 +27,9 @@ namespace ObmeRix.Tests
 			});
 			PlayerCharacter player = CharacterManager.playerCharacter;
 			Assert.Equal(0.5f, player.statSystem.FindValue(StatNames.RiskLevelChargeSpeed), 3);
+			// What the assault level dialog tells of it.
+			Assert.Equal("Risk level rises +50% faster",
+				StringGetter.GetDifficultyDesc(BuffNames.StageDifficultyRiskLevelChargeSpeed, 5));
 
 			// The port starts the room's battle; the player steps back, and its monsters come after it.
 			WalkRightTo(5f);
