@@ -69,9 +69,12 @@ namespace ObmeRix.Example
 
 			Register(STAGE_FOLDER, SetMonsters(CreateBattleStage(StageNames.Stage_01_01, true),
 				new CharacterNames[] { CharacterNames.RedHairRat },
-				new CharacterNames[] { CharacterNames.ChainsawRat, CharacterNames.RedHairRat }, CharacterNames.RedHairRatElite));
-			Register(STAGE_FOLDER, SetMonsters(PlaceDrone(CreateBattleStage(StageNames.Stage_01_02, false), CharacterNames.DroneNo1, -7.5f, -6.5f),
-				new CharacterNames[] { CharacterNames.GunRat, CharacterNames.JumpSpider, CharacterNames.Hornetis, CharacterNames.Stalker },
+				new CharacterNames[] { CharacterNames.ChainsawRat, CharacterNames.RedHairRat },
+				CharacterNames.RedHairRatElite));
+			Register(STAGE_FOLDER, SetMonsters(
+				PlaceDrone(CreateBattleStage(StageNames.Stage_01_02, false), CharacterNames.DroneNo1, -7.5f, -6.5f),
+				new CharacterNames[] { CharacterNames.GunRat, CharacterNames.JumpSpider, CharacterNames.Hornetis,
+					CharacterNames.Stalker },
 				new CharacterNames[] { CharacterNames.RedHairRat, CharacterNames.RedHairRat }, CharacterNames.None));
 			Register(STAGE_FOLDER, CreateHankRoom());
 			Register(STAGE_FOLDER, CreateArmory());

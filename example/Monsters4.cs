@@ -1,9 +1,9 @@
 // The host's part for the monsters the battle stages hold: in Unity the spawners of a stage prefab (editor asset) name
 // the monsters they spawn in the inspector. MapObjects.Register calls SetMonsters on the battle stages it builds.
 //
-// SetMonsters sets the monsters of the stage's section (one spawner each, the first the section's own spawner, the others left
-// of it), those of its room's wave spawners, and the elite of the wave's last spawner (an elite spawner spawns its
-// elite in place of its monster).
+// SetMonsters sets the monsters of the stage's section (one spawner each, the first the section's own spawner, the
+// others left of it), those of its room's wave spawners, and the elite of the wave's last spawner (an elite spawner
+// spawns its elite in place of its monster).
 // PlaceDrone puts in a stage a DroneSpawner and, before it, a trigger whose entering spawns its drone. A drone
 // (SetupDrone, from Prefabs.RegisterDrone) is picked up when the player touches it: its own trigger makes it the
 // player's (Drone.SetPlayerAsOwner); it sees monsters with its detect box and its tree attacks a live one
@@ -18,8 +18,11 @@ namespace ObmeRix.Example
 		// How far apart the section's spawners stand, from its own spawner toward the entrance.
 		private const float SECTION_SPAWNER_SPACING = -0.8f;
 
-		private static GameObject SetMonsters(GameObject stage, CharacterNames[] sectionMonsters, CharacterNames[] roomMonsters,
-			CharacterNames elite)
+		/// <summary>
+		/// The monsters of the stage's section and room, and the elite of its room (None for no elite).
+		/// </summary>
+		private static GameObject SetMonsters(GameObject stage, CharacterNames[] sectionMonsters,
+			CharacterNames[] roomMonsters, CharacterNames elite)
 		{
 			MonsterSpawnerGroup group = stage.GetComponentInChildren<MonsterSpawnerGroup>(true);
 			CharacterSpawnerInStage first = group.Spawners[0];

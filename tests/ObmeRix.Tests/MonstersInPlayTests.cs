@@ -1,9 +1,9 @@
-// Monsters met in play, on the host's battle stages started in the GameMain scene as the game starts a saved stage, with
-// the player moved by the keyboard: at the top assault level the elite of Stage_01_01's room (spawned by its spawner,
-// with its trait and skill) hits half again as hard and drops half again as many gems, the room's chainsaw rat reaches
-// the player it chases, and the player's risk level charges half again as fast; Stage_01_02's section brings out a
-// kiting, a jumping, a flying and a flashing monster, each of which hurts the player (the kiting one shooting to its
-// left); and the drone the player picks up on Stage_01_02's way attacks the monsters it sees.
+// Monsters met in play, on the host's battle stages started in the GameMain scene as the game starts a saved stage,
+// with the player moved by the keyboard: at the top assault level the elite of Stage_01_01's room (spawned by its
+// spawner, with its trait and skill) hits half again as hard and drops half again as many gems, the room's chainsaw
+// rat reaches the player it chases, and the player's risk level charges half again as fast; Stage_01_02's section
+// brings out a kiting, a jumping, a flying and a flashing monster, each of which hurts the player (the kiting one
+// shooting to its left); and the drone the player picks up on Stage_01_02's way attacks the monsters it sees.
 using System;
 using System.Collections.Generic;
 using ObmeRix.UI;
@@ -44,8 +44,8 @@ namespace ObmeRix.Tests
 
 			// Once the chainsaw rat has reached the player, it is left out; the elite's hit: RedHairRatEliteAttack's 12,
 			// and half again.
-			HitsUntil(false, HitmarkNames.ChainsawRatAttack).Find(hit => hit.HitmarkName == HitmarkNames.ChainsawRatAttack).attacker
-				.MyVital.Suicide();
+			HitsUntil(false, HitmarkNames.ChainsawRatAttack)
+				.Find(hit => hit.HitmarkName == HitmarkNames.ChainsawRatAttack).attacker.MyVital.Suicide();
 			Assert.Equal(18, HitsUntil(false, HitmarkNames.RedHairRatEliteAttack)[0].resultDamageValue);
 
 			// RedHairRatElite's 9 gems and half again, 14, in its three drops: three of 4. The player turns to it (its
