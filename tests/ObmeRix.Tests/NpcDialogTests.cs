@@ -28,5 +28,33 @@ namespace ObmeRix.Tests
 			Assert.False(UITalkBox.Instance.IsOpened);
 			Assert.True(GameApp.data.tutorial.IsComplete(TutorialNames.MeetUncleMax));
 		}
+
+		[Fact]
+		public void HankOffersBladeEnhancesAndRefusesTheCardHisAffinityLocks()
+		{
+			BattleScene.StartStage(StageNames.Armory, () =>
+			{
+				GameApp.data.tutorial.Complete(TutorialNames.EnterChapter1);
+				GameApp.data.affinity.Add(NpcNames.Hank, 1);
+				GameApp.data.currency.Add(CurrencyNames.Chip, 10);
+			});
+
+			WalkRightTo(0.8f);
+			Press(CommandNames.Interaction);
+			Assert.Equal(DialogNames.StartWeaponEnhance, DialogManager.OpenedDialog.DialogName);
+			// At affinity 1 only the first card is open: the second refuses. A move holds the dialog's input a
+			// moment (0.2 s), so the choice waits it out.
+			Press(CommandNames.DirectionRight);
+			BattleScene.Frames(15);
+			Press(CommandNames.Submit);
+			Assert.Equal(0, GameApp.data.enhance.GetCount(WeaponNames.Blade));
+			Press(CommandNames.DirectionLeft);
+			BattleScene.Frames(15);
+			Press(CommandNames.Submit);
+			BattleScene.Frames(60);
+			Assert.Null(DialogManager.OpenedDialog);
+			Assert.Equal(1, GameApp.data.enhance.GetCount(WeaponNames.Blade));
+			Assert.Equal(6, GameApp.data.currency.Get(CurrencyNames.Chip));
+		}
 	}
 }
