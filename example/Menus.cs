@@ -15,7 +15,8 @@
 // except those that go on beside their owner and close a moment after the choice (risk level, armory enhance,
 // researcher).
 //
-// Not built here: the trade and cooking dialogs (Shops.cs, Npcs.cs); not built: the affinity, trait and unlock-enhance dialogs.
+// Not built here: the trade and cooking dialogs (Shops.cs, Npcs.cs) and the affinity, trait and unlock-enhance dialogs
+// (Npcs2.cs).
 using System.Collections.Generic;
 using System.Reflection;
 using ObmeRix.UI;
@@ -25,7 +26,7 @@ using UnityEngine.UI;
 
 namespace ObmeRix.Example
 {
-	public static class Menus
+	public static partial class Menus
 	{
 		/// <summary>
 		/// The resolutions the display panel offers.
@@ -122,6 +123,7 @@ namespace ObmeRix.Example
 			startEnhance.MyCurrency = CreateCurrency(startEnhance.gameObject, "MyBronzeStar", CurrencyNames.BronzeStar, false);
 			CreateWeaponEnhanceCards(startEnhance, startEnhance.WeaponEnhanceCandidates);
 			CreateSelectWeaponPassive(canvas);
+			CreateNpcDialogs(canvas);
 
 			canvas.SetActive(true);
 		}

@@ -56,5 +56,69 @@ namespace ObmeRix.Tests
 			Assert.Equal(1, GameApp.data.enhance.GetCount(WeaponNames.Blade));
 			Assert.Equal(6, GameApp.data.currency.Get(CurrencyNames.Chip));
 		}
+
+		[Fact]
+		public void TraitDialogBuysALevelOnceWhoseTraitChangesAStatInPlay()
+		{
+			BattleScene.StartStage(StageNames.HankRoom, () => GameApp.data.currency.Add(CurrencyNames.Chip, 15));
+			PlayerCharacter player = CharacterManager.playerCharacter;
+			Assert.Equal(0f, player.statSystem.FindValue(StatNames.SkillDamage));
+			OpenAsItsNpc(DialogNames.CharacterTrait);
+
+			// The second card of the first row is Kill's SkillAttack: a held upgrade buys its level for 10 chips.
+			Hold(CommandNames.Submit, 80);
+			Assert.Equal(1, GameApp.data.trait.Find(TraitNames.SkillAttack).Level);
+			Assert.Equal(5, GameApp.data.currency.Get(CurrencyNames.Chip));
+			Assert.True(player.statSystem.FindValue(StatNames.SkillDamage) > 0f, "the trait's buff is on the player");
+			// The next level costs 10 as well: refused.
+			Hold(CommandNames.Submit, 80);
+			Assert.Equal(1, GameApp.data.trait.Find(TraitNames.SkillAttack).Level);
+			Assert.Equal(5, GameApp.data.currency.Get(CurrencyNames.Chip));
+		}
+
+		[Fact]
+		public void AffinityBoughtAtArmstrongsCardUnlocksHanksOffer()
+		{
+			BattleScene.StartStage(StageNames.Armory, () =>
+			{
+				GameApp.data.tutorial.Complete(TutorialNames.EnterChapter1);
+				GameApp.data.currency.Add(CurrencyNames.Gem, 200);
+			});
+			WalkRightTo(0.8f);
+			Press(CommandNames.Interaction);
+			Assert.Null(DialogManager.OpenedDialog);
+
+			// Hank's card is the first: 100 gems, then 150, which the player can't pay.
+			OpenAsItsNpc(DialogNames.Affinity);
+			Hold(CommandNames.Submit, 80);
+			Hold(CommandNames.Submit, 80);
+			Assert.Equal(1, GameApp.data.affinity.FindAffinity(NpcNames.Hank));
+			Assert.Equal(100, GameApp.data.currency.Get(CurrencyNames.Gem));
+			Press(CommandNames.Cancel);
+			BattleScene.Frames(30);
+
+			Press(CommandNames.Interaction);
+			Assert.Equal(DialogNames.StartWeaponEnhance, DialogManager.OpenedDialog.DialogName);
+		}
+
+		/// <summary>
+		/// Opens the dialog as the person who holds it does (Jack the trait dialog, Armstrong the affinity dialog).
+		/// </summary>
+		private static void OpenAsItsNpc(DialogNames dialogName)
+		{
+			XDialog dialog = DialogManager.Get(dialogName);
+			dialog.Open();
+			dialog.Setup(null);
+			BattleScene.Frames(10);
+		}
+
+		private static void Hold(CommandNames command, int frames)
+		{
+			KeyCode key = KeyOf(command);
+			Input.SetKey(key, true);
+			BattleScene.Frames(frames);
+			Input.SetKey(key, false);
+			BattleScene.Frames(4);
+		}
 	}
 }

@@ -1,0 +1,140 @@
+// The host's part for the people's dialogs and the people not placed by the other files: in Unity the dialogs are
+// objects of the GameMain scene and the people stand in the stage prefabs. Here they are put together in code, as
+// Menus and MapObjects build the others, from the game's own components set up as their inspector fields would be.
+//
+// Menus.CreateNpcDialogs() (from Menus.BuildGameMainDialogs) puts in the GameMain scene:
+// - the trait dialog Jack opens: a grid of trait cards 11 wide, a row a step; the four trait types each own three
+//   columns (Assist two) and fill their cards with the character's traits of that type and step; the unlock levels,
+//   the trait points, the player's chips and the information panel of the selected trait, whose held upgrade buys a
+//   level of it and puts it in the preset;
+// - the affinity dialog Armstrong opens: a card a person of its list, up and down to choose, a held upgrade buys a
+//   level of affinity in gems (100, and 50 more a level);
+// These two fill their held upgrade with the frames' time, so they leave the game going;
+// - the unlock weapon enhance dialog and its scroll view (nothing in the game opens it).
+// MapObjects: AddHankOutside (from CreateBattleStage) puts Hank outside in the battle stages, locked until the stage's
+// reward is taken; AddCharacterPicks (from CreateHankRoom) puts the four characters in HankRoom, each a pick of
+// itself. The public Add...(stage, x) put the people whose stage is built elsewhere (named on each).
+using ObmeRix.UI;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace ObmeRix.Example
+{
+	public static partial class Menus
+	{
+		private static readonly CharacterTraitTypes[] TraitTypes =
+			{ CharacterTraitTypes.Attack, CharacterTraitTypes.Defense, CharacterTraitTypes.Tech, CharacterTraitTypes.Assist };
+
+		private static void CreateNpcDialogs(GameObject canvas)
+		{
+			CreateCharacterTrait(canvas);
+			CreateAffinity(canvas);
+			DialogUnlockWeaponEnhance unlock = CreateDialog<DialogUnlockWeaponEnhance>(canvas, false);
+			unlock.ScrollView = CreateChild(unlock.gameObject, "ScrollView").AddComponent<UCBaseScrollView>();
+			unlock.ScrollView.Grid = CreateChild(unlock.ScrollView.gameObject, "Grid").AddComponent<GridLayoutGroup>();
+			unlock.ScrollView.Grid.constraintCount = 4;
+			unlock.ScrollView.InputModuleInParent = unlock;
+		}
+
+		private static void CreateCharacterTrait(GameObject canvas)
+		{
+			DialogCharacterTrait dialog = CreateDialog<DialogCharacterTrait>(canvas, true);
+			const int columns = 11;
+			const int steps = 2;
+			dialog.Cards = new UCCharacterTraitCard[columns * steps];
+			for (int i = 0; i < dialog.Cards.Length; i++)
+			{
+				GameObject cardObject = CreateChild(dialog.gameObject, "Card" + i);
+				UCCharacterTraitCard card = cardObject.AddComponent<UCCharacterTraitCard>();
+				card.Column = i % columns;
+				card.Rect = cardObject.AddComponent<RectTransform>();
+				card.Decided = CreateImage(cardObject, "Decided");
+				card.Icon = CreateImage(cardObject, "Icon");
+				card.Lock = CreateImage(cardObject, "Lock");
+				card.UpMark = CreateImage(cardObject, "UpMark");
+				card.Level = CreateText<UCBaseText>(cardObject, "Level");
+				dialog.Cards[i] = card;
+			}
+
+			dialog.TypeCards = new UCCharacterTraitTypeCard[TraitTypes.Length];
+			for (int type = 0; type < TraitTypes.Length; type++)
+			{
+				UCCharacterTraitTypeCard typeCard = CreateChild(dialog.gameObject, TraitTypes[type].ToString())
+					.AddComponent<UCCharacterTraitTypeCard>();
+				typeCard.TraitType = TraitTypes[type];
+				typeCard.PassiveSteps = new UCCharacterTraitStep[steps];
+				int firstColumn = type * 3;
+				int width = Mathf.Min(3, columns - firstColumn);
+				for (int step = 0; step < steps; step++)
+				{
+					UCCharacterTraitStep traitStep = CreateChild(typeCard.gameObject, "Step" + (step + 1))
+						.AddComponent<UCCharacterTraitStep>();
+					traitStep.Step = step + 1;
+					traitStep.Cards = new UCCharacterTraitCard[width];
+					for (int column = 0; column < width; column++)
+					{
+						traitStep.Cards[column] = dialog.Cards[step * columns + firstColumn + column];
+					}
+					typeCard.PassiveSteps[step] = traitStep;
+				}
+				dialog.TypeCards[type] = typeCard;
+			}
+
+			int[] unlockLevels = { 1, 3, 5 };
+			dialog.Unlocks = new UCCharacterTraitUnlockLevel[unlockLevels.Length];
+			for (int i = 0; i < unlockLevels.Length; i++)
+			{
+				UCCharacterTraitUnlockLevel unlock = CreateChild(dialog.gameObject, "Unlock" + i)
+					.AddComponent<UCCharacterTraitUnlockLevel>();
+				unlock.UnlockLevel = unlockLevels[i];
+				unlock.Text = CreateText<UCBaseText>(unlock.gameObject, "Text");
+				unlock.Frame = CreateImage(unlock.gameObject, "Frame");
+				dialog.Unlocks[i] = unlock;
+			}
+
+			dialog.Point = CreateChild(dialog.gameObject, "Point").AddComponent<UCCharacterTraitPoint>();
+			dialog.Point.PassivePoint = CreateText<UCBaseText>(dialog.Point.gameObject, "Text");
+			dialog.Currency = CreateCurrency(dialog.gameObject, "MyChip", CurrencyNames.Chip, false);
+
+			UCCharacterTraitInformation information = CreateChild(dialog.gameObject, "Information")
+				.AddComponent<UCCharacterTraitInformation>();
+			information.TraitNameText = CreateText<UCBaseText>(information.gameObject, "Name");
+			information.TraitLevelText = CreateText<UCBaseText>(information.gameObject, "Level");
+			information.TraitMaxLevelText = CreateText<UCBaseText>(information.gameObject, "MaxLevel");
+			information.TraitIcon = CreateImage(information.gameObject, "Icon");
+			information.Lock = CreateImage(information.gameObject, "Lock");
+			information.Currency = CreateCurrency(information.gameObject, "Price", CurrencyNames.Chip, true);
+			information.TraitDescText = CreateText<UCBaseText>(information.gameObject, "Desc");
+			information.InputGroup = CreateChild(information.gameObject, "InputGroup").transform;
+			information.UpgradeProgressBar = CreateProgressBar(information.InputGroup.gameObject, "Upgrade");
+			dialog.Information = information;
+		}
+
+		private static void CreateAffinity(GameObject canvas)
+		{
+			DialogAffinity dialog = CreateDialog<DialogAffinity>(canvas, true);
+			dialog.MyCurrency = CreateCurrency(dialog.gameObject, "MyGem", CurrencyNames.Gem, false);
+			dialog.LayoutGroup = CreateChild(dialog.gameObject, "Grid").AddComponent<GridLayoutGroup>();
+			dialog.Cards = new UCAffinityCard[dialog.AffinityNpcNames.Length];
+			for (int i = 0; i < dialog.Cards.Length; i++)
+			{
+				UCAffinityCard card = CreateChild(dialog.LayoutGroup.gameObject, "Card" + i).AddComponent<UCAffinityCard>();
+				card.NPCName = dialog.AffinityNpcNames[i];
+				card.UpgradeCurrency = CurrencyNames.Gem;
+				card.UpgradePrice = 100;
+				card.UpgradeAdditionalPrice = 50;
+				card.AffinityIcons = new UCBaseImage[3];
+				for (int icon = 0; icon < card.AffinityIcons.Length; icon++)
+				{
+					card.AffinityIcons[icon] = CreateImage(card.gameObject, "Heart" + icon);
+				}
+				card.CardCurrency = CreateCurrency(card.gameObject, "Price", CurrencyNames.Gem, true);
+				card.Selected = CreateChild(card.gameObject, "Selected");
+				card.InputGroup = CreateChild(card.gameObject, "InputGroup");
+				card.UpgradeProgressBar = CreateProgressBar(card.InputGroup, "Upgrade");
+				dialog.Cards[i] = card;
+			}
+			dialog.MaxIndex = dialog.Cards.Length - 1;
+		}
+	}
+}
