@@ -12,7 +12,8 @@
 //   reward (a core showcase, or the treasure box on a door-reward stage) spawns, and taking it opens the way on:
 //   Stage_01_01's stage door, Stage_01_02's teleporter (unlocked by the port); and on the way, an item box bought with
 //   roses;
-// - the stage HankRoom: Hank, an NPC who talks, then UncleMax and Django with his gear shelf (Npcs.cs).
+// - the stage HankRoom: Hank, an NPC who talks, then UncleMax and Django with his gear shelf (Npcs.cs) and the
+//   character picks (Npcs2.cs); the battle stages also hold Hank outside (Npcs2.cs).
 // SetupCharacter() (from Prefabs.SetupCharacter) gives a player the sensor that finds the map objects and NPCs it
 // touches, and a monster the spawner of its drops. BuildGameMainScene() puts in the GameMain scene the SensorManager
 // and the talk box (UITalkBox).
@@ -273,6 +274,7 @@ namespace ObmeRix.Example
 			// The box opens halfway through its operate clip.
 			box.GetComponentInChildren<AnimatorClipPlayer>(true).AddEvent("Operate", 0.5f, "AnimationOperateEvent");
 			stageSystem.TreasureBox = box;
+			AddHankOutside(root, 13.5f);
 
 			if (exitThroughDoor)
 			{
@@ -307,6 +309,7 @@ namespace ObmeRix.Example
 			hank.UseTalk = true;
 			CreateUncleMax(root, 4f);
 			CreateDjango(root, 8f);
+			AddCharacterPicks(root, 17f);
 			return root;
 		}
 

@@ -137,4 +137,40 @@ namespace ObmeRix.Example
 			dialog.MaxIndex = dialog.Cards.Length - 1;
 		}
 	}
+
+	public static partial class MapObjects
+	{
+		/// <summary>
+		/// Hank outside, in a battle stage: locked until the stage's reward is taken, then he talks and offers the
+		/// weapon enhances (the SelectWeaponEnhance dialog).
+		/// </summary>
+		private static HankOutside AddHankOutside(GameObject stage, float x)
+		{
+			HankOutside hank = CreateNPC<HankOutside>(stage, "HankOutside", x);
+			hank.Name = NpcNames.Hank;
+			hank.UseTalk = true;
+			hank.IsLockedOnStart = true;
+			stage.GetComponent<StageSystem>().HankOutside = hank;
+			return hank;
+		}
+
+		/// <summary>
+		/// The four characters, left to right from x, each a pick of itself that swaps the player through the stage's
+		/// spawner.
+		/// </summary>
+		private static void AddCharacterPicks(GameObject stage, float x)
+		{
+			PlayerCharacterSpawner spawner = stage.GetComponent<StageSystem>().PlayerCharacterSpawner;
+			NPCPlayer[] picks =
+			{
+				CreateNPC<Kill>(stage, "Kill", x), CreateNPC<Darcy>(stage, "Darcy", x + 2.5f),
+				CreateNPC<Jenny>(stage, "Jenny", x + 5f), CreateNPC<Jett>(stage, "Jett", x + 7.5f)
+			};
+			foreach (NPCPlayer pick in picks)
+			{
+				pick.Name = pick.NpcName;
+				pick.PlayerCharacterSpawner = spawner;
+			}
+		}
+	}
 }

@@ -101,6 +101,62 @@ namespace ObmeRix.Tests
 			Assert.Equal(DialogNames.StartWeaponEnhance, DialogManager.OpenedDialog.DialogName);
 		}
 
+		[Fact]
+		public void HankOutsideComesWithTheRewardAndSellsAnEnhanceOnce()
+		{
+			// Saved after the battle: the reward is out, a core showcase; 150 chips pay one enhance, not two.
+			BattleScene.StartStage(StageNames.Stage_01_01, () =>
+			{
+				GameApp.data.progress.IsBattleEnd = true;
+				GameApp.data.currency.Add(CurrencyNames.Chip, 150);
+			});
+			HankOutside hank = Object.FindObjectOfType<HankOutside>();
+			Assert.True(hank.IsLocked);
+			WalkRightTo(8f);
+			Press(CommandNames.Interaction);
+			BattleScene.Frames(70);
+			Press(CommandNames.Submit);
+			BattleScene.Frames(40);
+			Assert.False(hank.IsLocked, "the reward taken brings Hank out");
+
+			WalkRightTo(13f);
+			Press(CommandNames.Talk);
+			Assert.Equal("Pick one enhance for your weapon.", UITalkBox.Instance.TypingText.FullText);
+			for (int i = 0; i < 10 && UITalkBox.Instance.IsOpened; i++)
+			{
+				Press(CommandNames.Submit);
+			}
+			Assert.Equal(DialogNames.SelectWeaponEnhance, DialogManager.OpenedDialog.DialogName);
+			BattleScene.Frames(70);
+			Press(CommandNames.Submit);
+			Press(CommandNames.Submit);
+			Assert.Equal(1, GameApp.data.enhance.GetCount(WeaponNames.Blade));
+			Assert.Equal(50, GameApp.data.currency.Get(CurrencyNames.Chip));
+		}
+
+		[Fact]
+		public void SecondCharacterIsPickedInHankRoom()
+		{
+			BattleScene.StartStage(StageNames.HankRoom, () =>
+			{
+				GameApp.data.tutorial.Complete(TutorialNames.MeetUncleMax);
+				GameApp.data.tutorial.Complete(TutorialNames.MeetDjango);
+			});
+			// The pick of the character in play does nothing.
+			PlayerCharacter kill = CharacterManager.playerCharacter;
+			WalkRightTo(16.8f);
+			Press(CommandNames.Interaction);
+			BattleScene.Frames(30);
+			Assert.Same(kill, CharacterManager.playerCharacter);
+
+			WalkRightTo(19.3f);
+			Press(CommandNames.Interaction);
+			BattleScene.Frames(30);
+			Assert.Equal(CharacterNames.Darcy, GameApp.data.character.CurrentCharacterName);
+			Assert.Equal(CharacterNames.Darcy, CharacterManager.playerCharacter.DataCharacter.Name);
+			Assert.Equal(WeaponNames.Katana, CharacterManager.playerCharacter.weaponSystem.WeaponName);
+		}
+
 		/// <summary>
 		/// Opens the dialog as the person who holds it does (Jack the trait dialog, Armstrong the affinity dialog).
 		/// </summary>
