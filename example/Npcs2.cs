@@ -13,7 +13,10 @@
 // - the unlock weapon enhance dialog and its scroll view (nothing in the game opens it).
 // MapObjects: AddHankOutside (from CreateBattleStage) puts Hank outside in the battle stages, locked until the stage's
 // reward is taken; AddCharacterPicks (from CreateHankRoom) puts the four characters in HankRoom, each a pick of
-// itself. The public Add...(stage, x) put the people whose stage is built elsewhere (named on each).
+// itself. The public Add...(stage, x) put the people whose stage is built elsewhere (named on each): JazzBar
+// (Armstrong, Jack, EO), Aircraft (Armstrong, Hank, Rio, Angela), Stage_01_04 (the aircraft), the story people of
+// Stage_02_04 (BluePrint) and Stage_02_06 (Researcher), SophiaLaboratory (Sophia), HonkCar (Honk, the driver) and the
+// phone booth with Honk's limousine and the manhole.
 using ObmeRix.UI;
 using UnityEngine;
 using UnityEngine.UI;
@@ -171,6 +174,133 @@ namespace ObmeRix.Example
 				pick.Name = pick.NpcName;
 				pick.PlayerCharacterSpawner = spawner;
 			}
+		}
+
+		/// <summary>
+		/// For JazzBar: Armstrong, Jack and EO, from x to the right. Armstrong meets the player before chapter 1 and from
+		/// it opens the affinity dialog; Jack's first talk opens the trait dialog, as does his operation after it.
+		/// </summary>
+		public static void AddPeopleInJazzBar(GameObject stage, float x)
+		{
+			ArmstrongInBar armstrong = CreateNPC<ArmstrongInBar>(stage, "Armstrong", x);
+			armstrong.Name = NpcNames.Armstrong;
+			armstrong.UseTalk = true;
+			Jack jack = CreateNPC<Jack>(stage, "Jack", x + 3f);
+			jack.Name = NpcNames.Jack;
+			jack.UseTalk = true;
+			NPC eo = CreateNPC<EO>(stage, "EO", x + 6f);
+			eo.Name = NpcNames.EO;
+			eo.UseTalk = true;
+			SetSerialized(eo, "m_tutorialName", TutorialNames.MeetEO);
+		}
+
+		/// <summary>
+		/// For Aircraft: Armstrong, who talks of the story steps cleared and then brings out the stage's teleporter
+		/// (locked until then); Hank, who offers the weapon enhances; Rio, who sells risk levels (the RiskLevel dialog
+		/// beside her); and Angela, who heals the player; from x to the right.
+		/// </summary>
+		public static void AddPeopleInAircraft(GameObject stage, float x, StageTeleport teleport)
+		{
+			ArmstrongInAircraft armstrong = CreateNPC<ArmstrongInAircraft>(stage, "Armstrong", x);
+			armstrong.Name = NpcNames.Armstrong;
+			armstrong.UseTalk = true;
+			armstrong.LinkedStageTeleport = teleport;
+			HankOutside hank = CreateNPC<HankOutside>(stage, "Hank", x + 3f);
+			hank.Name = NpcNames.Hank;
+			hank.UseTalk = true;
+			hank.IsInAircraft = true;
+			Rio rio = CreateNPC<Rio>(stage, "Rio", x + 6f);
+			rio.Name = NpcNames.Rio;
+			rio.UseTalk = true;
+			rio.FloatyPoint = rio.transform;
+			Angela angela = CreateNPC<Angela>(stage, "Angela", x + 9f);
+			angela.Name = NpcNames.Angela;
+			angela.UseTalk = true;
+			angela.HealValue = 20;
+			angela.AdditionalHealValue = 10;
+		}
+
+		/// <summary>
+		/// For Stage_01_04: the aircraft, which comes (with its talk) when the stage's core showcase is used and then
+		/// moves the player on.
+		/// </summary>
+		public static void AddAircraftInStage(GameObject stage, float x)
+		{
+			AircraftInStage aircraft = CreateNPC<AircraftInStage>(stage, "Aircraft", x);
+			aircraft.Name = NpcNames.Armstrong;
+		}
+
+		/// <summary>
+		/// The stage's story person (Researcher for Stage_02_06, BluePrint for Stage_02_04): locked until the stage's
+		/// doors are all cleared, then used once, it opens its dialog, whose close unlocks the stage's teleporter.
+		/// </summary>
+		public static T AddStoryNPC<T>(GameObject stage, float x) where T : NPC
+		{
+			T npc = CreateNPC<T>(stage, typeof(T).Name, x);
+			npc.Name = npc.NpcName;
+			npc.IsLockedOnStart = true;
+			stage.GetComponent<StageSystem>().StoryNPC = npc;
+			return npc;
+		}
+
+		/// <summary>
+		/// For SophiaLaboratory: Sophia and her shelf of two risk gears to her right; a restock costs gems.
+		/// </summary>
+		public static void AddSophiaInLaboratory(GameObject stage, float x)
+		{
+			Sophia sophia = CreateNPC<Sophia>(stage, "Sophia", x);
+			sophia.Name = NpcNames.Sophia;
+			sophia.UseTalk = true;
+			sophia.Currency = CurrencyNames.Gem;
+			sophia.Price = 100;
+			sophia.LinkedShopGearGroup = CreateGearShelf(stage, x, GachaNames.Sophia);
+		}
+
+		/// <summary>
+		/// For HonkCar: Honk and his shelf of two gears to his right, and the driver who moves the player on.
+		/// </summary>
+		public static void AddPeopleInHonkCar(GameObject stage, float x)
+		{
+			Honk honk = CreateNPC<Honk>(stage, "Honk", x);
+			honk.Name = NpcNames.Honk;
+			honk.UseTalk = true;
+			honk.Currency = CurrencyNames.Gem;
+			honk.Price = 100;
+			honk.LinkedShopGearGroup = CreateGearShelf(stage, x, GachaNames.Honk);
+			CreateNPC<HonkCarDriver>(stage, "HonkCarDriver", x + 9f).Name = NpcNames.Honk;
+		}
+
+		/// <summary>
+		/// The phone booth (for the stage that holds it): used, it calls Honk's limousine beside it, which goes to
+		/// HonkCar; once Sophia's affinity is above 0, a talk opens the manhole to SophiaLaboratory.
+		/// </summary>
+		public static void AddPhoneBooth(GameObject stage, float x)
+		{
+			PhoneBooth booth = CreateNPC<PhoneBooth>(stage, "PhoneBooth", x);
+			booth.UseTalk = true;
+			HonkLimusine limousine = CreateMapObject<HonkLimusine>(stage, "HonkLimusine", x + 3f);
+			limousine.DefaultLocked = true;
+			limousine.gameObject.SetActive(false);
+			booth.HonkCar = limousine;
+			booth.ManholeCover = CreateMapObject<MapObject>(stage, "ManholeCover", x - 2f);
+		}
+
+		private static ShopGearGroup CreateGearShelf(GameObject parent, float x, GachaNames gacha)
+		{
+			ShopGearGroup group = CreateChild(parent, "ShopGearGroup", GameLayer.Default).AddComponent<ShopGearGroup>();
+			group.Gachas = new GachaNames[] { gacha, gacha };
+			group.Gears = new ShopGear[group.Gachas.Length];
+			for (int i = 0; i < group.Gears.Length; i++)
+			{
+				ShopGear gear = CreateMapObject<ShopGear>(parent, "ShopGear" + i, x + 3f + 2.5f * i);
+				gear.Index = i;
+				gear.GearGroup = group;
+				gear.UIDetailPoint = gear.transform;
+				gear.Panel = CreateChild(gear.gameObject, "Panel", GameLayer.MapObject).AddComponent<XSpriteRenderer>();
+				gear.LockIcon = CreateChild(gear.gameObject, "LockIcon", GameLayer.MapObject).AddComponent<XSpriteRenderer>();
+				group.Gears[i] = gear;
+			}
+			return group;
 		}
 	}
 }
