@@ -5,7 +5,8 @@
 //
 // Register() (from Stages.Register, before the app's start loads the assets) registers:
 // - the drop objects: dropobject_gem, _coin, _rose and _chip (DropCurrency), _healthorb, _healthfood, _manafood and
-//   _cheese: thrown out by their ForceRigidbodyController, then flown to the player by their AccelerateMovement;
+//   _cheese: thrown out by their ForceRigidbodyController, then flown to the player by their AccelerateMovement, and
+//   taken as well when the player touches them (their DropObjectTrigger, Npcs2.cs);
 // - the stages Stage_01_01 and Stage_01_02: a section whose entrance trigger starts its monster spawner groups and
 //   closes its section door until their monsters are dead, which unlocks the stage port; the port starts the room's
 //   battle (an AnnihilateRoom with one AnnihilateWave of two room spawners); once the room is cleared the stage's
@@ -163,6 +164,7 @@ namespace ObmeRix.Example
 			T drop = root.AddComponent<T>();
 			SetSerialized(drop, "m_rigidbodyController", force);
 			SetSerialized(drop, "m_renderer", sprite.AddComponent<XSpriteRenderer>());
+			SetSerialized(drop, "m_trigger", AddDropObjectTrigger(root, root.AddComponent<PersistentCalls>(), drop, "Apply"));
 			return drop;
 		}
 

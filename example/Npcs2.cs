@@ -302,5 +302,42 @@ namespace ObmeRix.Example
 			}
 			return group;
 		}
+
+		/// <summary>
+		/// A currency printer: the player walking into its trigger prints its drop's currency (a gem) straight into the
+		/// wallet, each time.
+		/// </summary>
+		private static void AddCurrencyPrinter(GameObject stage, float x)
+		{
+			GameObject root = CreateChild(stage, "CurrencyPrinter", GameLayer.Default);
+			root.transform.localPosition = new Vector3(x, 0f, 0f);
+			CurrencyPrinter printer = root.AddComponent<CurrencyPrinter>();
+			printer.Name = DropObjectNames.Gem;
+			SetSerialized(printer, "m_spriteRenderer", root.AddComponent<SpriteRenderer>());
+			Animator animator = root.AddComponent<Animator>();
+			animator.AddParameter("Spawn", AnimatorControllerParameterType.Trigger);
+			SetSerialized(printer, "m_animator", animator);
+			AddDropObjectTrigger(root, stage.GetComponent<PersistentCalls>(), printer, "Activate");
+		}
+
+		/// <summary>
+		/// The trigger a drop object (or a printer) has for the player: the player's entering calls the target's method.
+		/// </summary>
+		private static DropObjectTrigger AddDropObjectTrigger(GameObject owner, PersistentCalls calls, Component target,
+			string method)
+		{
+			GameObject triggerObject = CreateChild(owner, "DropObjectTrigger", owner.layer);
+			BoxCollider2D box = triggerObject.AddComponent<BoxCollider2D>();
+			box.size = MapObjectSize;
+			box.isTrigger = true;
+			DropObjectTrigger trigger = triggerObject.AddComponent<DropObjectTrigger>();
+			trigger.TargetTag = GameTags.None;
+			trigger.TargetLayerMask = GameLayer.Mask.Player;
+			trigger.TriggerCollider = box;
+			trigger.OnEnter = new DropObjectTriggerEnterEvent();
+			trigger.OnExit = new DropObjectTriggerEnterEvent();
+			calls.Add(trigger, "OnEnter", target, method);
+			return trigger;
+		}
 	}
 }

@@ -12,7 +12,7 @@
 //   its price shown while the player stands at it); a trading machine (5 roses for 50 gems), used again and again;
 //   a gear printer, whose print brings out its three exchange slots: a level of a held gear, traded at a slot,
 //   prints the printer's gear; and a multishop gear box (a Gear2 gacha for 100 gems), whose opening brings out three
-//   gears to choose one from.
+//   gears to choose one from; at its end a currency printer (Npcs2.cs), which prints a gem each time the player walks in.
 // BuildTradeDialog() (from MapObjects.BuildGameMainScene) puts in the GameMain scene the trade dialog the machine
 // opens: one row a trade, and the player's balances.
 using ObmeRix.UI;
@@ -58,6 +58,7 @@ namespace ObmeRix.Example
 
 			CreateGearPrinter(root, 8f);
 			CreateMultishopGearBox(root, 19f);
+			AddCurrencyPrinter(root, 27f);
 			return root;
 		}
 

@@ -157,6 +157,15 @@ namespace ObmeRix.Tests
 			Assert.Equal(WeaponNames.Katana, CharacterManager.playerCharacter.weaponSystem.WeaponName);
 		}
 
+		[Fact]
+		public void CurrencyPrinterPrintsAGemWhenThePlayerWalksIn()
+		{
+			BattleScene.StartStage(StageNames.Stage_01_03, null);
+			int gems = GameApp.data.currency.Get(CurrencyNames.Gem);
+			WalkRightTo(27f);
+			Assert.Equal(gems + 1, GameApp.data.currency.Get(CurrencyNames.Gem));
+		}
+
 		/// <summary>
 		/// Opens the dialog as the person who holds it does (Jack the trait dialog, Armstrong the affinity dialog).
 		/// </summary>
