@@ -10,7 +10,8 @@
 // - the affinity dialog Armstrong opens: a card a person of its list, up and down to choose, a held upgrade buys a
 //   level of affinity in gems (100, and 50 more a level);
 // These two fill their held upgrade with the frames' time, so they leave the game going;
-// - the unlock weapon enhance dialog and its scroll view (nothing in the game opens it).
+// - the unlock weapon enhance dialog and its scroll view (nothing in the game opens it);
+// - the notice of a gear got (UIGearNotice), which the gear boxes, shelves and printers send.
 // MapObjects: AddHankOutside (from CreateBattleStage) puts Hank outside in the battle stages, locked until the stage's
 // reward is taken; AddCharacterPicks (from CreateHankRoom) puts the four characters in HankRoom, each a pick of
 // itself. The public Add...(stage, x) put the people whose stage is built elsewhere (named on each): JazzBar
@@ -37,6 +38,36 @@ namespace ObmeRix.Example
 			unlock.ScrollView.Grid = CreateChild(unlock.ScrollView.gameObject, "Grid").AddComponent<GridLayoutGroup>();
 			unlock.ScrollView.Grid.constraintCount = 4;
 			unlock.ScrollView.InputModuleInParent = unlock;
+			CreateGearNotice(canvas);
+		}
+
+		/// <summary>
+		/// The notice of a gear just got: its icon, outlines, level, name, description and story; its animator shows it
+		/// and hides it again three seconds later.
+		/// </summary>
+		private static void CreateGearNotice(GameObject canvas)
+		{
+			UIGearNotice notice = CreateChild(canvas, "UIGearNotice").AddComponent<UIGearNotice>();
+			notice.Rect = CreateChild(notice.gameObject, "Rect");
+			notice.RectOfRisk = CreateChild(notice.gameObject, "RectOfRisk");
+			notice.Animator = notice.gameObject.AddComponent<Animator>();
+			notice.Animator.AddParameter("IsChanged", AnimatorControllerParameterType.Bool);
+			notice.Animator.AddParameter("Spawn", AnimatorControllerParameterType.Trigger);
+			notice.Animator.AddParameter("Despawn", AnimatorControllerParameterType.Trigger);
+			notice.BackgroundOutlineImage = CreateImage(notice.Rect, "Outline");
+			notice.GearIconOutlineImages = new UCBaseImage[] { CreateImage(notice.Rect, "IconOutline") };
+			notice.GearIconImages = new UCBaseImage[] { CreateImage(notice.Rect, "Icon") };
+			notice.GearLevelText = CreateText<UCBaseText>(notice.Rect, "Level");
+			notice.GearNameTexts = new UCGearText[] { CreateGearText(notice.Rect, "Name", UCGearText.Types.Name) };
+			notice.GearDescTexts = new UCGearText[] { CreateGearText(notice.Rect, "Desc", UCGearText.Types.Desc) };
+			notice.GearStoryTexts = new UCGearText[] { CreateGearText(notice.Rect, "Story", UCGearText.Types.Story) };
+		}
+
+		private static UCGearText CreateGearText(GameObject parent, string name, UCGearText.Types type)
+		{
+			UCGearText text = CreateText<UCGearText>(parent, name);
+			text.Type = type;
+			return text;
 		}
 
 		private static void CreateCharacterTrait(GameObject canvas)

@@ -166,6 +166,17 @@ namespace ObmeRix.Tests
 			Assert.Equal(gems + 1, GameApp.data.currency.Get(CurrencyNames.Gem));
 		}
 
+		[Fact]
+		public void GearGotFromTheGearBoxIsNoticedByItsName()
+		{
+			BattleScene.StartStage(StageNames.Stage_01_03, () => GameApp.data.currency.Add(CurrencyNames.Gem, 150));
+			WalkRightTo(0f);
+			Press(CommandNames.Interaction);
+			BattleScene.Frames(60);
+			GearNames gear = (GearNames)System.Linq.Enumerable.Single(GameApp.data.gear.MyGears.Keys);
+			Assert.Equal(StringGetter.GetGearName(gear), Object.FindObjectOfType<UIGearNotice>().GearNameTexts[0].Text.text);
+		}
+
 		/// <summary>
 		/// Opens the dialog as the person who holds it does (Jack the trait dialog, Armstrong the affinity dialog).
 		/// </summary>
