@@ -250,6 +250,8 @@ namespace ObmeRix.Example
 
 			StagePort port = CreateMapObject<StagePort>(root, "StagePort", 5f);
 			stageSystem.StagePort = port;
+			port.CollectSpawner = CreateChild(port.gameObject, "CollectSpawner", GameLayer.Default)
+				.AddComponent<DropObjectSpawnerFromPort>();
 
 			// The room: its battle closes the section until its one wave, two monsters, is cleared.
 			AnnihilateRoom room = CreateChild(root, "Room", GameLayer.Default).AddComponent<AnnihilateRoom>();

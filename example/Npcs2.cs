@@ -12,6 +12,7 @@
 // These two fill their held upgrade with the frames' time, so they leave the game going;
 // - the unlock weapon enhance dialog and its scroll view (nothing in the game opens it);
 // - the notice of a gear got (UIGearNotice), which the gear boxes, shelves and printers send.
+// MapObjects.AddPassiveDropSpawner gives the PassiveEntity prefab (Prefabs) the spawner of its passive's drops.
 // MapObjects: AddHankOutside (from CreateBattleStage) puts Hank outside in the battle stages, locked until the stage's
 // reward is taken; AddCharacterPicks (from CreateHankRoom) puts the four characters in HankRoom, each a pick of
 // itself. The public Add...(stage, x) put the people whose stage is built elsewhere (named on each): JazzBar
@@ -369,6 +370,17 @@ namespace ObmeRix.Example
 			trigger.OnExit = new DropObjectTriggerEnterEvent();
 			calls.Add(trigger, "OnEnter", target, method);
 			return trigger;
+		}
+
+		/// <summary>
+		/// The passive entity's spawner of the drops its passive's data names (from Prefabs, on the PassiveEntity).
+		/// </summary>
+		public static GameObject AddPassiveDropSpawner(GameObject passiveEntity)
+		{
+			DropObjectSpawnerFromPassive spawner = passiveEntity.AddComponent<DropObjectSpawnerFromPassive>();
+			spawner.Entity = passiveEntity.GetComponent<PassiveEntity>();
+			SetSerialized(spawner.Entity, "m_dropObjectSpawner", spawner);
+			return passiveEntity;
 		}
 	}
 }

@@ -81,7 +81,7 @@ namespace ObmeRix.Example
 			// What the character systems spawn under themselves: a buff, passive or stack each, and the attack
 			// areas of buffs, stacks and cores (AttackEntityType Area).
 			RegisterPrefab(CreateEntity<BuffEntity>("BuffEntity"));
-			RegisterPrefab(CreateEntity<PassiveEntity>("PassiveEntity"));
+			RegisterPrefab(MapObjects.AddPassiveDropSpawner(CreateEntity<PassiveEntity>("PassiveEntity")));
 			RegisterPrefab(CreateEntity<StackEntity>("StackEntity"));
 			GameObject attackArea = CreateEntity<AttackAreaEntity>("AttackAreaEntity");
 			attackArea.AddComponent<BoxCollider2D>().isTrigger = true;
