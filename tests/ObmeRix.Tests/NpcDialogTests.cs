@@ -1,6 +1,9 @@
 // NPC and dialog tests, on the host's stages started in the GameMain scene as the game starts a saved stage, with the
 // player moved by the keyboard: an NPC met for the first time talks with its own lines, whose end completes its
-// tutorial.
+// tutorial, and the stage's name shows by its string; Hank's armory offer has cards for the Blade and refuses the card
+// his affinity locks; a held upgrade in the trait dialog buys a level once, whose trait changes a stat; affinity bought
+// at Armstrong's card unlocks Hank's offer; Hank outside comes with the stage's reward and sells an enhance once; a
+// second character is picked in HankRoom; the currency printer prints a gem; a gear got is noticed.
 using ObmeRix.Example;
 using ObmeRix.UI;
 using UnityEngine;
@@ -16,6 +19,7 @@ namespace ObmeRix.Tests
 		public void NpcMetFirstTalksWithItsLinesAndCompletesItsTutorial()
 		{
 			BattleScene.StartStage(StageNames.HankRoom, null);
+			Assert.Equal("Hank's Room", Object.FindObjectOfType<UIStageName>().StageNameText.TextPro.text);
 
 			WalkRightTo(3.8f);
 			Press(CommandNames.Talk);
