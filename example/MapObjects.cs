@@ -123,6 +123,8 @@ namespace ObmeRix.Example
 			talkBox.InputIcon.CommandName = CommandNames.Submit;
 			talkBox.InputIcon.CommandNameString = CommandNames.Submit.ToString();
 			talkBox.TypingText.InputIcon = talkBox.InputIcon;
+			// An array the scene serializes is empty, not null, until a talk is set up.
+			SetSerialized(talkBox, "m_talkDatas", new Data.TalkStringData[0]);
 			talkBoxObject.SetActive(true);
 			BuildTradeDialog();
 			BuildCookingDialog();
