@@ -9,16 +9,18 @@
 //   level of it and puts it in the preset;
 // - the affinity dialog Armstrong opens: a card a person of its list, up and down to choose, a held upgrade buys a
 //   level of affinity in gems (100, and 50 more a level);
-// These two fill their held upgrade with the frames' time, so they leave the game going;
 // - the unlock weapon enhance dialog and its scroll view (nothing in the game opens it);
 // - the notice of a gear got (UIGearNotice), which the gear boxes, shelves and printers send.
-// MapObjects.AddPassiveDropSpawner gives the PassiveEntity prefab (Prefabs) the spawner of its passive's drops.
-// MapObjects: AddHankOutside (from CreateBattleStage) puts Hank outside in the battle stages, locked until the stage's
-// reward is taken; AddCharacterPicks (from CreateHankRoom) puts the four characters in HankRoom, each a pick of
-// itself. The public Add...(stage, x) put the people whose stage is built elsewhere (named on each): JazzBar
-// (Armstrong, Jack, EO), Aircraft (Armstrong, Hank, Rio, Angela), Stage_01_04 (the aircraft), the story people of
-// Stage_02_04 (BluePrint) and Stage_02_06 (Researcher), SophiaLaboratory (Sophia), HonkCar (Honk, the driver) and the
-// phone booth with Honk's limousine and the manhole.
+// The trait and affinity dialogs fill their held upgrade with the frames' time, so they leave the game going.
+// MapObjects:
+// - AddHankOutside (from CreateBattleStage) puts Hank outside in the battle stages, locked until the stage's reward is
+//   taken; AddCharacterPicks (from CreateHankRoom) puts the four characters in HankRoom, each a pick of itself;
+// - the public Add...(stage, ...) put the people whose stage is built elsewhere (named on each): JazzBar (Armstrong,
+//   Jack, EO), Aircraft (Armstrong, Hank, Rio, Angela), Stage_01_04 (the aircraft), the story people of Stage_02_04
+//   (BluePrint) and Stage_02_06 (Researcher), SophiaLaboratory (Sophia), HonkCar (Honk, the driver) and the phone
+//   booth with Honk's limousine and the manhole;
+// - AddCurrencyPrinter (from Shops) and the drop objects' trigger for the player (from CreateDropObject);
+// - AddPassiveDropSpawner gives the PassiveEntity prefab (Prefabs) the spawner of its passive's drops.
 using ObmeRix.UI;
 using UnityEngine;
 using UnityEngine.UI;
