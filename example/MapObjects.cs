@@ -5,15 +5,17 @@
 //
 // Register() (from Stages.Register, before the app's start loads the assets) registers:
 // - the drop objects: dropobject_gem, _coin, _rose and _chip (DropCurrency), _healthorb, _healthfood, _manafood and
-//   _cheese: thrown out by their ForceRigidbodyController, then flown to the player by their AccelerateMovement;
+//   _cheese: thrown out by their ForceRigidbodyController, then flown to the player by their AccelerateMovement, and
+//   taken as well when the player touches them (their DropObjectTrigger, Npcs2.cs);
 // - the stages Stage_01_01 and Stage_01_02: a section whose entrance trigger starts its monster spawner groups and
 //   closes its section door until their monsters are dead, which unlocks the stage port; the port starts the room's
 //   battle (an AnnihilateRoom with one AnnihilateWave of two room spawners); once the room is cleared the stage's
 //   reward (a core showcase, or the treasure box on a door-reward stage) spawns, and taking it opens the way on:
 //   Stage_01_01's stage door, Stage_01_02's teleporter (unlocked by the port); and on the way, an item box bought with
 //   roses;
-// - the stage HankRoom: Hank, an NPC who talks, then UncleMax and Django with his gear shelf (Npcs.cs), and the
-//   teleporter to the Armory; and the prologue's stages after Tutorial_PrisonWeapon (Tutorial3.cs).
+// - the stage HankRoom: Hank, an NPC who talks, then UncleMax and Django with his gear shelf (Npcs.cs), the
+//   character picks (Npcs2.cs) and the teleporter to the Armory; the battle stages also hold Hank outside (Npcs2.cs);
+//   and the prologue's stages after Tutorial_PrisonWeapon (Tutorial3.cs).
 // SetupCharacter() (from Prefabs.SetupCharacter) gives a player the sensor that finds the map objects and NPCs it
 // touches, and a monster the spawner of its drops. BuildGameMainScene() puts in the GameMain scene the SensorManager
 // and the talk box (UITalkBox).
@@ -130,6 +132,8 @@ namespace ObmeRix.Example
 			talkBox.InputIcon.CommandName = CommandNames.Submit;
 			talkBox.InputIcon.CommandNameString = CommandNames.Submit.ToString();
 			talkBox.TypingText.InputIcon = talkBox.InputIcon;
+			// An array the scene serializes is empty, not null, until a talk is set up.
+			SetSerialized(talkBox, "m_talkDatas", new Data.TalkStringData[0]);
 			talkBoxObject.SetActive(true);
 			BuildTradeDialog();
 			BuildCookingDialog();
@@ -171,6 +175,7 @@ namespace ObmeRix.Example
 			T drop = root.AddComponent<T>();
 			SetSerialized(drop, "m_rigidbodyController", force);
 			SetSerialized(drop, "m_renderer", sprite.AddComponent<XSpriteRenderer>());
+			SetSerialized(drop, "m_trigger", AddDropObjectTrigger(root, root.AddComponent<PersistentCalls>(), drop, "Apply"));
 			return drop;
 		}
 
@@ -259,6 +264,8 @@ namespace ObmeRix.Example
 			StagePort port = CreateMapObject<StagePort>(root, "StagePort", 5f);
 			SetupPortAnimator(port);
 			stageSystem.StagePort = port;
+			port.CollectSpawner = CreateChild(port.gameObject, "CollectSpawner", GameLayer.Default)
+				.AddComponent<DropObjectSpawnerFromPort>();
 
 			// The room: its battle closes the section until its one wave, two monsters, is cleared.
 			AnnihilateRoom room = CreateChild(root, "Room", GameLayer.Default).AddComponent<AnnihilateRoom>();
@@ -285,6 +292,7 @@ namespace ObmeRix.Example
 			// The box opens halfway through its operate clip.
 			box.GetComponentInChildren<AnimatorClipPlayer>(true).AddEvent("Operate", 0.5f, "AnimationOperateEvent");
 			stageSystem.TreasureBox = box;
+			AddHankOutside(root, 13.5f);
 
 			if (exitThroughDoor)
 			{
@@ -319,7 +327,8 @@ namespace ObmeRix.Example
 			hank.UseTalk = true;
 			CreateUncleMax(root, 4f);
 			CreateDjango(root, 8f);
-			CreateTeleport(root, 17f);
+			AddCharacterPicks(root, 17f);
+			CreateTeleport(root, 28f);
 			return root;
 		}
 

@@ -4,6 +4,7 @@
 // rat reaches the player it chases, and the player's risk level charges half again as fast; Stage_01_02's section
 // brings out a kiting, a jumping, a flying and a flashing monster, each of which hurts the player (the kiting one
 // shooting to its left); and the drone the player picks up on Stage_01_02's way attacks the monsters it sees.
+using System.Linq;
 using System;
 using System.Collections.Generic;
 using ObmeRix.UI;
@@ -37,7 +38,7 @@ namespace ObmeRix.Tests
 			Input.SetKey(KeyOf(CommandNames.DirectionLeft), true);
 			Frames(20);
 			Input.SetKey(KeyOf(CommandNames.DirectionLeft), false);
-			EliteCharacter elite = Object.FindObjectOfType<EliteCharacter>();
+			EliteCharacter elite = ((EliteCharacter)Object.FindObjectOfType(typeof(EliteCharacter)));
 			Assert.Equal(CharacterNames.RedHairRatElite, elite.Name);
 			Assert.NotNull(elite.StateGroup);
 			Assert.IsType<UIEliteHealthBar>(elite.MyVital.health.ProgressBar);
@@ -72,7 +73,7 @@ namespace ObmeRix.Tests
 			HitsUntil(true, HitmarkNames.GunRatFireProjectile, HitmarkNames.JumpSpiderAttack, HitmarkNames.HornetisAttack,
 				HitmarkNames.StalkerAttack);
 			Frames(2);
-			Assert.False(Object.FindObjectOfType<StagePort>().IsLocked);
+			Assert.False(((StagePort)Object.FindObjectOfType(typeof(StagePort))).IsLocked);
 		}
 
 		/// <summary>

@@ -64,7 +64,7 @@ namespace ObmeRix.Tests
 			Teleport(StageNames.HankRoom);
 			Assert.True(GameApp.data.tutorial.IsComplete(TutorialNames.MeetElectra));
 			Assert.True(GameApp.data.tutorial.IsComplete(TutorialNames.FallToGround));
-			Teleport(StageNames.Armory, 17f);
+			Teleport(StageNames.Armory, 28f);
 		}
 
 		[Fact]
