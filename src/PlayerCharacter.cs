@@ -25,6 +25,15 @@ namespace ObmeRix
 			SaveColliderSizeAndOffset();
 		}
 
+		/// <summary>
+		/// A new player is the player from its start: its sensors may touch map objects before OnSpawn runs.
+		/// </summary>
+		protected override void OnStart()
+		{
+			base.OnStart();
+			CharacterManager.SetPlayerCharacter(this);
+		}
+
 		public override void OnSpawn()
 		{
 			// A spawn before start is ignored.

@@ -1,6 +1,7 @@
 // Stand-in for Unity's player loop (UnityEngine): the host calls EngineLoop.Frame() once per frame. A frame advances Time
 // by FrameDelta, runs the fixed steps that fit (FixedUpdate, Physics2D.Simulate, WaitForFixedUpdate coroutines), Start
-// for new behaviours, Update, coroutines, the animators' update, LateUpdate, WaitForEndOfFrame coroutines, then the
+// for new behaviours, Update, coroutines, Start for the behaviours made meanwhile (as Unity starts an object made in
+// Update before that frame's LateUpdate), the animators' update, LateUpdate, WaitForEndOfFrame coroutines, then the
 // deferred Destroys and a pending scene load. It also keeps the scene's objects and sends the lifecycle messages.
 using System;
 using System.Collections.Generic;
@@ -74,6 +75,7 @@ namespace UnityEngine
 				CallStarts();
 				CallFrameMessage(m => m.Update);
 				Coroutine.RunPhase(Coroutine.Phase.Update);
+				CallStarts();
 				Animator.UpdateAnimators();
 				CallFrameMessage(m => m.LateUpdate);
 				Coroutine.RunPhase(Coroutine.Phase.EndOfFrame);
