@@ -113,6 +113,8 @@ namespace ObmeRix.Example
 			AbilityDash dash = root.AddComponent<AbilityDash>();
 			dash.Owner = character;
 			character.abilitySystem.Dash = dash;
+			// The air jumps of a player (their count is the game's DEFAULT_CHARACTER_AIR_JUMP_COUNT).
+			character.abilitySystem.UseMultipleJump = true;
 
 			character.skillSystem = root.AddComponent<SkillSystem>();
 			character.skillSystem.Owner = character;

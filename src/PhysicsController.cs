@@ -39,6 +39,7 @@ namespace ObmeRix {
         private Vector3 m_additionalVelocity;
 
         private float m_gravity;
+        private bool m_wasGrounded;
         private float m_maxJumpVelocity;
         private float m_minJumpVelocity;
 
@@ -255,6 +256,13 @@ namespace ObmeRix {
         private void ApplyCollisions() {
             bool grounded = collisionController.IsGrounded;
             bool ceiling = collisionController.IsCelling;
+
+            // Landing gives the air jumps and air attacks back.
+            if (grounded && !m_wasGrounded && Owner != null && Owner.abilitySystem != null) {
+                Owner.abilitySystem.ResetJumpCount();
+                Owner.abilitySystem.ResetAirAttackCount();
+            }
+            m_wasGrounded = grounded;
 
             if ((grounded && m_velocity.y < 0f) || (ceiling && m_velocity.y > 0f)) {
                 m_velocity.y = 0f;

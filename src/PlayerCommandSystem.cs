@@ -384,7 +384,8 @@ namespace ObmeRix
                 return;
             }
 
-            if (!(Owner.characterAnimator.TryDash()))
+            // The dash ability keeps the dash count and its cooldown.
+            if (!(Owner.characterAnimator.TryDash() && Owner.abilitySystem.TryDash()))
             {
                 return;
             }

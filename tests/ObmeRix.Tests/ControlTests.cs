@@ -1,5 +1,7 @@
+using System.Linq;
 // Control tests, from the game's start and by keys: a weapon swap at an armory locker leaves the new player in control
-// and at the locker.
+// and at the locker; the player jumps once more in the air until it lands; a dash spends the dash count, and a dash
+// is refused until its cooldown gives it back.
 using UnityEngine;
 using Xunit;
 using static ObmeRix.Tests.BattleScene;
@@ -24,6 +26,52 @@ namespace ObmeRix.Tests
 			float x = player.position.x;
 			WalkRightTo(x + 1f);
 			Assert.True(player.position.x > x + 0.9f, "the new player walks");
+		}
+
+		[Fact]
+		public void AirJumpOnceUntilLanding()
+		{
+			Battle.Start();
+			PlayerCharacter player = Battle.Player;
+			float ground = player.position.y;
+			for (int landing = 0; landing < 2; landing++)
+			{
+				// A short hop (1.6 high), a second jump while rising, and a third press that is refused.
+				Press(CommandNames.Jump);
+				Frames(2);
+				Press(CommandNames.Jump);
+				Frames(6);
+				Assert.True(player.position.y > ground + 1.9f, "the air jump lifted the player above a hop");
+				float y = player.position.y;
+				Press(CommandNames.Jump);
+				Frames(12);
+				Assert.True(player.position.y < y - 0.5f, "no third jump");
+				Battle.Seconds(1f);
+				Assert.Equal(ground, player.position.y, 2);
+			}
+		}
+
+		[Fact]
+		public void DashSpendsItsCountUntilTheCooldownGivesItBack()
+		{
+			Battle.Start();
+			PlayerCharacter player = Battle.Player;
+			Assert.Equal(1, player.abilitySystem.Dash.CurrentDashCount);
+			Press(CommandNames.Dash);
+			Assert.Equal(0, player.abilitySystem.Dash.CurrentDashCount);
+
+			// Kill's dash: one, given back 0.6 s after it.
+			Battle.Seconds(0.4f);
+			float x = player.position.x;
+			Press(CommandNames.Dash);
+			Frames(10);
+			Assert.True(player.position.x - x < 0.5f, "the spent dash is refused");
+			Battle.Seconds(0.3f);
+			Assert.Equal(1, player.abilitySystem.Dash.CurrentDashCount);
+			x = player.position.x;
+			Press(CommandNames.Dash);
+			Frames(10);
+			Assert.True(player.position.x - x > 2f, "the dash is back");
 		}
 	}
 }
