@@ -1,7 +1,6 @@
-using System.Linq;
 // Control tests, from the game's start and by keys: a weapon swap at an armory locker leaves the new player in control
-// and at the locker; the player jumps once more in the air until it lands; a dash spends the dash count, and a dash
-// is refused until its cooldown gives it back.
+// and at the locker, with no fault logged; the player jumps once more in the air until it lands; a dash spends the dash
+// count, and a dash is refused until its cooldown gives it back.
 using UnityEngine;
 using Xunit;
 using static ObmeRix.Tests.BattleScene;
@@ -13,10 +12,18 @@ namespace ObmeRix.Tests
 		[Fact]
 		public void LockerSwapLeavesPlayerInControlAtTheLocker()
 		{
+			System.IO.TextWriter console = System.Console.Out;
+			System.IO.StringWriter log = new System.IO.StringWriter();
+			System.Console.SetOut(log);
 			BattleScene.StartStage(StageNames.Armory, null);
 			WalkRightTo(-4f);
 			Press(CommandNames.Interaction);
 			BattleScene.Frames(120);
+			System.Console.SetOut(console);
+
+			// Both spawns went without a fault or a stat given twice.
+			Assert.DoesNotContain("Exception", log.ToString());
+			Assert.DoesNotContain("already added same stat", log.ToString());
 
 			// The equip animation ended and gave the input back; the new player senses the locker it stands at.
 			PlayerCharacter player = CharacterManager.playerCharacter;
