@@ -1,6 +1,6 @@
 // Control tests, from the game's start and by keys: a weapon swap at an armory locker leaves the new player in control
 // and at the locker, with no fault logged; the player jumps once more in the air until it lands; a dash spends the dash
-// count, and a dash is refused until its cooldown gives it back.
+// count, and a dash is refused until its cooldown gives it back; the Revive trait brings a killed player back once.
 using UnityEngine;
 using Xunit;
 using static ObmeRix.Tests.BattleScene;
@@ -79,6 +79,32 @@ namespace ObmeRix.Tests
 			Press(CommandNames.Dash);
 			Frames(10);
 			Assert.True(player.position.x - x > 2f, "the dash is back");
+		}
+
+		[Fact]
+		public void ReviveTraitBringsThePlayerBackOnce()
+		{
+			Battle.Start();
+			int revive = (int)TraitNames.Revive;
+			GameApp.data.trait.Add((int)CharacterNames.Kill, revive);
+			GameApp.data.trait.Upgrade(revive);
+			GameApp.data.trait.SetTraitInPreset((int)CharacterTraitTypes.Defense, 1, revive);
+			// As the armory port does on the way to the stages.
+			GameApp.data.character.ResetReviveCount();
+
+			Die();
+			// Revived where it fell with the Revive buff's 30 % of its health; the second death is the end.
+			Assert.Equal(30, Battle.Player.MyVital.CurrentHealth);
+			Die();
+			Assert.Null(CharacterManager.playerCharacter);
+		}
+
+		private static void Die()
+		{
+			Battle.Player.MyVital.health.SetCurrentValue(1);
+			Battle.PlayerBeforeMonster();
+			Battle.MonsterAttacks();
+			Battle.Seconds(1.5f);
 		}
 	}
 }
