@@ -78,6 +78,12 @@ namespace ObmeRix.Example
 			Prefabs.RegisterDrone(CharacterNames.DroneNo1, WeaponNames.WeaponDroneNo1);
 			Prefabs.RegisterDrone(CharacterNames.DroneNo2, WeaponNames.WeaponDroneNo2);
 
+			// The attack entity of a hit on a given target (a burn on the burning monster).
+			GameObject targetEntity = new GameObject("AttackTargetEntity");
+			targetEntity.SetActive(false);
+			targetEntity.AddComponent<AttackTargetEntity>();
+			RegisterPrefab(targetEntity);
+
 			GameObject activeGear = new GameObject("ActiveGearEntity");
 			activeGear.SetActive(false);
 			activeGear.AddComponent<ActiveGearEntity>();

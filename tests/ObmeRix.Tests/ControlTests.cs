@@ -1,6 +1,7 @@
 // Control tests, from the game's start and by keys: a weapon swap at an armory locker leaves the new player in control
 // and at the locker, with no fault logged; the player jumps once more in the air until it lands; a dash spends the dash
-// count, and a dash is refused until its cooldown gives it back; the Revive trait brings a killed player back once.
+// count, and a dash is refused until its cooldown gives it back; the Revive trait brings a killed player back once;
+// the Ignition weapon core stacks on a monster hit by hit up to a burn.
 using UnityEngine;
 using Xunit;
 using static ObmeRix.Tests.BattleScene;
@@ -105,6 +106,29 @@ namespace ObmeRix.Tests
 			Battle.PlayerBeforeMonster();
 			Battle.MonsterAttacks();
 			Battle.Seconds(1.5f);
+		}
+
+		[Fact]
+		public void IgnitionCoreStacksUpToABurnThatHitsTheBurningMonster()
+		{
+			Battle.Start();
+			MonsterCharacter monster = Battle.Monster;
+			GameApp.data.core.Add(CoreNames.IgnitionWeapon, Grades.Normal);
+			for (int hit = 1; hit <= 5; hit++)
+			{
+				// The monster is kept alive and in reach for the five hits.
+				monster.MyVital.health.SetCurrentValue(60);
+				Battle.PlayerBeforeMonster();
+				Press(CommandNames.Attack);
+				Battle.Seconds(0.6f);
+				Assert.Equal(hit, monster.stackSystem.GetStackCount(StackNames.Ignition));
+			}
+
+			// Five Ignition stacks burn the monster: its burn hits it every half second.
+			Assert.True(monster.buffSystem.ContainsKey(BuffNames.IgnitionBurn), "the monster burns");
+			int health = monster.MyVital.CurrentHealth;
+			Battle.Seconds(1f);
+			Assert.True(monster.MyVital.CurrentHealth < health, "the burn hurts");
 		}
 	}
 }
