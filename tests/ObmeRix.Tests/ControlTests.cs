@@ -1,7 +1,7 @@
 // Control tests, from the game's start and by keys: a weapon swap at an armory locker leaves the new player in control
 // and at the locker, with no fault logged; the player jumps once more in the air until it lands; a dash spends the dash
 // count, and a dash is refused until its cooldown gives it back; the Revive trait brings a killed player back once;
-// the Ignition weapon core stacks on a monster hit by hit up to a burn.
+// the Ignition weapon core stacks on a monster hit by hit up to a burn; Darcy's Cleave stuns a monster she hits.
 using UnityEngine;
 using Xunit;
 using static ObmeRix.Tests.BattleScene;
@@ -129,6 +129,33 @@ namespace ObmeRix.Tests
 			int health = monster.MyVital.CurrentHealth;
 			Battle.Seconds(1f);
 			Assert.True(monster.MyVital.CurrentHealth < health, "the burn hurts");
+		}
+
+		[Fact]
+		public void DarcysCleaveStunsAMonsterSheHits()
+		{
+			BattleScene.Start();
+			// The second character, Darcy with her Katana and its Cleave passive (a stun on one hit in five), as the
+			// save holds them; the battle place again, now entered with her.
+			GameApp.data.character.AddCharacter(CharacterNames.Darcy);
+			GameApp.data.character.SetCharacter(CharacterNames.Darcy);
+			GameApp.data.weapon.AddCharacterFirstWeapon(CharacterNames.Darcy);
+			GameApp.data.weapon.SetWeaponAsFirstWeaponOfCharacter(CharacterNames.Darcy);
+			GameApp.data.weapon.SetWeaponPassive(WeaponNames.Katana, WeaponPassiveNames.Cleave);
+			UnityEngine.SceneManagement.SceneManager.LoadScene("TestBattle");
+			Frames(30);
+			Assert.Equal("Darcy_Katana(Clone)", Battle.Player.name);
+			MonsterCharacter monster = Battle.Monster;
+			monster.behaviourTree.StopBehaviour();
+
+			for (int hit = 0; hit < 10 && !monster.buffSystem.ContainsKey(BuffNames.Stun); hit++)
+			{
+				monster.MyVital.health.SetCurrentValue(60);
+				Battle.PlayerBeforeMonster();
+				Press(CommandNames.Attack);
+				Frames(20);
+			}
+			Assert.True(monster.buffSystem.ContainsKey(BuffNames.Stun), "a hit stunned the monster");
 		}
 	}
 }
