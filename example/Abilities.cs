@@ -79,6 +79,12 @@ namespace ObmeRix.Example
 			Prefabs.RegisterDrone(CharacterNames.DroneNo1, WeaponNames.WeaponDroneNo1);
 			Prefabs.RegisterDrone(CharacterNames.DroneNo2, WeaponNames.WeaponDroneNo2);
 
+			// The attack entity of a hit on a given target (a burn on the burning monster).
+			GameObject targetEntity = new GameObject("AttackTargetEntity");
+			targetEntity.SetActive(false);
+			targetEntity.AddComponent<AttackTargetEntity>();
+			RegisterPrefab(targetEntity);
+
 			GameObject activeGear = new GameObject("ActiveGearEntity");
 			activeGear.SetActive(false);
 			activeGear.AddComponent<ActiveGearEntity>();
@@ -114,6 +120,8 @@ namespace ObmeRix.Example
 			AbilityDash dash = root.AddComponent<AbilityDash>();
 			dash.Owner = character;
 			character.abilitySystem.Dash = dash;
+			// The air jumps of a player (their count is the game's DEFAULT_CHARACTER_AIR_JUMP_COUNT).
+			character.abilitySystem.UseMultipleJump = true;
 
 			character.skillSystem = root.AddComponent<SkillSystem>();
 			character.skillSystem.Owner = character;

@@ -1,6 +1,7 @@
 // Stand-in for Unity's player loop (UnityEngine): the host calls EngineLoop.Frame() once per frame. A frame advances Time
 // by FrameDelta, runs the fixed steps that fit (FixedUpdate, Physics2D.Simulate, WaitForFixedUpdate coroutines), Start
-// for new behaviours, Update, coroutines, the animators' update, LateUpdate, one OnGUI pass, WaitForEndOfFrame
+// for new behaviours, Update, coroutines, Start for the behaviours made meanwhile (as Unity starts an object made in
+// Update before that frame's LateUpdate), the animators' update, LateUpdate, one OnGUI pass, WaitForEndOfFrame
 // coroutines, then the deferred Destroys and a pending scene load. It also keeps the scene's objects and sends the
 // lifecycle messages. Behaviours get Start, Update, FixedUpdate and LateUpdate in the project's script execution order
 // (SetExecutionOrder, the host's part as the project settings are; default 0), then in creation order.
@@ -77,6 +78,7 @@ namespace UnityEngine
 				CallStarts();
 				CallFrameMessage(m => m.Update);
 				Coroutine.RunPhase(Coroutine.Phase.Update);
+				CallStarts();
 				Animator.UpdateAnimators();
 				CallFrameMessage(m => m.LateUpdate);
 				GUILayout.BeginPass();
