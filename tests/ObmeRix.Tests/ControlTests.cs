@@ -2,6 +2,7 @@
 // and at the locker, with no fault logged; the player jumps once more in the air until it lands; a dash spends the dash
 // count, and a dash is refused until its cooldown gives it back; the Revive trait brings a killed player back once;
 // the Ignition weapon core stacks on a monster hit by hit up to a burn; Darcy's Cleave stuns a monster she hits.
+using System.Linq;
 using UnityEngine;
 using Xunit;
 using static ObmeRix.Tests.BattleScene;
@@ -30,7 +31,7 @@ namespace ObmeRix.Tests
 			PlayerCharacter player = CharacterManager.playerCharacter;
 			Assert.Equal(WeaponNames.Chainsaw, player.weaponSystem.WeaponName);
 			Assert.False(GameOption.IsLockCharacterInput, "the input is given back");
-			Assert.Contains(Object.FindObjectsOfType<MapObjectSensor>(), s => s.IsSense);
+			Assert.Contains(Object.FindObjectsOfType(typeof(MapObjectSensor)).Cast<MapObjectSensor>().ToArray(), s => s.IsSense);
 			float x = player.position.x;
 			WalkRightTo(x + 1f);
 			Assert.True(player.position.x > x + 0.9f, "the new player walks");
