@@ -70,11 +70,14 @@ namespace ObmeRix.Example
 		/// </summary>
 		public static void Register()
 		{
-			GameObject projectile = new GameObject(ProjectileNames.Proj_KillSubWeapon.ToString());
-			projectile.SetActive(false);
-			projectile.AddComponent<BoxCollider2D>().size = ProjectileBoxSize;
-			projectile.AddComponent<Projectile>().ProjectileName = ProjectileNames.Proj_KillSubWeapon;
-			RegisterPrefab(projectile);
+			foreach (string name in Prefabs.WithCoreVariants(ProjectileNames.Proj_KillSubWeapon))
+			{
+				GameObject projectile = new GameObject(name);
+				projectile.SetActive(false);
+				projectile.AddComponent<BoxCollider2D>().size = ProjectileBoxSize;
+				projectile.AddComponent<Projectile>().ProjectileName = ProjectileNames.Proj_KillSubWeapon;
+				RegisterPrefab(projectile);
+			}
 
 			Prefabs.RegisterDrone(CharacterNames.DroneNo1, WeaponNames.WeaponDroneNo1);
 			Prefabs.RegisterDrone(CharacterNames.DroneNo2, WeaponNames.WeaponDroneNo2);

@@ -9,6 +9,7 @@
 // type in the character's AmmoSystem (its size, reload type and time come from GunFire's hitmark data), shown by a
 // UCAmmo of one animator a shot. Registered: the projectile Proj_GunFire (a Projectile on a trigger box; its hit is
 // the attack entity it spawns from its hitmark).
+using System.Linq;
 using NodeCanvas.BehaviourTrees;
 using UnityEngine;
 
@@ -147,10 +148,24 @@ namespace ObmeRix.Example
 			character.ammoSystem.Entities.Add(ammo);
 			RegisterPrefab(root);
 
-			GameObject bullet = CreateRoot(ProjectileNames.Proj_GunFire.ToString(), GameLayer.Default);
-			bullet.AddComponent<BoxCollider2D>().size = BulletBoxSize;
-			bullet.AddComponent<Projectile>().ProjectileName = ProjectileNames.Proj_GunFire;
-			RegisterPrefab(bullet);
+			foreach (string name in WithCoreVariants(ProjectileNames.Proj_GunFire))
+			{
+				GameObject bullet = CreateRoot(name, GameLayer.Default);
+				bullet.AddComponent<BoxCollider2D>().size = BulletBoxSize;
+				bullet.AddComponent<Projectile>().ProjectileName = ProjectileNames.Proj_GunFire;
+				RegisterPrefab(bullet);
+			}
+		}
+
+		/// <summary>
+		/// A player's projectile and the prefabs of its weapon-core kinds, named as ProjectileData.GetPrefabNameWithCoreType
+		/// names them; with no art, each kind is the same projectile.
+		/// </summary>
+		internal static string[] WithCoreVariants(ProjectileNames projectile)
+		{
+			return new[] { CoreTypes.None, CoreTypes.Electric, CoreTypes.Ignition, CoreTypes.Frozen }
+				.Select(type => type == CoreTypes.None ? projectile.ToString() : projectile + "_" + type.ToString().ToLower())
+				.ToArray();
 		}
 	}
 }

@@ -41,6 +41,10 @@ namespace ObmeRix.Tests
 
 			Assert.True(Attack(), "the reloaded gun fires");
 			Assert.Equal(5, LoadedSlots(ammo));
+
+			// With a weapon core, the gun fires its projectile of the core's kind.
+			GameApp.data.core.Add(CoreNames.IgnitionWeapon, Grades.Normal);
+			Assert.True(Attack(), "the gun fires with its weapon core");
 		}
 
 		[Fact]
