@@ -6,8 +6,8 @@
 // spawns its elite in place of its monster).
 // PlaceDrone puts in a stage a DroneSpawner and, before it, a trigger whose entering spawns its drone. A drone
 // (SetupDrone, from Prefabs.RegisterDrone) is picked up when the player touches it: its own trigger makes it the
-// player's (Drone.SetPlayerAsOwner); it sees monsters with its detect box and its tree attacks a live one
-// (ActionExecuteAttackCommand).
+// player's (Drone.SetPlayerAsOwner); its detect system (SummonDetectSystem) picks the nearest monster as monsters
+// spawn or die, and its tree attacks a live one (ActionExecuteAttackCommand).
 using NodeCanvas.BehaviourTrees;
 using UnityEngine;
 
@@ -81,8 +81,8 @@ namespace ObmeRix.Example
 	public static partial class Prefabs
 	{
 		/// <summary>
-		/// What a drone has besides its body: the trigger the player picks it up by, the detect box it sees monsters
-		/// with and its tree.
+		/// What a drone has besides its body: the trigger the player picks it up by, the detect system it finds
+		/// monsters with and its tree.
 		/// </summary>
 		internal static void SetupDrone(Drone drone)
 		{
@@ -91,12 +91,7 @@ namespace ObmeRix.Example
 			pickUp.GetComponent<BoxCollider2D>().size = DroneBoxSize;
 			root.AddComponent<PersistentCalls>().Add(pickUp, "OnEnter", drone, "SetPlayerAsOwner");
 
-			GameObject detectObject = CreateChild(root, "Detect", GameLayer.Detectable);
-			BoxCollider2D box = detectObject.AddComponent<BoxCollider2D>();
-			box.size = MonsterDetectSize;
-			box.isTrigger = true;
-			detectObject.AddComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Kinematic;
-			detectObject.AddComponent<DetectSystem>().DetectArea = DetectSystem.Area.Box;
+			CreateChild(root, "Detect", GameLayer.Detectable).AddComponent<SummonDetectSystem>();
 
 			drone.behaviourTree = root.AddComponent<BehaviourTreeOwner>();
 			drone.behaviourTree.behaviour = CreateDroneTree();
@@ -104,14 +99,18 @@ namespace ObmeRix.Example
 
 		/// <summary>
 		/// The drone's tree: it attacks a live target (its attack system keeps the pace); with none, it drops the one it
-		/// has and looks for another in its detect box.
+		/// has and looks for another.
 		/// </summary>
 		private static BehaviourTree CreateDroneTree()
 		{
-			BehaviourTree tree = new BehaviourTree(new Selector(
+			// Dropping the target never ends by itself: the selector is dynamic, so the dropping stops once a live
+			// target is found.
+			Selector root = new Selector(
 				new Sequencer(new ConditionNode(new CheckOwnerSetTarget()), new ConditionNode(new CheckTargetAlive()),
 					new ActionNode(new ActionExecuteAttackCommand())),
-				new ActionNode(new ActionResetTarget())));
+				new ActionNode(new ActionResetTarget()));
+			root.dynamic = true;
+			BehaviourTree tree = new BehaviourTree(root);
 			tree.name = "Drone";
 			return tree;
 		}

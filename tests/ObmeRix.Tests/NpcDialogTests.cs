@@ -19,7 +19,8 @@ namespace ObmeRix.Tests
 		public void NpcMetFirstTalksWithItsLinesAndCompletesItsTutorial()
 		{
 			BattleScene.StartStage(StageNames.HankRoom, null);
-			Assert.Equal("Hank's Room", Object.FindObjectOfType<UIStageName>().StageNameText.TextPro.text);
+			Assert.Equal("Hank's Room",
+				((UIStageName)Object.FindObjectOfType(typeof(UIStageName))).StageNameText.TextPro.text);
 
 			WalkRightTo(3.8f);
 			Press(CommandNames.Talk);
@@ -114,7 +115,7 @@ namespace ObmeRix.Tests
 				GameApp.data.progress.IsBattleEnd = true;
 				GameApp.data.currency.Add(CurrencyNames.Chip, 150);
 			});
-			HankOutside hank = Object.FindObjectOfType<HankOutside>();
+			HankOutside hank = (HankOutside)Object.FindObjectOfType(typeof(HankOutside));
 			Assert.True(hank.IsLocked);
 			WalkRightTo(8f);
 			Press(CommandNames.Interaction);
@@ -178,7 +179,8 @@ namespace ObmeRix.Tests
 			Press(CommandNames.Interaction);
 			BattleScene.Frames(60);
 			GearNames gear = (GearNames)System.Linq.Enumerable.Single(GameApp.data.gear.MyGears.Keys);
-			Assert.Equal(StringGetter.GetGearName(gear), Object.FindObjectOfType<UIGearNotice>().GearNameTexts[0].Text.text);
+			Assert.Equal(StringGetter.GetGearName(gear),
+				((UIGearNotice)Object.FindObjectOfType(typeof(UIGearNotice))).GearNameTexts[0].Text.text);
 		}
 
 		/// <summary>
