@@ -14,7 +14,7 @@
 //   Stage_01_01's stage door, Stage_01_02's teleporter (unlocked by the port); and on the way, an item box bought with
 //   roses;
 // - the stage HankRoom: Hank, an NPC who talks, then UncleMax and Django with his gear shelf (Npcs.cs), the
-//   character picks (Npcs2.cs) and the teleporter to the Armory; the battle stages also hold Hank outside (Npcs2.cs);
+//   character picks (Npcs2.cs) and the teleporter on (to JazzBar); the battle stages also hold Hank outside (Npcs2.cs);
 //   and the prologue's stages after Tutorial_PrisonWeapon (Tutorial3.cs).
 // SetupCharacter() (from Prefabs.SetupCharacter) gives a player the sensor that finds the map objects and NPCs it
 // touches, and a monster the spawner of its drops. BuildGameMainScene() puts in the GameMain scene the SensorManager

@@ -15,10 +15,10 @@
 // MapObjects:
 // - AddHankOutside (from CreateBattleStage) puts Hank outside in the battle stages, locked until the stage's reward is
 //   taken; AddCharacterPicks (from CreateHankRoom) puts the four characters in HankRoom, each a pick of itself;
-// - the public Add...(stage, ...) put the people whose stage is built elsewhere (named on each): JazzBar (Armstrong,
-//   Jack, EO), Aircraft (Armstrong, Hank, Rio, Angela), Stage_01_04 (the aircraft), the story people of Stage_02_04
-//   (BluePrint) and Stage_02_06 (Researcher), SophiaLaboratory (Sophia), HonkCar (Honk, the driver) and the phone
-//   booth with Honk's limousine and the manhole;
+// - the public Add...(stage, ...) put the people of the stages built in Stages2 (named on each): JazzBar (Armstrong,
+//   Jack, EO), Aircraft (Armstrong, Hank, Rio, Angela), Stage_01_04 (the aircraft), the story person of Stage_02_04
+//   (BluePrint; Researcher is for Stage_02_06), SophiaLaboratory (Sophia), HonkCar (Honk, the driver) and MeetingPlace
+//   (the phone booth with Honk's limousine and the manhole);
 // - AddCurrencyPrinter (from Shops) and the drop objects' trigger for the player (from CreateDropObject);
 // - AddPassiveDropSpawner gives the PassiveEntity prefab (Prefabs) the spawner of its passive's drops.
 using ObmeRix.UI;
@@ -301,12 +301,13 @@ namespace ObmeRix.Example
 			honk.Currency = CurrencyNames.Gem;
 			honk.Price = 100;
 			honk.LinkedShopGearGroup = CreateGearShelf(stage, x, GachaNames.Honk);
-			CreateNPC<HonkCarDriver>(stage, "HonkCarDriver", x + 9f).Name = NpcNames.Honk;
+			CreateNPC<HonkCarDriver>(stage, "HonkCarDriver", x + 9f);
 		}
 
 		/// <summary>
-		/// The phone booth (for the stage that holds it): used, it calls Honk's limousine beside it, which goes to
-		/// HonkCar; once Sophia's affinity is above 0, a talk opens the manhole to SophiaLaboratory.
+		/// For MeetingPlace: the phone booth; used, it calls Honk's limousine beside it (out of sight and locked until
+		/// its spawn is over), which goes to HonkCar; once Sophia's affinity is above 0, a talk opens the manhole (used
+		/// only by the booth) to SophiaLaboratory.
 		/// </summary>
 		public static void AddPhoneBooth(GameObject stage, float x)
 		{
@@ -317,6 +318,7 @@ namespace ObmeRix.Example
 			limousine.gameObject.SetActive(false);
 			booth.HonkCar = limousine;
 			booth.ManholeCover = CreateMapObject<MapObject>(stage, "ManholeCover", x - 2f);
+			booth.ManholeCover.DefaultLocked = true;
 		}
 
 		private static ShopGearGroup CreateGearShelf(GameObject parent, float x, GachaNames gacha)

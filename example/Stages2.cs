@@ -4,12 +4,15 @@
 // leads on.
 //
 // RegisterStageChain() (from Stages.Register) registers:
-// - the battle stages Stage_01_04, Stage_01_08, Stage01_06_A (the door stage of Stage_01_04) and Stage_02_04, built
-//   as Stage_01_01 (CreateBattleStage), left through their stage door;
-// - Aircraft: Armstrong (ArmstrongInAircraft) and the teleporter he holds locked until his talk is over;
-// - MeetingPlace: the phone booth, operated, brings out Honk's limousine (HonkLimusine), which moves to HonkCar; talked
-//   to (once Sophia likes the player), it opens the manhole to SophiaLaboratory;
-// - HonkCar: Honk at the wheel (HonkCarDriver), operated, drives on; SophiaLaboratory: a teleporter on;
+// - the battle stages Stage_01_04, Stage_01_08, Stage01_06_A (the door stage of Stage_01_04), built as Stage_01_01
+//   (CreateBattleStage), left through their stage door, and Stage_02_04, left through its teleporter, which its story
+//   person (the blueprint, Npcs2.AddStoryNPC) opens once picked up;
+// - Aircraft: the people of Npcs2.AddPeopleInAircraft, Armstrong holding the teleporter locked until his talk is over;
+// - MeetingPlace: the phone booth (Npcs2.AddPhoneBooth), operated, brings out Honk's limousine (HonkLimusine), which
+//   moves to HonkCar; talked to (once Sophia likes the player), it opens the manhole to SophiaLaboratory;
+// - HonkCar: Honk and the driver at the wheel (HonkCarDriver), operated, drives on; SophiaLaboratory: Sophia and a
+//   teleporter on;
+// - JazzBar, between HankRoom and the Armory: Armstrong, Jack and EO (Npcs2.AddPeopleInJazzBar) and a teleporter on;
 // - Stage_01_Boss_Cinematic: nothing but its floor (its asset's timer moves on); Stage_01_Elevator: the elevator;
 // - Stage_04_FinalBoss: a boss room with its boss, as Stage_01_Boss holds Ratmotan (the one boss built), whose
 //   sequence ends the battle with the stage mover (CustomStageMover) back to HankRoom.
@@ -25,11 +28,14 @@ namespace ObmeRix.Example
 			Register(STAGE_FOLDER, CreateBattleStage(StageNames.Stage_01_04, true));
 			Register(STAGE_FOLDER, CreateBattleStage(StageNames.Stage_01_08, true));
 			Register(STAGE_FOLDER, CreateBattleStage(StageNames.Stage01_06_A, true));
-			Register(STAGE_FOLDER, CreateBattleStage(StageNames.Stage_02_04, true));
+			GameObject stage0204 = CreateBattleStage(StageNames.Stage_02_04, false);
+			AddStoryNPC<BluePrint>(stage0204, 9.5f);
+			Register(STAGE_FOLDER, stage0204);
 			Register(STAGE_FOLDER, CreateAircraft());
 			Register(STAGE_FOLDER, CreateMeetingPlace());
 			Register(STAGE_FOLDER, CreateHonkCar());
 			GameObject laboratory = CreateStage(StageNames.SophiaLaboratory, -8f);
+			AddSophiaInLaboratory(laboratory, -4f);
 			CreateStageTeleport(laboratory, 4f);
 			Register(STAGE_FOLDER, laboratory);
 			Register(STAGE_FOLDER, CreateStage(StageNames.Stage_01_Boss_Cinematic, -8f));
@@ -37,6 +43,10 @@ namespace ObmeRix.Example
 			CreateMapObject<Elevator>(elevator, "Elevator", 0f);
 			Register(STAGE_FOLDER, elevator);
 			Register(STAGE_FOLDER, CreateFinalBossStage());
+			GameObject jazzBar = CreateStage(StageNames.JazzBar, -8f);
+			AddPeopleInJazzBar(jazzBar, -4f);
+			CreateStageTeleport(jazzBar, 6f);
+			Register(STAGE_FOLDER, jazzBar);
 		}
 
 		/// <summary>
@@ -56,35 +66,21 @@ namespace ObmeRix.Example
 		private static GameObject CreateAircraft()
 		{
 			GameObject root = CreateStage(StageNames.Aircraft, -8f);
-			ArmstrongInAircraft armstrong = CreateNPC<ArmstrongInAircraft>(root, "Armstrong", -4f);
-			armstrong.Name = NpcNames.Armstrong;
-			armstrong.UseTalk = true;
-			armstrong.LinkedStageTeleport = CreateStageTeleport(root, 4f);
+			AddPeopleInAircraft(root, -4f, CreateStageTeleport(root, 9f));
 			return root;
 		}
 
-		/// <summary>
-		/// The phone booth, the limousine it calls (out of sight and locked until its spawn is over) and the manhole
-		/// cover it opens (used only by the booth).
-		/// </summary>
 		private static GameObject CreateMeetingPlace()
 		{
 			GameObject root = CreateStage(StageNames.MeetingPlace, -8f);
-			PhoneBooth booth = CreateNPC<PhoneBooth>(root, "PhoneBooth", -4f);
-			booth.UseTalk = true;
-			HonkLimusine limousine = CreateMapObject<HonkLimusine>(root, "HonkLimusine", 0f);
-			limousine.DefaultLocked = true;
-			limousine.gameObject.SetActive(false);
-			booth.HonkCar = limousine;
-			booth.ManholeCover = CreateMapObject<MapObject>(root, "ManholeCover", -6f);
-			booth.ManholeCover.DefaultLocked = true;
+			AddPhoneBooth(root, -4f);
 			return root;
 		}
 
 		private static GameObject CreateHonkCar()
 		{
 			GameObject root = CreateStage(StageNames.HonkCar, -8f);
-			CreateNPC<HonkCarDriver>(root, "HonkCarDriver", -4f);
+			AddPeopleInHonkCar(root, -4f);
 			return root;
 		}
 

@@ -1,4 +1,4 @@
-// The host's part for the rest of the prologue, from the first stage to HankRoom and on to the Armory: in Unity editor
+// The host's part for the rest of the prologue, from the first stage to HankRoom and on to JazzBar: in Unity editor
 // prefabs named by the stage assets under src/Resources/Assets/Stage/. Here they are put together in code, as
 // MapObjects builds the other stages, from the game's own components set up as their inspector fields would be.
 //
@@ -10,7 +10,7 @@
 //   teleporter. Tutorial_Esperanza: the step ReportEscape, done on start, and Electra's trigger on the right, which
 //   completes MeetElectra, whose end has the TutorialEsperanzaCinematic go on to the next scene.
 //   Tutorial_Esperanza_Cinematic: the floor and the spawner; its asset's timer goes on. Tutorial_FallToGround: the
-//   step FallToGround, done on start, and a teleporter to HankRoom. HankRoom: a teleporter to the Armory.
+//   step FallToGround, done on start, and a teleporter to HankRoom. HankRoom: a teleporter to JazzBar.
 // SetupPlayerSpawner() (from the stages' CreateStage): the player's death restarts the scene once the death's three
 // seconds are over (a GlobalEventSender of COMMAND_RESTART_SCENE), so the stage the game went back to starts.
 // SetupPortAnimator() (from MapObjects.CreateBattleStage): the stage port's Operate trigger plays its running state,

@@ -1,8 +1,8 @@
 // NPC and dialog tests, on the host's stages started in the GameMain scene as the game starts a saved stage, with the
 // player moved by the keyboard: an NPC met for the first time talks with its own lines, whose end completes its
 // tutorial, and the stage's name shows by its string; Hank's armory offer has cards for the Blade and refuses the card
-// his affinity locks; a held upgrade in the trait dialog buys a level once, whose trait changes a stat; affinity bought
-// at Armstrong's card unlocks Hank's offer; Hank outside comes with the stage's reward and sells an enhance once; a
+// his affinity locks; in the trait dialog Jack's first talk in JazzBar opens, a held upgrade buys a level once, whose
+// trait changes a stat; affinity bought at the card of the dialog Armstrong opens in JazzBar unlocks Hank's offer; Hank outside comes with the stage's reward and sells an enhance once; a
 // second character is picked in HankRoom; the currency printer prints a gem; a gear got is noticed.
 using ObmeRix.Example;
 using ObmeRix.UI;
@@ -65,10 +65,14 @@ namespace ObmeRix.Tests
 		[Fact]
 		public void TraitDialogBuysALevelOnceWhoseTraitChangesAStatInPlay()
 		{
-			BattleScene.StartStage(StageNames.HankRoom, () => GameApp.data.currency.Add(CurrencyNames.Chip, 15));
+			// Jack's first talk, in JazzBar, opens it.
+			BattleScene.StartStage(StageNames.JazzBar, () => GameApp.data.currency.Add(CurrencyNames.Chip, 15));
 			PlayerCharacter player = CharacterManager.playerCharacter;
 			Assert.Equal(0f, player.statSystem.FindValue(StatNames.SkillDamage));
-			OpenAsItsNpc(DialogNames.CharacterTrait);
+			WalkRightTo(-1.2f);
+			Talk();
+			Assert.Equal(DialogNames.CharacterTrait, DialogManager.OpenedDialog.DialogName);
+			BattleScene.Frames(10);
 
 			// The second card of the first row is Kill's SkillAttack: a held upgrade buys its level for 10 chips.
 			Hold(CommandNames.Submit, 80);
@@ -84,17 +88,18 @@ namespace ObmeRix.Tests
 		[Fact]
 		public void AffinityBoughtAtArmstrongsCardUnlocksHanksOffer()
 		{
-			BattleScene.StartStage(StageNames.Armory, () =>
+			// Armstrong, in JazzBar, opens it once chapter 1 is entered.
+			BattleScene.StartStage(StageNames.JazzBar, () =>
 			{
 				GameApp.data.tutorial.Complete(TutorialNames.EnterChapter1);
 				GameApp.data.currency.Add(CurrencyNames.Gem, 200);
 			});
-			WalkRightTo(0.8f);
+			WalkRightTo(-4.2f);
 			Press(CommandNames.Interaction);
-			Assert.Null(DialogManager.OpenedDialog);
+			Assert.Equal(DialogNames.Affinity, DialogManager.OpenedDialog.DialogName);
+			BattleScene.Frames(10);
 
 			// Hank's card is the first: 100 gems, then 150, which the player can't pay.
-			OpenAsItsNpc(DialogNames.Affinity);
 			Hold(CommandNames.Submit, 80);
 			Hold(CommandNames.Submit, 80);
 			Assert.Equal(1, GameApp.data.affinity.FindAffinity(NpcNames.Hank));
@@ -102,6 +107,15 @@ namespace ObmeRix.Tests
 			Press(CommandNames.Cancel);
 			BattleScene.Frames(30);
 
+			// On through JazzBar's teleporter to the Armory, where Hank now offers.
+			WalkRightTo(6f);
+			Press(CommandNames.Interaction);
+			for (int i = 0; i < 120 && GameApp.data.stage.CurrentStageName != StageNames.Armory; i++)
+			{
+				EngineLoop.Frame();
+			}
+			BattleScene.Frames(90);
+			WalkRightTo(0.8f);
 			Press(CommandNames.Interaction);
 			Assert.Equal(DialogNames.StartWeaponEnhance, DialogManager.OpenedDialog.DialogName);
 		}
@@ -183,15 +197,14 @@ namespace ObmeRix.Tests
 				((UIGearNotice)Object.FindObjectOfType(typeof(UIGearNotice))).GearNameTexts[0].Text.text);
 		}
 
-		/// <summary>
-		/// Opens the dialog as the person who holds it does (Jack the trait dialog, Armstrong the affinity dialog).
-		/// </summary>
-		private static void OpenAsItsNpc(DialogNames dialogName)
+		private static void Talk()
 		{
-			XDialog dialog = DialogManager.Get(dialogName);
-			dialog.Open();
-			dialog.Setup(null);
-			BattleScene.Frames(10);
+			Press(CommandNames.Talk);
+			Assert.True(UITalkBox.Instance.IsOpened);
+			for (int i = 0; i < 10 && UITalkBox.Instance.IsOpened; i++)
+			{
+				Press(CommandNames.Submit);
+			}
 		}
 
 		private static void Hold(CommandNames command, int frames)

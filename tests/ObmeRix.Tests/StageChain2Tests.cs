@@ -43,7 +43,7 @@ namespace ObmeRix.Tests
 			Talk();
 			Assert.True(GameApp.data.tutorial.IsComplete(TutorialNames.GetOffAircraft));
 			Assert.False(teleport.IsLocked);
-			WalkRightTo(4f);
+			WalkRightTo(9f);
 			Press(CommandNames.Interaction);
 			AssertMovedTo(StageNames.Stage_01_08);
 		}
@@ -73,7 +73,9 @@ namespace ObmeRix.Tests
 			Press(CommandNames.Interaction);
 			AssertMovedTo(StageNames.HonkCar);
 
-			WalkRightTo(-4.5f);
+			// Honk greets the player as the car starts; then the driver goes on.
+			Talk();
+			WalkRightTo(5f);
 			Press(CommandNames.Interaction);
 			AssertMovedTo(StageNames.Stage_01_Boss);
 		}
@@ -114,8 +116,17 @@ namespace ObmeRix.Tests
 		[Fact]
 		public void FinalBossClearRaisesMaxDifficultyAndEndsRun()
 		{
+			// The way on opens once the blueprint, unlocked by the reward, is picked up.
 			StartStage(StageNames.Stage_02_04, null);
 			ClearBattleStage();
+			TutorialTests.Walk(CommandNames.DirectionLeft, () => CharacterManager.playerCharacter.position.x < 9.7f);
+			Press(CommandNames.Interaction);
+			Assert.Equal(DialogNames.BluePrint, DialogManager.OpenedDialog.DialogName);
+			Press(CommandNames.Submit);
+			Assert.True(GameApp.data.tutorial.IsComplete(TutorialNames.PickupBluePrint));
+			Frames(10);
+			WalkRightTo(11f);
+			Press(CommandNames.Interaction);
 			AssertMovedTo(StageNames.Stage_04_FinalBoss);
 			Assert.Equal(0, GameApp.data.stage.MaxDifficulty);
 

@@ -1,6 +1,6 @@
 // Stage chain tests, played by keys: a new save, from the title's Start and its save slot, goes through the prologue's
 // stages (the doctor's talk opens Tutorial_Prison's teleporter, the main weapon's step Tutorial_PrisonWeapon's, and
-// brings the HUD back) to HankRoom and through its teleporter to the Armory; a death with no revives restarts the scene
+// brings the HUD back) to HankRoom and through its teleporter and JazzBar's to the Armory; a death with no revives restarts the scene
 // on the stage the game went back to; the prison entered again with its step done has its way out open; and
 // Stage_01_02's operated port starts its room and the stage stays.
 using System.Linq;
@@ -64,7 +64,8 @@ namespace ObmeRix.Tests
 			Teleport(StageNames.HankRoom);
 			Assert.True(GameApp.data.tutorial.IsComplete(TutorialNames.MeetElectra));
 			Assert.True(GameApp.data.tutorial.IsComplete(TutorialNames.FallToGround));
-			Teleport(StageNames.Armory, 28f);
+			Teleport(StageNames.JazzBar, 28f);
+			Teleport(StageNames.Armory, 6f);
 		}
 
 		[Fact]
