@@ -11,8 +11,9 @@
 //   completes MeetElectra, whose end has the TutorialEsperanzaCinematic go on to the next scene.
 //   Tutorial_Esperanza_Cinematic: the floor and the spawner; its asset's timer goes on. Tutorial_FallToGround: the
 //   step FallToGround, done on start, and a teleporter to HankRoom. HankRoom: a teleporter to JazzBar.
-// SetupPlayerSpawner() (from the stages' CreateStage): the player's death restarts the scene once the death's three
-// seconds are over (a GlobalEventSender of COMMAND_RESTART_SCENE), so the stage the game went back to starts.
+// SetupPlayerSpawner() (from the stages' CreateStage): the player's death with no revive left (the spawner hears its
+// despawn; a revive respawns the player instead) restarts the scene three seconds later (a GlobalEventSender of
+// COMMAND_RESTART_SCENE), so the stage the game went back to starts.
 // SetupPortAnimator() (from MapObjects.CreateBattleStage): the stage port's Operate trigger plays its running state,
 // which loops while the room's battle runs until IsOperated; the port's "Operate" state, whose exit the port hands on
 // to its teleporter, is the teleporter's.

@@ -52,7 +52,7 @@ namespace ObmeRix
         {
             base.RegisterGlobalEvent();
 
-            GlobalEvent.Register(GlobalEventType.PLAYER_CHARACTER_DIED, OnPlayerCharacterDied);
+            GlobalEvent.Register(GlobalEventType.PLAYER_CHARACTER_DESPAWNED, OnPlayerCharacterDied);
             GlobalEvent.Register(GlobalEventType.PLAYER_CHARACTER_REVIVE, OnPlayerCharacterRevived);
         }
 
@@ -60,7 +60,7 @@ namespace ObmeRix
         {
             base.UnregisterGlobalEvent();
 
-            GlobalEvent.Unregister(GlobalEventType.PLAYER_CHARACTER_DIED, OnPlayerCharacterDied);
+            GlobalEvent.Unregister(GlobalEventType.PLAYER_CHARACTER_DESPAWNED, OnPlayerCharacterDied);
             GlobalEvent.Unregister(GlobalEventType.PLAYER_CHARACTER_REVIVE, OnPlayerCharacterRevived);
         }
 

@@ -1,8 +1,9 @@
 // Stage chain tests, played by keys: a new save, from the title's Start and its save slot, goes through the prologue's
 // stages (the doctor's talk opens Tutorial_Prison's teleporter, the main weapon's step Tutorial_PrisonWeapon's, and
-// brings the HUD back) to HankRoom and through its teleporter and JazzBar's to the Armory; a death with no revives restarts the scene
-// on the stage the game went back to; the prison entered again with its step done has its way out open; and
-// Stage_01_02's operated port starts its room and the stage stays.
+// brings the HUD back) to HankRoom and through its teleporter and JazzBar's to the Armory; a death with no revives
+// restarts the scene on the stage the game went back to, one with a revive left revives the player where it died and
+// the stage goes on; the prison entered again with its step done has its way out open; and Stage_01_02's operated port
+// starts its room and the stage stays.
 using System.Linq;
 using ObmeRix.Example;
 using ObmeRix.UI;
@@ -80,6 +81,28 @@ namespace ObmeRix.Tests
 
 			Frames(240);
 			AssertStage(StageNames.HankRoom);
+		}
+
+		[Fact]
+		public void DeathWithAReviveLeftRevivesAtTheSpotAndTheStageGoesOn()
+		{
+			BattleScene.StartStage(StageNames.Stage_01_01, () =>
+			{
+				GameApp.data.tutorial.CompleteAllPrologue();
+				GameApp.data.character.ReviveMaxCount = 1;
+				GameApp.data.character.ReviveCount = 1;
+			});
+			StageSystem stage = (StageSystem)Object.FindObjectOfType(typeof(StageSystem));
+			WalkRightTo(-6f);
+			float x = CharacterManager.playerCharacter.position.x;
+			CharacterManager.playerCharacter.MyVital.Suicide();
+			Frames(400);
+
+			Assert.Equal(0, GameApp.data.character.ReviveCount);
+			Assert.Same(stage, Object.FindObjectOfType(typeof(StageSystem)));
+			Assert.Equal(StageNames.Stage_01_01, GameApp.data.stage.CurrentStageName);
+			Assert.False(CharacterManager.playerCharacter.MyVital.CheckDied());
+			Assert.Equal(x, CharacterManager.playerCharacter.position.x, 1);
 		}
 
 		[Fact]
