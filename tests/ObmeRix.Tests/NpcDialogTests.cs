@@ -4,7 +4,6 @@
 // his affinity locks; in the trait dialog Jack's first talk in JazzBar opens, a held upgrade buys a level once, whose
 // trait changes a stat; affinity bought at the card of the dialog Armstrong opens in JazzBar unlocks Hank's offer; Hank outside comes with the stage's reward and sells an enhance once; a
 // second character is picked in HankRoom; the currency printer prints a gem; a gear got is noticed.
-using System.Linq;
 using ObmeRix.Example;
 using ObmeRix.UI;
 using UnityEngine;
