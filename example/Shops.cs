@@ -13,7 +13,7 @@
 //   a gear printer, whose print brings out its three exchange slots: a level of a held gear, traded at a slot,
 //   prints the printer's gear; a multishop gear box (a Gear2 gacha for 100 gems), whose opening brings out three
 //   gears to choose one from; a currency printer (Npcs2.cs), which prints a gem each time the player walks in; and the
-//   teleporter on to Stage_01_04 (CreateStageTeleport, Stages2.cs).
+//   teleporter on to Stage_01_04 (CreateTeleport, Tutorial3.cs).
 // BuildTradeDialog() (from MapObjects.BuildGameMainScene) puts in the GameMain scene the trade dialog the machine
 // opens: one row a trade, and the player's balances.
 using ObmeRix.UI;
@@ -60,7 +60,7 @@ namespace ObmeRix.Example
 			CreateGearPrinter(root, 8f);
 			CreateMultishopGearBox(root, 19f);
 			AddCurrencyPrinter(root, 25f);
-			CreateStageTeleport(root, 29f);
+			CreateTeleport(root, 29f);
 			return root;
 		}
 

@@ -16,7 +16,6 @@
 // - Stage_01_Boss_Cinematic: nothing but its floor (its asset's timer moves on); Stage_01_Elevator: the elevator;
 // - Stage_04_FinalBoss: a boss room with its boss, as Stage_01_Boss holds Ratmotan (the one boss built), whose
 //   sequence ends the battle with the stage mover (CustomStageMover) back to HankRoom.
-// CreateStageTeleport() also gives Stage_01_03 its teleporter on (from CreateShopRoom).
 using UnityEngine;
 
 namespace ObmeRix.Example
@@ -36,7 +35,7 @@ namespace ObmeRix.Example
 			Register(STAGE_FOLDER, CreateHonkCar());
 			GameObject laboratory = CreateStage(StageNames.SophiaLaboratory, -8f);
 			AddSophiaInLaboratory(laboratory, -4f);
-			CreateStageTeleport(laboratory, 4f);
+			CreateTeleport(laboratory, 4f);
 			Register(STAGE_FOLDER, laboratory);
 			Register(STAGE_FOLDER, CreateStage(StageNames.Stage_01_Boss_Cinematic, -8f));
 			GameObject elevator = CreateStage(StageNames.Stage_01_Elevator, -8f);
@@ -45,28 +44,14 @@ namespace ObmeRix.Example
 			Register(STAGE_FOLDER, CreateFinalBossStage());
 			GameObject jazzBar = CreateStage(StageNames.JazzBar, -8f);
 			AddPeopleInJazzBar(jazzBar, -4f);
-			CreateStageTeleport(jazzBar, 6f);
+			CreateTeleport(jazzBar, 6f);
 			Register(STAGE_FOLDER, jazzBar);
-		}
-
-		/// <summary>
-		/// A teleporter on to the next stage, open from the start; its operate clip is chosen by the character, and it
-		/// plays once the teleport is asked for.
-		/// </summary>
-		private static StageTeleport CreateStageTeleport(GameObject parent, float x)
-		{
-			StageTeleport teleport = CreateMapObject<StageTeleport>(parent, "StageTeleport", x);
-			Animator animator = teleport.GetComponentInChildren<Animator>(true);
-			animator.AddParameter("Character", AnimatorControllerParameterType.Float);
-			animator.AddParameter("IsOperatedTeleport", AnimatorControllerParameterType.Bool);
-			teleport.GetComponentInChildren<AnimatorTransitions>(true).Add("IsOperatedTeleport", true, "Operate");
-			return teleport;
 		}
 
 		private static GameObject CreateAircraft()
 		{
 			GameObject root = CreateStage(StageNames.Aircraft, -8f);
-			AddPeopleInAircraft(root, -4f, CreateStageTeleport(root, 9f));
+			AddPeopleInAircraft(root, -4f, CreateTeleport(root, 9f));
 			return root;
 		}
 

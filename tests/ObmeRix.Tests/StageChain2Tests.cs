@@ -149,11 +149,11 @@ namespace ObmeRix.Tests
 			Frames(10);
 			WalkRightTo(5f);
 			Press(CommandNames.Interaction);
-			for (int i = 0; i < 180 && Object.FindObjectsOfType(typeof(MonsterCharacter)).Cast<MonsterCharacter>().ToArray().Length < 2; i++)
+			for (int i = 0; i < 180 && Object.FindObjectsOfType(typeof(MonsterCharacter)).Length < 2; i++)
 			{
 				EngineLoop.Frame();
 			}
-			foreach (MonsterCharacter monster in Object.FindObjectsOfType(typeof(MonsterCharacter)).Cast<MonsterCharacter>().ToArray())
+			foreach (MonsterCharacter monster in Object.FindObjectsOfType(typeof(MonsterCharacter)))
 			{
 				monster.MyVital.Suicide();
 			}

@@ -20,15 +20,7 @@ namespace ObmeRix.Tests
 		[Fact]
 		public void NewSaveGoesThroughThePrologueToHankRoomAndTheArmory()
 		{
-			Prefabs.Register();
-			Stages.Register();
-			SceneManager.RegisterScene(SplashScene.SCENE_NAME, () => { });
-			SceneManager.RegisterScene(GameTitleScene.SCENE_NAME, Menus.BuildTitleScene);
-			SceneManager.RegisterScene(GameMainScene.SCENE_NAME, Stages.BuildGameMainScene);
-			DefaultGameApp.Create();
-			Frames(5);
-			SceneManager.LoadScene(GameTitleScene.SCENE_NAME);
-			Frames(30);
+			MenuTests.Start(GameTitleScene.SCENE_NAME);
 			Press(CommandNames.Submit);
 			Frames(20);
 			Press(CommandNames.Submit);
