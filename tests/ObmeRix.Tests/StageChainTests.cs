@@ -5,10 +5,8 @@
 // the stage goes on; the prison entered again with its step done has its way out open; and Stage_01_02's operated port
 // starts its room and the stage stays.
 using System.Linq;
-using ObmeRix.Example;
 using ObmeRix.UI;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 using Object = UnityEngine.Object;
 using static ObmeRix.Tests.BattleScene;
