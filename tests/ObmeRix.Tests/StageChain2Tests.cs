@@ -169,6 +169,8 @@ namespace ObmeRix.Tests
 			}
 			Frames(60);
 			Assert.True(GameApp.data.progress.IsGetReward);
+			// The doors show their rewards: each a core type or a currency, never none.
+			Assert.DoesNotContain(0, GameApp.data.progress.GetDoorRewards());
 			WalkRightTo(11f);
 			Press(CommandNames.Interaction);
 		}
