@@ -174,6 +174,10 @@ namespace ObmeRix.Tests
 			Assert.Equal(CharacterNames.Darcy, GameApp.data.character.CurrentCharacterName);
 			Assert.Equal(CharacterNames.Darcy, CharacterManager.playerCharacter.DataCharacter.Name);
 			Assert.Equal(WeaponNames.Katana, CharacterManager.playerCharacter.weaponSystem.WeaponName);
+
+			// And she is played: she walks on.
+			WalkRightTo(22f);
+			Assert.True(CharacterManager.playerCharacter.position.x >= 22f, "she walks");
 		}
 
 		[Fact]
