@@ -5,8 +5,8 @@
 //
 // RegisterStageChain() (from Stages.Register) registers:
 // - the battle stages Stage_01_04, Stage_01_08, Stage01_06_A (the door stage of Stage_01_04), built as Stage_01_01
-//   (CreateBattleStage), left through their stage door, and Stage_02_04, left through its teleporter, which its story
-//   person (the blueprint, Npcs2.AddStoryNPC) opens once picked up;
+//   (CreateBattleStage), left through their stage door, and Stage_02_04 and Stage_02_06, each left through its
+//   teleporter, which its story person (the blueprint, the researcher: Npcs2.AddStoryNPC) opens once used;
 // - Aircraft: the people of Npcs2.AddPeopleInAircraft, Armstrong holding the teleporter locked until his talk is over;
 // - MeetingPlace: the phone booth (Npcs2.AddPhoneBooth), operated, brings out Honk's limousine (HonkLimusine), which
 //   moves to HonkCar; talked to (once Sophia likes the player), it opens the manhole to SophiaLaboratory;
@@ -30,6 +30,9 @@ namespace ObmeRix.Example
 			GameObject stage0204 = CreateBattleStage(StageNames.Stage_02_04, false);
 			AddStoryNPC<BluePrint>(stage0204, 9.5f);
 			Register(STAGE_FOLDER, stage0204);
+			GameObject stage0206 = CreateBattleStage(StageNames.Stage_02_06, false);
+			AddStoryNPC<Researcher>(stage0206, 9.5f);
+			Register(STAGE_FOLDER, stage0206);
 			Register(STAGE_FOLDER, CreateAircraft());
 			Register(STAGE_FOLDER, CreateMeetingPlace());
 			Register(STAGE_FOLDER, CreateHonkCar());

@@ -3,7 +3,8 @@
 // to Stage_01_04, whose door leads to its door stage, whose door detours through the aircraft (Armstrong's talk opens
 // its teleporter) to Stage_01_08, whose door detours through the meeting place; the phone booth's limousine to HonkCar,
 // whose driver goes on, or its manhole to Sophia's laboratory; the first kill of the boss through its cinematic stage
-// and the elevator to Stage_02_04; and the final boss, whose clear raises the max difficulty and ends the run.
+// and the elevator to Stage_02_04; its blueprint and Stage_02_06's researcher, each opening its stage's teleporter; and
+// the final boss, whose clear raises the max difficulty and ends the run.
 using System.Linq;
 using ObmeRix.Example;
 using ObmeRix.UI;
@@ -116,17 +117,14 @@ namespace ObmeRix.Tests
 		[Fact]
 		public void FinalBossClearRaisesMaxDifficultyAndEndsRun()
 		{
-			// The way on opens once the blueprint, unlocked by the reward, is picked up.
+			// The way on opens once the blueprint, unlocked by the reward, is picked up; on the next stage, once the
+			// researcher's dialog is read to its end.
 			StartStage(StageNames.Stage_02_04, null);
-			ClearBattleStage();
-			TutorialTests.Walk(CommandNames.DirectionLeft, () => CharacterManager.playerCharacter.position.x < 9.7f);
-			Press(CommandNames.Interaction);
-			Assert.Equal(DialogNames.BluePrint, DialogManager.OpenedDialog.DialogName);
-			Press(CommandNames.Submit);
+			UseStoryNPC(DialogNames.BluePrint);
 			Assert.True(GameApp.data.tutorial.IsComplete(TutorialNames.PickupBluePrint));
-			Frames(10);
-			WalkRightTo(11f);
-			Press(CommandNames.Interaction);
+			AssertMovedTo(StageNames.Stage_02_06);
+			UseStoryNPC(DialogNames.Researcher);
+			Assert.True(GameApp.data.tutorial.IsComplete(TutorialNames.LookInsideResearcher));
 			AssertMovedTo(StageNames.Stage_04_FinalBoss);
 			Assert.Equal(0, GameApp.data.stage.MaxDifficulty);
 
@@ -171,6 +169,26 @@ namespace ObmeRix.Tests
 			Assert.True(GameApp.data.progress.IsGetReward);
 			// The doors show their rewards: each a core type or a currency, never none.
 			Assert.DoesNotContain(0, GameApp.data.progress.GetDoorRewards());
+			WalkRightTo(11f);
+			Press(CommandNames.Interaction);
+		}
+
+		/// <summary>
+		/// Clears the battle stage, uses its story person (unlocked by the reward) to the end of its dialog, then the
+		/// teleporter on.
+		/// </summary>
+		private static void UseStoryNPC(DialogNames dialogName)
+		{
+			ClearBattleStage();
+			TutorialTests.Walk(CommandNames.DirectionLeft, () => CharacterManager.playerCharacter.position.x < 9.7f);
+			Press(CommandNames.Interaction);
+			Assert.Equal(dialogName, DialogManager.OpenedDialog.DialogName);
+			for (int i = 0; i < 10 && DialogManager.OpenedDialog != null; i++)
+			{
+				Frames(60);
+				Press(CommandNames.Submit);
+			}
+			Frames(10);
 			WalkRightTo(11f);
 			Press(CommandNames.Interaction);
 		}
