@@ -90,6 +90,7 @@ namespace ObmeRix.Example
 			RegisterCombat();
 			RegisterMonsters();
 			RegisterFlashingMonster();
+			RegisterSummons();
 		}
 
 		private static void RegisterPrefab(GameObject prefab)
