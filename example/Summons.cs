@@ -6,7 +6,8 @@
 // as Prefabs builds a monster but of the summon's own kind: SummonCharacter, SummonCommandSystem,
 // SummonCharacterAnimator, SummonCharacterRenderer and a SummonDetectSystem (which finds its target in the whole
 // world, so it has no detect box), with the ground monster's target branch as its tree (it chases and hits its target,
-// else stands).
+// else stands); and the summon RangeNinja (the one the enhance's second level adds to those the spawner picks from),
+// which keeps its distance and throws the Proj_RangeNinjaFire kunai (registered too).
 using NodeCanvas.BehaviourTrees;
 using UnityEngine;
 
@@ -14,14 +15,56 @@ namespace ObmeRix.Example
 {
 	public static partial class Prefabs
 	{
+		// The centre of the kunai ninja's reach (RangeNinjaFire's, 8 wide): in front of its muzzle.
+		private static readonly Vector3 RangeNinjaReachPosition = new Vector3(4f, 0f, 0f);
+
 		internal static void RegisterSummons()
 		{
 			GameObject spawnEntity = CreateEntity<AttackSpawnEntity>("AttackSpawnEntity");
-			CreateChild(spawnEntity, "Spawner", spawnEntity.layer).AddComponent<CharacterSpawnerInCharacter>();
+			// The summons come out a moment after the spawn is applied (by then all the summon stats are the player's).
+			CreateChild(spawnEntity, "Spawner", spawnEntity.layer).AddComponent<CharacterSpawnerInCharacter>().SpawnDelayTime = 0.5f;
 			RegisterPrefab(spawnEntity);
 
 			RegisterPrefab(CreateSummon(CharacterNames.MeleeNinja, 40, WeaponNames.WeaponMeleeNinja,
 				HitmarkNames.MeleeNinjaAttack));
+			RegisterPrefab(CreateRangeNinja());
+			GameObject kunai = CreateRoot(ProjectileNames.Proj_RangeNinjaFire.ToString(), GameLayer.Default);
+			kunai.AddComponent<BoxCollider2D>().size = BulletBoxSize;
+			kunai.AddComponent<Projectile>().ProjectileName = ProjectileNames.Proj_RangeNinjaFire;
+			RegisterPrefab(kunai);
+		}
+
+		/// <summary>
+		/// The kunai ninja: a summon that keeps its kiting distance from its target (ActionKiting) and throws at it in
+		/// reach, its one attack an AttackProjectileEntity on the weapon (as the gun rat's).
+		/// </summary>
+		private static GameObject CreateRangeNinja()
+		{
+			GameObject root = CreateSummon(CharacterNames.RangeNinja, 30, WeaponNames.WeaponRangeNinja, HitmarkNames.None);
+			SummonCharacter character = root.GetComponent<SummonCharacter>();
+			character.chaseSystem.Type = ChaseSystem.Types.Kiting;
+			WeaponEntity weapon = character.weaponSystem.WeaponEntity;
+			GameObject muzzle = CreateChild(weapon.gameObject, HitmarkNames.RangeNinjaFire.ToString(), weapon.gameObject.layer);
+			muzzle.transform.localPosition = GunRatMuzzlePosition;
+			AttackProjectileEntity fire = muzzle.AddComponent<AttackProjectileEntity>();
+			fire.HitmarkName = HitmarkNames.RangeNinjaFire;
+			fire.HitmarkNameString = HitmarkNames.RangeNinjaFire.ToString();
+			fire.ParentType = AttackEntity.ParentTypes.Weapon;
+			fire.Owner = character;
+			CreateAttackableArea(fire);
+			fire.AttackableArea.transform.localPosition = RangeNinjaReachPosition;
+			weapon.Attacks = new HitmarkNames[] { HitmarkNames.RangeNinjaFire };
+			((MonsterCharacterAttackSystem)character.attackSystem).entities = new AttackEntity[] { fire };
+
+			BehaviourTree tree = new BehaviourTree(new Selector(
+				new Sequencer(new ConditionNode(new CheckOwnerAlive()), new ConditionNode(new CheckOwnerSetTarget()),
+					new ConditionNode(new CheckTargetAlive()), new ConditionNode(new CheckKitingGround()),
+					new ActionNode(new ActionKiting())),
+				CreateTargetBranch(new Sequencer(new ConditionNode(new CheckKitingGround()), new ActionNode(new ActionKiting()))),
+				new ActionNode(new ActionResetCommand())));
+			tree.name = "KitingSummon";
+			character.behaviourTree.behaviour = tree;
+			return root;
 		}
 
 		private static GameObject CreateSummon(CharacterNames characterName, int health, WeaponNames weaponName,

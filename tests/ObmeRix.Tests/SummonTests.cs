@@ -1,7 +1,9 @@
 // Summons met in play, on the host's stages started in the GameMain scene as the game starts a saved stage, with the
 // player moved by the keyboard: Jenny, with the Avatar enhance of her ChainSickle in the save, comes into
-// Stage_01_02 with the melee ninja its Convene passive summons; once the section's monsters come out, the ninja
-// goes for the nearest and hits it.
+// Stage_01_02 with the ninja its Convene passive summons (a melee one; at the second level, which adds the kunai
+// ninja to the spawner's picks, the kunai one the tests' seed picks); once the section's monsters come out, the
+// ninja goes for the nearest and hits it.
+using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
@@ -11,8 +13,10 @@ namespace ObmeRix.Tests
 {
 	public class SummonTests : EngineTest
 	{
-		[Fact]
-		public void AvatarEnhanceSummonsANinjaThatHitsMonsters()
+		[Theory]
+		[InlineData(1, CharacterNames.MeleeNinja, HitmarkNames.MeleeNinjaAttack)]
+		[InlineData(2, CharacterNames.RangeNinja, HitmarkNames.RangeNinjaProjectile)]
+		public void AvatarEnhanceSummonsANinjaThatHitsMonsters(int level, CharacterNames kind, HitmarkNames attack)
 		{
 			StartStage(StageNames.Stage_01_02, () =>
 			{
@@ -20,21 +24,30 @@ namespace ObmeRix.Tests
 				GameApp.data.character.SetCharacter(CharacterNames.Jenny);
 				GameApp.data.weapon.AddCharacterFirstWeapon(CharacterNames.Jenny);
 				GameApp.data.weapon.SetWeaponAsFirstWeaponOfCharacter(CharacterNames.Jenny);
-				GameApp.data.enhance.Add((int)EnhanceNames.Avatar);
+				for (int i = 0; i < level; i++)
+				{
+					GameApp.data.enhance.Add((int)EnhanceNames.Avatar + i);
+				}
 			});
 			SummonCharacter ninja = (SummonCharacter)Object.FindObjectOfType(typeof(SummonCharacter));
-			Assert.Equal(CharacterNames.MeleeNinja, ninja.Name);
+			Assert.Equal(kind, ninja.Name);
 			Assert.Null(ninja.TargetVital);
 
-			// The player, who attacks nothing, lets the monsters out and is kept alive.
+			// The player, kept alive, lets the monsters out; the ninja's hits are told as a monster's attacks are.
 			WalkRightTo(-4.5f);
+			List<DamageInfo> hits = new List<DamageInfo>();
+			GlobalCallback<DamageInfo> onHit = hit => { if (hit.attacker == ninja) hits.Add(hit); };
+			GlobalEvent<DamageInfo>.Register(GlobalEventType.MONSTER_CHARACTER_ATTACK_ENEMY, onHit);
 			Vital player = CharacterManager.playerCharacter.MyVital;
-			for (int i = 0; i < 600 && (ninja.TargetVital == null || ninja.TargetVital.CurrentHealth == ninja.TargetVital.MaxHealth); i++)
+			for (int i = 0; i < 600 && hits.Count == 0; i++)
 			{
 				player.health.SetCurrentValue(player.MaxHealth);
 				EngineLoop.Frame();
 			}
-			Assert.True(ninja.TargetVital.CurrentHealth < ninja.TargetVital.MaxHealth, "the ninja hurt its target");
+			GlobalEvent<DamageInfo>.Unregister(GlobalEventType.MONSTER_CHARACTER_ATTACK_ENEMY, onHit);
+			Assert.NotEmpty(hits);
+			Assert.All(hits, hit => Assert.Equal(attack, hit.HitmarkName));
+			Assert.True(hits[0].targetVital.CurrentHealth < hits[0].targetVital.MaxHealth, "the ninja hurt a monster");
 		}
 	}
 }
