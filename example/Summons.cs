@@ -7,7 +7,8 @@
 // SummonCharacterAnimator, SummonCharacterRenderer and a SummonDetectSystem (which finds its target in the whole
 // world, so it has no detect box), with the ground monster's target branch as its tree (it chases and hits its target,
 // else stands); and the summon RangeNinja (the one the enhance's second level adds to those the spawner picks from),
-// which keeps its distance and throws the Proj_RangeNinjaFire kunai (registered too).
+// which keeps its distance and throws the Proj_RangeNinjaFire kunai (registered too); and the summon DashNinja (added
+// by the third level), which hits its target with its dash attack.
 using NodeCanvas.BehaviourTrees;
 using UnityEngine;
 
@@ -28,10 +29,36 @@ namespace ObmeRix.Example
 			RegisterPrefab(CreateSummon(CharacterNames.MeleeNinja, 40, WeaponNames.WeaponMeleeNinja,
 				HitmarkNames.MeleeNinjaAttack));
 			RegisterPrefab(CreateRangeNinja());
+			RegisterPrefab(CreateDashNinja());
 			GameObject kunai = CreateRoot(ProjectileNames.Proj_RangeNinjaFire.ToString(), GameLayer.Default);
 			kunai.AddComponent<BoxCollider2D>().size = BulletBoxSize;
 			kunai.AddComponent<Projectile>().ProjectileName = ProjectileNames.Proj_RangeNinjaFire;
 			RegisterPrefab(kunai);
+		}
+
+		/// <summary>
+		/// The dashing ninja: a summon whose one attack is its dash attack, which lands in the Dash clip. With a live
+		/// target in reach it dashes at it whenever it faces it and its dash is possible (CheckDashPossible, then
+		/// ActionDash); else it does as the melee one (chasing the target out of reach).
+		/// </summary>
+		private static GameObject CreateDashNinja()
+		{
+			GameObject root = CreateSummon(CharacterNames.DashNinja, 40, WeaponNames.WeaponDashNinja,
+				HitmarkNames.DashNinjaAttack);
+			SummonCharacter character = root.GetComponent<SummonCharacter>();
+			character.weaponSystem.WeaponEntity.DashAttack = character.weaponSystem.WeaponEntity.Attacks;
+			GameObject body = character.characterAnimator.gameObject;
+			body.GetComponent<Animator>().AddState("Dash", 0.4f, false);
+			body.GetComponent<AnimatorClipPlayer>().AddEvent("Dash", 0.25f, "CallDashAttackAnimationEvent", 0);
+			BehaviourTree tree = new BehaviourTree(new Selector(
+				new Sequencer(new ConditionNode(new CheckOwnerAlive()), new ConditionNode(new CheckOwnerSetTarget()),
+					new ConditionNode(new CheckTargetAlive()), new ConditionNode(new CheckTargetInAttackableArea()),
+					new ConditionNode(new CheckFaceTarget()), new ConditionNode(new CheckDashPossible()),
+					new ActionNode(new ActionDash())),
+				character.behaviourTree.behaviour.primeNode));
+			tree.name = "DashingSummon";
+			character.behaviourTree.behaviour = tree;
+			return root;
 		}
 
 		/// <summary>

@@ -1,8 +1,8 @@
 // Summons met in play, on the host's stages started in the GameMain scene as the game starts a saved stage, with the
 // player moved by the keyboard: Jenny, with the Avatar enhance of her ChainSickle in the save, comes into
-// Stage_01_02 with the ninja its Convene passive summons (a melee one; at the second level, which adds the kunai
-// ninja to the spawner's picks, the kunai one the tests' seed picks); once the section's monsters come out, the
-// ninja goes for the nearest and hits it.
+// Stage_01_02 with the ninja its Convene passive summons (a melee one; the second and third levels add the kunai and
+// the dashing ninjas to the spawner's picks, the seed set before the start picking the one looked at); once the
+// section's monsters come out, the ninja goes for the nearest and hits it.
 using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
@@ -14,12 +14,14 @@ namespace ObmeRix.Tests
 	public class SummonTests : EngineTest
 	{
 		[Theory]
-		[InlineData(1, CharacterNames.MeleeNinja, HitmarkNames.MeleeNinjaAttack)]
-		[InlineData(2, CharacterNames.RangeNinja, HitmarkNames.RangeNinjaProjectile)]
-		public void AvatarEnhanceSummonsANinjaThatHitsMonsters(int level, CharacterNames kind, HitmarkNames attack)
+		[InlineData(1, CharacterNames.MeleeNinja, HitmarkNames.MeleeNinjaAttack, 1)]
+		[InlineData(2, CharacterNames.RangeNinja, HitmarkNames.RangeNinjaProjectile, 12345)]
+		[InlineData(3, CharacterNames.DashNinja, HitmarkNames.DashNinjaAttack, 1)]
+		public void AvatarEnhanceSummonsANinjaThatHitsMonsters(int level, CharacterNames kind, HitmarkNames attack, int seed)
 		{
 			StartStage(StageNames.Stage_01_02, () =>
 			{
+				UnityEngine.Random.InitState(seed);
 				GameApp.data.character.AddCharacter(CharacterNames.Jenny);
 				GameApp.data.character.SetCharacter(CharacterNames.Jenny);
 				GameApp.data.weapon.AddCharacterFirstWeapon(CharacterNames.Jenny);
