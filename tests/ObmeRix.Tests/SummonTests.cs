@@ -1,9 +1,11 @@
 // Summons met in play, on the host's stages started in the GameMain scene as the game starts a saved stage, with the
-// player moved by the keyboard: Jenny, with the Avatar enhance of her ChainSickle in the save, comes into
+// player moved by the keyboard: Hank sells Jenny the Avatar enhance of her ChainSickle in the armory, and the ninja
+// its Convene passive summons comes at once; Jenny, with the Avatar enhance of her ChainSickle in the save, comes into
 // Stage_01_02 with the ninja its Convene passive summons (a melee one; the second and third levels add the kunai and
 // the dashing ninjas to the spawner's picks, the seed set before the start picking the one looked at); once the
 // section's monsters come out, the ninja goes for the nearest and hits it.
 using System.Collections.Generic;
+using ObmeRix.UI;
 using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
@@ -13,6 +15,40 @@ namespace ObmeRix.Tests
 {
 	public class SummonTests : EngineTest
 	{
+		[Fact]
+		public void HankSellsJennyTheAvatarAndItsNinjaComes()
+		{
+			BattleScene.StartStage(StageNames.Armory, () =>
+			{
+				GameApp.data.tutorial.Complete(TutorialNames.EnterChapter1);
+				GameApp.data.affinity.Add(NpcNames.Hank, 3);
+				GameApp.data.character.AddCharacter(CharacterNames.Jenny);
+				GameApp.data.character.SetCharacter(CharacterNames.Jenny);
+				GameApp.data.weapon.AddCharacterFirstWeapon(CharacterNames.Jenny);
+				GameApp.data.weapon.SetWeaponAsFirstWeaponOfCharacter(CharacterNames.Jenny);
+				GameApp.data.currency.Add(CurrencyNames.Chip, 10);
+			});
+			Assert.Null(Object.FindObjectOfType(typeof(SummonCharacter)));
+
+			// Hank's three ChainSickle enhances, all open at affinity 3; the player moves to the Avatar card (each move
+			// holds the dialog's input a moment) and buys it.
+			WalkRightTo(0.8f);
+			Press(CommandNames.Interaction);
+			Assert.Equal(DialogNames.StartWeaponEnhance, DialogManager.OpenedDialog.DialogName);
+			int card = System.Array.IndexOf(GameApp.data.enhance.GetHankEnhanceListInArmory(WeaponNames.ChainSickle),
+				EnhanceNames.Avatar);
+			for (int i = 0; i < card; i++)
+			{
+				Press(CommandNames.DirectionRight);
+				Frames(15);
+			}
+			Press(CommandNames.Submit);
+			Frames(60);
+			Assert.True(GameApp.data.enhance.Contains(EnhanceNames.Avatar));
+			SummonCharacter ninja = (SummonCharacter)Object.FindObjectOfType(typeof(SummonCharacter));
+			Assert.Equal(CharacterNames.MeleeNinja, ninja.Name);
+		}
+
 		[Theory]
 		[InlineData(1, CharacterNames.MeleeNinja, HitmarkNames.MeleeNinjaAttack, 1)]
 		[InlineData(2, CharacterNames.RangeNinja, HitmarkNames.RangeNinjaProjectile, 12345)]
