@@ -23,7 +23,9 @@ namespace ObmeRix.Example
 		{
 			GameObject spawnEntity = CreateEntity<AttackSpawnEntity>("AttackSpawnEntity");
 			// The summons come out a moment after the spawn is applied (by then all the summon stats are the player's).
-			CreateChild(spawnEntity, "Spawner", spawnEntity.layer).AddComponent<CharacterSpawnerInCharacter>().SpawnDelayTime = 0.5f;
+			CharacterSpawnerInCharacter spawner = CreateChild(spawnEntity, "Spawner", spawnEntity.layer)
+				.AddComponent<CharacterSpawnerInCharacter>();
+			spawner.SpawnDelayTime = 0.5f;
 			RegisterPrefab(spawnEntity);
 
 			RegisterPrefab(CreateSummon(CharacterNames.MeleeNinja, 40, WeaponNames.WeaponMeleeNinja,
@@ -67,11 +69,13 @@ namespace ObmeRix.Example
 		/// </summary>
 		private static GameObject CreateRangeNinja()
 		{
-			GameObject root = CreateSummon(CharacterNames.RangeNinja, 30, WeaponNames.WeaponRangeNinja, HitmarkNames.None);
+			GameObject root = CreateSummon(CharacterNames.RangeNinja, 30, WeaponNames.WeaponRangeNinja,
+				HitmarkNames.None);
 			SummonCharacter character = root.GetComponent<SummonCharacter>();
 			character.chaseSystem.Type = ChaseSystem.Types.Kiting;
 			WeaponEntity weapon = character.weaponSystem.WeaponEntity;
-			GameObject muzzle = CreateChild(weapon.gameObject, HitmarkNames.RangeNinjaFire.ToString(), weapon.gameObject.layer);
+			GameObject muzzle = CreateChild(weapon.gameObject, HitmarkNames.RangeNinjaFire.ToString(),
+				weapon.gameObject.layer);
 			muzzle.transform.localPosition = GunRatMuzzlePosition;
 			AttackProjectileEntity fire = muzzle.AddComponent<AttackProjectileEntity>();
 			fire.HitmarkName = HitmarkNames.RangeNinjaFire;
@@ -87,7 +91,8 @@ namespace ObmeRix.Example
 				new Sequencer(new ConditionNode(new CheckOwnerAlive()), new ConditionNode(new CheckOwnerSetTarget()),
 					new ConditionNode(new CheckTargetAlive()), new ConditionNode(new CheckKitingGround()),
 					new ActionNode(new ActionKiting())),
-				CreateTargetBranch(new Sequencer(new ConditionNode(new CheckKitingGround()), new ActionNode(new ActionKiting()))),
+				CreateTargetBranch(new Sequencer(
+					new ConditionNode(new CheckKitingGround()), new ActionNode(new ActionKiting()))),
 				new ActionNode(new ActionResetCommand())));
 			tree.name = "KitingSummon";
 			character.behaviourTree.behaviour = tree;
@@ -126,7 +131,8 @@ namespace ObmeRix.Example
 			CreateChild(root, "Detect", root.layer).AddComponent<SummonDetectSystem>();
 			character.behaviourTree = root.AddComponent<BehaviourTreeOwner>();
 			BehaviourTree tree = new BehaviourTree(new Selector(
-				CreateTargetBranch(new Sequencer(new ConditionNode(new CheckChaseGround()), new ActionNode(new ActionChaseGround()))),
+				CreateTargetBranch(new Sequencer(
+					new ConditionNode(new CheckChaseGround()), new ActionNode(new ActionChaseGround()))),
 				new ActionNode(new ActionResetCommand())));
 			tree.name = "Summon";
 			character.behaviourTree.behaviour = tree;

@@ -53,7 +53,8 @@ namespace ObmeRix.Tests
 		[InlineData(1, CharacterNames.MeleeNinja, HitmarkNames.MeleeNinjaAttack, 1)]
 		[InlineData(2, CharacterNames.RangeNinja, HitmarkNames.RangeNinjaProjectile, 12345)]
 		[InlineData(3, CharacterNames.DashNinja, HitmarkNames.DashNinjaAttack, 1)]
-		public void AvatarEnhanceSummonsANinjaThatHitsMonsters(int level, CharacterNames kind, HitmarkNames attack, int seed)
+		public void AvatarEnhanceSummonsANinjaThatHitsMonsters(int level, CharacterNames kind, HitmarkNames attack,
+			int seed)
 		{
 			StartStage(StageNames.Stage_01_02, () =>
 			{
