@@ -50,6 +50,26 @@ namespace ObmeRix.Example
 		// The heights of a target above the jumping monster below which it takes each of its force jumps.
 		private static readonly float[] ForceJumpHeights = new float[] { 2f, 5f };
 
+		/// <summary>
+		/// A shooter's one attack: an AttackProjectileEntity of the hitmark on its weapon, at the muzzle, its reach
+		/// centred at the given point.
+		/// </summary>
+		internal static void SetupShooting(Character character, HitmarkNames hitmark, Vector3 reachPosition)
+		{
+			WeaponEntity weapon = character.weaponSystem.WeaponEntity;
+			GameObject muzzle = CreateChild(weapon.gameObject, hitmark.ToString(), weapon.gameObject.layer);
+			muzzle.transform.localPosition = GunRatMuzzlePosition;
+			AttackProjectileEntity fire = muzzle.AddComponent<AttackProjectileEntity>();
+			fire.HitmarkName = hitmark;
+			fire.HitmarkNameString = hitmark.ToString();
+			fire.ParentType = AttackEntity.ParentTypes.Weapon;
+			fire.Owner = character;
+			CreateAttackableArea(fire);
+			fire.AttackableArea.transform.localPosition = reachPosition;
+			weapon.Attacks = new HitmarkNames[] { hitmark };
+			((MonsterCharacterAttackSystem)character.attackSystem).entities = new AttackEntity[] { fire };
+		}
+
 		internal static void RegisterMonsters()
 		{
 			GameObject root = CreateMonster("GunRat", CharacterNames.GunRat, 50, WeaponNames.WeaponGunRat, HitmarkNames.None);
@@ -57,18 +77,7 @@ namespace ObmeRix.Example
 			character.chaseSystem.Type = ChaseSystem.Types.Kiting;
 			character.behaviourTree.behaviour = CreateKitingMonsterTree();
 
-			WeaponEntity weapon = character.weaponSystem.WeaponEntity;
-			GameObject muzzle = CreateChild(weapon.gameObject, HitmarkNames.GunRatFire.ToString(), weapon.gameObject.layer);
-			muzzle.transform.localPosition = GunRatMuzzlePosition;
-			AttackProjectileEntity fire = muzzle.AddComponent<AttackProjectileEntity>();
-			fire.HitmarkName = HitmarkNames.GunRatFire;
-			fire.HitmarkNameString = HitmarkNames.GunRatFire.ToString();
-			fire.ParentType = AttackEntity.ParentTypes.Weapon;
-			fire.Owner = character;
-			CreateAttackableArea(fire);
-			fire.AttackableArea.transform.localPosition = GunRatReachPosition;
-			weapon.Attacks = new HitmarkNames[] { HitmarkNames.GunRatFire };
-			((MonsterCharacterAttackSystem)character.attackSystem).entities = new AttackEntity[] { fire };
+			SetupShooting(character, HitmarkNames.GunRatFire, GunRatReachPosition);
 			RegisterPrefab(root);
 
 			GameObject bullet = CreateRoot(ProjectileNames.Proj_GunRatFire.ToString(), GameLayer.Default);

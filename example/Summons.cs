@@ -73,19 +73,7 @@ namespace ObmeRix.Example
 				HitmarkNames.None);
 			SummonCharacter character = root.GetComponent<SummonCharacter>();
 			character.chaseSystem.Type = ChaseSystem.Types.Kiting;
-			WeaponEntity weapon = character.weaponSystem.WeaponEntity;
-			GameObject muzzle = CreateChild(weapon.gameObject, HitmarkNames.RangeNinjaFire.ToString(),
-				weapon.gameObject.layer);
-			muzzle.transform.localPosition = GunRatMuzzlePosition;
-			AttackProjectileEntity fire = muzzle.AddComponent<AttackProjectileEntity>();
-			fire.HitmarkName = HitmarkNames.RangeNinjaFire;
-			fire.HitmarkNameString = HitmarkNames.RangeNinjaFire.ToString();
-			fire.ParentType = AttackEntity.ParentTypes.Weapon;
-			fire.Owner = character;
-			CreateAttackableArea(fire);
-			fire.AttackableArea.transform.localPosition = RangeNinjaReachPosition;
-			weapon.Attacks = new HitmarkNames[] { HitmarkNames.RangeNinjaFire };
-			((MonsterCharacterAttackSystem)character.attackSystem).entities = new AttackEntity[] { fire };
+			SetupShooting(character, HitmarkNames.RangeNinjaFire, RangeNinjaReachPosition);
 
 			BehaviourTree tree = new BehaviourTree(new Selector(
 				new Sequencer(new ConditionNode(new CheckOwnerAlive()), new ConditionNode(new CheckOwnerSetTarget()),
