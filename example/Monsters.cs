@@ -41,8 +41,8 @@ namespace ObmeRix.Example
 
 	public static partial class Prefabs
 	{
-		// Where the gun rat's shots start, in front of it.
-		private static readonly Vector3 GunRatMuzzlePosition = new Vector3(0.5f, 0f, 0f);
+		// Where a shooter's shots start, in front of it.
+		private static readonly Vector3 ShooterMuzzlePosition = new Vector3(0.5f, 0f, 0f);
 
 		// The centre of its reach (GunRatFire's, 14 wide): in front of the muzzle, so the reach starts there.
 		private static readonly Vector3 GunRatReachPosition = new Vector3(7f, 0f, 0f);
@@ -58,7 +58,7 @@ namespace ObmeRix.Example
 		{
 			WeaponEntity weapon = character.weaponSystem.WeaponEntity;
 			GameObject muzzle = CreateChild(weapon.gameObject, hitmark.ToString(), weapon.gameObject.layer);
-			muzzle.transform.localPosition = GunRatMuzzlePosition;
+			muzzle.transform.localPosition = ShooterMuzzlePosition;
 			AttackProjectileEntity fire = muzzle.AddComponent<AttackProjectileEntity>();
 			fire.HitmarkName = hitmark;
 			fire.HitmarkNameString = hitmark.ToString();
