@@ -91,6 +91,7 @@ namespace ObmeRix.Example
 			RegisterMonsters();
 			RegisterFlashingMonster();
 			RegisterSummons();
+			RegisterSummoners();
 		}
 
 		private static void RegisterPrefab(GameObject prefab)

@@ -24,7 +24,8 @@ namespace ObmeRix.Example
 	{
 		public static void RegisterStageChain()
 		{
-			Register(STAGE_FOLDER, CreateBattleStage(StageNames.Stage_01_04, true));
+			Register(STAGE_FOLDER, SetMonsters(CreateBattleStage(StageNames.Stage_01_04, true),
+				new CharacterNames[] { CharacterNames.Hive }, new CharacterNames[0], CharacterNames.None));
 			Register(STAGE_FOLDER, CreateBattleStage(StageNames.Stage_01_08, true));
 			Register(STAGE_FOLDER, CreateBattleStage(StageNames.Stage01_06_A, true));
 			GameObject stage0204 = CreateBattleStage(StageNames.Stage_02_04, false);
