@@ -44,6 +44,7 @@ namespace ObmeRix.Example
 			GameObject elevator = CreateStage(StageNames.Stage_01_Elevator, -8f);
 			CreateMapObject<Elevator>(elevator, "Elevator", 0f);
 			Register(STAGE_FOLDER, elevator);
+			Register(STAGE_FOLDER, CreateMidBossStage());
 			Register(STAGE_FOLDER, CreateFinalBossStage());
 			GameObject jazzBar = CreateStage(StageNames.JazzBar, -8f);
 			AddPeopleInJazzBar(jazzBar, -4f);

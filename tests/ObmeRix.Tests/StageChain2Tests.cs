@@ -3,8 +3,9 @@
 // to Stage_01_04, whose door leads to its door stage, whose door detours through the aircraft (Armstrong's talk opens
 // its teleporter) to Stage_01_08, whose door detours through the meeting place; the phone booth's limousine to HonkCar,
 // whose driver goes on, or its manhole to Sophia's laboratory; the first kill of the boss through its cinematic stage
-// and the elevator to Stage_02_04; its blueprint and Stage_02_06's researcher, each opening its stage's teleporter; and
-// the final boss, whose clear raises the max difficulty and ends the run.
+// and the elevator to Stage_02_04; its blueprint and Stage_02_06's researcher, each opening its stage's teleporter; the
+// mid-boss, whose death opens the teleporter on; and the final boss, whose clear raises the max difficulty and ends
+// the run.
 using System.Linq;
 using ObmeRix.Example;
 using ObmeRix.UI;
@@ -125,6 +126,10 @@ namespace ObmeRix.Tests
 			AssertMovedTo(StageNames.Stage_02_06);
 			UseStoryNPC(DialogNames.Researcher);
 			Assert.True(GameApp.data.tutorial.IsComplete(TutorialNames.LookInsideResearcher));
+			AssertMovedTo(StageNames.Stage_04_MidBoss);
+			KillBoss();
+			WalkRightTo(6f);
+			Press(CommandNames.Interaction);
 			AssertMovedTo(StageNames.Stage_04_FinalBoss);
 			Assert.Equal(0, GameApp.data.stage.MaxDifficulty);
 
@@ -207,7 +212,7 @@ namespace ObmeRix.Tests
 		/// <summary>
 		/// Once the boss has taken the player as its target (its entrance over), one blow at it down to its last point.
 		/// </summary>
-		private static void KillBoss()
+		internal static void KillBoss()
 		{
 			BossCharacter boss = ((BossCharacter)Object.FindObjectOfType(typeof(BossCharacter)));
 			for (int i = 0; i < 600 && boss.TargetVital == null; i++)
