@@ -11,27 +11,12 @@ namespace ObmeRix.Example
 	{
 		private static GameObject CreateMidBossStage()
 		{
-			GameObject root = CreateStage(StageNames.Stage_04_MidBoss, 0.3f);
-			StageSystem stageSystem = root.GetComponent<StageSystem>();
-			stageSystem.PlayerCharacterSpawner.SpawnDelayTime = 0.5f;
-
-			GameObject roomObject = CreateChild(root, "MidBossRoom", GameLayer.Default);
-			MidBossRoom room = roomObject.AddComponent<MidBossRoom>();
-			room.Sequence = roomObject.AddComponent<BattleSequence>();
-			room.Sequence.OnEndBattleCallback = new SequenceEvent();
-			stageSystem.Room = room;
+			MidBossRoom room;
+			GameObject root = CreateBossStage(StageNames.Stage_04_MidBoss, out room);
 			StageTeleport teleport = CreateTeleport(root, 6f);
 			teleport.DefaultLocked = true;
 			root.GetComponent<PersistentCalls>().Add(room.Sequence, "OnEndBattleCallback", teleport, "Unlock");
-
-			BossWave wave = CreateChild(roomObject, "BossWave", GameLayer.Default).AddComponent<BossWave>();
-			wave.Room = room;
-			BossCharacter boss = Prefabs.CreateRatmotan();
-			boss.IsMidBoss = true;
-			boss.transform.SetParent(root.transform, false);
-			boss.transform.position = new Vector3(1.8f, 0f, 0f);
-			boss.gameObject.SetActive(true);
-			wave.SpawnedCharacter = boss;
+			AddBoss(root, room).IsMidBoss = true;
 			return root;
 		}
 	}

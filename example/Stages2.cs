@@ -80,29 +80,48 @@ namespace ObmeRix.Example
 		/// </summary>
 		private static GameObject CreateFinalBossStage()
 		{
-			GameObject root = CreateStage(StageNames.Stage_04_FinalBoss, 0.3f);
-			StageSystem stageSystem = root.GetComponent<StageSystem>();
-			stageSystem.PlayerCharacterSpawner.SpawnDelayTime = 0.5f;
-
-			GameObject roomObject = CreateChild(root, "BossRoom", GameLayer.Default);
-			BossRoom room = roomObject.AddComponent<BossRoom>();
-			room.Sequence = roomObject.AddComponent<BattleSequence>();
-			room.Sequence.OnEndBattleCallback = new SequenceEvent();
-			stageSystem.Room = room;
-			CustomStageMover mover = roomObject.AddComponent<CustomStageMover>();
+			BossRoom room;
+			GameObject root = CreateBossStage(StageNames.Stage_04_FinalBoss, out room);
+			CustomStageMover mover = room.gameObject.AddComponent<CustomStageMover>();
 			mover.DelayTimeForMoveStage = 5f;
 			mover.StageNameWithNotTutorial = StageNames.HankRoom;
 			mover.StageNameWithTutorial = StageNames.HankRoom;
 			root.GetComponent<PersistentCalls>().Add(room.Sequence, "OnEndBattleCallback", mover, "MoveStage");
+			AddBoss(root, room);
+			return root;
+		}
 
-			BossWave wave = CreateChild(roomObject, "BossWave", GameLayer.Default).AddComponent<BossWave>();
+		/// <summary>
+		/// A boss stage: the player comes in half a second late, and the stage's room of the given kind, with its battle
+		/// sequence.
+		/// </summary>
+		private static GameObject CreateBossStage<T>(StageNames stageName, out T room) where T : XBossRoom
+		{
+			GameObject root = CreateStage(stageName, 0.3f);
+			StageSystem stageSystem = root.GetComponent<StageSystem>();
+			stageSystem.PlayerCharacterSpawner.SpawnDelayTime = 0.5f;
+
+			GameObject roomObject = CreateChild(root, typeof(T).Name, GameLayer.Default);
+			room = roomObject.AddComponent<T>();
+			room.Sequence = roomObject.AddComponent<BattleSequence>();
+			room.Sequence.OnEndBattleCallback = new SequenceEvent();
+			stageSystem.Room = room;
+			return root;
+		}
+
+		/// <summary>
+		/// The room's wave, holding the boss (Ratmotan, the one boss built) placed in the stage.
+		/// </summary>
+		private static BossCharacter AddBoss(GameObject root, XBossRoom room)
+		{
+			BossWave wave = CreateChild(room.gameObject, "BossWave", GameLayer.Default).AddComponent<BossWave>();
 			wave.Room = room;
 			BossCharacter boss = Prefabs.CreateRatmotan();
 			boss.transform.SetParent(root.transform, false);
 			boss.transform.position = new Vector3(1.8f, 0f, 0f);
 			boss.gameObject.SetActive(true);
 			wave.SpawnedCharacter = boss;
-			return root;
+			return boss;
 		}
 	}
 }
