@@ -13,11 +13,12 @@ namespace ObmeRix.Tests
 		protected readonly string DataPath;
 
 		/// <summary>
-		/// The game keeps the stage assets it read first for the whole process, with the stage prefabs they named then,
-		/// so the host's stage prefabs are registered before any test starts the game.
+		/// The game keeps the stage assets it read first for the whole process, with the stage prefabs and the clips
+		/// they named then, so the host's stage prefabs and clips are registered before any test starts the game.
 		/// </summary>
 		static EngineTest()
 		{
+			Sounds.Register();
 			Stages.Register();
 		}
 
