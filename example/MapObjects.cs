@@ -245,18 +245,7 @@ namespace ObmeRix.Example
 			group.Spawners = new CharacterSpawnerInStage[] { spawner };
 			groups.SpawnerGroups = new MonsterSpawnerGroup[] { group };
 
-			MapObjectTrigger trigger = CreateChild(groups.gameObject, "BattleTrigger", GameLayer.Default)
-				.AddComponent<MapObjectTrigger>();
-			trigger.transform.localPosition = new Vector3(-5f, 0f, 0f);
-			BoxCollider2D triggerBox = trigger.gameObject.AddComponent<BoxCollider2D>();
-			triggerBox.size = new Vector2(1f, 6f);
-			triggerBox.isTrigger = true;
-			trigger.TriggerCollider = triggerBox;
-			trigger.TargetTag = GameTags.None;
-			trigger.TargetLayerMask = GameLayer.Mask.Player;
-			trigger.UseOnce = true;
-			trigger.OnEnter = new MapObjectTriggerEnterEvent();
-			trigger.OnExit = new MapObjectTriggerEnterEvent();
+			MapObjectTrigger trigger = CreatePlayerTrigger(groups.gameObject, "BattleTrigger", -5f);
 			PersistentCalls calls = root.GetComponent<PersistentCalls>();
 			calls.Add(trigger, "OnEnter", groups, "StartSpawn");
 			calls.Add(trigger, "OnEnter", groups, "ActivateSection");
@@ -396,20 +385,7 @@ namespace ObmeRix.Example
 		private static CoreShowcase CreateCoreShowcase(GameObject parent, float x)
 		{
 			CoreShowcase showcase = CreateMapObject<CoreShowcase>(parent, "CoreShowcase", x);
-			GameObject coreObject = CreateChild(showcase.gameObject, "AcquireCore", GameLayer.MapObject);
-			coreObject.AddComponent<SpriteRenderer>();
-			XAnimator coreAnimator = coreObject.AddComponent<XAnimator>();
-			Animator animator = coreObject.GetComponent<Animator>();
-			if (animator == null)
-			{
-				animator = coreObject.AddComponent<Animator>();
-			}
-			animator.AddParameter("CoreType", AnimatorControllerParameterType.Float);
-			SetSerialized(coreAnimator, "m_animator", animator);
-			XSpriteAnimator core = coreObject.AddComponent<XSpriteAnimator>();
-			core.xAnimator = coreAnimator;
-			core.xRenderer = coreObject.AddComponent<XSpriteRenderer>();
-			showcase.AcquireCore = core;
+			showcase.AcquireCore = CreateAcquireCore(showcase.gameObject);
 			return showcase;
 		}
 

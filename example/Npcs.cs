@@ -32,21 +32,7 @@ namespace ObmeRix.Example
 			django.Name = NpcNames.Django;
 			django.UseTalk = true;
 
-			GameObject groupObject = CreateChild(parent, "ShopGearGroup", GameLayer.Default);
-			ShopGearGroup group = groupObject.AddComponent<ShopGearGroup>();
-			group.Gachas = new GachaNames[] { GachaNames.Django1, GachaNames.Django1 };
-			group.Gears = new ShopGear[group.Gachas.Length];
-			for (int i = 0; i < group.Gears.Length; i++)
-			{
-				ShopGear gear = CreateMapObject<ShopGear>(groupObject, "ShopGear" + i, x + 3f + 2.5f * i);
-				gear.Index = i;
-				gear.GearGroup = group;
-				gear.UIDetailPoint = gear.transform;
-				gear.Panel = CreateChild(gear.gameObject, "Panel", GameLayer.MapObject).AddComponent<XSpriteRenderer>();
-				gear.LockIcon = CreateChild(gear.gameObject, "LockIcon", GameLayer.MapObject).AddComponent<XSpriteRenderer>();
-				group.Gears[i] = gear;
-			}
-			django.LinkedShopGearGroup = group;
+			django.LinkedShopGearGroup = CreateGearShelf(parent, x, GachaNames.Django1);
 		}
 
 		private static void BuildCookingDialog()

@@ -321,6 +321,9 @@ namespace ObmeRix.Example
 			booth.ManholeCover.DefaultLocked = true;
 		}
 
+		/// <summary>
+		/// A shelf of two gears of the gacha, from 3 to the right of x.
+		/// </summary>
 		private static ShopGearGroup CreateGearShelf(GameObject parent, float x, GachaNames gacha)
 		{
 			ShopGearGroup group = CreateChild(parent, "ShopGearGroup", GameLayer.Default).AddComponent<ShopGearGroup>();
@@ -328,7 +331,7 @@ namespace ObmeRix.Example
 			group.Gears = new ShopGear[group.Gachas.Length];
 			for (int i = 0; i < group.Gears.Length; i++)
 			{
-				ShopGear gear = CreateMapObject<ShopGear>(parent, "ShopGear" + i, x + 3f + 2.5f * i);
+				ShopGear gear = CreateMapObject<ShopGear>(group.gameObject, "ShopGear" + i, x + 3f + 2.5f * i);
 				gear.Index = i;
 				gear.GearGroup = group;
 				gear.UIDetailPoint = gear.transform;
