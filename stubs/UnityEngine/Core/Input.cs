@@ -33,7 +33,13 @@ namespace UnityEngine
 		public static void SetJoystickButton(int joystick, int button, bool down)
 		{
 			SetKey(KeyCode.JoystickButton0 + button, down);
-			SetKey(KeyCode.Joystick1Button0 + (joystick - 1) * 20 + button, down);
+			SetKey(JoystickKey(joystick, button), down);
+		}
+
+		// The key of button b of pad j (Unity's keys give each pad 20 buttons).
+		static KeyCode JoystickKey(int joystick, int button)
+		{
+			return KeyCode.Joystick1Button0 + (joystick - 1) * 20 + button;
 		}
 
 		// Host: axis a of pad j reads value (-1 to 1) until set again.
@@ -51,7 +57,7 @@ namespace UnityEngine
 			int button = int.Parse(match.Groups[2].Value);
 			if (!match.Groups[1].Success)
 				return KeyCode.JoystickButton0 + button;
-			return KeyCode.Joystick1Button0 + (int.Parse(match.Groups[1].Value) - 1) * 20 + button;
+			return JoystickKey(int.Parse(match.Groups[1].Value), button);
 		}
 
 		// Host: a key goes down (true) or up (false).
