@@ -43,6 +43,20 @@ namespace ObmeRix.Tests
 		}
 
 		[Fact]
+		public void PlayerWindowsGridsPickTheCurrencyTabAndTheGemItAdds()
+		{
+			StartStage(StageNames.Tutorial_Prison, null);
+			int gems = GameApp.data.currency.Get(CurrencyNames.Gem);
+			Press(KeyCode.BackQuote);
+			Window("DevelopPlayerGUI");
+
+			Click("Currency");
+			Click("Gem");
+			Click("Add 1,000");
+			Assert.Equal(gems + 1000, GameApp.data.currency.Get(CurrencyNames.Gem));
+		}
+
+		[Fact]
 		public void BracketsMoveToTheNextAndPreviousStage()
 		{
 			StartStage(StageNames.Tutorial_Prison, null);

@@ -1,7 +1,7 @@
 // Plain stand-in for Unity's immediate-mode GUI (UnityEngine): GUILayout, GUIStyle and GUILayoutOption,
-// used by the game's develop windows. Nothing is drawn and there is no pointer: the host clicks a button or toggle by
-// its text with GUILayout.Click, which lands in the next OnGUI pass (EngineLoop runs one a frame); the labels of the
-// last pass are kept in GUILayout.Labels. Every other field returns the value it was given.
+// used by the game's develop windows. Nothing is drawn and there is no pointer: the host clicks a button, toggle or
+// selection grid cell by its text with GUILayout.Click, which lands in the next OnGUI pass (EngineLoop runs one a
+// frame); the labels of the last pass are kept in GUILayout.Labels. Every other field returns the value it was given.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -47,7 +47,7 @@ namespace UnityEngine
 		// The label texts of the last OnGUI pass, in the order drawn.
 		public static readonly List<string> Labels = new List<string>();
 
-		// Host: the user clicks the first button or toggle showing that text in the next OnGUI pass.
+		// Host: the user clicks the first button, toggle or grid cell showing that text in the next OnGUI pass.
 		public static void Click(string text)
 		{
 			s_Clicked = text;
@@ -140,8 +140,14 @@ namespace UnityEngine
 			return value;
 		}
 
+		// The cell the host clicks by its text becomes the selection.
 		public static int SelectionGrid(int selected, string[] texts, int xCount, params GUILayoutOption[] options)
 		{
+			for (int i = 0; i < texts.Length; i++)
+			{
+				if (Clicked(texts[i]))
+					return i;
+			}
 			return selected;
 		}
 	}
