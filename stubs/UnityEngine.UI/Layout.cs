@@ -1,5 +1,5 @@
 // Plain stand-in for Unity's CanvasScaler, LayoutGroup and GridLayoutGroup (UnityEngine.UI): the grid
-// holds its constraint count; no layout is computed.
+// holds its constraint count; no layout is computed. A layout group requires a RectTransform, as in Unity.
 using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
@@ -8,6 +8,7 @@ namespace UnityEngine.UI
 	{
 	}
 
+	[RequireComponent(typeof(RectTransform))]
 	public abstract class LayoutGroup : UIBehaviour
 	{
 	}

@@ -150,6 +150,34 @@ namespace ObmeRix.Tests
 		}
 
 		[Fact]
+		public void MenuRightAndLeftMoveTheDetailsThroughTheCoresAndTheGears()
+		{
+			Start(GameMainScene.SCENE_NAME);
+			GameApp.data.core.Add(CoreNames.FlareBlitz, Grades.Normal);
+			GameApp.data.core.Add(CoreNames.IgnitionWeapon, Grades.Normal);
+			GameApp.data.gear.Add(GearNames.Calculator);
+			GameApp.data.gear.Add(GearNames.ActionButton);
+			Press(KeyCode.Tab);
+			DialogMenu menu = Assert.IsType<DialogMenu>(DialogManager.OpenedDialog);
+			UCCoreItemScrollView cores = menu.CoreItemScrollView;
+			UCGearItemScrollView gears = menu.GearItemScrollView;
+
+			Press(KeyCode.Space);
+			Press(KeyCode.RightArrow);
+			Assert.Equal(cores.MyCoreItems[1].CoreName, cores.CoreItemDesc.NameText.CoreName);
+			Press(KeyCode.LeftArrow);
+			Assert.Equal(cores.MyCoreItems[0].CoreName, cores.CoreItemDesc.NameText.CoreName);
+
+			Press(KeyCode.Escape);
+			Press(KeyCode.DownArrow);
+			Press(KeyCode.Space);
+			Press(KeyCode.RightArrow);
+			Assert.Equal(StringGetter.GetGearName(gears.MyGearItems[1].GearName), gears.GearItemDesc.NameText.Text.text);
+			Press(KeyCode.LeftArrow);
+			Assert.Equal(StringGetter.GetGearName(gears.MyGearItems[0].GearName), gears.GearItemDesc.NameText.Text.text);
+		}
+
+		[Fact]
 		public void RiskLevelDialogLowersTheRiskForGems()
 		{
 			Start(GameMainScene.SCENE_NAME);
