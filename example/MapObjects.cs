@@ -12,7 +12,7 @@
 //   battle (an AnnihilateRoom with one AnnihilateWave of two room spawners); once the room is cleared the stage's
 //   reward (a core showcase, or the treasure box on a door-reward stage) spawns, and taking it opens the way on:
 //   Stage_01_01's stage door, Stage_01_02's teleporter (unlocked by the port); and on the way, an item box bought with
-//   roses;
+//   roses; Stage_01_01, the first of chapter 1, completes EnterChapter1 on start (a TutorialController);
 // - the stage HankRoom: Hank, an NPC who talks, then UncleMax and Django with his gear shelf (Npcs.cs), the
 //   character picks (Npcs2.cs) and the teleporter on (to JazzBar); the battle stages also hold Hank outside (Npcs2.cs);
 //   and the prologue's stages after Tutorial_PrisonWeapon (Tutorial3.cs).
@@ -70,10 +70,12 @@ namespace ObmeRix.Example
 			cheese.AcquireDelayTime = 0.5f;
 			Register(PREFAB_FOLDER, cheese.gameObject);
 
-			Register(STAGE_FOLDER, SetMonsters(CreateBattleStage(StageNames.Stage_01_01, true),
+			GameObject chapter1 = SetMonsters(CreateBattleStage(StageNames.Stage_01_01, true),
 				new CharacterNames[] { CharacterNames.RedHairRat },
 				new CharacterNames[] { CharacterNames.ChainsawRat, CharacterNames.RedHairRat },
-				CharacterNames.RedHairRatElite));
+				CharacterNames.RedHairRatElite);
+			AddTutorialController(chapter1, TutorialNames.EnterChapter1);
+			Register(STAGE_FOLDER, chapter1);
 			Register(STAGE_FOLDER, SetMonsters(
 				PlaceDrone(CreateBattleStage(StageNames.Stage_01_02, false), CharacterNames.DroneNo1, -7.5f, -6.5f),
 				new CharacterNames[] { CharacterNames.GunRat, CharacterNames.JumpSpider, CharacterNames.Hornetis,

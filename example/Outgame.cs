@@ -4,9 +4,9 @@
 //
 // Armory, from left to right: the player's spawner; the armory lockers of the character Kill (Blade, Chainsaw, and the
 // Gun that is bought with chips before it can be equipped), each swapping the player for one holding its weapon
-// through the stage's spawner; Hank, who offers the first enhance of the weapon for chips; the doctor, who opens the
-// difficulty dialog; and the armory port,
-// which leads on to the first in-game stage.
+// through the stage's spawner; Hank, who talks when first met (EnterArmory) and offers the first enhance of the weapon
+// for chips; the doctor, who opens the difficulty dialog; and the armory port, which leads on to the first in-game
+// stage.
 // SetupPlayer() (from MapObjects.SetupCharacter) gives the player the CookingSystem that holds UncleMax's cooking buffs.
 using UnityEngine;
 
@@ -27,6 +27,7 @@ namespace ObmeRix.Example
 
 			HankInArmory hank = CreateNPC<HankInArmory>(root, "Hank", 1f);
 			hank.Name = NpcNames.Hank;
+			hank.UseTalk = true;
 			// His offer is paid in chips, as the enhances are bought.
 			hank.EnhanceCurrency = CurrencyNames.Chip;
 

@@ -1,7 +1,7 @@
 // Outgame tests, on the host's Armory stage started in the GameMain scene as the game starts a saved stage, with the
 // player moved by the keyboard: an armory locker equips its weapon and swaps the player for one holding it; Hank offers
 // the weapon's first enhance, bought at his price; the doctor opens the difficulty dialog, as often as
-// asked; the armory port moves on to the first in-game stage;
+// asked; Hank, first met, talks; the armory port moves on to the first in-game stage, which enters chapter 1;
 // UncleMax's cooking buffs, kept in the save, are given to the player again when it spawns.
 using System;
 using ObmeRix.Example;
@@ -57,7 +57,7 @@ namespace ObmeRix.Tests
 		[Fact]
 		public void DoctorOpensDifficultyDialogAgainOnceClosed()
 		{
-			BattleScene.StartStage(StageNames.Armory, null);
+			BattleScene.StartStage(StageNames.Armory, () => GameApp.data.tutorial.Complete(TutorialNames.EnterArmory));
 			DoctorInArmory doctor = (DoctorInArmory)Object.FindObjectOfType(typeof(DoctorInArmory));
 			WalkRightTo(3f);
 			for (int i = 0; i < 2; i++)
@@ -73,15 +73,25 @@ namespace ObmeRix.Tests
 		}
 
 		[Fact]
-		public void ArmoryPortMovesToFirstStage()
+		public void HankTalksWhenFirstMetAndArmoryPortEntersChapter1()
 		{
 			BattleScene.StartStage(StageNames.Armory, null);
+			// Walking on meets Hank, whose talk opens by itself; its end completes the meeting.
+			WalkRightTo(5f);
+			Assert.Equal("This is the armory. Pick your weapon.", UITalkBox.Instance.TypingText.FullText);
+			for (int i = 0; i < 10 && UITalkBox.Instance.IsOpened; i++)
+			{
+				Press(CommandNames.Submit);
+			}
+			Assert.True(GameApp.data.tutorial.IsComplete(TutorialNames.EnterArmory));
+
 			WalkRightTo(5f);
 			Press(CommandNames.Interaction);
 			Assert.True(GameOption.IsLockCharacterInput);
 			BattleScene.Frames(150);
 			Assert.Equal(StageNames.Stage_01_01, GameApp.data.stage.CurrentStageName);
 			Assert.Equal(StageNames.Armory, GameApp.data.stage.PrevStageName);
+			Assert.True(GameApp.data.tutorial.IsComplete(TutorialNames.EnterChapter1));
 		}
 
 		[Fact]

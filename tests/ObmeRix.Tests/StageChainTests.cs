@@ -1,7 +1,8 @@
 // Stage chain tests, played by keys: a new save, from the title's Start and its save slot, goes through the prologue's
 // stages (the doctor's talk opens Tutorial_Prison's teleporter, the main weapon's step Tutorial_PrisonWeapon's, and
 // brings the HUD back) to HankRoom and through its teleporter and JazzBar's to the Armory; a death with no revives
-// restarts the scene on the stage the game went back to, one with a revive left revives the player where it died and
+// restarts the scene on the stage the game went back to, whence, chapter 1 entered, JazzBar's Armstrong opens his
+// affinity dialog; one with a revive left revives the player where it died and
 // the stage goes on; the prison entered again with its step done has its way out open; and Stage_01_02's operated port
 // starts its room and the stage stays.
 using System.Linq;
@@ -71,6 +72,13 @@ namespace ObmeRix.Tests
 
 			Frames(240);
 			AssertStage(StageNames.HankRoom);
+
+			// Chapter 1 was entered with Stage_01_01: on through JazzBar, Armstrong opens his affinity dialog.
+			Assert.True(GameApp.data.tutorial.IsComplete(TutorialNames.EnterChapter1));
+			Teleport(StageNames.JazzBar, 28f);
+			WalkRightTo(-4.2f);
+			Press(CommandNames.Interaction);
+			Assert.Equal(DialogNames.Affinity, DialogManager.OpenedDialog.DialogName);
 		}
 
 		[Fact]
