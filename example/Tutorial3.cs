@@ -5,7 +5,9 @@
 // - Tutorial_Prison: a teleporter on the right, locked until the doctor is met (the end of MeetDoctorInPrison, or its
 //   completion when the stage is entered again).
 // - Tutorial_PrisonWeapon: a teleporter, locked until EquipEsperanzaMainWeapon is done; the step's end also shows the
-//   HUD again (a GlobalEventSender of UI_SHOW_HUD), whose bottom HUDCanvasController hid while the step was not done.
+//   HUD again (a GlobalEventSender of UI_SHOW_HUD), whose bottom HUDCanvasController hid while the step was not done,
+//   and has the stage's spawner swap the player for one holding the weapon the step equipped
+//   (ChangePlayerCharacterWithWeapon, as the armory lockers do).
 // - Tutorial_PrisonHallWay: a teleporter. Tutorial_ElectraOffice: the step ElectraOffice, done on start, and a
 //   teleporter. Tutorial_Esperanza: the step ReportEscape, done on start, and Electra's trigger on the right, which
 //   completes MeetElectra, whose end has the TutorialEsperanzaCinematic go on to the next scene.
@@ -63,7 +65,8 @@ namespace ObmeRix.Example
 		}
 
 		/// <summary>
-		/// Tutorial_PrisonWeapon's way out and the HUD shown again, on the main weapon's step (built by Tutorial2).
+		/// Tutorial_PrisonWeapon's way out, the HUD shown again and the player given the Gun, on the main weapon's step
+		/// (built by Tutorial2).
 		/// </summary>
 		public static GameObject AddPrisonWeaponExit(GameObject root)
 		{
@@ -74,6 +77,8 @@ namespace ObmeRix.Example
 			calls.Add(sequence, "OnEndTutorialCallback", teleport, "Unlock");
 			calls.Add(sequence, "OnCompletedTutorialCallback", teleport, "Unlock");
 			calls.Add(sequence, "OnEndTutorialCallback", AddEventSender(step, GlobalEventType.UI_SHOW_HUD, 0f), "Send");
+			calls.Add(sequence, "OnEndTutorialCallback", root.GetComponent<StageSystem>().PlayerCharacterSpawner,
+				"ChangePlayerCharacterWithWeapon");
 			return root;
 		}
 

@@ -58,7 +58,7 @@ namespace ObmeRix.Tests
 			Assert.Equal(1, spider.abilitySystem.ForceJump.Index);
 		}
 
-		private static MonsterCharacter Spawn(Vector3 position, CharacterNames name)
+		internal static MonsterCharacter Spawn(Vector3 position, CharacterNames name)
 		{
 			GameObject spawner = new GameObject(name + "Spawner");
 			spawner.SetActive(false);
