@@ -8,8 +8,8 @@
 // charge attack and the FlareBlitz core (each hits a little way in); and on its weapon the sub weapon's projectile
 // attack (Kill's KillSubWeapon). Registered: the sub weapon's projectile Proj_KillSubWeapon (a Projectile on a
 // trigger box; its hit is the attack entity it spawns from its hitmark), the drones DroneNo1 and DroneNo2 (built by
-// Prefabs' helpers, in the Prefabs part below), the ActiveGearEntity, and the PassiveCharge of the PassiveEntity
-// prefab (a serialized part of that prefab).
+// Prefabs' helpers, in the Prefabs part below) with their projectiles Proj_Drone1Fire and Proj_Drone2Fire, the
+// ActiveGearEntity, and the PassiveCharge of the PassiveEntity prefab (a serialized part of that prefab).
 using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
@@ -22,9 +22,11 @@ namespace ObmeRix.Example
 
 		/// <summary>
 		/// A drone: a flying character that follows its owner's drone point (its physics follow it); its vital is
-		/// on no side's layer, so monsters do not take it for a target.
+		/// on no side's layer, so monsters do not take it for a target. Its one attack fires the projectile at its
+		/// target (the hit lands a third of the way into its attack clip); the projectile is registered too.
 		/// </summary>
-		internal static void RegisterDrone(CharacterNames droneName, WeaponNames weaponName)
+		internal static void RegisterDrone(CharacterNames droneName, WeaponNames weaponName, HitmarkNames fire,
+			ProjectileNames projectile)
 		{
 			GameObject root = CreateRoot(droneName.ToString(), GameLayer.Default);
 			Drone drone = root.AddComponent<Drone>();
@@ -36,11 +38,16 @@ namespace ObmeRix.Example
 			drone.characterAnimator = body.AddComponent<DroneAnimator>();
 			drone.characterRenderer = body.AddComponent<DroneRenderer>();
 			SetupAnimator(body, drone.characterAnimator);
+			body.GetComponent<AnimatorClipPlayer>().AddEventWithFloatParameter("Attack", 0.3f, "CallAttackAnimationEvent",
+				"AttackOrder");
 
 			SetupVital(drone, GameLayer.Default, DroneBoxSize, Vector2.zero, 1);
-			CreateWeapon(drone, weaponName).Attacks = new HitmarkNames[0];
+			drone.MyVital.mana = drone.MyVital.gameObject.AddComponent<Mana>();
+			CreateWeapon(drone, weaponName);
+			CreateFire(drone, fire, ShooterMuzzlePosition);
 			SetupDrone(drone);
 			RegisterPrefab(root);
+			RegisterPrefab(CreateBullet(projectile.ToString(), projectile));
 		}
 	}
 
@@ -79,8 +86,10 @@ namespace ObmeRix.Example
 				RegisterPrefab(projectile);
 			}
 
-			Prefabs.RegisterDrone(CharacterNames.DroneNo1, WeaponNames.WeaponDroneNo1);
-			Prefabs.RegisterDrone(CharacterNames.DroneNo2, WeaponNames.WeaponDroneNo2);
+			Prefabs.RegisterDrone(CharacterNames.DroneNo1, WeaponNames.WeaponDroneNo1, HitmarkNames.Drone1Fire,
+				ProjectileNames.Proj_Drone1Fire);
+			Prefabs.RegisterDrone(CharacterNames.DroneNo2, WeaponNames.WeaponDroneNo2, HitmarkNames.Drone2Fire,
+				ProjectileNames.Proj_Drone2Fire);
 
 			// The attack entity of a hit on a given target (a burn on the burning monster).
 			GameObject targetEntity = new GameObject("AttackTargetEntity");

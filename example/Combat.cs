@@ -118,16 +118,7 @@ namespace ObmeRix.Example
 				new HitmarkNames[0], HitmarkNames.None, HitmarkNames.None, HitmarkNames.None, HitmarkNames.KillDashAttack,
 				HitmarkNames.KillDiveAttack);
 			PlayerCharacter character = root.GetComponent<PlayerCharacter>();
-			WeaponEntity weapon = character.weaponSystem.WeaponEntity;
-
-			GameObject muzzle = CreateChild(weapon.gameObject, HitmarkNames.GunFire.ToString(), weapon.gameObject.layer);
-			muzzle.transform.localPosition = GunMuzzlePosition;
-			AttackProjectileEntity fire = muzzle.AddComponent<AttackProjectileEntity>();
-			fire.HitmarkName = HitmarkNames.GunFire;
-			fire.HitmarkNameString = HitmarkNames.GunFire.ToString();
-			fire.ParentType = AttackEntity.ParentTypes.Weapon;
-			fire.Owner = character;
-			weapon.Attacks = new HitmarkNames[] { HitmarkNames.GunFire };
+			CreateFire(character, HitmarkNames.GunFire, GunMuzzlePosition);
 
 			GameObject ammoObject = CreateChild(root, "Ammo", root.layer);
 			ammoObject.transform.localPosition = AmmoGroupPosition;
@@ -150,10 +141,7 @@ namespace ObmeRix.Example
 
 			foreach (string name in WithCoreVariants(ProjectileNames.Proj_GunFire))
 			{
-				GameObject bullet = CreateRoot(name, GameLayer.Default);
-				bullet.AddComponent<BoxCollider2D>().size = BulletBoxSize;
-				bullet.AddComponent<Projectile>().ProjectileName = ProjectileNames.Proj_GunFire;
-				RegisterPrefab(bullet);
+				RegisterPrefab(CreateBullet(name, ProjectileNames.Proj_GunFire));
 			}
 		}
 

@@ -51,23 +51,42 @@ namespace ObmeRix.Example
 		private static readonly float[] ForceJumpHeights = new float[] { 2f, 5f };
 
 		/// <summary>
-		/// A shooter's one attack: an AttackProjectileEntity of the hitmark on its weapon, at the muzzle, its reach
-		/// centred at the given point.
+		/// A shooter's one attack (CreateFire at the shooter's muzzle), its reach centred at the given point.
 		/// </summary>
 		internal static void SetupShooting(Character character, HitmarkNames hitmark, Vector3 reachPosition)
 		{
+			AttackProjectileEntity fire = CreateFire(character, hitmark, ShooterMuzzlePosition);
+			CreateAttackableArea(fire);
+			fire.AttackableArea.transform.localPosition = reachPosition;
+			((MonsterCharacterAttackSystem)character.attackSystem).entities = new AttackEntity[] { fire };
+		}
+
+		/// <summary>
+		/// The weapon's one attack: an AttackProjectileEntity of the hitmark on the character's weapon, at the muzzle.
+		/// </summary>
+		internal static AttackProjectileEntity CreateFire(Character character, HitmarkNames hitmark, Vector3 muzzlePosition)
+		{
 			WeaponEntity weapon = character.weaponSystem.WeaponEntity;
 			GameObject muzzle = CreateChild(weapon.gameObject, hitmark.ToString(), weapon.gameObject.layer);
-			muzzle.transform.localPosition = ShooterMuzzlePosition;
+			muzzle.transform.localPosition = muzzlePosition;
 			AttackProjectileEntity fire = muzzle.AddComponent<AttackProjectileEntity>();
 			fire.HitmarkName = hitmark;
 			fire.HitmarkNameString = hitmark.ToString();
 			fire.ParentType = AttackEntity.ParentTypes.Weapon;
 			fire.Owner = character;
-			CreateAttackableArea(fire);
-			fire.AttackableArea.transform.localPosition = reachPosition;
 			weapon.Attacks = new HitmarkNames[] { hitmark };
-			((MonsterCharacterAttackSystem)character.attackSystem).entities = new AttackEntity[] { fire };
+			return fire;
+		}
+
+		/// <summary>
+		/// A projectile's prefab: a Projectile on a box (its hit is the attack entity it spawns from its hitmark).
+		/// </summary>
+		internal static GameObject CreateBullet(string prefabName, ProjectileNames projectile)
+		{
+			GameObject bullet = CreateRoot(prefabName, GameLayer.Default);
+			bullet.AddComponent<BoxCollider2D>().size = BulletBoxSize;
+			bullet.AddComponent<Projectile>().ProjectileName = projectile;
+			return bullet;
 		}
 
 		internal static void RegisterMonsters()
@@ -80,10 +99,7 @@ namespace ObmeRix.Example
 			SetupShooting(character, HitmarkNames.GunRatFire, GunRatReachPosition);
 			RegisterPrefab(root);
 
-			GameObject bullet = CreateRoot(ProjectileNames.Proj_GunRatFire.ToString(), GameLayer.Default);
-			bullet.AddComponent<BoxCollider2D>().size = BulletBoxSize;
-			bullet.AddComponent<Projectile>().ProjectileName = ProjectileNames.Proj_GunRatFire;
-			RegisterPrefab(bullet);
+			RegisterPrefab(CreateBullet(ProjectileNames.Proj_GunRatFire.ToString(), ProjectileNames.Proj_GunRatFire));
 
 			RegisterPrefab(CreateJumpingMonster());
 		}

@@ -5,7 +5,7 @@
 //
 // RegisterStageChain() (from Stages.Register) registers:
 // - the battle stages Stage_01_04, Stage_01_08, Stage01_06_A (the door stage of Stage_01_04), built as Stage_01_01
-//   (CreateBattleStage), left through their stage door, and Stage_02_04 and Stage_02_06, each left through its
+//   (CreateBattleStage), left through their stage door (Stage_01_04 with the second drone's pickup), and Stage_02_04 and Stage_02_06, each left through its
 //   teleporter, which its story person (the blueprint, the researcher: Npcs2.AddStoryNPC) opens once used;
 // - Aircraft: the people of Npcs2.AddPeopleInAircraft, Armstrong holding the teleporter locked until his talk is over;
 // - MeetingPlace: the phone booth (Npcs2.AddPhoneBooth), operated, brings out Honk's limousine (HonkLimusine), which
@@ -24,7 +24,8 @@ namespace ObmeRix.Example
 	{
 		public static void RegisterStageChain()
 		{
-			Register(STAGE_FOLDER, SetMonsters(CreateBattleStage(StageNames.Stage_01_04, true),
+			Register(STAGE_FOLDER, SetMonsters(
+				PlaceDrone(CreateBattleStage(StageNames.Stage_01_04, true), CharacterNames.DroneNo2, -7.5f, -6.5f),
 				new CharacterNames[] { CharacterNames.Hive }, new CharacterNames[0], CharacterNames.None));
 			Register(STAGE_FOLDER, CreateBattleStage(StageNames.Stage_01_08, true));
 			Register(STAGE_FOLDER, CreateBattleStage(StageNames.Stage01_06_A, true));

@@ -32,10 +32,7 @@ namespace ObmeRix.Example
 				HitmarkNames.MeleeNinjaAttack));
 			RegisterPrefab(CreateRangeNinja());
 			RegisterPrefab(CreateDashNinja());
-			GameObject kunai = CreateRoot(ProjectileNames.Proj_RangeNinjaFire.ToString(), GameLayer.Default);
-			kunai.AddComponent<BoxCollider2D>().size = BulletBoxSize;
-			kunai.AddComponent<Projectile>().ProjectileName = ProjectileNames.Proj_RangeNinjaFire;
-			RegisterPrefab(kunai);
+			RegisterPrefab(CreateBullet(ProjectileNames.Proj_RangeNinjaFire.ToString(), ProjectileNames.Proj_RangeNinjaFire));
 		}
 
 		/// <summary>

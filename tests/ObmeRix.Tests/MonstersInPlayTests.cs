@@ -3,7 +3,8 @@
 // spawner, with its trait and skill) hits half again as hard and drops half again as many gems, the room's chainsaw
 // rat reaches the player it chases, and the player's risk level charges half again as fast; Stage_01_02's section
 // brings out a kiting, a jumping, a flying and a flashing monster, each of which hurts the player (the kiting one
-// shooting to its left); and the drone the player picks up on Stage_01_02's way attacks the monsters it sees.
+// shooting to its left); and the drone the player picks up on Stage_01_02's way (DroneNo1) or Stage_01_04's (DroneNo2)
+// shoots the monsters it sees.
 using System.Linq;
 using System;
 using System.Collections.Generic;
@@ -119,26 +120,34 @@ namespace ObmeRix.Tests
 			Input.SetKey(key, false);
 		}
 
-		[Fact]
-		public void DronePickedUpInStageAttacksMonsters()
+		[Theory]
+		[InlineData(StageNames.Stage_01_02, CharacterNames.DroneNo1, HitmarkNames.Drone1FireProjectile)]
+		[InlineData(StageNames.Stage_01_04, CharacterNames.DroneNo2, HitmarkNames.Drone2FireProjectile)]
+		public void DronePickedUpInStageShootsMonsters(StageNames stage, CharacterNames kind, HitmarkNames shot)
 		{
-			StartStage(StageNames.Stage_01_02, null);
+			StartStage(stage, null);
 			PlayerCharacter player = CharacterManager.playerCharacter;
 			WalkRightTo(-6.5f);
 			Drone drone = player.droneSystem.MyDrone;
-			Assert.NotNull(drone);
+			Assert.Equal(kind, drone.Name);
 			Assert.True(GameApp.data.drone.ContainsKey(drone.TID), "the drone is the player's");
 
-			// The section's monsters come out; the drone, behind the player, attacks them.
+			// The section's monsters come out; the drone, behind the player (kept alive), shoots them (a monster just
+			// out takes no harm yet).
 			WalkRightTo(-4.5f);
-			Animator animator = drone.characterAnimator.GetComponent<Animator>();
-			bool attacked = false;
-			for (int i = 0; i < 120 && !attacked; i++)
+			List<DamageInfo> hits = new List<DamageInfo>();
+			GlobalCallback<DamageInfo> onHit = hit => { if (hit.attacker == drone) hits.Add(hit); };
+			Predicate<DamageInfo> hurt = hit => hit.targetVital.CurrentHealth < hit.targetVital.MaxHealth;
+			GlobalEvent<DamageInfo>.Register(GlobalEventType.MONSTER_CHARACTER_ATTACK_ENEMY, onHit);
+			Vital vital = player.MyVital;
+			for (int i = 0; i < 600 && !hits.Exists(hurt); i++)
 			{
+				vital.health.SetCurrentValue(vital.MaxHealth);
 				EngineLoop.Frame();
-				attacked = animator.GetCurrentAnimatorStateInfo(0).IsName("Attack");
 			}
-			Assert.True(attacked, "the drone attacked");
+			GlobalEvent<DamageInfo>.Unregister(GlobalEventType.MONSTER_CHARACTER_ATTACK_ENEMY, onHit);
+			Assert.True(hits.Exists(hurt), "the drone hurt a monster");
+			Assert.All(hits, hit => Assert.Equal(shot, hit.HitmarkName));
 		}
 	}
 }
