@@ -9,7 +9,8 @@
 // - the stage Stage_01_03, from left to right: the player's spawner; a double core showcase (a core of a type it
 //   rolls, for 100 gems, given a moment after it is bought); a price core showcase (an Electric core's
 //   upgrade for 100 gems, lit only for a player who holds an Electric core); a gear box (a Gear1 gacha for 100 gems,
-//   its price shown while the player stands at it); a trading machine (5 roses for 50 gems), used again and again;
+//   its price shown while the player stands at it) and the multi box beside it (the same, of the Multiple1 gacha, the
+//   one with Active gears); a trading machine (5 roses for 50 gems), used again and again;
 //   a gear printer, whose print brings out its three exchange slots: a level of a held gear, traded at a slot,
 //   prints the printer's gear; a multishop gear box (a Gear2 gacha for 100 gems), whose opening brings out three
 //   gears to choose one from; a currency printer (Npcs2.cs), which prints a gem each time the player walks in; and the
@@ -46,12 +47,8 @@ namespace ObmeRix.Example
 			showcase.Price = 100;
 			showcase.AcquireCore = CreateAcquireCore(showcase.gameObject);
 
-			GearBox gearBox = CreateMapObject<GearBox>(root, "GearBox", 0f);
-			gearBox.GachaName = GachaNames.Gear1;
-			gearBox.Currency = CurrencyNames.Gem;
-			gearBox.Price = 100;
-			gearBox.GetComponentInChildren<MapObjectSensor>(true).UseSpawnPriceInteractionOnEnter = true;
-			gearBox.GetComponentInChildren<AnimatorClipPlayer>(true).AddEvent("Operate", 0.5f, "AnimationOperateEvent");
+			CreateGearBox(root, "GearBox", GachaNames.Gear1, 0f);
+			CreateGearBox(root, "MultiGearBox", GachaNames.Multiple1, 2f);
 
 			TradingMachine machine = CreateMapObject<TradingMachine>(root, "TradingMachine", 4f);
 			machine.UseInfiniteOperation = true;
@@ -62,6 +59,19 @@ namespace ObmeRix.Example
 			AddCurrencyPrinter(root, 25f);
 			CreateTeleport(root, 29f);
 			return root;
+		}
+
+		/// <summary>
+		/// A gear box of the gacha for 100 gems, its price shown while the player stands at it.
+		/// </summary>
+		private static void CreateGearBox(GameObject parent, string name, GachaNames gacha, float x)
+		{
+			GearBox gearBox = CreateMapObject<GearBox>(parent, name, x);
+			gearBox.GachaName = gacha;
+			gearBox.Currency = CurrencyNames.Gem;
+			gearBox.Price = 100;
+			gearBox.GetComponentInChildren<MapObjectSensor>(true).UseSpawnPriceInteractionOnEnter = true;
+			gearBox.GetComponentInChildren<AnimatorClipPlayer>(true).AddEvent("Operate", 0.5f, "AnimationOperateEvent");
 		}
 
 		/// <summary>

@@ -1,7 +1,8 @@
 // Shop tests, in the host's shop room (Stage_01_03) started in the GameMain scene as the game starts a saved stage,
 // with the player moved by the keyboard: a double core showcase sells a core of the type it rolled; a price core
 // showcase sells its core's upgrade for its price, and refuses a player who cannot pay; a gear box shows its price,
-// takes it and gives a gear, which is then in the player's gear data; a trading machine opens the trade dialog, whose
+// takes it and gives a gear, which is then in the player's gear data; the multi box refuses a player who cannot pay,
+// then sells an Active gear, which runs with its key and refuses while it cools down; a trading machine opens the trade dialog, whose
 // row trades roses for gems while the player can pay; a gear printer, once used, shows its exchange slots, where a
 // level of a gear the player holds prints the printer's gear; a multishop gear box, once bought, lets the player take
 // one of its three gears.
@@ -88,7 +89,7 @@ namespace ObmeRix.Tests
 		public void GearBoxTakesItsPriceAndGivesGear()
 		{
 			BattleScene.StartStage(StageNames.Stage_01_03, () => GameApp.data.currency.Add(CurrencyNames.Gem, 150));
-			GearBox box = (GearBox)Object.FindObjectOfType(typeof(GearBox));
+			GearBox box = FindGearBox(GachaNames.Gear1);
 			int gems = GameApp.data.currency.Get(CurrencyNames.Gem);
 			Assert.Empty(GameApp.data.gear.MyGears);
 
@@ -108,6 +109,41 @@ namespace ObmeRix.Tests
 			Press(CommandNames.Interaction);
 			BattleScene.Frames(60);
 			Assert.Equal(gems - 100, GameApp.data.currency.Get(CurrencyNames.Gem));
+		}
+
+		[Fact]
+		public void MultiGearBoxSellsForItsPriceAnActiveGearThatRunsWithItsKey()
+		{
+			BattleScene.StartStage(StageNames.Stage_01_03, () => GameApp.data.currency.Set(CurrencyNames.Gem, 50));
+			GearBox box = FindGearBox(GachaNames.Multiple1);
+			WalkRightTo(2f);
+			Press(CommandNames.Interaction);
+			BattleScene.Frames(60);
+			Assert.Equal(50, GameApp.data.currency.Get(CurrencyNames.Gem));
+			Assert.False(box.IsOperated);
+			Assert.Empty(GameApp.data.gear.MyGears);
+
+			// With the price in hand it sells; the seed rolls its Active grade, whose one gear is ActionButton.
+			GameApp.data.currency.Add(CurrencyNames.Gem, 100);
+			UnityEngine.Random.InitState(1);
+			Press(CommandNames.Interaction);
+			BattleScene.Frames(60);
+			Assert.Equal(50, GameApp.data.currency.Get(CurrencyNames.Gem));
+			Assert.Equal(GearNames.ActionButton, GameApp.data.gear.ActiveGearName);
+
+			// Its key applies its buff and spends a use; pressed again while it cools down, it does nothing.
+			Press(CommandNames.ActiveGear);
+			BattleScene.Frames(2);
+			Assert.True(CharacterManager.playerCharacter.buffSystem.ContainsKey(BuffNames.ActionButton));
+			Assert.Equal(2, GameApp.data.gear.ActiveGearCount);
+			Press(CommandNames.ActiveGear);
+			BattleScene.Frames(2);
+			Assert.Equal(2, GameApp.data.gear.ActiveGearCount);
+		}
+
+		private static GearBox FindGearBox(GachaNames gacha)
+		{
+			return Object.FindObjectsOfType(typeof(GearBox)).Cast<GearBox>().First(box => box.GachaName == gacha);
 		}
 
 		[Fact]
