@@ -164,6 +164,7 @@ namespace ObmeRix.Example
 			root.AddComponent<MonsterBlinkSystem>().Owner = character;
 			SetupMonsterAI(character);
 			character.behaviourTree.behaviour = CreateEliteTree();
+			SetupMonsterCombat(character);
 			return root;
 		}
 

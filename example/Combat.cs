@@ -1,7 +1,8 @@
 // The host's part for the combat parts beyond the melee attack: in Unity these are parts of the character prefabs
 // (editor assets) and of the prefabs they spawn. Prefabs.Register calls RegisterCombat after its own prefabs.
 //
-// A monster's attack clip keys its IsAttacking for the parry (SetupMonsterCombat, called by Prefabs.CreateMonster).
+// A monster's attack clip keys its IsAttacking for the parry (SetupMonsterCombat, called by Prefabs.CreateMonster and
+// CreateElite).
 // Every player character gets the ammo and parrying systems (SetupCombat, called by Prefabs.CreatePlayer).
 // Built: the flying monster Hornetis (a monster as Prefabs builds them, with the air monster's tree), and Kill with
 // the Gun (Kill_Gun), whose one attack (GunFire) is an AttackProjectileEntity on the weapon that fires the

@@ -1,7 +1,8 @@
 // The small battle place of the play and monster tests, built the way a scene would have it: a floor on the
 // Collision layer, the managers (the camera's without cameras), the HUD and the keyboard input of a battle scene, the player
-// spawner (started as the stage starts it) and a RedHairRat spawner a few steps to the right, facing left. Start()
-// starts the game as the program starts it (the host's prefabs registered, then DefaultGameApp.Create) and loads it.
+// spawner (started as the stage starts it) and a RedHairRat spawner (or one of the monster given) a few steps to the
+// right, facing left. Start() starts the game as the program starts it (the host's prefabs registered, then
+// DefaultGameApp.Create) and loads it.
 using ObmeRix.Example;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -12,11 +13,11 @@ namespace ObmeRix.Tests
 	{
 		private const string SCENE_NAME = "TestBattle";
 
-		public static void Start()
+		public static void Start(CharacterNames monster = CharacterNames.RedHairRat)
 		{
 			Prefabs.Register();
 			SceneManager.RegisterScene(SplashScene.SCENE_NAME, () => { });
-			SceneManager.RegisterScene(SCENE_NAME, Build);
+			SceneManager.RegisterScene(SCENE_NAME, () => Build(monster));
 
 			DefaultGameApp.Create();
 			Frames(5);
@@ -96,7 +97,7 @@ namespace ObmeRix.Tests
 			Frames(10);
 		}
 
-		private static void Build()
+		private static void Build(CharacterNames monster)
 		{
 			GameObject ground = new GameObject("Ground");
 			ground.layer = GameLayer.Collision;
@@ -118,7 +119,7 @@ namespace ObmeRix.Tests
 			monsterSpawner.SetActive(false);
 			monsterSpawner.transform.position = new Vector3(4f, 0f, 0f);
 			monsterSpawner.transform.localScale = new Vector3(-1f, 1f, 1f);
-			monsterSpawner.AddComponent<CharacterSpawnerInDev>().Monsters = new CharacterNames[] { CharacterNames.RedHairRat };
+			monsterSpawner.AddComponent<CharacterSpawnerInDev>().Monsters = new CharacterNames[] { monster };
 			monsterSpawner.SetActive(true);
 
 			new GameObject("PlayerSpawner", typeof(PlayerCharacterSpawner)).GetComponent<PlayerCharacterSpawner>().StartSpawn();

@@ -1,8 +1,8 @@
 // Combat tests: in the small battle place, the player's ammo weapon (Kill with the Gun, built by the host) spends a
 // shot of its magazine per attack and reloads when it is empty, through the game's command system, attack entity,
-// ammo system and ammo UI; a player with the Parrying trait parries a monster's attack on the parry key, through the
-// parry's animator state, clip event and parrying system; a flying monster's behaviour tree chases the player
-// through the air.
+// ammo system and ammo UI; a player with the Parrying trait parries a monster's attack (the rat's or the elite's) on
+// the parry key, through the parry's animator state, clip event and parrying system; a flying monster's behaviour tree
+// chases the player through the air.
 using UnityEngine;
 using Xunit;
 
@@ -47,10 +47,12 @@ namespace ObmeRix.Tests
 			Assert.True(Attack(), "the gun fires with its weapon core");
 		}
 
-		[Fact]
-		public void ParryAsTheMonsterAttacksStopsItsHit()
+		[Theory]
+		[InlineData(CharacterNames.RedHairRat)]
+		[InlineData(CharacterNames.RedHairRatElite)]
+		public void ParryAsTheMonsterAttacksStopsItsHit(CharacterNames kind)
 		{
-			BattleScene.Start();
+			BattleScene.Start(kind);
 			PlayerCharacter player = CharacterManager.playerCharacter;
 			Character monster = (MonsterCharacter)Object.FindObjectOfType(typeof(MonsterCharacter));
 			// The Parrying trait gives the Parrying stat that the parry needs.
