@@ -38,8 +38,8 @@ namespace ObmeRix.Example
 			drone.characterAnimator = body.AddComponent<DroneAnimator>();
 			drone.characterRenderer = body.AddComponent<DroneRenderer>();
 			SetupAnimator(body, drone.characterAnimator);
-			body.GetComponent<AnimatorClipPlayer>().AddEventWithFloatParameter("Attack", 0.3f, "CallAttackAnimationEvent",
-				"AttackOrder");
+			body.GetComponent<AnimatorClipPlayer>()
+				.AddEventWithFloatParameter("Attack", 0.3f, "CallAttackAnimationEvent", "AttackOrder");
 
 			SetupVital(drone, GameLayer.Default, DroneBoxSize, Vector2.zero, 1);
 			drone.MyVital.mana = drone.MyVital.gameObject.AddComponent<Mana>();

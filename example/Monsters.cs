@@ -64,7 +64,8 @@ namespace ObmeRix.Example
 		/// <summary>
 		/// The weapon's one attack: an AttackProjectileEntity of the hitmark on the character's weapon, at the muzzle.
 		/// </summary>
-		internal static AttackProjectileEntity CreateFire(Character character, HitmarkNames hitmark, Vector3 muzzlePosition)
+		internal static AttackProjectileEntity CreateFire(Character character, HitmarkNames hitmark,
+			Vector3 muzzlePosition)
 		{
 			WeaponEntity weapon = character.weaponSystem.WeaponEntity;
 			GameObject muzzle = CreateChild(weapon.gameObject, hitmark.ToString(), weapon.gameObject.layer);

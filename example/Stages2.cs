@@ -4,9 +4,10 @@
 // leads on.
 //
 // RegisterStageChain() (from Stages.Register) registers:
-// - the battle stages Stage_01_04, Stage_01_08, Stage01_06_A (the door stage of Stage_01_04), built as Stage_01_01
-//   (CreateBattleStage), left through their stage door (Stage_01_04 with the second drone's pickup), and Stage_02_04 and Stage_02_06, each left through its
-//   teleporter, which its story person (the blueprint, the researcher: Npcs2.AddStoryNPC) opens once used;
+// - the battle stages Stage_01_04 (with the second drone's pickup), Stage_01_08, Stage01_06_A (the door stage of
+//   Stage_01_04), built as Stage_01_01 (CreateBattleStage), left through their stage door, and Stage_02_04 and
+//   Stage_02_06, each left through its teleporter, which its story person (the blueprint, the researcher:
+//   Npcs2.AddStoryNPC) opens once used;
 // - Aircraft: the people of Npcs2.AddPeopleInAircraft, Armstrong holding the teleporter locked until his talk is over;
 // - MeetingPlace: the phone booth (Npcs2.AddPhoneBooth), operated, brings out Honk's limousine (HonkLimusine), which
 //   moves to HonkCar; talked to (once Sophia likes the player), it opens the manhole to SophiaLaboratory;

@@ -32,7 +32,8 @@ namespace ObmeRix.Example
 				HitmarkNames.MeleeNinjaAttack));
 			RegisterPrefab(CreateRangeNinja());
 			RegisterPrefab(CreateDashNinja());
-			RegisterPrefab(CreateBullet(ProjectileNames.Proj_RangeNinjaFire.ToString(), ProjectileNames.Proj_RangeNinjaFire));
+			ProjectileNames kunai = ProjectileNames.Proj_RangeNinjaFire;
+			RegisterPrefab(CreateBullet(kunai.ToString(), kunai));
 		}
 
 		/// <summary>

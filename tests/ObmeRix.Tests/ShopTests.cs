@@ -2,10 +2,10 @@
 // with the player moved by the keyboard: a double core showcase sells a core of the type it rolled; a price core
 // showcase sells its core's upgrade for its price, and refuses a player who cannot pay; a gear box shows its price,
 // takes it and gives a gear, which is then in the player's gear data; the multi box refuses a player who cannot pay,
-// then sells an Active gear, which runs with its key and refuses while it cools down; a trading machine opens the trade dialog, whose
-// row trades roses for gems while the player can pay; a gear printer, once used, shows its exchange slots, where a
-// level of a gear the player holds prints the printer's gear; a multishop gear box, once bought, lets the player take
-// one of its three gears.
+// then sells an Active gear, which runs with its key and refuses while it cools down; a trading machine opens the
+// trade dialog, whose row trades roses for gems while the player can pay; a gear printer, once used, shows its
+// exchange slots, where a level of a gear the player holds prints the printer's gear; a multishop gear box, once
+// bought, lets the player take one of its three gears.
 using System;
 using System.Linq;
 using ObmeRix.Example;
