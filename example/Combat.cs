@@ -1,7 +1,8 @@
 // The host's part for the combat parts beyond the melee attack: in Unity these are parts of the character prefabs
 // (editor assets) and of the prefabs they spawn. Prefabs.Register calls RegisterCombat after its own prefabs.
 //
-// A monster's attack clip keys its IsAttacking for the parry (SetupMonsterCombat, called by Prefabs.CreateMonster).
+// A monster's attack clip keys its IsAttacking for the parry (SetupMonsterCombat, called by Prefabs.CreateMonster and
+// CreateElite).
 // Every player character gets the ammo and parrying systems (SetupCombat, called by Prefabs.CreatePlayer).
 // Built: the flying monster Hornetis (a monster as Prefabs builds them, with the air monster's tree), and Kill with
 // the Gun (Kill_Gun), whose one attack (GunFire) is an AttackProjectileEntity on the weapon that fires the
@@ -118,16 +119,7 @@ namespace ObmeRix.Example
 				new HitmarkNames[0], HitmarkNames.None, HitmarkNames.None, HitmarkNames.None, HitmarkNames.KillDashAttack,
 				HitmarkNames.KillDiveAttack);
 			PlayerCharacter character = root.GetComponent<PlayerCharacter>();
-			WeaponEntity weapon = character.weaponSystem.WeaponEntity;
-
-			GameObject muzzle = CreateChild(weapon.gameObject, HitmarkNames.GunFire.ToString(), weapon.gameObject.layer);
-			muzzle.transform.localPosition = GunMuzzlePosition;
-			AttackProjectileEntity fire = muzzle.AddComponent<AttackProjectileEntity>();
-			fire.HitmarkName = HitmarkNames.GunFire;
-			fire.HitmarkNameString = HitmarkNames.GunFire.ToString();
-			fire.ParentType = AttackEntity.ParentTypes.Weapon;
-			fire.Owner = character;
-			weapon.Attacks = new HitmarkNames[] { HitmarkNames.GunFire };
+			CreateFire(character, HitmarkNames.GunFire, GunMuzzlePosition);
 
 			GameObject ammoObject = CreateChild(root, "Ammo", root.layer);
 			ammoObject.transform.localPosition = AmmoGroupPosition;
@@ -150,10 +142,7 @@ namespace ObmeRix.Example
 
 			foreach (string name in WithCoreVariants(ProjectileNames.Proj_GunFire))
 			{
-				GameObject bullet = CreateRoot(name, GameLayer.Default);
-				bullet.AddComponent<BoxCollider2D>().size = BulletBoxSize;
-				bullet.AddComponent<Projectile>().ProjectileName = ProjectileNames.Proj_GunFire;
-				RegisterPrefab(bullet);
+				RegisterPrefab(CreateBullet(name, ProjectileNames.Proj_GunFire));
 			}
 		}
 
