@@ -2,8 +2,8 @@
 // stages (the doctor's talk opens Tutorial_Prison's teleporter, the main weapon's step Tutorial_PrisonWeapon's, and
 // brings the HUD back) to HankRoom and through its teleporter and JazzBar's to the Armory; a death with no revives
 // restarts the scene on the stage the game went back to, one with a revive left revives the player where it died and
-// the stage goes on; the prison entered again with its step done has its way out open; and Stage_01_02's operated port
-// starts its room and the stage stays.
+// the stage goes on, and the death after it starts the new run at full health; the prison entered again with its step
+// done has its way out open; and Stage_01_02's operated port starts its room and the stage stays.
 using System.Linq;
 using ObmeRix.UI;
 using UnityEngine;
@@ -74,25 +74,37 @@ namespace ObmeRix.Tests
 		}
 
 		[Fact]
-		public void DeathWithAReviveLeftRevivesAtTheSpotAndTheStageGoesOn()
+		public void DeathWithAReviveLeftRevivesAtTheSpotAndTheFinalDeathsRunStartsAtFullHealth()
 		{
 			BattleScene.StartStage(StageNames.Stage_01_01, () =>
 			{
 				GameApp.data.tutorial.CompleteAllPrologue();
-				GameApp.data.character.ReviveMaxCount = 1;
-				GameApp.data.character.ReviveCount = 1;
+				int revive = (int)TraitNames.Revive;
+				GameApp.data.trait.Add((int)CharacterNames.Kill, revive);
+				GameApp.data.trait.Upgrade(revive);
+				GameApp.data.trait.SetTraitInPreset((int)CharacterTraitTypes.Defense, 1, revive);
+				GameApp.data.character.ResetReviveCount();
 			});
 			StageSystem stage = (StageSystem)Object.FindObjectOfType(typeof(StageSystem));
 			WalkRightTo(-6f);
 			float x = CharacterManager.playerCharacter.position.x;
 			CharacterManager.playerCharacter.MyVital.Suicide();
-			Frames(400);
+			Frames(100);
+			// Revived with the Revive buff's 30 % of its health.
+			Assert.Equal(30, CharacterManager.playerCharacter.MyVital.CurrentHealth);
+			Frames(300);
 
 			Assert.Equal(0, GameApp.data.character.ReviveCount);
 			Assert.Same(stage, Object.FindObjectOfType(typeof(StageSystem)));
 			Assert.Equal(StageNames.Stage_01_01, GameApp.data.stage.CurrentStageName);
 			Assert.False(CharacterManager.playerCharacter.MyVital.CheckDied());
 			Assert.Equal(x, CharacterManager.playerCharacter.position.x, 1);
+
+			// The revive spent, the next death ends the run: the new one starts at full health.
+			CharacterManager.playerCharacter.MyVital.Suicide();
+			Frames(300);
+			AssertStage(StageNames.HankRoom);
+			Assert.Equal(CharacterManager.playerCharacter.MyVital.MaxHealth, CharacterManager.playerCharacter.MyVital.CurrentHealth);
 		}
 
 		[Fact]

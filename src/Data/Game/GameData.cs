@@ -895,6 +895,8 @@ namespace ObmeRix.Data.Game
 
         public void RemoveIngameData()
         {
+            ReviveMaxCount = 0;
+            ReviveCount = 0;
         }
 
         public void InitializeLevel()
