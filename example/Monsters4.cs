@@ -59,7 +59,8 @@ namespace ObmeRix.Example
 		}
 
 		/// <summary>
-		/// A trigger box that the player's entering sets off, once.
+		/// A trigger box that the player's entering sets off, once; its kinematic body has it meet the player's root box
+		/// too, which stays on the Player layer while the spawn's immunity takes the Vital off it.
 		/// </summary>
 		internal static MapObjectTrigger CreatePlayerTrigger(GameObject parent, string name, float x)
 		{
@@ -69,6 +70,8 @@ namespace ObmeRix.Example
 			box.size = new Vector2(1f, 6f);
 			box.isTrigger = true;
 			trigger.TriggerCollider = box;
+			trigger.TriggerRigidbody2D = trigger.gameObject.AddComponent<Rigidbody2D>();
+			trigger.TriggerRigidbody2D.bodyType = RigidbodyType2D.Kinematic;
 			trigger.TargetTag = GameTags.None;
 			trigger.TargetLayerMask = GameLayer.Mask.Player;
 			trigger.UseOnce = true;

@@ -3,7 +3,8 @@
 // brings the HUD back) to HankRoom and through its teleporter and JazzBar's to the Armory; a death with no revives
 // restarts the scene on the stage the game went back to, one with a revive left revives the player where it died and
 // the stage goes on, and the death after it starts the new run at full health; the prison entered again with its step
-// done has its way out open; and Stage_01_02's operated port starts its room and the stage stays.
+// done has its way out open; Stage_01_02's operated port starts its room and the stage stays; and walking on at
+// once from its arrival starts its section.
 using System.Linq;
 using ObmeRix.UI;
 using UnityEngine;
@@ -136,6 +137,16 @@ namespace ObmeRix.Tests
 			Assert.True(GameApp.data.progress.IsBattleEnd);
 			Assert.Equal(StageNames.Stage_01_02, GameApp.data.stage.CurrentStageName);
 			Assert.True(((StageTeleport)Object.FindObjectOfType(typeof(StageTeleport))).IsLocked);
+		}
+
+		[Fact]
+		public void WalkingOnAtOnceFromStage0102sArrivalStartsItsSection()
+		{
+			// The player passes the section's trigger still immune after its spawn (its Vital off the Player layer).
+			BattleScene.StartStage(StageNames.Stage_01_02, null, 10);
+			Assert.False(CharacterManager.playerCharacter.MyVital.boxCollider2D.enabled);
+			WalkRightTo(0f);
+			Assert.Equal(4, Object.FindObjectsOfType(typeof(MonsterCharacter)).Length);
 		}
 
 		/// <summary>
