@@ -102,6 +102,9 @@ namespace ObmeRix
 
 		protected IEnumerator ProcessSpawnContinuous(int index)
 		{
+			// The bonuses are read before the wait: a dying owner clears its buffs right after its drop starts.
+			float rate = 1 + GetAdditionalValueRate(Data.Currencies[index]);
+			int fixedValue = GetAdditionalFixedValue(Data.Currencies[index]);
 			if (index != 0)
 			{
 				// Entries are staggered by index times the frame time so they do not all appear
@@ -113,7 +116,7 @@ namespace ObmeRix
 				}
 			}
 
-			SpawnDropObject(index);
+			SpawnDropObject(index, rate, fixedValue);
 		}
 
 		protected bool CheckProbability(float probability)
@@ -125,6 +128,16 @@ namespace ObmeRix
 
 		protected void SpawnDropObject(int index)
 		{
+			// 추가 획득률 증가를 먼저 계산 
+			float rate = 1 + GetAdditionalValueRate(Data.Currencies[index]);
+
+			// 추가 정해진 값 증가를 계산
+			int fixedValue = GetAdditionalFixedValue(Data.Currencies[index]);
+			SpawnDropObject(index, rate, fixedValue);
+		}
+
+		protected void SpawnDropObject(int index, float rate, int fixedValue)
+		{
 			// Entries with a spawn count of zero drop nothing, which also keeps the division below
 			// safe.
 			int count = Data.SpawnCounts[index];
@@ -135,11 +148,6 @@ namespace ObmeRix
 
 			int totalValue = Data.TotalValues[index];
 
-			// 추가 획득률 증가를 먼저 계산 
-			float rate = 1 + GetAdditionalValueRate(Data.Currencies[index]);
-
-			// 추가 정해진 값 증가를 계산
-			int fixedValue = GetAdditionalFixedValue(Data.Currencies[index]);
 			// Per-object value: e.g. total 100, fixed bonus 10, rate 1.2, count 4 gives
 			// round(132)/4 = 33 by integer division; the remainder is lost.
 			int value = Mathf.FloorToInt(Mathf.RoundToInt((totalValue + fixedValue) * rate) / count);

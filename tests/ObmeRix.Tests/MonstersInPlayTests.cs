@@ -1,9 +1,10 @@
 // Monsters met in play, on the host's battle stages started in the GameMain scene as the game starts a saved stage,
 // with the player moved by the keyboard: at the top assault level the elite of Stage_01_01's room (spawned by its
-// spawner, with its trait and skill) hits half again as hard and drops half again as many gems, the room's chainsaw
-// rat reaches the player it chases, and the player's risk level charges half again as fast; Stage_01_02's section
-// brings out a kiting, a jumping, a flying and a flashing monster, each of which hurts the player (the kiting one
-// shooting to its left); and the drone the player picks up on Stage_01_02's way attacks the monsters it sees.
+// spawner, with its trait and skill) hits half again as hard and drops half again as many gems and 5 more coins, the
+// room's chainsaw rat reaches the player it chases, and the player's risk level charges half again as fast;
+// Stage_01_02's section brings out a kiting, a jumping, a flying and a flashing monster, each of which hurts the player
+// (the kiting one shooting to its left); and the drone the player picks up on Stage_01_02's way attacks the monsters it
+// sees.
 using System.Linq;
 using System;
 using System.Collections.Generic;
@@ -49,9 +50,10 @@ namespace ObmeRix.Tests
 				.Find(hit => hit.HitmarkName == HitmarkNames.ChainsawRatAttack).attacker.MyVital.Suicide();
 			Assert.Equal(18, HitsUntil(false, HitmarkNames.RedHairRatEliteAttack)[0].resultDamageValue);
 
-			// RedHairRatElite's 9 gems and half again, 14, in its three drops: three of 4. The player turns to it (its
-			// hits turn the player away) and attacks.
+			// RedHairRatElite's 9 gems and half again, 14, in its three drops: three of 4; its 5 coins and the assault
+			// level's fixed 5. The player turns to it (its hits turn the player away) and attacks.
 			int gems = GameApp.data.currency.Get(CurrencyNames.Gem);
+			int coins = GameApp.data.currency.Get(CurrencyNames.Coin);
 			elite.MyVital.health.SetCurrentValue(1);
 			for (int i = 0; i < 10 && !elite.MyVital.CheckDied(); i++)
 			{
@@ -62,6 +64,7 @@ namespace ObmeRix.Tests
 			Assert.True(elite.MyVital.CheckDied(), "the player killed the elite");
 			Frames(180);
 			Assert.Equal(gems + 12, GameApp.data.currency.Get(CurrencyNames.Gem));
+			Assert.Equal(coins + 10, GameApp.data.currency.Get(CurrencyNames.Coin));
 		}
 
 		[Fact]
