@@ -220,8 +220,8 @@ namespace ObmeRix.Example
 		}
 
 		/// <summary>
-		/// The key binding panel: a row a command (as many as the longer command list), the up-to-jump option, then the
-		/// reset row.
+		/// The key binding panel: a row a command (as many as the longer command list) with the command's name, the
+		/// up-to-jump option, then the reset row.
 		/// </summary>
 		private static UCInputControl CreateInputControl(XDialog dialog)
 		{
@@ -238,6 +238,7 @@ namespace ObmeRix.Example
 				UCKeybindsItem item = itemObject.AddComponent<UCKeybindsItem>();
 				item.Focus = CreateImage(itemObject, "Focus");
 				item.Question = CreateImage(itemObject, "Question");
+				item.CommandText = CreateText<UCBaseText>(itemObject, "Command");
 				control.KeybindsItems[i] = item;
 			}
 
@@ -547,7 +548,10 @@ namespace ObmeRix.Example
 		{
 			GameObject viewObject = CreateChild(menu.gameObject, name);
 			T view = viewObject.AddComponent<T>();
-			view.Grid = CreateChild(viewObject, "Grid").AddComponent<GridLayoutGroup>();
+			GameObject grid = CreateChild(viewObject, "Grid");
+			// The list scrolls its grid's RectTransform to keep the selected row in view.
+			grid.AddComponent<RectTransform>();
+			view.Grid = grid.AddComponent<GridLayoutGroup>();
 			view.Grid.constraintCount = 4;
 			view.InputModuleInParent = menu;
 			return view;
