@@ -222,7 +222,9 @@ namespace ObmeRix.Tests
 			Start(GameMainScene.SCENE_NAME);
 			int[] candidates = CoreEx.PickCoreCandidates(CoreTypes.Electric, 3);
 			// As a core showcase opens it: the core type and the candidates.
-			Open(DialogNames.SelectCore, CoreTypes.Electric, candidates);
+			DialogSelectCore dialog = (DialogSelectCore)Open(DialogNames.SelectCore, CoreTypes.Electric, candidates);
+			Assert.Equal("Builds Electric stacks on enemies. When full, the enemy is shocked and takes more damage.",
+				dialog.CoreTypeDescText.GetContent());
 			Press(KeyCode.Space);
 			Frames(40);
 

@@ -39,7 +39,7 @@ namespace ObmeRix.Tests
 			WalkRightTo(-4f);
 			UIWeaponDetails details = (UIWeaponDetails)Object.FindObjectOfType(typeof(UIWeaponDetails));
 			Assert.Equal(WeaponNames.Chainsaw, details.WeapoName);
-			Assert.Equal(StringGetter.GetWeaponDetails(WeaponNames.Chainsaw), details.WeaponDetailsText.TextPro.text);
+			Assert.Equal("A five-hit combo, an air attack and a skill. The skill costs 30 mana.", details.WeaponDetailsText.TextPro.text);
 
 			WalkRightTo(0.8f);
 			Assert.Null((UIWeaponDetails)Object.FindObjectOfType(typeof(UIWeaponDetails)));
