@@ -548,10 +548,7 @@ namespace ObmeRix.Example
 		{
 			GameObject viewObject = CreateChild(menu.gameObject, name);
 			T view = viewObject.AddComponent<T>();
-			GameObject grid = CreateChild(viewObject, "Grid");
-			// The list scrolls its grid's RectTransform to keep the selected row in view.
-			grid.AddComponent<RectTransform>();
-			view.Grid = grid.AddComponent<GridLayoutGroup>();
+			view.Grid = CreateChild(viewObject, "Grid").AddComponent<GridLayoutGroup>();
 			view.Grid.constraintCount = 4;
 			view.InputModuleInParent = menu;
 			return view;
