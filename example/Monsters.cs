@@ -117,15 +117,25 @@ namespace ObmeRix.Example
 			forceJump.ForceJumpCondition.HeightConditions = ForceJumpHeights;
 			character.abilitySystem.ForceJump = forceJump;
 
+			AddTriggerState(character, "ForceJump", 0.5f, 0.1f, "CallForceJumpAnimationEvent");
+			return root;
+		}
+
+		/// <summary>
+		/// A state of the character's animator that its trigger of the same name enters (TriggerTransition), whose clip
+		/// calls the animation event at the time given.
+		/// </summary>
+		private static void AddTriggerState(Character character, string state, float length, float eventTime,
+			string animationEvent)
+		{
 			GameObject body = character.characterAnimator.gameObject;
 			Animator animator = body.GetComponent<Animator>();
-			animator.AddParameter("ForceJump", AnimatorControllerParameterType.Trigger);
-			animator.AddState("ForceJump", 0.5f, false);
+			animator.AddParameter(state, AnimatorControllerParameterType.Trigger);
+			animator.AddState(state, length, false);
 			TriggerTransition transition = body.AddComponent<TriggerTransition>();
-			transition.Trigger = "ForceJump";
-			transition.State = "ForceJump";
-			body.GetComponent<AnimatorClipPlayer>().AddEvent("ForceJump", 0.1f, "CallForceJumpAnimationEvent");
-			return root;
+			transition.Trigger = state;
+			transition.State = state;
+			body.GetComponent<AnimatorClipPlayer>().AddEvent(state, eventTime, animationEvent);
 		}
 
 		/// <summary>

@@ -39,14 +39,7 @@ namespace ObmeRix.Example
 			character.monsterFlashSystem = flash;
 
 			character.characterAnimator.UseFlashAnimation = true;
-			GameObject body = character.characterAnimator.gameObject;
-			Animator animator = body.GetComponent<Animator>();
-			animator.AddParameter("Flash", AnimatorControllerParameterType.Trigger);
-			animator.AddState("Flash", 0.4f, false);
-			TriggerTransition transition = body.AddComponent<TriggerTransition>();
-			transition.Trigger = "Flash";
-			transition.State = "Flash";
-			body.GetComponent<AnimatorClipPlayer>().AddEvent("Flash", 0.5f, "CallFlashAnimationEvent");
+			AddTriggerState(character, "Flash", 0.4f, 0.5f, "CallFlashAnimationEvent");
 			RegisterPrefab(root);
 		}
 
