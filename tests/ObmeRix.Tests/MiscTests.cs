@@ -15,15 +15,7 @@ namespace ObmeRix.Tests
 		[Fact]
 		public void AttackedBreakableObjectBreaksAndDropsGem()
 		{
-			Prefabs.Register();
-			Stages.Register();
-			SceneManager.RegisterScene(SplashScene.SCENE_NAME, () => { });
-			SceneManager.RegisterScene(GameMainScene.SCENE_NAME, Stages.BuildGameMainScene);
-			DefaultGameApp.Create();
-			Frames(5);
-			GameApp.data.stage.CurrentStageTID = (int)StageNames.Stage_01_01;
-			SceneManager.LoadScene(GameMainScene.SCENE_NAME);
-			Frames(120);
+			StartStage(StageNames.Stage_01_01, null);
 			BreakableObject breakable = (BreakableObject)Object.FindObjectOfType(typeof(BreakableObject));
 			int gems = GameApp.data.currency.Get(CurrencyNames.Gem);
 

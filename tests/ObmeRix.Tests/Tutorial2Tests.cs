@@ -1,9 +1,7 @@
 // Tutorial2 test: the stage after the first one (Tutorial_PrisonWeapon) gives the player the Gun and equips it in
 // place of the new save's Blade, and completes its tutorial a moment later with its coin reward; the player in the
 // stage then holds the Gun, whose shot hurts a monster.
-using ObmeRix.Example;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 
 namespace ObmeRix.Tests
@@ -13,14 +11,7 @@ namespace ObmeRix.Tests
 		[Fact]
 		public void WeaponStageEquipsGunThenCompletesTutorialWithReward()
 		{
-			Prefabs.Register();
-			Stages.Register();
-			SceneManager.RegisterScene(SplashScene.SCENE_NAME, () => { });
-			SceneManager.RegisterScene(GameMainScene.SCENE_NAME, Stages.BuildGameMainScene);
-			DefaultGameApp.Create();
-			BattleScene.Frames(5);
-			SceneManager.LoadScene(GameMainScene.SCENE_NAME);
-			BattleScene.Frames(120);
+			BattleScene.StartStage(StageNames.Tutorial_Prison, null);
 			Assert.Equal(WeaponNames.Blade, GameApp.data.weapon.CurrentWeaponName);
 			int coins = GameApp.data.currency.Get(CurrencyNames.Coin);
 

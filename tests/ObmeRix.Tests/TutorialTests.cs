@@ -4,10 +4,8 @@
 // that tutorial is complete; the next step's manual point shows the dash's card while the player stands at it; and
 // the next stage keeps the bottom HUD hidden while its tutorial is not done.
 using ObmeRix.Data;
-using ObmeRix.Example;
 using ObmeRix.UI;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 using Object = UnityEngine.Object;
 using static ObmeRix.Tests.BattleScene;
@@ -91,18 +89,13 @@ namespace ObmeRix.Tests
 		/// </summary>
 		private static void StartPrison(bool doctorMet)
 		{
-			Prefabs.Register();
-			Stages.Register();
-			SceneManager.RegisterScene(SplashScene.SCENE_NAME, () => { });
-			SceneManager.RegisterScene(GameMainScene.SCENE_NAME, Stages.BuildGameMainScene);
-			DefaultGameApp.Create();
-			BattleScene.Frames(5);
-			if (doctorMet)
+			BattleScene.StartStage(StageNames.Tutorial_Prison, () =>
 			{
-				GameApp.data.tutorial.Complete(TutorialNames.MeetDoctorInPrison);
-			}
-			SceneManager.LoadScene(GameMainScene.SCENE_NAME);
-			BattleScene.Frames(120);
+				if (doctorMet)
+				{
+					GameApp.data.tutorial.Complete(TutorialNames.MeetDoctorInPrison);
+				}
+			});
 		}
 
 		internal static void Walk(CommandNames direction, System.Func<bool> until)
