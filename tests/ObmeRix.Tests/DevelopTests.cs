@@ -57,6 +57,21 @@ namespace ObmeRix.Tests
 		}
 
 		[Fact]
+		public void SettingTabsMusicSliderSetsTheMusicVolumeOfTheStagesMusicPlayer()
+		{
+			StartStage(StageNames.Tutorial_Prison, null);
+			AudioSource music = ((StageSystem)Object.FindObjectOfType(typeof(StageSystem))).BGMPlayer.Source;
+			Press(KeyCode.BackQuote);
+			Window("DevelopPlayerGUI");
+
+			Click("Setting");
+			GUILayout.Slide(1, 0.5f);
+			Frames(1);
+			Assert.Equal(0.5f, GameApp.data.setting.MusicVolume);
+			Assert.Equal(GameApp.data.setting.MasterVolume * 0.5f, music.volume, 4);
+		}
+
+		[Fact]
 		public void BracketsMoveToTheNextAndPreviousStage()
 		{
 			StartStage(StageNames.Tutorial_Prison, null);

@@ -1,7 +1,8 @@
 // Plain stand-in for Unity's immediate-mode GUI (UnityEngine): GUILayout, GUIStyle and GUILayoutOption,
 // used by the game's develop windows. Nothing is drawn and there is no pointer: the host clicks a button, toggle or
 // selection grid cell by its text with GUILayout.Click, which lands in the next OnGUI pass (EngineLoop runs one a
-// frame); the labels of the last pass are kept in GUILayout.Labels. Every other field returns the value it was given.
+// frame); the labels of the last pass are kept in GUILayout.Labels. The host moves the n-th slider drawn (from 0) to a
+// value with GUILayout.Slide, in the next pass too. Every other field returns the value it was given.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -43,6 +44,10 @@ namespace UnityEngine
 	{
 		static string s_Clicked;
 		static string s_Clicking;
+		static int s_Slid = -1;
+		static int s_Sliding = -1;
+		static int s_Sliders;
+		static float s_SlidValue;
 
 		// The label texts of the last OnGUI pass, in the order drawn.
 		public static readonly List<string> Labels = new List<string>();
@@ -53,16 +58,27 @@ namespace UnityEngine
 			s_Clicked = text;
 		}
 
+		// Host: the user moves the slider drawn at that index to the value in the next OnGUI pass.
+		public static void Slide(int slider, float value)
+		{
+			s_Slid = slider;
+			s_SlidValue = value;
+		}
+
 		internal static void BeginPass()
 		{
 			Labels.Clear();
 			s_Clicking = s_Clicked;
 			s_Clicked = null;
+			s_Sliding = s_Slid;
+			s_Slid = -1;
+			s_Sliders = 0;
 		}
 
 		internal static void EndPass()
 		{
 			s_Clicking = null;
+			s_Sliding = -1;
 		}
 
 		static bool Clicked(string text)
@@ -137,7 +153,7 @@ namespace UnityEngine
 
 		public static float HorizontalSlider(float value, float leftValue, float rightValue, params GUILayoutOption[] options)
 		{
-			return value;
+			return s_Sliders++ == s_Sliding ? s_SlidValue : value;
 		}
 
 		// The cell the host clicks by its text becomes the selection.
