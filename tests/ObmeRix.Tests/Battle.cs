@@ -11,6 +11,14 @@ namespace ObmeRix.Tests
 		public static void Start()
 		{
 			BattleScene.Start();
+			StopMonster();
+		}
+
+		/// <summary>
+		/// The rat's behaviour tree stopped as a dead monster's is.
+		/// </summary>
+		public static void StopMonster()
+		{
 			Monster.behaviourTree.StopBehaviour();
 			Monster.commandSystem.ForceResetCommand();
 			Frames(10);

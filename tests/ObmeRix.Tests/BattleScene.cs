@@ -17,10 +17,18 @@ namespace ObmeRix.Tests
 		{
 			Prefabs.Register();
 			SceneManager.RegisterScene(SplashScene.SCENE_NAME, () => { });
-			SceneManager.RegisterScene(SCENE_NAME, () => Build(monster));
 
 			DefaultGameApp.Create();
 			Frames(5);
+			Load(monster);
+		}
+
+		/// <summary>
+		/// The battle place loaded in the game already started, after another scene.
+		/// </summary>
+		public static void Load(CharacterNames monster = CharacterNames.RedHairRat)
+		{
+			SceneManager.RegisterScene(SCENE_NAME, () => Build(monster));
 			SceneManager.LoadScene(SCENE_NAME);
 			Frames(30);
 		}

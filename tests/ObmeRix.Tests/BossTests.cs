@@ -93,6 +93,25 @@ namespace ObmeRix.Tests
 		}
 
 		[Fact]
+		public void AfterTheBossDiesAHitTakesNoHealth()
+		{
+			BossCharacter boss = StartBattle();
+			boss.MyVital.health.SetCurrentValue(1);
+			PlayerAttack();
+			Assert.True(boss.IsDied);
+
+			// Once the immunity the fight's last hit may have given is over, a rat comes in just behind the player,
+			// facing it, and hits it.
+			PlayerCharacter player = CharacterManager.playerCharacter;
+			Assert.True(RunUntil(() => !player.buffSystem.ContainsKey(BuffNames.PlayerImmunity), 600));
+			int health = player.MyVital.CurrentHealth;
+			MonsterCharacter rat = MonsterKindsTests.Spawn(player.position + new Vector3(-0.9f, 0f, 0f), CharacterNames.RedHairRat);
+			RunUntil(() => false, 60);
+			((MonsterCharacterAttackSystem)rat.attackSystem).entities[0].Activate();
+			Assert.Equal(health, player.MyVital.CurrentHealth);
+		}
+
+		[Fact]
 		public void EliteSpawnsWithItsLevelTraitAndSkill()
 		{
 			BattleScene.Start();

@@ -53,6 +53,29 @@ namespace ObmeRix.Tests
 		}
 
 		[Fact]
+		public void EasyModeChosenInTheSettingsLowersTheMonstersHit()
+		{
+			// The three volumes, then vibration, camera shake, damage text and Easy mode.
+			OpenTitleSetting(0);
+			for (int i = 0; i < 6; i++)
+			{
+				Press(KeyCode.DownArrow);
+			}
+			Press(KeyCode.Space);
+			Press(KeyCode.Escape);
+			Assert.True(GameApp.data.setting.EasyMode);
+
+			// In battle the rat's hit takes half of its damage, which it takes whole with Easy mode off.
+			BattleScene.Load();
+			Battle.StopMonster();
+			Battle.PlayerBeforeMonster();
+			int health = Battle.Player.MyVital.CurrentHealth;
+			Battle.MonsterAttacks();
+			int damage = Data.JsonDataManager.FindHitmarkDataClone(HitmarkNames.RedHairRatAttack).Damage;
+			Assert.Equal(health - Mathf.RoundToInt(damage * 0.5f), Battle.Player.MyVital.CurrentHealth);
+		}
+
+		[Fact]
 		public void LanguagePanelPicksTheNextLanguage()
 		{
 			// The panel opens on the saved language, the first one.
