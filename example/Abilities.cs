@@ -18,7 +18,7 @@ namespace ObmeRix.Example
 {
 	public static partial class Prefabs
 	{
-		private static readonly Vector2 DroneBoxSize = new Vector2(0.5f, 0.5f);
+		internal static readonly Vector2 DroneBoxSize = new Vector2(0.5f, 0.5f);
 
 		/// <summary>
 		/// A drone: a flying character that follows its owner's drone point (its physics follow it); its vital is

@@ -4,7 +4,8 @@
 // SetMonsters sets the monsters of the stage's section (one spawner each, the first the section's own spawner, the
 // others left of it), those of its room's wave spawners, and the elite of the wave's last spawner (an elite spawner
 // spawns its elite in place of its monster).
-// PlaceDrone puts in a stage a DroneSpawner and, before it, a trigger whose entering spawns its drone. A drone
+// PlaceDrone puts in a stage a DroneSpawner and, before it, a trigger whose entering spawns its drone; leaving the
+// drone's place (a trigger of its box) selects the drone picked up there, so it comes along to the next stages. A drone
 // (SetupDrone, from Prefabs.RegisterDrone) is picked up when the player touches it: its own trigger makes it the
 // player's (Drone.SetPlayerAsOwner); its detect system (SummonDetectSystem) picks the nearest monster as monsters
 // spawn or die, and its tree attacks a live one (ActionExecuteAttackCommand).
@@ -54,7 +55,12 @@ namespace ObmeRix.Example
 			DroneSpawner spawner = CreateSpawner<DroneSpawner>(stage, droneX);
 			spawner.droneName = droneName;
 			MapObjectTrigger trigger = CreatePlayerTrigger(stage, "DroneTrigger", triggerX);
-			stage.GetComponent<PersistentCalls>().Add(trigger, "OnEnter", spawner, "StartSpawn");
+			PersistentCalls calls = stage.GetComponent<PersistentCalls>();
+			calls.Add(trigger, "OnEnter", spawner, "StartSpawn");
+			// The drone's own box in the stage: the player leaves it with the drone picked up, which is then selected.
+			MapObjectTrigger pickUp = CreatePlayerTrigger(stage, "DronePickUp", droneX);
+			pickUp.GetComponent<BoxCollider2D>().size = Prefabs.DroneBoxSize;
+			calls.Add(pickUp, "OnExit", spawner, "SelectDrone");
 			return stage;
 		}
 

@@ -4,7 +4,7 @@
 // room's chainsaw rat reaches the player it chases, and the player's risk level charges half again as fast;
 // Stage_01_02's section brings out a kiting, a jumping, a flying and a flashing monster, each of which hurts the player
 // (the kiting one shooting to its left); and the drone the player picks up on Stage_01_02's way (DroneNo1) or
-// Stage_01_04's (DroneNo2) shoots the monsters it sees.
+// Stage_01_04's (DroneNo2) shoots the monsters it sees, and comes along to the next stage.
 using System.Linq;
 using System;
 using System.Collections.Generic;
@@ -137,11 +137,50 @@ namespace ObmeRix.Tests
 			// The section's monsters come out; the drone, behind the player (kept alive), shoots them (a monster just
 			// out takes no harm yet).
 			WalkRightTo(-4.5f);
+			AssertDroneHurtsMonster(drone, shot);
+		}
+
+		[Fact]
+		public void DronePickedUpComesAlongToTheNextStageAndShootsThere()
+		{
+			// Stage_01_02 saved after its battle: the drone is picked up on the way to the reward and the teleporter.
+			StartStage(StageNames.Stage_01_02, () =>
+			{
+				GameApp.data.stage.SetChapter(ChapterNames.Chapter1);
+				GameApp.data.progress.IsBattleEnd = true;
+				GameApp.data.stage.SetDoorStageRewardType(DoorStageRewardTypes.Currency);
+				GameApp.data.stage.SetDoorStageRewardTID((int)CurrencyNames.Gem);
+			});
+			WalkRightTo(8f);
+			Press(CommandNames.Interaction);
+			Frames(30);
+			WalkRightTo(11f);
+			Press(CommandNames.Interaction);
+			Frames(120);
+			Assert.Equal(StageNames.Stage_01_03, GameApp.data.stage.CurrentStageName);
+
+			PlayerCharacter player = CharacterManager.playerCharacter;
+			Drone drone = player.droneSystem.MyDrone;
+			Assert.Equal(CharacterNames.DroneNo1, drone.Name);
+			Assert.True(Vector2.Distance(drone.position, player.DronePoint.position) < 1f, "the drone is beside the player");
+			// The drone looks for monsters as they come out; one just out takes no harm yet, so a second one, a moment
+			// later, has it find the first.
+			MonsterKindsTests.Spawn(player.position + new Vector3(3f, 0f, 0f), CharacterNames.RedHairRat);
+			Frames(60);
+			MonsterKindsTests.Spawn(player.position + new Vector3(5f, 0f, 0f), CharacterNames.RedHairRat);
+			AssertDroneHurtsMonster(drone, HitmarkNames.Drone1FireProjectile);
+		}
+
+		/// <summary>
+		/// The drone's hits until one hurts a monster (the player kept alive); asserts one did, all with its shot.
+		/// </summary>
+		private static void AssertDroneHurtsMonster(Drone drone, HitmarkNames shot)
+		{
+			Vital vital = CharacterManager.playerCharacter.MyVital;
 			List<DamageInfo> hits = new List<DamageInfo>();
 			GlobalCallback<DamageInfo> onHit = hit => { if (hit.attacker == drone) hits.Add(hit); };
 			Predicate<DamageInfo> hurt = hit => hit.targetVital.CurrentHealth < hit.targetVital.MaxHealth;
 			GlobalEvent<DamageInfo>.Register(GlobalEventType.MONSTER_CHARACTER_ATTACK_ENEMY, onHit);
-			Vital vital = player.MyVital;
 			for (int i = 0; i < 600 && !hits.Exists(hurt); i++)
 			{
 				vital.health.SetCurrentValue(vital.MaxHealth);
