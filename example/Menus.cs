@@ -19,6 +19,7 @@
 // (Npcs2.cs).
 using System.Collections.Generic;
 using System.Reflection;
+using ObmeRix.Data;
 using ObmeRix.UI;
 using UnityEngine;
 using UnityEngine.Events;
@@ -473,13 +474,22 @@ namespace ObmeRix.Example
 
 		/// <summary>
 		/// The weapon passives of the armory locker: a card a passive of the current weapon (equip on the card, buy
-		/// or level up on its price button).
+		/// or level up on its price button), as many cards as the weapon with the most passives in the data has.
 		/// </summary>
 		private static void CreateSelectWeaponPassive(GameObject canvas)
 		{
 			DialogSelectWeaponPassive dialog = CreateDialog<DialogSelectWeaponPassive>(canvas, false);
 			dialog.Currency = CreateCurrency(dialog.gameObject, "MyChip", CurrencyNames.Chip, false);
-			for (int i = 0; i < 3; i++)
+			int cards = 0;
+			foreach (WeaponNames weapon in System.Enum.GetValues(typeof(WeaponNames)))
+			{
+				WeaponData data = JsonDataManager.FindWeaponDataClone(weapon);
+				if (data != null)
+				{
+					cards = Mathf.Max(cards, data.WeaponPassives.Length);
+				}
+			}
+			for (int i = 0; i < cards; i++)
 			{
 				GameObject cardObject = CreateChild(dialog.gameObject, "Passive" + i);
 				UCWeaponPassiveCandidateCard card = cardObject.AddComponent<UCWeaponPassiveCandidateCard>();

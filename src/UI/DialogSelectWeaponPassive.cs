@@ -5,7 +5,7 @@ using UnityEngine;
 namespace ObmeRix.UI
 {
 	/// <summary>
-	/// Dialog listing a weapon's passives. Up and down pick a passive (rows 0 to 2); left and right
+	/// Dialog listing a weapon's passives. Up and down pick a passive (a row each); left and right
 	/// switch between column 0, which equips, and column 1, which upgrades.
 	/// </summary>
 	public class DialogSelectWeaponPassive : XDialog
@@ -76,6 +76,11 @@ namespace ObmeRix.UI
 			{
 				for (int i = 0; i < WeaponPassiveCandidates.Count; i++)
 				{
+					// A card past the weapon's passives is hidden.
+					if (WeaponPassiveCandidates[i] != null)
+					{
+						WeaponPassiveCandidates[i].SetActive(m_weaponData.WeaponPassives.Length > i);
+					}
 					if (m_weaponData.WeaponPassives.Length > i && WeaponPassiveCandidates[i] != null)
 					{
 						WeaponPassiveCandidates[i].Refresh(WeaponName, m_weaponData.WeaponPassives[i]);
@@ -103,7 +108,7 @@ namespace ObmeRix.UI
 
 		protected override void MoveDown()
 		{
-			int num = Mathf.Min(2, m_selectedIndex + 1);
+			int num = Mathf.Min(m_weaponData.WeaponPassives.Length - 1, m_selectedIndex + 1);
 			if (m_selectedIndex != num)
 			{
 				m_selectedIndex = num;
@@ -217,9 +222,11 @@ namespace ObmeRix.UI
 						WeaponPassiveCandidates[i].DeselectButton();
 					}
 				}
-				// Indexes WeaponPassives by card index, so each card needs a matching passive
-				// entry.
-				WeaponPassiveCandidates[i].Refresh(WeaponName, m_weaponData.WeaponPassives[i]);
+				// Card i shows WeaponPassives[i]; a card past the weapon's passives is left as it is.
+				if (m_weaponData.WeaponPassives.Length > i)
+				{
+					WeaponPassiveCandidates[i].Refresh(WeaponName, m_weaponData.WeaponPassives[i]);
+				}
 			}
 		}
 

@@ -1,9 +1,12 @@
 // Outgame tests, on the host's Armory stage started in the GameMain scene as the game starts a saved stage, with the
-// player moved by the keyboard: an armory locker equips its weapon and swaps the player for one holding it; Hank offers
+// player moved by the keyboard: an armory locker equips its weapon and swaps the player for one holding it, then lists
+// the weapon's passives (Chainsaw's fourth bought and equipped there); Hank offers
 // the weapon's first enhance, bought at his price; the doctor opens the difficulty dialog, as often as
 // asked; Hank, first met, talks; the armory port moves on to the first in-game stage, which enters chapter 1;
 // UncleMax's cooking buffs, kept in the save, are given to the player again when it spawns.
 using System;
+using System.Linq;
+using ObmeRix.Data;
 using ObmeRix.Example;
 using ObmeRix.UI;
 using UnityEngine;
@@ -29,6 +32,35 @@ namespace ObmeRix.Tests
 			Assert.Equal(WeaponNames.Chainsaw, GameApp.data.weapon.CurrentWeaponName);
 			Assert.NotSame(before, CharacterManager.playerCharacter);
 			Assert.Equal(WeaponNames.Chainsaw, CharacterManager.playerCharacter.weaponSystem.WeaponName);
+		}
+
+		[Fact]
+		public void ChainsawLockerSellsAndEquipsItsFourthPassive()
+		{
+			// The Chainsaw locker equips its weapon, then opens its passives: four cards, one a passive.
+			BattleScene.StartStage(StageNames.Armory, () => GameApp.data.currency.Add(CurrencyNames.Chip, 100));
+			WalkRightTo(-4f);
+			Press(CommandNames.Interaction);
+			BattleScene.Frames(120);
+			Press(CommandNames.Interaction);
+			DialogSelectWeaponPassive dialog = (DialogSelectWeaponPassive)DialogManager.OpenedDialog;
+			Assert.Equal(JsonDataManager.FindWeaponDataClone(WeaponNames.Chainsaw).WeaponPassives,
+				dialog.WeaponPassiveCandidates.Select(card => card.WeaponPassiveName));
+
+			// Once the dialog takes keys: down to the fourth passive, right to its price button to buy its next level (a
+			// held weapon's passives start at 1), back left to equip it; a key is taken a moment after a direction.
+			BattleScene.Frames(60);
+			KeyCode submit = KeyOf(CommandNames.Submit);
+			foreach (KeyCode key in new[] { KeyCode.DownArrow, KeyCode.DownArrow, KeyCode.DownArrow, KeyCode.RightArrow,
+				submit, KeyCode.LeftArrow, submit })
+			{
+				Press(key);
+				BattleScene.Frames(15);
+			}
+			Assert.Equal(2, GameApp.data.weapon.GetWeaponPassiveLevel(WeaponNames.Chainsaw, WeaponPassiveNames.AcceleratedCharge));
+			Assert.Equal(100 - JsonDataManager.FindWeaponPassiveDataClone(WeaponPassiveNames.AcceleratedCharge).Price,
+				GameApp.data.currency.Get(CurrencyNames.Chip));
+			Assert.Equal(WeaponPassiveNames.AcceleratedCharge, GameApp.data.weapon.CurrentWeaponPassiveName);
 		}
 
 		[Fact]

@@ -136,7 +136,8 @@ namespace ObmeRix.Tests
 		public void WeaponPassiveDialogShowsEachPassiveListed()
 		{
 			Start(GameMainScene.SCENE_NAME);
-			// As the armory locker opens it for the current weapon: none bought, so each shows its locked description.
+			// As the armory locker opens it for the current weapon (a card for each of its passives, the rest hidden): none
+			// bought, so each shows its locked description.
 			AssertShownInBothLanguages(() =>
 			{
 				var texts = new List<string>();
@@ -146,11 +147,12 @@ namespace ObmeRix.Tests
 					DialogSelectWeaponPassive dialog = (DialogSelectWeaponPassive)DialogManager.Get(DialogNames.SelectWeaponPassive);
 					dialog.Open();
 					dialog.Setup(null);
-					texts.AddRange(dialog.WeaponPassiveCandidates.SelectMany(card => new[] { card.NameText.GetContent(), card.DescText.GetContent() }));
+					texts.AddRange(dialog.WeaponPassiveCandidates.Where(card => card.ActiveSelf)
+						.SelectMany(card => new[] { card.NameText.GetContent(), card.DescText.GetContent() }));
 					dialog.Close();
 				}
 				return texts;
-			}, 2 * 3 * 2);
+			}, (4 + 3) * 2);
 		}
 
 		[Fact]
