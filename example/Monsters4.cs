@@ -4,8 +4,8 @@
 // SetMonsters sets the monsters of the stage's section (one spawner each, the first the section's own spawner, the
 // others left of it), those of its room's wave spawners, and the elite of the wave's last spawner (an elite spawner
 // spawns its elite in place of its monster).
-// PlaceDrone puts in a stage a DroneSpawner and, before it, a trigger whose entering spawns its drone; leaving the
-// drone's place (a trigger of its box) selects the drone picked up there, so it comes along to the next stages. A drone
+// PlaceDrone puts in a stage a DroneSpawner and, before it, a trigger whose entering spawns its drone; entering the
+// drone's place (a trigger of its box) adds and selects the drone there, so it comes along to the next stages. A drone
 // (SetupDrone, from Prefabs.RegisterDrone) is picked up when the player touches it: its own trigger makes it the
 // player's (Drone.SetPlayerAsOwner); its detect system (SummonDetectSystem) picks the nearest monster as monsters
 // spawn or die, and its tree attacks a live one (ActionExecuteAttackCommand).
@@ -57,10 +57,11 @@ namespace ObmeRix.Example
 			MapObjectTrigger trigger = CreatePlayerTrigger(stage, "DroneTrigger", triggerX);
 			PersistentCalls calls = stage.GetComponent<PersistentCalls>();
 			calls.Add(trigger, "OnEnter", spawner, "StartSpawn");
-			// The drone's own box in the stage: the player leaves it with the drone picked up, which is then selected.
+			// The drone's own box in the stage: the player entering it picks the drone up and selects it.
 			MapObjectTrigger pickUp = CreatePlayerTrigger(stage, "DronePickUp", droneX);
 			pickUp.GetComponent<BoxCollider2D>().size = Prefabs.DroneBoxSize;
-			calls.Add(pickUp, "OnExit", spawner, "SelectDrone");
+			calls.Add(pickUp, "OnEnter", spawner, "AddDrone");
+			calls.Add(pickUp, "OnEnter", spawner, "SelectDrone");
 			return stage;
 		}
 
