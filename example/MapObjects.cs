@@ -77,7 +77,7 @@ namespace ObmeRix.Example
 			AddTutorialController(chapter1, TutorialNames.EnterChapter1);
 			Register(STAGE_FOLDER, chapter1);
 			Register(STAGE_FOLDER, SetMonsters(
-				PlaceDrone(CreateBattleStage(StageNames.Stage_01_02, false), CharacterNames.DroneNo1, -7.5f, -6.5f),
+				PlaceDrone(CreateBattleStage(StageNames.Stage_01_02, false), CharacterNames.DroneNo1, -7f, -6.5f),
 				new CharacterNames[] { CharacterNames.GunRat, CharacterNames.JumpSpider, CharacterNames.Hornetis,
 					CharacterNames.Stalker },
 				new CharacterNames[] { CharacterNames.RedHairRat, CharacterNames.RedHairRat }, CharacterNames.None));

@@ -26,7 +26,7 @@ namespace ObmeRix.Example
 		public static void RegisterStageChain()
 		{
 			Register(STAGE_FOLDER, SetMonsters(
-				PlaceDrone(CreateBattleStage(StageNames.Stage_01_04, true), CharacterNames.DroneNo2, -7.5f, -6.5f),
+				PlaceDrone(CreateBattleStage(StageNames.Stage_01_04, true), CharacterNames.DroneNo2, -7f, -6.5f),
 				new CharacterNames[] { CharacterNames.Hive }, new CharacterNames[0], CharacterNames.None));
 			Register(STAGE_FOLDER, CreateBattleStage(StageNames.Stage_01_08, true));
 			Register(STAGE_FOLDER, CreateBattleStage(StageNames.Stage01_06_A, true));

@@ -171,6 +171,18 @@ namespace ObmeRix.Tests
 			AssertDroneHurtsMonster(drone, HitmarkNames.Drone1FireProjectile);
 		}
 
+		[Fact]
+		public void DroneCarriedIntoStage_01_04StaysBesideThePlayerThere()
+		{
+			// The stage's own drone comes out as the player passes it, not at the player's spawn.
+			StartStage(StageNames.Stage_01_04, () =>
+			{
+				GameApp.data.drone.Add((int)CharacterNames.DroneNo1);
+				GameApp.data.drone.Select((int)CharacterNames.DroneNo1);
+			}, 60);
+			Assert.Equal(CharacterNames.DroneNo1, CharacterManager.playerCharacter.droneSystem.MyDrone.Name);
+		}
+
 		/// <summary>
 		/// The drone's hits until one hurts a monster (the player kept alive); asserts one did, all with its shot.
 		/// </summary>
