@@ -1,7 +1,8 @@
 // Tests of the texts the screens build from the data rows (the string keys StringGetter puts together from them): each
 // screen, opened as the game opens it, shows a text for each item it lists, read in English and then in Korean, with
 // the values filled in: the menu's core and gear details, the key settings, the trait dialog, the weapon enhance and
-// weapon passive dialogs, and the floaty state texts of the buffs.
+// weapon passive dialogs, the floaty state texts of the buffs, and the floaty warnings (a locked stage port, no mana)
+// and passive name (the Calculator's) over the player.
 using System.Collections.Generic;
 using System.Linq;
 using ObmeRix.Data;
@@ -163,11 +164,7 @@ namespace ObmeRix.Tests
 			// resistance.
 			AssertShownInBothLanguages(() =>
 			{
-				foreach (XFloatyText text in Object.FindObjectsOfType(typeof(XFloatyText)))
-				{
-					text.AutoDespawn.ForceDespawn();
-				}
-				BattleScene.Frames(2);
+				ClearFloaties();
 				foreach (BuffNames buff in System.Enum.GetValues(typeof(BuffNames)))
 				{
 					if (JsonDataManager.FindBuffDataClone(buff) != null)
@@ -182,11 +179,55 @@ namespace ObmeRix.Tests
 						player.buffSystem.Remove(BuffNames.PlayerImmunity);
 					}
 				}
-				BattleScene.Frames(2);
-				return Object.FindObjectsOfType(typeof(XFloatyText)).Cast<XFloatyText>()
-					.Where(text => text.ContentText != null && text.gameObject.activeSelf)
-					.Select(text => text.ContentText.GetContent()).ToList();
+				return ShownFloaties();
 			}, 11);
+		}
+
+		[Fact]
+		public void WarningAndPassiveFloatiesShowTheirTexts()
+		{
+			BattleScene.StartStage(StageNames.Stage_01_01, null);
+			PlayerCharacter player = CharacterManager.playerCharacter;
+			GameApp.data.gear.Add(GearNames.Calculator);
+			// The stage port, locked while the section's monster lives, stands behind the section's door: the player
+			// is put at it.
+			player.position = ((StagePort)Object.FindObjectOfType(typeof(StagePort))).position;
+			BattleScene.Frames(10);
+			// The locked port's warning, the sub weapon with no mana left, and the Calculator's passive on a gem picked
+			// up (with the state of the buff it gives).
+			AssertShownInBothLanguages(() =>
+			{
+				ClearFloaties();
+				BattleScene.Press(CommandNames.Interaction);
+				player.MyVital.mana.Use(player.MyVital.CurrentMana);
+				BattleScene.Press(CommandNames.SubWeapon);
+				player.buffSystem.Remove(BuffNames.Energized);
+				GameApp.data.currency.Add(CurrencyNames.Gem, 1);
+				return ShownFloaties();
+			}, 4);
+		}
+
+		/// <summary>
+		/// The floaty texts shown so far taken away.
+		/// </summary>
+		private static void ClearFloaties()
+		{
+			foreach (XFloatyText text in Object.FindObjectsOfType(typeof(XFloatyText)))
+			{
+				text.AutoDespawn.ForceDespawn();
+			}
+			BattleScene.Frames(2);
+		}
+
+		/// <summary>
+		/// The contents of the floaty texts shown.
+		/// </summary>
+		private static List<string> ShownFloaties()
+		{
+			BattleScene.Frames(2);
+			return Object.FindObjectsOfType(typeof(XFloatyText)).Cast<XFloatyText>()
+				.Where(text => text.ContentText != null && text.gameObject.activeSelf)
+				.Select(text => text.ContentText.GetContent()).ToList();
 		}
 
 		/// <summary>
