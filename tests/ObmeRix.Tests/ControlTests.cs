@@ -14,18 +14,17 @@ namespace ObmeRix.Tests
 		[Fact]
 		public void LockerSwapLeavesPlayerInControlAtTheLocker()
 		{
-			System.IO.TextWriter console = System.Console.Out;
-			System.IO.StringWriter log = new System.IO.StringWriter();
-			System.Console.SetOut(log);
-			BattleScene.StartStage(StageNames.Armory, null);
-			WalkRightTo(-4f);
-			Press(CommandNames.Interaction);
-			BattleScene.Frames(120);
-			System.Console.SetOut(console);
+			string log = Logged(() =>
+			{
+				BattleScene.StartStage(StageNames.Armory, null);
+				WalkRightTo(-4f);
+				Press(CommandNames.Interaction);
+				BattleScene.Frames(120);
+			});
 
 			// Both spawns went without a fault or a stat given twice.
-			Assert.DoesNotContain("Exception", log.ToString());
-			Assert.DoesNotContain("already added same stat", log.ToString());
+			Assert.DoesNotContain("Exception", log);
+			Assert.DoesNotContain("already added same stat", log);
 
 			// The equip animation ended and gave the input back; the new player senses the locker it stands at.
 			PlayerCharacter player = CharacterManager.playerCharacter;

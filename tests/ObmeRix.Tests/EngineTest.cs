@@ -33,6 +33,25 @@ namespace ObmeRix.Tests
 		}
 
 		/// <summary>
+		/// What the game logs (the stand-in's Debug writes to the console) while the play runs.
+		/// </summary>
+		protected static string Logged(Action play)
+		{
+			TextWriter console = Console.Out;
+			StringWriter log = new StringWriter();
+			Console.SetOut(log);
+			try
+			{
+				play();
+			}
+			finally
+			{
+				Console.SetOut(console);
+			}
+			return log.ToString();
+		}
+
+		/// <summary>
 		/// Besides the engine, the game's own static state that outlives a scene is put back: a stage that ended leaves
 		/// the player invulnerable, doors and dialogs leave the character input locked and a dialog marked open.
 		/// </summary>

@@ -1,7 +1,8 @@
 // Stand-in for Unity's Coroutine (UnityEngine): a running IEnumerator of a MonoBehaviour. It runs at once up to its
 // first yield; then EngineLoop resumes it as the yielded value says: null or anything else = next frame (after
 // Update), WaitForSeconds = game time, WaitForFixedUpdate = after the next fixed step, WaitForEndOfFrame = end of the
-// frame, a Coroutine = when that one ends, an IEnumerator (CustomYieldInstruction too) = runs nested until it ends.
+// frame, a Coroutine = when that one ends, an IEnumerator (CustomYieldInstruction too) = runs nested until it ends
+// (a CustomYieldInstruction done at once, until the next frame).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -103,6 +104,7 @@ namespace UnityEngine
 		{
 			m_Wait = Wait.None;
 			m_WaitCoroutine = null;
+			IEnumerator instruction = null;
 			while (true)
 			{
 				if (m_Stopped || m_Done)
@@ -138,6 +140,13 @@ namespace UnityEngine
 						Finish();
 						return;
 					}
+					// Unity queries a CustomYieldInstruction once a frame: one done at its first query (a realtime
+					// wait of 0 while the game is paused) still holds the coroutine until the next frame.
+					if (top == instruction)
+					{
+						SetWait(null);
+						return;
+					}
 					continue;
 				}
 				object yielded = top.Current;
@@ -145,6 +154,7 @@ namespace UnityEngine
 				if (nested != null)
 				{
 					m_Stack.Push(nested);
+					instruction = nested as CustomYieldInstruction;
 					continue;
 				}
 				SetWait(yielded);
