@@ -16,7 +16,8 @@
 // behaviour tree checks) and a BehaviourTreeOwner with the ground monster's tree (CreateGroundMonsterTree), which is
 // an editor asset in Unity and is put together here from the game's own tasks.
 // The player's abilities are added by Abilities.cs, the UI prefabs by Hud.cs, the drops by MapObjects.cs and the
-// boss and elite by Boss.cs.
+// boss and elite by Boss.cs; the blank effects of a heal and of a monster's spawn point (AutoDespawn, no art) are
+// built here.
 using NodeCanvas.BehaviourTrees;
 using UnityEngine;
 
@@ -86,6 +87,14 @@ namespace ObmeRix.Example
 			GameObject attackArea = CreateEntity<AttackAreaEntity>("AttackAreaEntity");
 			attackArea.AddComponent<BoxCollider2D>().isTrigger = true;
 			RegisterPrefab(attackArea);
+			// The effects spawned by name, blank (no art): a heal's, and a monster's spawn point, whose length delays
+			// the monster's spawn (by 70%). With no art to play, each lasts a tenth of a second.
+			foreach (string effect in new[] { "fx_heal_health", "fx_monster_spawnpoint" })
+			{
+				GameObject root = CreateEntity<AutoDespawn>(effect);
+				root.GetComponent<AutoDespawn>().Duration = 0.1f;
+				RegisterPrefab(root);
+			}
 			Abilities.Register();
 			RegisterCombat();
 			RegisterMonsters();

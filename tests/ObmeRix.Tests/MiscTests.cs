@@ -1,6 +1,7 @@
 // Misc tests, on the host's Stage_01_01 started in the GameMain scene as the game starts a saved stage: the player's
 // attacks break the breakable object left of the spawner, which leaves its gem and is kept as used in the progress;
-// on Stage_01_Boss, the killed boss's despawn operates the throne of its room.
+// a heal and the section's monster spawn their effects; on Stage_01_Boss, the killed boss's despawn operates the
+// throne of its room.
 using ObmeRix.Example;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -33,6 +34,25 @@ namespace ObmeRix.Tests
 
 			Frames(180);
 			Assert.True(GameApp.data.currency.Get(CurrencyNames.Gem) > gems, "the broken object's gem flew to the player");
+		}
+
+		[Fact]
+		public void HealAndMonsterSpawnFindTheirEffects()
+		{
+			// H (a development build's key) heals the player; the section's entrance spawns its monster.
+			string log = Logged(() =>
+			{
+				StartStage(StageNames.Stage_01_01, null);
+				CharacterManager.playerCharacter.MyVital.health.SetCurrentValue(50);
+				Press(KeyCode.H);
+				WalkRightTo(-4.5f);
+				Frames(10);
+			});
+
+			Assert.Equal(60, CharacterManager.playerCharacter.MyVital.CurrentHealth);
+			Assert.NotNull(Object.FindObjectOfType(typeof(MonsterCharacter)));
+			Assert.DoesNotContain("fx_heal_health", log);
+			Assert.DoesNotContain("fx_monster_spawnpoint", log);
 		}
 
 		[Fact]

@@ -65,7 +65,8 @@ namespace ObmeRix.Tests
 			spawner.transform.position = position;
 			spawner.AddComponent<CharacterSpawnerInDev>().Monsters = new CharacterNames[] { name };
 			spawner.SetActive(true);
-			BattleScene.Frames(2);
+			// The spawn point's effect comes first, and the monster 70% of its length later.
+			BattleScene.Frames(10);
 			foreach (MonsterCharacter monster in Object.FindObjectsOfType(typeof(MonsterCharacter)))
 			{
 				if (monster.Name == name)

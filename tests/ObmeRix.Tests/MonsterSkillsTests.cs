@@ -13,13 +13,7 @@ namespace ObmeRix.Tests
 		{
 			BattleScene.Start();
 			PlayerCharacter player = CharacterManager.playerCharacter;
-			GameObject spawner = new GameObject("StalkerSpawner");
-			spawner.SetActive(false);
-			spawner.transform.position = player.position + new Vector3(-4f, 0f, 0f);
-			spawner.AddComponent<CharacterSpawnerInDev>().Monsters = new CharacterNames[] { CharacterNames.Stalker };
-			spawner.SetActive(true);
-			BattleScene.Frames(2);
-			MonsterCharacter stalker = ((MonsterFlashSystem)Object.FindObjectOfType(typeof(MonsterFlashSystem))).Owner;
+			MonsterCharacter stalker = MonsterKindsTests.Spawn(player.position + new Vector3(-4f, 0f, 0f), CharacterNames.Stalker);
 
 			float jump = 0f;
 			for (int i = 0; i < 120 && jump < 2f; i++)

@@ -156,6 +156,8 @@ namespace ObmeRix.Tests
 			{
 				EngineLoop.Frame();
 			}
+			// The last one in is set up the frame after its spawn.
+			Frames(2);
 			foreach (MonsterCharacter monster in Object.FindObjectsOfType(typeof(MonsterCharacter)))
 			{
 				monster.MyVital.Suicide();
