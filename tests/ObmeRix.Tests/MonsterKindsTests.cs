@@ -65,13 +65,18 @@ namespace ObmeRix.Tests
 			spawner.transform.position = position;
 			spawner.AddComponent<CharacterSpawnerInDev>().Monsters = new CharacterNames[] { name };
 			spawner.SetActive(true);
-			// The spawn point's effect comes first, and the monster 70% of its length later.
-			BattleScene.Frames(10);
-			foreach (MonsterCharacter monster in Object.FindObjectsOfType(typeof(MonsterCharacter)))
+			// The spawn point's effect comes first, and the monster 70% of its length later (game time, which a boss's
+			// death slows); then its first frames.
+			for (int i = 0; i < 120; i++)
 			{
-				if (monster.Name == name)
+				BattleScene.Frames(1);
+				foreach (MonsterCharacter monster in Object.FindObjectsOfType(typeof(MonsterCharacter)))
 				{
-					return monster;
+					if (monster.Name == name)
+					{
+						BattleScene.Frames(2);
+						return monster;
+					}
 				}
 			}
 			return null;

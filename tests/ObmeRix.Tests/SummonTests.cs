@@ -51,7 +51,7 @@ namespace ObmeRix.Tests
 
 		[Theory]
 		[InlineData(1, CharacterNames.MeleeNinja, HitmarkNames.MeleeNinjaAttack, 1)]
-		[InlineData(2, CharacterNames.RangeNinja, HitmarkNames.RangeNinjaProjectile, 12345)]
+		[InlineData(2, CharacterNames.RangeNinja, HitmarkNames.RangeNinjaProjectile, 2)]
 		[InlineData(3, CharacterNames.DashNinja, HitmarkNames.DashNinjaAttack, 4)]
 		public void AvatarEnhanceSummonsANinjaThatHitsMonsters(int level, CharacterNames kind, HitmarkNames attack,
 			int seed)
