@@ -3,6 +3,8 @@
 // spawner (started as the stage starts it) and a RedHairRat spawner (or one of the monster given) a few steps to the
 // right, facing left. Start() starts the game as the program starts it (the host's prefabs registered, then
 // DefaultGameApp.Create) and loads it.
+using System;
+using System.Collections.Generic;
 using ObmeRix.Example;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -31,6 +33,33 @@ namespace ObmeRix.Tests
 			SceneManager.RegisterScene(SCENE_NAME, () => Build(monster));
 			SceneManager.LoadScene(SCENE_NAME);
 			Frames(30);
+		}
+
+		/// <summary>
+		/// The damages the event tells, those the filter keeps, while the play goes on with the player kept at full
+		/// health, until they are enough or the frames run out; each frame may do more with them.
+		/// </summary>
+		public static List<DamageInfo> DamagesUntil(GlobalEventType type, Predicate<DamageInfo> kept,
+			Predicate<List<DamageInfo>> enough, int frames, Action<List<DamageInfo>> eachFrame = null)
+		{
+			List<DamageInfo> hits = new List<DamageInfo>();
+			GlobalCallback<DamageInfo> onHit = hit => { if (kept(hit)) hits.Add(hit); };
+			GlobalEvent<DamageInfo>.Register(type, onHit);
+			try
+			{
+				Vital vital = CharacterManager.playerCharacter.MyVital;
+				for (int i = 0; i < frames && !enough(hits); i++)
+				{
+					vital.health.SetCurrentValue(vital.MaxHealth);
+					EngineLoop.Frame();
+					eachFrame?.Invoke(hits);
+				}
+			}
+			finally
+			{
+				GlobalEvent<DamageInfo>.Unregister(type, onHit);
+			}
+			return hits;
 		}
 
 		public static void Frames(int count)

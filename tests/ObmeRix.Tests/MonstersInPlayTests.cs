@@ -85,27 +85,10 @@ namespace ObmeRix.Tests
 		/// </summary>
 		private static List<DamageInfo> HitsUntil(bool leaveOut, params HitmarkNames[] attacks)
 		{
-			List<DamageInfo> hits = new List<DamageInfo>();
-			GlobalCallback<DamageInfo> onDamaged = hits.Add;
+			List<DamageInfo> hits = DamagesUntil(GlobalEventType.PLAYER_CHARACTER_DAMAGED, hit => true,
+				told => Array.TrueForAll(attacks, attack => told.Exists(hit => hit.HitmarkName == attack)), 1200,
+				told => { if (leaveOut) told.ForEach(hit => hit.attacker.MyVital.Suicide()); });
 			Predicate<HitmarkNames> hurt = attack => hits.Exists(hit => hit.HitmarkName == attack);
-			GlobalEvent<DamageInfo>.Register(GlobalEventType.PLAYER_CHARACTER_DAMAGED, onDamaged);
-			try
-			{
-				Vital vital = CharacterManager.playerCharacter.MyVital;
-				for (int i = 0; i < 1200 && !Array.TrueForAll(attacks, hurt); i++)
-				{
-					vital.health.SetCurrentValue(vital.MaxHealth);
-					EngineLoop.Frame();
-					if (leaveOut)
-					{
-						hits.ForEach(hit => hit.attacker.MyVital.Suicide());
-					}
-				}
-			}
-			finally
-			{
-				GlobalEvent<DamageInfo>.Unregister(GlobalEventType.PLAYER_CHARACTER_DAMAGED, onDamaged);
-			}
 			Assert.All(attacks, attack => Assert.True(hurt(attack), attack + " hurt the player"));
 			return hits;
 		}
@@ -188,17 +171,9 @@ namespace ObmeRix.Tests
 		/// </summary>
 		private static void AssertDroneHurtsMonster(Drone drone, HitmarkNames shot)
 		{
-			Vital vital = CharacterManager.playerCharacter.MyVital;
-			List<DamageInfo> hits = new List<DamageInfo>();
-			GlobalCallback<DamageInfo> onHit = hit => { if (hit.attacker == drone) hits.Add(hit); };
 			Predicate<DamageInfo> hurt = hit => hit.targetVital.CurrentHealth < hit.targetVital.MaxHealth;
-			GlobalEvent<DamageInfo>.Register(GlobalEventType.MONSTER_CHARACTER_ATTACK_ENEMY, onHit);
-			for (int i = 0; i < 600 && !hits.Exists(hurt); i++)
-			{
-				vital.health.SetCurrentValue(vital.MaxHealth);
-				EngineLoop.Frame();
-			}
-			GlobalEvent<DamageInfo>.Unregister(GlobalEventType.MONSTER_CHARACTER_ATTACK_ENEMY, onHit);
+			List<DamageInfo> hits = DamagesUntil(GlobalEventType.MONSTER_CHARACTER_ATTACK_ENEMY,
+				hit => hit.attacker == drone, told => told.Exists(hurt), 600);
 			Assert.True(hits.Exists(hurt), "the drone hurt a monster");
 			Assert.All(hits, hit => Assert.Equal(shot, hit.HitmarkName));
 		}

@@ -74,16 +74,8 @@ namespace ObmeRix.Tests
 
 			// The player, kept alive, lets the monsters out; the ninja's hits are told as a monster's attacks are.
 			WalkRightTo(-4.5f);
-			List<DamageInfo> hits = new List<DamageInfo>();
-			GlobalCallback<DamageInfo> onHit = hit => { if (hit.attacker == ninja) hits.Add(hit); };
-			GlobalEvent<DamageInfo>.Register(GlobalEventType.MONSTER_CHARACTER_ATTACK_ENEMY, onHit);
-			Vital player = CharacterManager.playerCharacter.MyVital;
-			for (int i = 0; i < 600 && hits.Count == 0; i++)
-			{
-				player.health.SetCurrentValue(player.MaxHealth);
-				EngineLoop.Frame();
-			}
-			GlobalEvent<DamageInfo>.Unregister(GlobalEventType.MONSTER_CHARACTER_ATTACK_ENEMY, onHit);
+			List<DamageInfo> hits = DamagesUntil(GlobalEventType.MONSTER_CHARACTER_ATTACK_ENEMY,
+				hit => hit.attacker == ninja, told => told.Count > 0, 600);
 			Assert.NotEmpty(hits);
 			Assert.All(hits, hit => Assert.Equal(attack, hit.HitmarkName));
 			Assert.True(hits[0].targetVital.CurrentHealth < hits[0].targetVital.MaxHealth, "the ninja hurt a monster");

@@ -19,16 +19,8 @@ namespace ObmeRix.Tests
 			MonsterCharacter hive = (MonsterCharacter)Object.FindObjectOfType(typeof(MonsterCharacter));
 			Assert.Equal(CharacterNames.Hive, hive.Name);
 
-			List<DamageInfo> hits = new List<DamageInfo>();
-			GlobalCallback<DamageInfo> onDamaged = hits.Add;
-			GlobalEvent<DamageInfo>.Register(GlobalEventType.PLAYER_CHARACTER_DAMAGED, onDamaged);
-			Vital player = CharacterManager.playerCharacter.MyVital;
-			for (int i = 0; i < 900 && hits.Count == 0; i++)
-			{
-				player.health.SetCurrentValue(player.MaxHealth);
-				EngineLoop.Frame();
-			}
-			GlobalEvent<DamageInfo>.Unregister(GlobalEventType.PLAYER_CHARACTER_DAMAGED, onDamaged);
+			List<DamageInfo> hits = DamagesUntil(GlobalEventType.PLAYER_CHARACTER_DAMAGED, hit => true,
+				told => told.Count > 0, 900);
 			Assert.NotEmpty(hits);
 			Assert.Equal(HitmarkNames.HornetisAttack, hits[0].HitmarkName);
 			CharacterSpawnerInCharacter spawner = hive.GetComponentInChildren<CharacterSpawnerInCharacter>();
