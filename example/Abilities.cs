@@ -173,15 +173,7 @@ namespace ObmeRix.Example
 			weapon.SubWeapon = new HitmarkNames[0];
 			if (SubWeapons.TryGetValue(character.Name, out subWeapon))
 			{
-				GameObject entityObject = new GameObject(subWeapon.ToString());
-				entityObject.layer = weapon.gameObject.layer;
-				entityObject.transform.SetParent(weapon.transform, false);
-				entityObject.transform.localPosition = SubWeaponPosition;
-				AttackProjectileEntity entity = entityObject.AddComponent<AttackProjectileEntity>();
-				entity.HitmarkName = subWeapon;
-				entity.HitmarkNameString = subWeapon.ToString();
-				entity.ParentType = AttackEntity.ParentTypes.Weapon;
-				entity.Owner = character;
+				Prefabs.CreateProjectileEntity(character, subWeapon, SubWeaponPosition);
 				weapon.SubWeapon = new HitmarkNames[] { subWeapon };
 			}
 		}
