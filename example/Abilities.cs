@@ -173,7 +173,7 @@ namespace ObmeRix.Example
 			weapon.SubWeapon = new HitmarkNames[0];
 			if (SubWeapons.TryGetValue(character.Name, out subWeapon))
 			{
-				Prefabs.CreateProjectileEntity(character, subWeapon, SubWeaponPosition);
+				Prefabs.CreateWeaponAttack<AttackProjectileEntity>(weapon, subWeapon, SubWeaponPosition);
 				weapon.SubWeapon = new HitmarkNames[] { subWeapon };
 			}
 		}

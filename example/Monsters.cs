@@ -67,27 +67,10 @@ namespace ObmeRix.Example
 		internal static AttackProjectileEntity CreateFire(Character character, HitmarkNames hitmark,
 			Vector3 muzzlePosition)
 		{
-			AttackProjectileEntity fire = CreateProjectileEntity(character, hitmark, muzzlePosition);
-			character.weaponSystem.WeaponEntity.Attacks = new HitmarkNames[] { hitmark };
-			return fire;
-		}
-
-		/// <summary>
-		/// An AttackProjectileEntity of the hitmark on the character's weapon, at the position: where its projectiles
-		/// start.
-		/// </summary>
-		internal static AttackProjectileEntity CreateProjectileEntity(Character character, HitmarkNames hitmark,
-			Vector3 position)
-		{
 			WeaponEntity weapon = character.weaponSystem.WeaponEntity;
-			GameObject muzzle = CreateChild(weapon.gameObject, hitmark.ToString(), weapon.gameObject.layer);
-			muzzle.transform.localPosition = position;
-			AttackProjectileEntity entity = muzzle.AddComponent<AttackProjectileEntity>();
-			entity.HitmarkName = hitmark;
-			entity.HitmarkNameString = hitmark.ToString();
-			entity.ParentType = AttackEntity.ParentTypes.Weapon;
-			entity.Owner = character;
-			return entity;
+			AttackProjectileEntity fire = CreateWeaponAttack<AttackProjectileEntity>(weapon, hitmark, muzzlePosition);
+			weapon.Attacks = new HitmarkNames[] { hitmark };
+			return fire;
 		}
 
 		/// <summary>

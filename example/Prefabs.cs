@@ -433,14 +433,23 @@ namespace ObmeRix.Example
 
 		private static AttackAreaEntity CreateAttackArea(WeaponEntity weapon, HitmarkNames hitmark)
 		{
-			GameObject areaObject = CreateChild(weapon.gameObject, hitmark.ToString(), weapon.gameObject.layer);
-			areaObject.transform.localPosition = AttackAreaPosition;
-			AttackAreaEntity area = areaObject.AddComponent<AttackAreaEntity>();
-			area.HitmarkName = hitmark;
-			area.HitmarkNameString = hitmark.ToString();
-			area.ParentType = AttackEntity.ParentTypes.Weapon;
-			area.Owner = weapon.Owner;
-			return area;
+			return CreateWeaponAttack<AttackAreaEntity>(weapon, hitmark, AttackAreaPosition);
+		}
+
+		/// <summary>
+		/// An attack entity of the hitmark on the weapon, at the position.
+		/// </summary>
+		internal static T CreateWeaponAttack<T>(WeaponEntity weapon, HitmarkNames hitmark, Vector3 position)
+			where T : AttackEntity
+		{
+			GameObject entityObject = CreateChild(weapon.gameObject, hitmark.ToString(), weapon.gameObject.layer);
+			entityObject.transform.localPosition = position;
+			T entity = entityObject.AddComponent<T>();
+			entity.HitmarkName = hitmark;
+			entity.HitmarkNameString = hitmark.ToString();
+			entity.ParentType = AttackEntity.ParentTypes.Weapon;
+			entity.Owner = weapon.Owner;
+			return entity;
 		}
 
 		/// <summary>

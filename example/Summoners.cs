@@ -25,12 +25,8 @@ namespace ObmeRix.Example
 			MonsterCharacter character = root.GetComponent<MonsterCharacter>();
 			WeaponEntity weapon = character.weaponSystem.WeaponEntity;
 
-			GameObject spawnObject = CreateChild(weapon.gameObject, HitmarkNames.HiveSpawn.ToString(), weapon.gameObject.layer);
-			AttackSpawnEntity spawn = spawnObject.AddComponent<AttackSpawnEntity>();
-			spawn.HitmarkName = HitmarkNames.HiveSpawn;
-			spawn.HitmarkNameString = HitmarkNames.HiveSpawn.ToString();
-			spawn.ParentType = AttackEntity.ParentTypes.Weapon;
-			spawn.Owner = character;
+			AttackSpawnEntity spawn = CreateWeaponAttack<AttackSpawnEntity>(weapon, HitmarkNames.HiveSpawn, Vector3.zero);
+			GameObject spawnObject = spawn.gameObject;
 			CharacterSpawnerInCharacter spawner = CreateChild(spawnObject, "Spawner", spawnObject.layer)
 				.AddComponent<CharacterSpawnerInCharacter>();
 			spawner.SpawnMaxCount = HIVE_SPAWN_MAX_COUNT;
