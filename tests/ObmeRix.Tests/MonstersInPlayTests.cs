@@ -117,8 +117,7 @@ namespace ObmeRix.Tests
 			Assert.Equal(kind, drone.Name);
 			Assert.True(GameApp.data.drone.ContainsKey(drone.TID), "the drone is the player's");
 
-			// The section's monsters come out; the drone, behind the player (kept alive), shoots them (a monster just
-			// out takes no harm yet).
+			// The section's monsters come out; the drone, behind the player (kept alive), shoots them.
 			WalkRightTo(-4.5f);
 			AssertDroneHurtsMonster(drone, shot);
 		}
@@ -146,11 +145,8 @@ namespace ObmeRix.Tests
 			Drone drone = player.droneSystem.MyDrone;
 			Assert.Equal(CharacterNames.DroneNo1, drone.Name);
 			Assert.True(Vector2.Distance(drone.position, player.DronePoint.position) < 1f, "the drone is beside the player");
-			// The drone looks for monsters as they come out; one just out takes no harm yet, so a second one, a moment
-			// later, has it find the first.
-			MonsterKindsTests.Spawn(player.position + new Vector3(3f, 0f, 0f), CharacterNames.RedHairRat);
-			Frames(60);
-			MonsterKindsTests.Spawn(player.position + new Vector3(5f, 0f, 0f), CharacterNames.RedHairRat);
+			// The drone looks for a monster as it comes out: one that comes out alone is its target.
+			MonsterKindsTests.Spawn(player.position + new Vector3(2.5f, 0f, 0f), CharacterNames.RedHairRat);
 			AssertDroneHurtsMonster(drone, HitmarkNames.Drone1FireProjectile);
 		}
 

@@ -27,7 +27,7 @@ namespace ObmeRix.Tests
 			Assert.Equal(coins + 10, GameApp.data.currency.Get(CurrencyNames.Coin));
 
 			// The player in this stage now holds the Gun: the attack key fires, and the shot hurts what it hits (a
-			// monster brought in, once its spawn is over).
+			// monster brought in), once the Gun's equip is over.
 			PlayerCharacter player = CharacterManager.playerCharacter;
 			Assert.Equal(WeaponNames.Gun, player.weaponSystem.WeaponName);
 			MonsterCharacter target = MonsterKindsTests.Spawn(player.position + new Vector3(5f, 0f, 0f),
