@@ -102,7 +102,7 @@ namespace ObmeRix
             m_isDashingRollback = false;
             m_isDashCooldown = false;
 
-            CurrentDashCount = GetDashMaxCount();
+            SetDashCount(GetDashMaxCount());
 
             StopDash();
             StopDashCooldown();
