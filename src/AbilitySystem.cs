@@ -201,7 +201,7 @@ namespace ObmeRix
                     return false;
                 }
             }
-            return true;
+            return false;
         }
 
         public bool TryForceJump()
@@ -430,7 +430,7 @@ namespace ObmeRix
         public void StartDiveAttack()
         {
             m_isDiveAttack = true;
-            CharacterManager.playerCharacter.MyVital.mana.Use(DiveManaCost);
+            Owner.MyVital.mana.Use(DiveManaCost);
             SetForceVelocity(DiveStartFV);
 
             // A buff the owner already has is leveled up instead of being added a second time.
