@@ -63,7 +63,7 @@ namespace ObmeRix
 			float targetMag = dir.magnitude;
 			float movedMag = (transform.position - origin).magnitude;
 
-			while (movedMag <= targetMag)
+			while (movedMag < targetMag)
 			{
 				yield return new WaitForFixedUpdate();
 
