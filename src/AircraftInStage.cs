@@ -15,6 +15,8 @@ namespace ObmeRix
 
 		private bool IsCompleteAnimationSpawn;
 
+		private bool IsCloseTalk;
+
 		protected override void OnStart()
 		{
 			base.OnStart();
@@ -53,6 +55,7 @@ namespace ObmeRix
 		protected override void OnCloseTalkbox()
 		{
 			base.OnCloseTalkbox();
+			IsCloseTalk = true;
 
 			if(IsCompleteAnimationSpawn)
 			{
@@ -64,9 +67,9 @@ namespace ObmeRix
 		{
 			base.OnAnimatorSpawnStateExit();
 
-			// If the talk has already started, the stage advances here. Otherwise OnCloseTalkbox
+			// If the talk has already been closed, the stage advances here. Otherwise OnCloseTalkbox
 			// does it, using the flag set below.
-			if(IsStartTalk)
+			if(IsCloseTalk)
 			{
 				GlobalEvent.Send(GlobalEventType.COMMAND_MOVE_NEXT_STAGE);
 			}
