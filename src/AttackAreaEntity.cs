@@ -356,7 +356,7 @@ namespace ObmeRix
             else if (m_hitmarkData.AreaType == HitmarkAreaTypes.Circle)
             {
                 // AttackRangeCoef는 클수록 공격 범위가 커집니다.
-                m_radius = m_hitmarkData.CircleRadius * attackRangeCoef * attackRangeCoef;
+                m_radius = m_hitmarkData.CircleRadius * attackRangeCoef;
                 detectedVitals = VitalManager.Instance.FindInArea(position + m_offset, m_radius, DamageLayer);
             }
 
