@@ -361,6 +361,7 @@ namespace ObmeRix
             switch (m_motionType)
             {
                 case ProjectileMotionTypes.DetectLinearToTarget:
+                case ProjectileMotionTypes.Easing:
                 case ProjectileMotionTypes.DetectHoming:
                 case ProjectileMotionTypes.OnTheSpot:
                 case ProjectileMotionTypes.OnTheGround:
@@ -677,13 +678,14 @@ namespace ObmeRix
         private bool CheckDetectFace(float targetPositionX)
         {
             // 정방향으로 생성됐어야 하는 미사일이 몬스터 등장 이벤트 때문에 몬스터 뒤로 생성되는 케이스가 발견
-            if (FacingRightAtLaunch && Owner.position.x > targetPositionX)
+            var originX = Owner != null ? Owner.position.x : position.x;
+            if (FacingRightAtLaunch && originX > targetPositionX)
             {
                 return false;
             }
 
             // 역방향으로 생성됐어야 하는 미사일이 몬스터 등장 이벤트 때문에 몬스터 앞으로 생성되는 케이스가 발견
-            if (!FacingRightAtLaunch && Owner.position.x < targetPositionX)
+            if (!FacingRightAtLaunch && originX < targetPositionX)
             {
                 return false;
             }
@@ -974,7 +976,7 @@ namespace ObmeRix
 
                 for (var i = 0; i < totalCount; ++i)
                 {
-                    var projectile = SpawnProjectile(facingRight, times);
+                    var projectile = SpawnProjectile(facingRight, totalIndex);
                     if (projectile != null)
                     {
                         // totalIndex keeps increasing across volleys, so chain, position and
@@ -1333,7 +1335,7 @@ namespace ObmeRix
                     // 기본 각도 + 발사량에 따른 분배된 각도 : 생성수 만큼 분배
                     if (spawnIndex >= countAtTime)
                     {
-                        spawnIndex -= countAtTime;
+                        spawnIndex %= countAtTime;
                     }
 
                     // Centre the shots of one volley around the base angle with a fixed step. For
@@ -1350,7 +1352,7 @@ namespace ObmeRix
                     // 기본 각도 + 발사량에 따른 분배된 각도 : 최대 각도의 정 중앙을 기준으로 분배한다.
                     if (spawnIndex >= countAtTime)
                     {
-                        spawnIndex -= countAtTime;
+                        spawnIndex %= countAtTime;
                     }
 
                     // Spread the whole MaxAngle evenly across the shots of one volley, centred on
@@ -1514,7 +1516,7 @@ namespace ObmeRix
 
         private void SpawnedProjectileSetDirectionIfLinearCarinalToTarget()
         {
-            // This appends a direction on every shot of the launch. Index 0 reads the first one
+            // This resets the direction on every shot of the launch. Every index reads it
             // through GetDirectionToTarget.
             if (m_motionType != ProjectileMotionTypes.LinearCardinalToTarget)
             {
@@ -1523,6 +1525,7 @@ namespace ObmeRix
 
             // This relies on a group having been picked. LinearCardinalToTarget requires a
             // reserved position group.
+            directionsToTarget.Clear();
             if (m_reservedPositionGroup.Direction == Directions.Up)
             {
                 directionsToTarget.Add(UnityEngine.Vector3.up);
@@ -1795,7 +1798,7 @@ namespace ObmeRix
             {
                 // Despawn may raise the callback that removes entries from this list while the
                 // loop walks it.
-                for (int i = 0; i < m_spawnedProjectiles.Count; ++i)
+                for (int i = m_spawnedProjectiles.Count - 1; i >= 0; --i)
                 {
                     m_spawnedProjectiles[i].Despawn();
                 }
