@@ -38,6 +38,7 @@ namespace ObmeRix
 
         private float elapsedTime;
         private Coroutine timerCoroutine;
+        private bool isRendererColorStarted;
 
         // ----- Instance Method ----- //
         /// <summary> 부모에 있는 캐릭터(소유주)를 찾는다. </summary>
@@ -147,6 +148,7 @@ namespace ObmeRix
             DespawnApplyVFX();
             PlayDeactiveSFX();
             DisableActiveTrail();
+            StopRendererColor();
             StopBuffTimer();
 
             // Chained buffs are added or removed only after this buff's own stats and timer are
@@ -691,10 +693,16 @@ namespace ObmeRix
 
             LogInfo("버프의 랜더러 색상을 설정합니다. {0}, {1}", BuffName.ToLogString(), buffData.RendererColor);
             Owner.characterRenderer.StartMaterialColor(buffData.RendererColor);
+            isRendererColorStarted = true;
         }
 
         private void StopRendererColor()
         {
+            if (isRendererColorStarted == false)
+                return;
+
+            isRendererColorStarted = false;
+
             if (Owner.characterRenderer == null)
                 return;
 
@@ -813,6 +821,7 @@ namespace ObmeRix
             yield return new WaitForFixedUpdate();
 
             RemoveBuffInOwner();
+            StopRendererColor();
             timerCoroutine = null;
         }
 
