@@ -33,9 +33,9 @@ namespace ObmeRix
 
         public void RefreshStateName()
         {
-            // The buff name is refreshed only when the name string still matches the enum's name.
+            // The buff name is refreshed only when the name string no longer matches the enum's name.
             if (this.m_state != null &&
-                string.Equals(m_state.Name.ToString(), m_state.BuffNameString))
+                !string.Equals(m_state.Name.ToString(), m_state.BuffNameString))
             {
                 m_state.RefreshBuffName();
             }
