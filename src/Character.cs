@@ -872,6 +872,7 @@ namespace ObmeRix
             UnregisterVitalEventListener();
 
             // 풀 매니저에서 삭제
+            CharacterManager.Instance.Remove(this);
             ResourceManager.Despawn(gameObject, Time.deltaTime);
         }
 
