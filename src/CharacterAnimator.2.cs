@@ -88,6 +88,10 @@ namespace ObmeRix
             {
                 return true;
             }
+            if (this.owner.collisionController == null)
+            {
+                return false;
+            }
             // Collision flags take part in change detection too. Landing with zero velocity still
             // refreshes IsGrounded.
             if (IsGrounded != this.owner.collisionController.IsGrounded)
@@ -277,14 +281,16 @@ namespace ObmeRix
                     this.animator.UpdateAnimatorFloatIfExists("ForceSpeedY", 0.0f);
                 }
 
-                // The collision push is guarded, but the caching below reads collisionController
-                // without a guard. A character with a physics controller and no collision
-                // controller throws there.
+                // The collision push and its caching are guarded together. A character with a
+                // physics controller and no collision controller keeps its last collision values.
                 if (this.owner.collisionController != null)
                 {
                     this.UpdateAnimatorParameter("IsGrounded", this.owner.collisionController.IsGrounded);
                     this.UpdateAnimatorParameter("IsLeftCollision", this.owner.collisionController.IsLeftCollision);
                     this.UpdateAnimatorParameter("IsRightCollision", this.owner.collisionController.IsRightCollision);
+                    this.IsGrounded = this.owner.collisionController.IsGrounded;
+                    this.IsLeftCollision = this.owner.collisionController.IsLeftCollision;
+                    this.IsRightCollision = this.owner.collisionController.IsRightCollision;
                 }
 
                 // The cache is updated only after the writes, so a frame with the same values as
@@ -293,9 +299,6 @@ namespace ObmeRix
                 this.SpeedY = this.owner.physicsController.Velocity.y;
                 this.ForceSpeedX = Mathf.Abs(this.owner.physicsController.ForceVelocity.x);
                 this.ForceSpeedY = this.owner.physicsController.ForceVelocity.y;
-                this.IsGrounded = this.owner.collisionController.IsGrounded;
-                this.IsLeftCollision = this.owner.collisionController.IsLeftCollision;
-                this.IsRightCollision = this.owner.collisionController.IsRightCollision;
             }
         }
 
