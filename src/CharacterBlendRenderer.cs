@@ -42,7 +42,11 @@ namespace ObmeRix {
 
                 // 새로운 블렌드 색상 등록
                 if (m_dataColor.Name != newColorName) {
+                    StopBlendDuration();
+                    StopBlendRepetitive();
                     m_dataColor = newDataColor;
+                    StartBlendColorTimer();
+                    return;
                 }
 
                 // Permanent colours have no timer, so overlap does nothing for them.
@@ -161,7 +165,7 @@ namespace ObmeRix {
                 if (isSet) {
                     SetBlendColor(color);
                 } else {
-                    ResetBlendColor();
+                    SetBlendColor(Color.clear);
                 }
 
                 elapsedTime += interval;
