@@ -51,6 +51,9 @@ namespace ObmeRix
                 }
             }
 
+            StopEmissionDuration();
+            StopEmissionRepetitive();
+
             m_dataColor = newColorData;
 
             StartEmissionColor();
@@ -199,7 +202,7 @@ namespace ObmeRix
                 }
                 else
                 {
-                    ResetEmissionColor();
+                    SetEmissionColor(Color.clear);
                 }
 
                 elapsedTime += interval;
