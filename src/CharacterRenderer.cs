@@ -388,7 +388,7 @@ namespace ObmeRix
             yield return new WaitForSeconds(colorInfo.Data.Duration);
 
             isPriority = CheckHigherPriorityRendererColor(colorInfo.Data.Name, colorInfo.Data.Times, colorInfo.Data.Priority);
-            if (!isPriority)
+            if (!isPriority && m_rendererColors.Find(c => c != colorInfo && c.Name == colorInfo.Name) == null)
             {
                 ResetColor();
             }
