@@ -281,6 +281,11 @@ namespace ObmeRix
                         ColorData colorData = JsonDataManager.FindColorDataClone(ColorNames.EmissionBlade);
                         return colorData.Intensity;
                     }
+                case WeaponNames.Katana:
+                    {
+                        ColorData colorData = JsonDataManager.FindColorDataClone(ColorNames.EmissionKatana);
+                        return colorData.Intensity;
+                    }
             }
 
             return 0.0f;
@@ -480,7 +485,7 @@ namespace ObmeRix
                             case ColorTypes.Text:
                                 return ColorNames.TextFrozen;
                             case ColorTypes.Emission:
-                                return ColorNames.BlendFrozen;
+                                return ColorNames.EmissionFrozen;
                         }
                     }
                     break;
