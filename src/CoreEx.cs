@@ -89,6 +89,7 @@ namespace ObmeRix
                 for (int i = 1; i < grade; i++)
                 {
                     cur += hitmark.GradeAddDamages[i];
+                    nex += hitmark.GradeAddDamages[i];
                 }
 
                 if (level > 0)
@@ -96,8 +97,8 @@ namespace ObmeRix
                     cur += (hitmark.LevelAddDamage * (level - 1));
                 }
 
-                // The next value counts only level bonuses (level steps) and omits grade bonuses,
-                // so it can be lower than the current value at higher grades.
+                // The next value counts the same grade bonuses plus the level bonuses of the next
+                // level (level steps).
                 nex += hitmark.LevelAddDamage * level;
             }
 
