@@ -24,6 +24,9 @@ namespace ObmeRix
 
 		public void SpawnAllShowcases()
 		{
+			PickCandidatesCoreTypes();
+			SetupAllShowcases();
+
 			// This loop does not check Showcases for null, but PickCandidatesCoreTypes does.
 			for (int i = 0; i < Showcases.Length; i++)
 			{
