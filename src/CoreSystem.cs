@@ -506,14 +506,10 @@ namespace ObmeRix
         {
             LogInfo("하이퍼 코어를 공격 독립체를 초기화합니다.");
 
-            // Only entities for the currently listed hitmarks are deactivated, but the dictionary
-            // is then cleared entirely.
-            for (int i = 0; i < HyperCoreHitmarks.Count; i++)
+            // Every spawned entity is deactivated, and the dictionary is then cleared entirely.
+            foreach (HitmarkNames hitmarkName in new List<HitmarkNames>(HyperCoreEntities.Keys))
             {
-                if (HyperCoreEntities.ContainsKey(HyperCoreHitmarks[i]))
-                {
-                    DespawnHyperCoreEntity(HyperCoreHitmarks[i]);
-                }
+                DespawnHyperCoreEntity(hitmarkName);
             }
 
             HyperCoreEntities.Clear();
