@@ -161,7 +161,7 @@ namespace ObmeRix {
 		}
 
 		/// <summary>
-		/// Reset leaves targetCharacter, attackEntity, grade, isChargeAttack, the damage index and
+		/// Reset leaves targetCharacter, attackEntity, grade, the damage index and
 		/// the cached default and reduction values. level goes back to 1, which is the base for
 		/// per-level proportional growth.
 		/// </summary>
@@ -171,6 +171,7 @@ namespace ObmeRix {
 			targetVital = null;
 			attacker = null;
 			attackProjectile = null;
+			isChargeAttack = false;
 			chargeValue = 0.0f;
 			level = 1;
 			anotherCount = 0;
@@ -892,7 +893,7 @@ namespace ObmeRix {
 						LogInfo("{0}, 발사체 피해량 : {1}", LogString.ToNameLogString(HitmarkName), LogString.ToStatString(projectileDamage));
 					}
 
-					m_additionalFixedDamage += weaponDamageValue + generalAttackDamage;
+					m_additionalFixedDamage += weaponDamageValue + generalAttackDamage + projectileDamage;
 				}
 				break;
 
@@ -921,7 +922,7 @@ namespace ObmeRix {
 						LogInfo("{0}, 발사체 피해량 : {1}", LogString.ToNameLogString(HitmarkName), LogString.ToStatString(projectileDamage));
 					}
 
-					m_additionalFixedDamage += weaponDamageValue + generalAttackDamage;
+					m_additionalFixedDamage += weaponDamageValue + generalAttackDamage + projectileDamage;
 				}
 				break;
 
@@ -1252,8 +1253,8 @@ namespace ObmeRix {
 			float attackRateDamageValue = (1.0f + m_additionalDamageRate) * (1.0f + m_criticalDamageRate);
 
 			int damageResult = 0;
-			// isChargeAttack is set only inside CalculateChargeDamageValue and is never cleared by
-			// Reset, so a reused instance keeps the flag from its last charge hit.
+			// isChargeAttack is set only inside CalculateChargeDamageValue and is cleared by
+			// Reset.
 			if (isChargeAttack) {
 				// The charge rate scales the whole hit. Example: 270 with chargeValue 0.6 gives
 				// ceil(162) = 162.
@@ -1733,7 +1734,7 @@ namespace ObmeRix {
 				case AttackMethods.ProjectileSkill: { // 발사체 타격
 					if (targetCharacter != null) {
 						if (targetCharacter.collisionController.IsGrounded == false) {
-							float rateValue = FindTargetCharacterStatValue(StatNames.SkillDamageToAir);
+							float rateValue = FindAttackerStatValue(StatNames.SkillDamageToAir);
 							if (rateValue > 0) {
 								m_additionalDamageRate += rateValue;
 								LogInfo("{0}, 공중 적에게 가하는 스킬 추가 비율 피해량: {1}",
