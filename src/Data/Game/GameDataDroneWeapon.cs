@@ -33,13 +33,17 @@ namespace ObmeRix.Data.Game
         }
 
         /// <summary>
-        /// Current is not cleared here, so it can still point at a removed weapon.
+        /// Current is cleared when the removed weapon was the selected one.
         /// </summary>
         public void Remove(int droneTID)
         {
             if (ContainsKey(droneTID))
             {
                 MyDroneWeapons.Remove(droneTID);
+                if (Current == droneTID)
+                {
+                    Current = 0;
+                }
             }
         }
 
@@ -51,6 +55,7 @@ namespace ObmeRix.Data.Game
         public void Clear()
         {
             MyDroneWeapons.Clear();
+            Current = 0;
         }
 
         public bool ContainsKey(int droneTID)
@@ -100,7 +105,7 @@ namespace ObmeRix.Data.Game
         {
             if (ContainsKey(droneTID))
             {
-                // Falling below level 1 removes the weapon, but Current is left pointing at it.
+                // Falling below level 1 removes the weapon.
                 MyDroneWeapons[droneTID].Level--;
                 if (MyDroneWeapons[droneTID].Level < 1)
                 {
