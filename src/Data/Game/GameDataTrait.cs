@@ -185,6 +185,11 @@ namespace ObmeRix.Data.Game
         {
             CharacterTraitData traitData = JsonDataManager.FindTraitDataClone(traitTID);
 
+            if (traitData.Conditions.Length == 0)
+            {
+                return true;
+            }
+
             for (int i = 0; i < traitData.Conditions.Length; i++)
             {
                 if (traitData.Conditions[i] == TraitNames.None)
