@@ -51,7 +51,9 @@ namespace ObmeRix.Data.Game
             dictionary.Add(CommandNames.Reload, new XInputButton(2, -1));
             dictionary.Add(CommandNames.SubWeapon, new XInputButton(2, 1));
             dictionary.Add(CommandNames.ActiveGear, new XInputButton(4));
+            dictionary.Add(CommandNames.PrevPage, new XInputButton(4));
             dictionary.Add(CommandNames.ActiveCore, new XInputButton(5));
+            dictionary.Add(CommandNames.NextPage, new XInputButton(5));
 
             dictionary.Add(CommandNames.Pause, new XInputButton(7));
             // Button 6 is Information and button 7 is Pause. Both are marked as unreplaceable in
