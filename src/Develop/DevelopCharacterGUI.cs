@@ -291,9 +291,9 @@ namespace ObmeRix.Develop
 
         protected void ClearCharacterTrait()
         {
-            // Removing while counting up skips keys, assuming Keys shows the removals; when the
+            // Removes from the last key down so removals do not shift keys still to visit; when the
             // loop ends, points are reset to one per character level.
-            for (int i = 0; i < GameApp.data.trait.Count; i++)
+            for (int i = GameApp.data.trait.Count - 1; i >= 0; i--)
             {
                 int traitTID = GameApp.data.trait.Keys[i];
                 GameApp.data.trait.Remove(traitTID);
