@@ -120,10 +120,10 @@ namespace ObmeRix.Develop
                     {
                         string name2 = StringGetter.GetWeaponName(droneWeaponDatas[j].TID);
                         string desc2 = StringGetter.GetWeaponDesc(droneWeaponDatas[j].TID);
-                        if (GameApp.data.drone.ContainsKey(droneWeaponDatas[j].TID))
+                        if (GameApp.data.droneWeapon.ContainsKey(droneWeaponDatas[j].TID))
                         {
                             GUILayout.BeginHorizontal();
-                            XDrone drone2 = GameApp.data.drone.Find(droneWeaponDatas[j].TID);
+                            XDroneWeapon drone2 = GameApp.data.droneWeapon.Find(droneWeaponDatas[j].TID);
                             GUILayout.Label(string.Format("<b>{0}</b>, <color=yellow>Lv.{1}</color>", name2, drone2.Level));
                             // Unlike drones, this button has no MaxLevel check and is shown for
                             // every owned weapon.
