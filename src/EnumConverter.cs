@@ -86,10 +86,10 @@ namespace ObmeRix {
         }
 
         /// <summary>
-        /// Keeps the last two digits, e.g. 101203 gives 3.
+        /// Drops the last two digits, e.g. 101203 gives 1012.
         /// </summary>
         public static int PassiveToWeapon(int weaponPassiveTID) {
-            return weaponPassiveTID % 100;
+            return weaponPassiveTID / 100;
         }
 
         /// <summary>
