@@ -132,10 +132,10 @@ namespace ObmeRix {
             if (m_following != null) {
                 Vector3 dirToFollowing = m_following.position + m_offset - this.position;
                 dirToFollowing.Normalize();
-                // Translate works in local space by default, so each step is MoveSpeed ×
-                // fixedDeltaTime along the object's own axes, e.g. 1 × 0.02 = 0.02 units.
+                // Translate is done in world space, so each step is MoveSpeed ×
+                // fixedDeltaTime along the world direction, e.g. 1 × 0.02 = 0.02 units.
                 if (MinDistanceToOwner < Vector3.Distance(m_following.position + m_offset, this.position)) {
-                    transform.Translate(dirToFollowing * Time.fixedDeltaTime * MoveSpeed);
+                    transform.Translate(dirToFollowing * Time.fixedDeltaTime * MoveSpeed, Space.World);
                 }
             }
         }

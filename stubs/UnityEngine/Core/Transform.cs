@@ -155,6 +155,11 @@ namespace UnityEngine
 			position = position + TransformDirection(translation);
 		}
 
+		public void Translate(Vector3 translation, Space relativeTo)
+		{
+			position = position + (relativeTo == Space.World ? translation : TransformDirection(translation));
+		}
+
 		// A direct child by name, or a path of names separated by '/'.
 		public Transform Find(string n)
 		{
