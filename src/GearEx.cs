@@ -55,6 +55,8 @@ namespace ObmeRix
                 {
                     list.AddRange(values);
                 }
+
+                break;
             }
 
             for (int i = 0; i < gearData.Passives.Length; i++)
@@ -69,6 +71,8 @@ namespace ObmeRix
                 {
                     list.AddRange(values);
                 }
+
+                break;
             }
 
             if (gearData.Grade == Grades.Active)
