@@ -117,7 +117,7 @@ namespace ObmeRix
 			{
 				// A Get result of 0 is treated as "no gear here", so the code falls back to
 				// unowned gears.
-				int gearTID = currentGears.Get(i);
+				int gearTID = currentGears.Get(0);
 				if (gearTID != 0)
 				{
 					m_currencyGearTIDs[i] = gearTID;
