@@ -12,7 +12,7 @@ namespace ObmeRix
 			base.OnInit();
 
 			// Renderers are taken from the children only when none were assigned in the inspector.
-			if (Renderers == null)
+			if (Renderers == null || Renderers.Length == 0)
 			{
 				Renderers = GetComponentsInChildren<SpriteRenderer>();
 			}
