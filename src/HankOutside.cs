@@ -122,11 +122,12 @@ namespace ObmeRix
         #region OnClosed SelectWeaponEnhance Dialog
 
         /// <summary>
-        /// Unlike the armory version, this list is not cleared first and the stage list is not
-        /// keyed by weapon.
+        /// Unlike the armory version, the stage list is not keyed by weapon.
         /// </summary>
         protected void PickCandidates()
         {
+            m_deckCandidates.Clear();
+
             EnhanceNames[] savedEnhanceNames = GameApp.data.enhance.GetHankEnhanceListInStage();
             if (savedEnhanceNames != null &&
                 savedEnhanceNames.Length > 0)
