@@ -29,6 +29,11 @@ namespace ObmeRix
         {
             characterCommand.Reset();
 
+            if (GameApp.data == null)
+            {
+                return;
+            }
+
             // 방향 (Up, Down)
             if (GetKey(CommandNames.DirectionUp))
             {
