@@ -45,6 +45,8 @@ namespace ObmeRix
 
 		public CinematicController DisappearCinematic;
 
+		private bool m_IsLocked;
+
 		protected override void OnInit()
 		{
 			base.OnInit();
@@ -173,11 +175,15 @@ namespace ObmeRix
 			{
 				yield return new WaitForEndOfFrame();
 			}
-			TriggerCollider.enabled = true;
+			if (!m_IsLocked)
+			{
+				TriggerCollider.enabled = true;
+			}
 		}
 
 		public void Lock()
 		{
+			m_IsLocked = true;
 			if (TriggerCollider != null)
 			{
 				TriggerCollider.enabled = false;
@@ -186,6 +192,7 @@ namespace ObmeRix
 
 		public void Unlock()
 		{
+			m_IsLocked = false;
 			if (TriggerCollider != null)
 			{
 				TriggerCollider.enabled = true;
