@@ -65,7 +65,7 @@ namespace ObmeRix
             }
 
             // This reads TargetCharacter, while the null check above tests TargetVital.
-            if (!Owner.TargetCharacter.collisionController.IsGrounded)
+            if (Owner.TargetVital != null && !Owner.TargetCharacter.collisionController.IsGrounded)
             {
                 canBlink = false;
             }
@@ -132,7 +132,7 @@ namespace ObmeRix
                     // Places the collider bottom on the hit point. For example, hit y 2, height
                     // 1.6 and offset y 0.3 give 2 + 0.8 - 0.3 = 2.5.
                     var targetPositionY = rayHit.point.y + halfHeight * 0.5f - offset.y;
-                    m_targetPosition = new Vector3(targetPosition.x, targetPositionY);
+                    m_targetPosition = new Vector3(rayHit.point.x, targetPositionY);
                 }
             }
         }

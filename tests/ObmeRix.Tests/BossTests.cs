@@ -157,7 +157,8 @@ namespace ObmeRix.Tests
 				jump = Mathf.Max(jump, Mathf.Abs(elite.position.x - x));
 			}
 			Assert.True(jump >= 3f, "the elite blinked");
-			Assert.True(Mathf.Abs(elite.position.x - player.position.x) < 1f);
+			// It lands beside the player on its own side, one player width out from the player's near edge.
+			Assert.Equal(player.boxCollider2D.bounds.min.x - player.boxCollider2D.size.x, elite.position.x, 2);
 			Assert.True(elite.GetComponent<MonsterBlinkSystem>().IsCooldown);
 		}
 
