@@ -56,9 +56,11 @@ namespace ObmeRix
                     break;
                 case AnimationEventTypes.AttackReady:
                     SpawnCharacterFX(CharacterFXTypes.AttackReady);
-                    // Unlike CallAttackReadyAnimationEvent, this path does not null-check
-                    // characterRenderer.
-                    owner.characterRenderer.AttackReadyRenderer();
+                    // As in CallAttackReadyAnimationEvent, characterRenderer is null-checked.
+                    if (owner.characterRenderer != null)
+                    {
+                        owner.characterRenderer.AttackReadyRenderer();
+                    }
                     break;
                 case AnimationEventTypes.Attack:
                     // The hit is applied before the attack FX is spawned, both on the same
@@ -405,8 +407,8 @@ namespace ObmeRix
         private void RefreshDamageCoreParameter()
         {
             // Core is set to 1 while the ElectricShock buff is present and to 0 otherwise, so the
-            // damage animation can pick its variant. buffSystem is not null-checked here.
-            if (owner.buffSystem.ContainsKey(BuffNames.ElectricShock))
+            // damage animation can pick its variant. Without a buff system, Core is 0.
+            if (owner.buffSystem != null && owner.buffSystem.ContainsKey(BuffNames.ElectricShock))
             {
                 // - 데미지 애니메이션 재생, DamageCore = 1
                 UpdateAnimatorParameter("Core", 1f);
