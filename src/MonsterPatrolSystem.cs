@@ -93,6 +93,7 @@ namespace ObmeRix
         StopCoroutine(m_coroutineCooldownTime);
         m_coroutineCooldownTime = null;
       }
+      IsCooldownPatrol = false;
     }
 
     public void SetIsFlying(bool isFlying)
