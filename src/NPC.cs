@@ -794,7 +794,7 @@ namespace ObmeRix
                 return true;
             }
 
-            if (CheckAffinityCondition())
+            if (CheckAffinityCondition() == false)
             {
                 LogWarning("조건을 충족하지 않은 퀘스트는 퀘스트 마크를 생성하지 않습니다. {0}, {1}/{2}",
                     LogString.ToLogString(NpcName), contractAffinity, AffinityCondition);
