@@ -55,6 +55,10 @@ namespace ObmeRix {
             return m_passiveData.UseCharge;
         }
         public void ResetCharge() {
+            if (m_chargeCoroutine != null) {
+                StopCoroutine(m_chargeCoroutine);
+                m_chargeCoroutine = null;
+            }
             IsCharging = false;
             IsCharged = false;
             ChargeCount = 0;
