@@ -700,13 +700,16 @@ namespace ObmeRix
 
 			// Every swapped hitmark on the weapon must follow the passive's grade, not only this
 			// entity's own attack.
-			for (int i = 0; i < passiveData.ChangeHitmark1.Length; i++)
+			if (Owner.attackSystem != null && Owner.attackSystem.WeaponEntity != null)
 			{
-				Owner.attackSystem.WeaponEntity.SetGrade(passiveData.ChangeHitmark1[i], Grade);
-			}
-			for (int i = 0; i < passiveData.ChangeHitmark2.Length; i++)
-			{
-				Owner.attackSystem.WeaponEntity.SetGrade(passiveData.ChangeHitmark2[i], Grade);
+				for (int i = 0; i < passiveData.ChangeHitmark1.Length; i++)
+				{
+					Owner.attackSystem.WeaponEntity.SetGrade(passiveData.ChangeHitmark1[i], Grade);
+				}
+				for (int i = 0; i < passiveData.ChangeHitmark2.Length; i++)
+				{
+					Owner.attackSystem.WeaponEntity.SetGrade(passiveData.ChangeHitmark2[i], Grade);
+				}
 			}
 		}
 
@@ -718,8 +721,8 @@ namespace ObmeRix
 				currentAttack.InitializeDamageValue();
 			}
 
-			// Unlike the grade path, this one tolerates an owner without an attack system.
-			if (Owner.attackSystem != null)
+			// Like the grade path, this one tolerates an owner without an attack system or weapon entity.
+			if (Owner.attackSystem != null && Owner.attackSystem.WeaponEntity != null)
 			{
 				for (int i = 0; i < passiveData.ChangeHitmark1.Length; i++)
 				{
