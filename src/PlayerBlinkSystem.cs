@@ -275,7 +275,10 @@ namespace ObmeRix
                 yield return new WaitForSeconds(info.IntervalTime);
                 // An index past the end of the list wraps to the first target in
                 // GetTargetCharacter.
-                targetIndex = Mathf.Max(targetIndex + 1, 0);
+                if (blinkTarget.MyVital.CheckDamagable())
+                {
+                    targetIndex = Mathf.Max(targetIndex + 1, 0);
+                }
             }
         }
 
@@ -387,9 +390,10 @@ namespace ObmeRix
 
             if (info.PriorityType == DetectPriorityTypes.RemainingHealthAndDistance)
             {
-                if (targetCharacters.Count > 0)
+                var firstTarget = targetCharacters.Find(c => c.MyVital.CheckDamagable());
+                if (firstTarget != null)
                 {
-                    var firstCombatable = targetCharacters[0].MyVital;
+                    var firstCombatable = firstTarget.MyVital;
                     firstVital = firstCombatable.CurrentHealth + firstCombatable.CurrentBarrier;
                 }
             }
