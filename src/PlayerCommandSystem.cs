@@ -756,7 +756,7 @@ namespace ObmeRix
                 return;
             }
 
-            if (!Owner.ammoSystem.TryCommandReload(CharacterAttackTypes.Attack))
+            if (Owner.ammoSystem == null || !Owner.ammoSystem.TryCommandReload(CharacterAttackTypes.Attack))
             {
                 return;
             }
