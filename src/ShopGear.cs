@@ -75,6 +75,7 @@ namespace ObmeRix {
         }
 
         public void Deactivate() {
+            m_isActive = false;
             LockSensor();
 
             if (m_renderer != null) {
