@@ -14,7 +14,7 @@ namespace ObmeRix
         {
             get
             {
-                // OnDestroy on any instance sets this flag. From then on, Instance returns null
+                // OnApplicationQuit sets this flag. From then on, Instance returns null
                 // for this T for the rest of the session.
                 if (applicationIsQuitting)
                 {
@@ -75,9 +75,17 @@ namespace ObmeRix
         private static bool applicationIsQuitting = false;
 
         /// <summary>
-        /// Overrides must call base, or the flag is never set.
+        /// Overrides must call base, or the held instance is never released.
         /// </summary>
         public virtual void OnDestroy()
+        {
+            if (_instance == this)
+            {
+                _instance = null;
+            }
+        }
+
+        private void OnApplicationQuit()
         {
             applicationIsQuitting = true;
         }
