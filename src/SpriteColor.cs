@@ -246,8 +246,8 @@ namespace ObmeRix
                 yield return null;
             }
 
-            yield return new WaitForSeconds(duration);
             changeCoroutine = null;
+            yield return new WaitForSeconds(duration);
         }
 
         private IEnumerator ChangeColorProcess(float duration, float r, float g, float b, float a)
@@ -274,6 +274,7 @@ namespace ObmeRix
             float alpha = 1f;
             while (0 < count--)
             {
+                elapsedTime = 0f;
                 while (elapsedTime < duration)
                 {
                     elapsedTime += Time.deltaTime;
