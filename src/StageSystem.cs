@@ -411,10 +411,8 @@ namespace ObmeRix
                 }
                 else
                 {
-                    // The saved cores are not used in this branch; the showcases get the single
-                    // value 1.
-                    selectedCoresForStage = new int[1];
-                    selectedCoresForStage[0] = 1;
+                    // The saved cores are reused so re-entering the stage shows the same cores.
+                    LogInfo("Saved showcase cores are used. Count: {0}", selectedCoresForStage.Length);
                 }
             }
 
