@@ -144,8 +144,8 @@ namespace ObmeRix.UI
         /// </summary>
         protected override void MoveRight()
         {
-            // With no active card this gives -1, and the clamp then moves the index below zero.
-            int newIndex = Mathf.Min(m_candidateMaxCount - 1, m_selectedIndex + 1);
+            // With no active card the upper limit is -1, so the index is also held at zero or above.
+            int newIndex = Mathf.Max(0, Mathf.Min(m_candidateMaxCount - 1, m_selectedIndex + 1));
             if (m_selectedIndex != newIndex)
             {
                 m_selectedIndex = newIndex;
