@@ -24,16 +24,17 @@ namespace ObmeRix.UI {
         #region Refresh
 
         public override void Setup(object[] param) {
-            // param must be a TradeItem array. Rows beyond its length get null.
+            // param must be a TradeItem array. Rows beyond its length are hidden.
             TradeItem[] tradeItem = (TradeItem[])param;
 
             for (int i = 0; i < Items.Length; i++) {
                 if (tradeItem.Length > i) {
+                    Items[i].gameObject.SetActive(true);
                     Items[i].Setup(tradeItem[i]);
                 } else {
-                    // UCTradeItem.Setup reads fields from its argument, so a null here fails when
-                    // InputCurrency or OutputCurrency is assigned.
-                    Items[i].Setup(null);
+                    // UCTradeItem.Setup reads fields from its argument, so a null cannot be
+                    // passed; the unused row is hidden instead.
+                    Items[i].gameObject.SetActive(false);
                 }
             }
 
