@@ -365,7 +365,7 @@ namespace ObmeRix.UI
         {
             if (Image != null)
             {
-                Image.material.SetFloatArray("OUTBASE_ON", new float[] { color.r, color.g, color.b, color.a });
+                Image.material.SetColor("_OutlineColor", color);
             }
         }
     }
