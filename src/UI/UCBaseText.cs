@@ -366,6 +366,7 @@ namespace ObmeRix.UI
                     // Restores full alpha once the blink loops finish, whatever alpha the last
                     // loop ended on.
                     Text.color = new Color(Text.color.r, Text.color.g, Text.color.b, 1.0f);
+                    blinkTweener = null;
                 };
             }
         }
