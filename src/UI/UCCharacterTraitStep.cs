@@ -32,8 +32,8 @@ namespace ObmeRix.UI
 				{
 					if (datas[i].Step == Step)
 					{
-						// Traits past the card count are dropped; cards without a match keep their
-						// previous TraitName.
+						// Traits past the card count are dropped; cards without a match get
+						// TraitNames.None below.
 						if (Cards.Length > cardNum)
 						{
 							Cards[cardNum++].TraitName = datas[i].Name;
@@ -45,6 +45,10 @@ namespace ObmeRix.UI
 			// Every card is set up, including ones that got no trait in this pass.
 			for (int i = 0; i < Cards.Length; i++)
 			{
+				if (i >= cardNum)
+				{
+					Cards[i].TraitName = TraitNames.None;
+				}
 				Cards[i].SetUp();
 			}
 		}
