@@ -52,6 +52,7 @@ namespace ObmeRix.UI
 					string levelString = string.Format(JsonDataManager.FindStringClone("LevelColorFormat"), level);
 					string nameAndLevleString = string.Format("{0} {1}", weaponPassiveName, levelString);
 					SetText(nameAndLevleString);
+					RefreshFont();
 					return;
 				}
 			}
