@@ -90,11 +90,13 @@ namespace ObmeRix.UI
 			if (this.Text != null)
 			{
 				this.Text.GetComponent<Graphic>().color = TargetColor;
+				this.Text.GetComponent<Graphic>().CrossFadeColor(Color.white, 0f, true, true);
 			}
 
             if (this.TextPro != null)
             {
                 this.TextPro.GetComponent<Graphic>().color = TargetColor;
+                this.TextPro.GetComponent<Graphic>().CrossFadeColor(Color.white, 0f, true, true);
             }
 
 
