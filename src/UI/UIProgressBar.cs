@@ -556,6 +556,7 @@ namespace ObmeRix.UI
 			{
 				return;
 			}
+			StopCoroutineProgressBar();
 			this.m_coroutineProgressBar = StartCoroutine(ProcessIncreaseProgressBar(targetFillAmount, duration, OnIncrese));
 		}
 
