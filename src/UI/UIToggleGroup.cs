@@ -109,7 +109,7 @@ namespace ObmeRix.UI
         {
             // A decision needs a toggle and a non-null callback at the index, and no decision
             // already standing.
-            if (m_toggles.Count <= index)
+            if (index < 0 || m_toggles.Count <= index)
             {
                 return false;
             }
