@@ -142,11 +142,11 @@ namespace ObmeRix
 
             if (!Mathf.Approximately(upgradeTime, newCommand.upgradeTime))
             {
-                return true;
+                return false;
             }
             if (!Mathf.Approximately(upgradeRate, newCommand.upgradeRate))
             {
-                return true;
+                return false;
             }
             if (select != newCommand.select)
             {
