@@ -93,6 +93,8 @@ namespace ObmeRix
             m_pickedTier2Buff = cooking2.CookingBuffs;
             m_pickedTier3Buff = cooking3.CookingBuffs;
             m_pickedTier4Buff = cooking4.CookingBuffs;
+
+            m_cookingBuffCount = GameApp.data.cooking.Count;
         }
 
         /// <summary>
