@@ -15,7 +15,7 @@ namespace ObmeRix {
                 return false;
             }
 
-            if (VisualEffects.ContainsKey(fxName))
+            if (VisualEffects.ContainsKey(fxName) && VisualEffects[fxName].Count > 0)
             {
                 // The limit comes from the earliest registered entry, and 0 means the default of
                 // 10. With a limit of 3, four live entries return true and three return false.
