@@ -83,6 +83,14 @@ namespace ObmeRix
                 return;
             }
 
+            foreach (Collider2D other in m_tempVital.GetComponents<Collider2D>())
+            {
+                if (other != collision && other.enabled && m_collider != null && m_collider.IsTouching(other))
+                {
+                    return;
+                }
+            }
+
             m_vitals.Remove(m_tempVital);
             Sort();
 
@@ -106,7 +114,7 @@ namespace ObmeRix
             {
                 if (a == null)
                 {
-                    return -1;
+                    return b == null ? 0 : -1;
                 }
 
                 if (b == null)

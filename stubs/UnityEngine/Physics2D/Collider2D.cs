@@ -46,6 +46,12 @@ namespace UnityEngine
 			}
 		}
 
+		/// <summary>Whether this collider and the other, both live, overlap now.</summary>
+		public bool IsTouching(Collider2D collider)
+		{
+			return Physics2D.Touching(this, collider);
+		}
+
 		/// <summary>
 		/// World centre and half size of the shape; radius is the world radius for a circle and -1 for a box.
 		/// </summary>

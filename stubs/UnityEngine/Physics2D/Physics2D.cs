@@ -434,6 +434,11 @@ namespace UnityEngine
 			return ((long)a.GetInstanceID() << 32) | (uint)b.GetInstanceID();
 		}
 
+		internal static bool Touching(Collider2D a, Collider2D b)
+		{
+			return IsLive(a) && IsLive(b) && Overlaps(GetShape(a), GetShape(b));
+		}
+
 		private static bool Overlaps(Shape a, Shape b)
 		{
 			if (a.IsCircle && b.IsCircle)
