@@ -229,6 +229,11 @@ namespace ObmeRix
 
             for (int i = 0; i < m_vitals.Count; i++)
             {
+                if (m_vitals[i] == null)
+                {
+                    continue;
+                }
+
                 if (m_vitals[i].IsEliteVital)
                 {
                     m_vitals[i].Suicide();
@@ -254,6 +259,11 @@ namespace ObmeRix
 
             for (int i = 0; i < m_vitals.Count; i++)
             {
+                if (m_vitals[i] == null)
+                {
+                    continue;
+                }
+
                 if (m_vitals[i].IsEliteVital)
                 {
                     ++count;
