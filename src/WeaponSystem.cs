@@ -270,6 +270,8 @@ namespace ObmeRix
 				RemovePassive(m_weaponEnhanceData.RemovePassives[i]);
 			}
 
+			// Each owned level's row names the same buff, and AddBuff levels up one already held, so
+			// the buff starts at level 1 and ends at the enhance's level.
 			for (int i = 0; i < m_weaponEnhanceData.Buffs.Length; i++)
 			{
 				AddBuff(m_weaponEnhanceData.Buffs[i], 1);
@@ -277,7 +279,7 @@ namespace ObmeRix
 
 			for (int i = 0; i < m_weaponEnhanceData.Passives.Length; i++)
 			{
-				AddPassive(m_weaponEnhanceData.Passives[i], 1);
+				AddPassive(m_weaponEnhanceData.Passives[i], level);
 			}
 		}
 
