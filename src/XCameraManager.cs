@@ -123,6 +123,19 @@ namespace ObmeRix {
 
         public void StartApplyOffset(Vector2 origin, Vector2 target, float duration)
         {
+            if (m_coroutineOffset != null)
+            {
+                GameOption.UnlockCharacterInput();
+                StopCoroutine(m_coroutineOffset);
+                m_coroutineOffset = null;
+            }
+
+            if (!(duration > 0f))
+            {
+                MainCamera.SetCustomOffset(target);
+                return;
+            }
+
             // The handle lets ApplyOffset and ApplyDefaultOffset stop this run and release its
             // input lock.
             m_coroutineOffset = StartCoroutine(ProcessApplyOffset(origin, target, duration));
@@ -154,8 +167,7 @@ namespace ObmeRix {
             }
 
             // Snaps to the exact target, overwriting any overshoot from the last step (e.g. ratio
-            // 1.02) in the same frame. With a duration of 0 or less the loop is skipped and this
-            // runs at once.
+            // 1.02) in the same frame.
             MainCamera.SetCustomOffset(target);
 
             GameOption.UnlockCharacterInput();
