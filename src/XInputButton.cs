@@ -23,6 +23,8 @@ namespace ObmeRix
 		/// </summary>
 		public int		AxisValue;	// Specifies to Pressed Up or Down Axis.
 		public int		AxisPrevValue;
+		// A release GetAxisDown saw, kept for GetAxisUp, which the pads read after it in the same frame.
+		private bool	m_axisReleased;
 
 		public XInputButton()
 		{
@@ -73,7 +75,7 @@ namespace ObmeRix
 			// Key is then cleared. After that the binding is no longer reported as a keyboard key.
 			if(AxisValue == 0)
 			{
-				if(Key > 0)
+				if(Key > 0 && ConvertKeyToButtonID() >= 0)
 				{
 					ButtonID = ConvertKeyToButtonID();
 					Key = 0;
@@ -97,7 +99,7 @@ namespace ObmeRix
 		{
 			if(AxisValue == 0)
 			{
-				if(Key > 0)
+				if(Key > 0 && ConvertKeyToButtonID() >= 0)
 				{
 					ButtonID = ConvertKeyToButtonID();
 					Key = 0;
@@ -121,7 +123,7 @@ namespace ObmeRix
 		{
 			if(AxisValue == 0)
 			{
-				if(Key > 0)
+				if(Key > 0 && ConvertKeyToButtonID() >= 0)
 				{
 					ButtonID = ConvertKeyToButtonID();
 					Key = 0;
@@ -251,6 +253,7 @@ namespace ObmeRix
 				// Approximately. A partial tilt such as 0.7 counts as released.
 				if(!Mathf.Approximately(GetAxis(joystickID), AxisValue))
 				{
+					m_axisReleased |= AxisPrevValue == AxisValue;
 					AxisPrevValue = 0;
 				}
 				else 
@@ -274,10 +277,11 @@ namespace ObmeRix
 			{
 				if(!Mathf.Approximately(GetAxis(joystickID), AxisValue))
 				{
+					bool wasHeld = AxisPrevValue == AxisValue || m_axisReleased;
 					AxisPrevValue = 0;
-					// Returns true on every frame the axis is not fully in the bound direction,
-					// not just on the frame it is released.
-					return true;
+					m_axisReleased = false;
+					// Returns true only on the frame the axis leaves the bound direction.
+					return wasHeld;
 				}
 				else
 				{
