@@ -257,6 +257,20 @@ namespace ObmeRix
             m_hitCoroutine = null;
         }
 
+        protected override void OnDisabled()
+        {
+            base.OnDisabled();
+
+            // Deactivation stops running coroutines, so free their slots and undo the hit's effect.
+            m_fadeCoroutine = null;
+            if (m_hitCoroutine != null)
+            {
+                m_hitCoroutine = null;
+                DisableHitBlend();
+                DisableHitEffect();
+            }
+        }
+
         /// <summary>
         /// Renderer.material makes a per-renderer copy on first access, so these changes affect
         /// only this sprite.
