@@ -35,6 +35,7 @@ namespace ObmeRix
 
         public XSlowdown[] Slowdowns;
         private int currentIndex;
+        private int slowdownId;
 
         protected override void OnInit()
         {
@@ -75,7 +76,14 @@ namespace ObmeRix
                     currentIndex = i;
                     SetTimeScale(Slowdowns[i].SlowdownFactor);
                     // Real-time wait, so the length is not stretched by the reduced time scale.
-                    CoroutineNextRealTimer(Slowdowns[i].SlowdownLength, StopSlowMotion);
+                    int id = ++slowdownId;
+                    CoroutineNextRealTimer(Slowdowns[i].SlowdownLength, () =>
+                    {
+                        if (id == slowdownId && !isPause)
+                        {
+                            StopSlowMotion();
+                        }
+                    });
                 }
             }
         }
