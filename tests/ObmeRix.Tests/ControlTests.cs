@@ -34,6 +34,8 @@ namespace ObmeRix.Tests
 			float x = player.position.x;
 			WalkRightTo(x + 1f);
 			Assert.True(player.position.x > x + 0.9f, "the new player walks");
+			// The player swapped out (ForceDespawn) left the character manager.
+			Assert.Single(CharacterManager.Instance.m_characters, c => c is PlayerCharacter);
 		}
 
 		[Fact]
