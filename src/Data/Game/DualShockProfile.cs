@@ -57,7 +57,9 @@ namespace ObmeRix.Data.Game
 
             dictionary.Add(CommandNames.SubWeapon, new XInputButton(7));
             dictionary.Add(CommandNames.ActiveGear, new XInputButton(4));
+            dictionary.Add(CommandNames.PrevPage, new XInputButton(4));
             dictionary.Add(CommandNames.ActiveCore, new XInputButton(5));
+            dictionary.Add(CommandNames.NextPage, new XInputButton(5));
 
             // Buttons 9 and 13 are the Pause and Information defaults. Both appear in
             // CheckUnreplaceableButton, so players cannot move them to other commands.
@@ -74,8 +76,7 @@ namespace ObmeRix.Data.Game
         /// Adds a default only for commands that have no key yet, and never overwrites a binding
         /// the player saved. It returns true if anything was added, so the caller knows to save.
         /// The dictionary must not be null, because ContainsKey would throw. Some defaults here
-        /// differ from CreateDefault: Charge is never added, and PrevPage and NextPage are added
-        /// only here.
+        /// differ from CreateDefault: Charge is never added.
         /// </summary>
         public static bool AddMissingInput(ref Dictionary<CommandNames, XInputButton> dictionary)
         {
