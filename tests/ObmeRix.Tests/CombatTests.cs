@@ -10,16 +10,21 @@ namespace ObmeRix.Tests
 {
 	public class CombatTests : EngineTest
 	{
-		[Fact]
-		public void GunSpendsAShotPerAttackAndReloadsWhenEmpty()
+		// The battle place again, now entered with the Gun.
+		private static PlayerCharacter EnterWithGun()
 		{
 			BattleScene.Start();
 			GameApp.data.weapon.AddWeapon(WeaponNames.Gun);
 			GameApp.data.weapon.SetWeapon(WeaponNames.Gun);
-			// The battle place again, now entered with the Gun.
 			UnityEngine.SceneManagement.SceneManager.LoadScene("TestBattle");
 			BattleScene.Frames(30);
-			PlayerCharacter player = CharacterManager.playerCharacter;
+			return CharacterManager.playerCharacter;
+		}
+
+		[Fact]
+		public void GunSpendsAShotPerAttackAndReloadsWhenEmpty()
+		{
+			PlayerCharacter player = EnterWithGun();
 			Assert.Equal("Kill_Gun(Clone)", player.name);
 			XAmmoEntity ammo = player.ammoSystem.Entities[0];
 
@@ -45,6 +50,23 @@ namespace ObmeRix.Tests
 			// With a weapon core, the gun fires its projectile of the core's kind.
 			GameApp.data.core.Add(CoreNames.IgnitionWeapon, Grades.Normal);
 			Assert.True(Attack(), "the gun fires with its weapon core");
+		}
+
+		[Fact]
+		public void FlatProjectileDamageAddsToTheGunsShot()
+		{
+			EnterWithGun();
+			Battle.StopMonster();
+			Vital monster = Battle.Monster.MyVital;
+			int health = monster.CurrentHealth;
+			Assert.True(Attack(), "the gun fires");
+			int plain = health - monster.CurrentHealth;
+
+			// A flat projectile bonus of 10 adds 10 to the next shot.
+			Battle.Player.statSystem.Add(StatNames.FixedProjectileDamage, new StatModifier(10f, StatModType.Add));
+			health = monster.CurrentHealth;
+			Assert.True(Attack(), "the gun fires");
+			Assert.Equal(plain + 10, health - monster.CurrentHealth);
 		}
 
 		[Theory]
