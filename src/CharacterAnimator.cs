@@ -49,7 +49,10 @@ namespace ObmeRix
             switch (eventType)
             {
                 case AnimationEventTypes.AttackReady:
-                    owner.characterRenderer.AttackReadyRenderer();
+                    if (owner.characterRenderer != null)
+                    {
+                        owner.characterRenderer.AttackReadyRenderer();
+                    }
                     break;
 
                 case AnimationEventTypes.Attack:
