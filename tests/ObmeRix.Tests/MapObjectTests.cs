@@ -136,6 +136,19 @@ namespace ObmeRix.Tests
 		}
 
 		[Fact]
+		public void ReenteredStageShowsTheShowcaseCoreSavedForIt()
+		{
+			// Saved after the battle, with the showcase's core already picked and the reward not yet taken.
+			BattleScene.StartStage(StageNames.Stage_01_01, () =>
+			{
+				GameApp.data.progress.IsBattleEnd = true;
+				GameApp.data.progress.SetCoresForShowcase(new int[] { (int)CoreTypes.Frozen }, 1);
+			});
+			CoreShowcase showcase = (CoreShowcase)Object.FindObjectOfType(typeof(CoreShowcase));
+			Assert.Equal(CoreTypes.Frozen, showcase.CoreType);
+		}
+
+		[Fact]
 		public void TakenRewardUnlocksStageDoorWhichMovesToNextStage()
 		{
 			// Saved after the battle, on a stage reached through a door that showed gems: the treasure box is out.
