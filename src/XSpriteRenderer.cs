@@ -436,7 +436,7 @@ namespace ObmeRix
         {
             if (spriteRenderer != null)
             {
-                spriteRenderer.material.SetFloatArray("OUTBASE_ON", new float[] { color.r, color.g, color.b, color.a });
+                spriteRenderer.material.SetColor("_OutlineColor", color);
             }
         }
     }
