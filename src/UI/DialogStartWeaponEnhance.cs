@@ -163,7 +163,7 @@ namespace ObmeRix.UI
         protected override void MoveRight()
         {
             // Locked cards can still be reached; OnMove then simply skips the highlight.
-            int newIndex = Mathf.Min(m_candidateMaxCount - 1, m_selectedIndex + 1);
+            int newIndex = Mathf.Max(0, Mathf.Min(m_candidateMaxCount - 1, m_selectedIndex + 1));
             if (m_selectedIndex != newIndex)
             {
                 m_selectedIndex = newIndex;
