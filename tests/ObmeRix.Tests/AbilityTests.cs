@@ -137,6 +137,27 @@ namespace ObmeRix.Tests
 		}
 
 		[Fact]
+		public void WeaponEnhancesOwnedAtLevelTwoGiveTheirPassiveAndBuffAtLevelTwo()
+		{
+			BattleScene.Start();
+			GameApp.data.weapon.AddWeapon(WeaponNames.Chainsaw);
+			GameApp.data.weapon.SetWeapon(WeaponNames.Chainsaw);
+			// Each level is a row of its own: both ChainGrinder rows name its passive, both TopBlade rows the AttackSpeed buff.
+			foreach (EnhanceNames enhance in new[] { EnhanceNames.ChainGrinder, EnhanceNames.ChainGrinder2, EnhanceNames.TopBlade, EnhanceNames.TopBlade2 })
+			{
+				GameApp.data.enhance.Add((int)enhance);
+			}
+			((PlayerCharacterSpawner)Object.FindObjectOfType(typeof(PlayerCharacterSpawner))).ChangePlayerCharacterWithWeapon();
+			BattleScene.Frames(10);
+
+			PlayerCharacter player = CharacterManager.playerCharacter;
+			PassiveEntity grinder = System.Array.Find(player.passiveSystem.GetComponentsInChildren<PassiveEntity>(),
+				passive => passive.PassiveName == PassiveNames.ChainGrinder);
+			Assert.Equal(2, grinder.Level);
+			Assert.Equal(2, player.buffSystem.Find(BuffNames.AttackSpeed).Level);
+		}
+
+		[Fact]
 		public void GearPassiveFiresOnItsTrigger()
 		{
 			BattleScene.Start();
