@@ -6,7 +6,7 @@
 // Register() (from Stages.Register, before the app's start loads the assets) registers:
 // - the drop objects: dropobject_gem, _coin, _rose and _chip (DropCurrency), _healthorb, _healthfood, _manafood and
 //   _cheese: thrown out by their ForceRigidbodyController, then flown to the player by their AccelerateMovement, and
-//   taken as well when the player touches them (their DropObjectTrigger, Npcs2.cs);
+//   taken as well when the player touches them (their DropObjectTrigger, StageNpcsAndDialogs.cs);
 // - the stages Stage_01_01 and Stage_01_02: a section whose entrance trigger starts its monster spawner groups and
 //   closes its section door until their monsters are dead, which unlocks the stage port; the port starts the room's
 //   battle (an AnnihilateRoom with one AnnihilateWave of two room spawners); once the room is cleared the stage's
@@ -14,7 +14,7 @@
 //   Stage_01_01's stage door, Stage_01_02's teleporter (unlocked by the port); and on the way, an item box bought with
 //   roses; Stage_01_01, the first of chapter 1, completes EnterChapter1 on start (a TutorialController);
 // - the stage HankRoom: Hank, an NPC who talks, then UncleMax and Django with his gear shelf (Npcs.cs), the
-//   character picks (Npcs2.cs) and the teleporter on (to JazzBar); the battle stages also hold Hank outside (Npcs2.cs);
+//   character picks (StageNpcsAndDialogs.cs) and the teleporter on (to JazzBar); the battle stages also hold Hank outside (StageNpcsAndDialogs.cs);
 //   and the prologue's stages after Tutorial_PrisonWeapon (Tutorial3.cs).
 // SetupCharacter() (from Prefabs.SetupCharacter) gives a player the sensor that finds the map objects and NPCs it
 // touches, and a monster the spawner of its drops. BuildGameMainScene() puts in the GameMain scene the SensorManager

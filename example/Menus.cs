@@ -16,7 +16,7 @@
 // researcher).
 //
 // Not built here: the trade and cooking dialogs (Shops.cs, Npcs.cs) and the affinity, trait and unlock-enhance dialogs
-// (Npcs2.cs).
+// (StageNpcsAndDialogs.cs).
 using System.Collections.Generic;
 using System.Reflection;
 using ObmeRix.Data;

@@ -7,13 +7,13 @@
 // - the battle stages Stage_01_04 (with the second drone's pickup), Stage_01_08, Stage01_06_A (the door stage of
 //   Stage_01_04), built as Stage_01_01 (CreateBattleStage), left through their stage door, and Stage_02_04 and
 //   Stage_02_06, each left through its teleporter, which its story person (the blueprint, the researcher:
-//   Npcs2.AddStoryNPC) opens once used;
-// - Aircraft: the people of Npcs2.AddPeopleInAircraft, Armstrong holding the teleporter locked until his talk is over;
-// - MeetingPlace: the phone booth (Npcs2.AddPhoneBooth), operated, brings out Honk's limousine (HonkLimusine), which
+//   StageNpcsAndDialogs.AddStoryNPC) opens once used;
+// - Aircraft: the people of StageNpcsAndDialogs.AddPeopleInAircraft, Armstrong holding the teleporter locked until his talk is over;
+// - MeetingPlace: the phone booth (StageNpcsAndDialogs.AddPhoneBooth), operated, brings out Honk's limousine (HonkLimusine), which
 //   moves to HonkCar; talked to (once Sophia likes the player), it opens the manhole to SophiaLaboratory;
 // - HonkCar: Honk and the driver at the wheel (HonkCarDriver), operated, drives on; SophiaLaboratory: Sophia and a
 //   teleporter on;
-// - JazzBar, between HankRoom and the Armory: Armstrong, Jack and EO (Npcs2.AddPeopleInJazzBar) and a teleporter on;
+// - JazzBar, between HankRoom and the Armory: Armstrong, Jack and EO (StageNpcsAndDialogs.AddPeopleInJazzBar) and a teleporter on;
 // - Stage_01_Boss_Cinematic: nothing but its floor (its asset's timer moves on); Stage_01_Elevator: the elevator;
 // - Stage_04_FinalBoss: a boss room with its boss, as Stage_01_Boss holds Ratmotan (the one boss built), whose
 //   sequence ends the battle with the stage mover (CustomStageMover) back to HankRoom.
