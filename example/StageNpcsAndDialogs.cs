@@ -15,7 +15,7 @@
 // MapObjects:
 // - AddHankOutside (from CreateBattleStage) puts Hank outside in the battle stages, locked until the stage's reward is
 //   taken; AddCharacterPicks (from CreateHankRoom) puts the four characters in HankRoom, each a pick of itself;
-// - the public Add...(stage, ...) put the people of the stages built in Stages2 (named on each): JazzBar (Armstrong,
+// - the public Add...(stage, ...) put the people of the stages built in RunStages (named on each): JazzBar (Armstrong,
 //   Jack, EO), Aircraft (Armstrong, Hank, Rio, Angela), Stage_01_04 (the aircraft), the story person of Stage_02_04
 //   (BluePrint; Researcher is for Stage_02_06), SophiaLaboratory (Sophia), HonkCar (Honk, the driver) and MeetingPlace
 //   (the phone booth with Honk's limousine and the manhole);
