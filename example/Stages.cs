@@ -4,7 +4,7 @@
 // loads the stage assets and with them these prefabs; BuildGameMainScene() is what the "GameMain" scene holds.
 //
 // Built: the stages Tutorial_Prison (the first stage of a new save) and Tutorial_PrisonWeapon (its next stage), with
-// their ways out (Tutorial3.cs). A stage is a root with its StageSystem and music player, a floor on the Collision
+// their ways out (PrologueStages.cs). A stage is a root with its StageSystem and music player, a floor on the Collision
 // layer and the PlayerCharacterSpawner the StageSystem starts.
 // The scene holds the GameMainScene controller, the camera manager with the main camera (Camera, ProCamera2D and its
 // follow), the HUD canvas, the managers and the input (keyboard and pads); the controller puts the current stage in it.
