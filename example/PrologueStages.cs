@@ -66,7 +66,7 @@ namespace ObmeRix.Example
 
 		/// <summary>
 		/// Tutorial_PrisonWeapon's way out, the HUD shown again and the player given the Gun, on the main weapon's step
-		/// (built by Tutorial2).
+		/// (built by MainWeaponTutorial).
 		/// </summary>
 		public static GameObject AddPrisonWeaponExit(GameObject root)
 		{

@@ -29,7 +29,7 @@ namespace ObmeRix.Example
 			}
 
 			RegisterStage(MapObjects.AddPrisonExit(Tutorial.BuildPrison(CreateStage(StageNames.Tutorial_Prison, new Vector3(-4f, 0f, 0f)))));
-			RegisterStage(MapObjects.AddPrisonWeaponExit(Tutorial2.BuildMainWeapon(Tutorial.BuildPrisonWeapon(CreateStage(StageNames.Tutorial_PrisonWeapon, new Vector3(-6f, 0f, 0f))))));
+			RegisterStage(MapObjects.AddPrisonWeaponExit(MainWeaponTutorial.BuildMainWeapon(Tutorial.BuildPrisonWeapon(CreateStage(StageNames.Tutorial_PrisonWeapon, new Vector3(-6f, 0f, 0f))))));
 			RegisterBossStages();
 			MapObjects.Register();
 			MapObjects.RegisterStageChain();

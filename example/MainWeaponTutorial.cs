@@ -7,7 +7,7 @@ using UnityEngine;
 
 namespace ObmeRix.Example
 {
-	public static class Tutorial2
+	public static class MainWeaponTutorial
 	{
 		/// <summary>
 		/// Puts the main weapon's step into the Tutorial_PrisonWeapon stage (built inactive) and gives the stage back.

@@ -1,12 +1,12 @@
-// Tutorial2 test: the stage after the first one (Tutorial_PrisonWeapon) gives the player the Gun and equips it in
-// place of the new save's Blade, and completes its tutorial a moment later with its coin reward; the player in the
+// MainWeaponTutorial test: the stage after the first one (Tutorial_PrisonWeapon) gives the player the Gun and equips it
+// in place of the new save's Blade, and completes its tutorial a moment later with its coin reward; the player in the
 // stage then holds the Gun, whose shot hurts a monster.
 using UnityEngine;
 using Xunit;
 
 namespace ObmeRix.Tests
 {
-	public class Tutorial2Tests : EngineTest
+	public class MainWeaponTutorialTests : EngineTest
 	{
 		[Fact]
 		public void WeaponStageEquipsGunThenCompletesTutorialWithReward()
