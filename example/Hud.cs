@@ -100,7 +100,7 @@ namespace ObmeRix.Example
 
 			RegisterPrefab(CreateMissionText());
 			RegisterPrefab(CreateRiskLevelIcon());
-			Ui2.Register();
+			DetailsPanels.Register();
 			Menus.RegisterItems();
 		}
 

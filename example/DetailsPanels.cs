@@ -14,7 +14,7 @@ using UnityEngine.UI;
 
 namespace ObmeRix.Example
 {
-	public static class Ui2
+	public static class DetailsPanels
 	{
 		private const string FOLDER = "Prefabs/";
 

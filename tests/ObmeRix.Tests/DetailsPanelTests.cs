@@ -12,7 +12,7 @@ using static ObmeRix.Tests.BattleScene;
 
 namespace ObmeRix.Tests
 {
-	public class Ui2Tests : EngineTest
+	public class DetailsPanelTests : EngineTest
 	{
 		[Fact]
 		public void StandingAtAGearShowsItsDetails()
