@@ -31,7 +31,7 @@ namespace ObmeRix.Tests
 
 			// Once the player is over the hit, one blow at the mid-boss down to its last point.
 			Frames(30);
-			StageChain2Tests.KillBoss();
+			RunStagesTests.KillBoss();
 			Assert.True(boss.MyVital.CheckDied());
 			Assert.True(GameApp.data.progress.IsBattleEnd);
 			Assert.False(teleport.IsLocked);

@@ -15,7 +15,7 @@ using static ObmeRix.Tests.BattleScene;
 
 namespace ObmeRix.Tests
 {
-	public class StageChain2Tests : EngineTest
+	public class RunStagesTests : EngineTest
 	{
 		[Fact]
 		public void ShopTeleporterLeadsToStage0104WhoseDoorLeadsToItsDoorStage()
