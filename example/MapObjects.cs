@@ -13,9 +13,9 @@
 //   reward (a core showcase, or the treasure box on a door-reward stage) spawns, and taking it opens the way on:
 //   Stage_01_01's stage door, Stage_01_02's teleporter (unlocked by the port); and on the way, an item box bought with
 //   roses; Stage_01_01, the first of chapter 1, completes EnterChapter1 on start (a TutorialController);
-// - the stage HankRoom: Hank, an NPC who talks, then UncleMax and Django with his gear shelf (Npcs.cs), the
-//   character picks (StageNpcsAndDialogs.cs) and the teleporter on (to JazzBar); the battle stages also hold Hank outside (StageNpcsAndDialogs.cs);
-//   and the prologue's stages after Tutorial_PrisonWeapon (PrologueStages.cs).
+// - the stage HankRoom: Hank, an NPC who talks, then UncleMax and Django with his gear shelf (Npcs.cs), the character
+//   picks (StageNpcsAndDialogs.cs) and the teleporter on (to JazzBar); the battle stages also hold Hank outside
+//   (StageNpcsAndDialogs.cs); and the prologue's stages after Tutorial_PrisonWeapon (PrologueStages.cs).
 // SetupCharacter() (from Prefabs.SetupCharacter) gives a player the sensor that finds the map objects and NPCs it
 // touches, and a monster the spawner of its drops. BuildGameMainScene() puts in the GameMain scene the SensorManager
 // and the talk box (UITalkBox).

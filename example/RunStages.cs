@@ -8,12 +8,15 @@
 //   Stage_01_04), built as Stage_01_01 (CreateBattleStage), left through their stage door, and Stage_02_04 and
 //   Stage_02_06, each left through its teleporter, which its story person (the blueprint, the researcher:
 //   StageNpcsAndDialogs.AddStoryNPC) opens once used;
-// - Aircraft: the people of StageNpcsAndDialogs.AddPeopleInAircraft, Armstrong holding the teleporter locked until his talk is over;
-// - MeetingPlace: the phone booth (StageNpcsAndDialogs.AddPhoneBooth), operated, brings out Honk's limousine (HonkLimusine), which
-//   moves to HonkCar; talked to (once Sophia likes the player), it opens the manhole to SophiaLaboratory;
+// - Aircraft: the people of StageNpcsAndDialogs.AddPeopleInAircraft, Armstrong holding the teleporter locked until his
+//   talk is over;
+// - MeetingPlace: the phone booth (StageNpcsAndDialogs.AddPhoneBooth), operated, brings out Honk's limousine
+//   (HonkLimusine), which moves to HonkCar; talked to (once Sophia likes the player), it opens the manhole to
+//   SophiaLaboratory;
 // - HonkCar: Honk and the driver at the wheel (HonkCarDriver), operated, drives on; SophiaLaboratory: Sophia and a
 //   teleporter on;
-// - JazzBar, between HankRoom and the Armory: Armstrong, Jack and EO (StageNpcsAndDialogs.AddPeopleInJazzBar) and a teleporter on;
+// - JazzBar, between HankRoom and the Armory: Armstrong, Jack and EO (StageNpcsAndDialogs.AddPeopleInJazzBar) and a
+//   teleporter on;
 // - Stage_01_Boss_Cinematic: nothing but its floor (its asset's timer moves on); Stage_01_Elevator: the elevator;
 // - Stage_04_FinalBoss: a boss room with its boss, as Stage_01_Boss holds Ratmotan (the one boss built), whose
 //   sequence ends the battle with the stage mover (CustomStageMover) back to HankRoom.

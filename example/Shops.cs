@@ -13,8 +13,8 @@
 //   one with Active gears); a trading machine (5 roses for 50 gems), used again and again;
 //   a gear printer, whose print brings out its three exchange slots: a level of a held gear, traded at a slot,
 //   prints the printer's gear; a multishop gear box (a Gear2 gacha for 100 gems), whose opening brings out three
-//   gears to choose one from; a currency printer (StageNpcsAndDialogs.cs), which prints a gem each time the player walks in; and the
-//   teleporter on to Stage_01_04 (CreateTeleport, PrologueStages.cs).
+//   gears to choose one from; a currency printer (StageNpcsAndDialogs.cs), which prints a gem each time the player
+//   walks in; and the teleporter on to Stage_01_04 (CreateTeleport, PrologueStages.cs).
 // BuildTradeDialog() (from MapObjects.BuildGameMainScene) puts in the GameMain scene the trade dialog the machine
 // opens: one row a trade, and the player's balances.
 using ObmeRix.UI;
