@@ -16,14 +16,14 @@ namespace ObmeRix
 			if (LoadedAmmos == 0)
 			{
 				AttackEntity.CooldownProgressBar.SetAmmoText(null);
-				AttackEntity.CooldownProgressBar.SetCountText((string)null);
+				AttackEntity.CooldownProgressBar.SetCountText(null);
 				return;
 			}
 
 			if (LoadedAmmos >= 999)
 			{
 				AttackEntity.CooldownProgressBar.SetAmmoText(JsonDataManager.FindStringClone("Infinity"));
-				AttackEntity.CooldownProgressBar.SetCountText((string)null);
+				AttackEntity.CooldownProgressBar.SetCountText(null);
 				return;
 			}
 

@@ -13,7 +13,7 @@ namespace ObmeRix
 				// The ones digit of the character TID picks the animator's "Character" float, so
 				// TID 1023 gives 3.
 				int num = GameApp.data.character.CurrentCharacterTID % 10;
-				m_animator.UpdateAnimatorFloat("Character", (float)num);
+				m_animator.UpdateAnimatorFloat("Character", num);
 			}
 
 			// The animator value is set before the base operate step so that step already sees the

@@ -29,7 +29,7 @@ namespace ObmeRix
         {
             if (UseAttackDirection)
             {
-                UpdateAnimatorParameter("AttackDirection", (float)index);
+                UpdateAnimatorParameter("AttackDirection", index);
             }
         }
 

@@ -633,7 +633,7 @@ namespace ObmeRix
                 {
                     // The sorting value is scaled by 100, so each data sorting level has 100
                     // orders free inside it. For example, SortingOrder 3 becomes 300.
-                    characterRenderer.SetSortingOrder((int)DataCharacter.SortingOrder * 100);
+                    characterRenderer.SetSortingOrder(DataCharacter.SortingOrder * 100);
                 }
 
                 if (collisionController != null)

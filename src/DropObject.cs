@@ -29,7 +29,7 @@ namespace ObmeRix
 			{
 				m_accelerateMovement = GetComponent<AccelerateMovement>();
 			}
-			gameObject.layer = (int)GameLayer.DropObject;
+			gameObject.layer = GameLayer.DropObject;
 		}
 
 		public virtual void OnSpawn()

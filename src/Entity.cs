@@ -46,7 +46,7 @@ namespace ObmeRix {
         }
 
         public static explicit operator ulong(SID x) {
-            return (ulong)(x._value);
+            return x._value;
         }
 
         /// <summary>

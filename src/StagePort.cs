@@ -164,7 +164,7 @@ namespace ObmeRix
 		public void HalfCollect()
 		{
 			// Rounds half to even, e.g. 5 becomes 2 and 7 becomes 4.
-			m_collectCount = Mathf.RoundToInt((float)m_collectCount * 0.5f);
+			m_collectCount = Mathf.RoundToInt(m_collectCount * 0.5f);
 			RefreshHUDCollectCount();
 		}
 
@@ -224,8 +224,8 @@ namespace ObmeRix
 			{
 				// Fractions can exceed 1 when overcharged, e.g. 12 of 10 plus 3 gives 1.2 to 1.5;
 				// a maximum of 0 yields infinity or NaN.
-				float fromValue = (float)m_collectCount / (float)m_collectMaxCount;
-				float toValue = (float)(m_collectCount + addCount) / (float)m_collectMaxCount;
+				float fromValue = (float)m_collectCount / m_collectMaxCount;
+				float toValue = (float)(m_collectCount + addCount) / m_collectMaxCount;
 				m_progressBar.Increase(fromValue, toValue);
 			}
 		}

@@ -502,7 +502,7 @@ namespace ObmeRix
             if (extraMaxHealth > 0)
             {
                 float maxPredation = FindValue(StatNames.MaxPredation);
-                extraMaxHealth *= (float)GameApp.data.result.NumberOfEliteKilled;
+                extraMaxHealth *= GameApp.data.result.NumberOfEliteKilled;
                 extraMaxHealth = Mathf.Min(extraMaxHealth, maxPredation);
             }
 

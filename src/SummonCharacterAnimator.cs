@@ -30,7 +30,7 @@ namespace ObmeRix
             {
                 // The animator parameter is a float, so the index is cast. It is only written when
                 // the animator uses attack directions.
-                UpdateAnimatorParameter("AttackDirection", (float)index);
+                UpdateAnimatorParameter("AttackDirection", index);
             }
         }
 

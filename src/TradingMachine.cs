@@ -30,7 +30,7 @@ namespace ObmeRix
 			{
 				xDialog.Open();
 				// Open runs before Setup, so the dialog receives its items after opening.
-				xDialog.Setup((object[])TradeItems);
+				xDialog.Setup(TradeItems);
 				xDialog.SetClosedCallback(OnClosedDialog);
 				xDialog.SetFollowing(base.transform);
 			}

@@ -57,7 +57,7 @@ namespace ObmeRix
             {
                 if (this.Current > 0 && this.Max > 0)
                 {
-                    return (float)this.Current / (float)this.Max;
+                    return (float)this.Current / this.Max;
                 }
 
                 return 0;
@@ -241,7 +241,7 @@ namespace ObmeRix
                 float rate = currentHealth / this.Max;
 
                 this.ProgressBar.DecreaseProgressBar(rate);
-                this.ProgressBar.DecreaseText((int)Mathf.RoundToInt(currentHealth));
+                this.ProgressBar.DecreaseText(Mathf.RoundToInt(currentHealth));
             }
         }
 

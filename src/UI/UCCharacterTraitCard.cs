@@ -47,7 +47,7 @@ namespace ObmeRix.UI
 		public bool IsVaild()
 		{
 			// TraitName 0 marks an empty slot that grid navigation cannot select.
-			return (int)this.TraitName != 0;
+			return this.TraitName != 0;
 		}
 
 		public void SetUp()
