@@ -1,183 +1,215 @@
-using ObmeRix.Data;
+using System.Collections;
 using ObmeRix.UI;
 using UnityEngine;
-using UnityEngine.Events;
 
-namespace ObmeRix
-{
-	public class CoreShowcaseManager : XBehaviour
-	{
-		/// <summary>
-		/// => { CoreTypes.Electric, CoreTypes.Ignition, CoreTypes.Frozen, CoreTypes.Toughness };
-		/// </summary>
-		public CoreTypes[] CandidateCoreTypes = new CoreTypes[]
-		{
-			CoreTypes.Electric,
-			CoreTypes.Ignition,
-			CoreTypes.Frozen,
-			CoreTypes.Toughness
-		};
+namespace ObmeRix {
+    /// <summary>
+    /// A pedestal where the player picks a core. It despawns once the progress reward is taken.
+    /// </summary>
+    public class CoreShowcase : MapObject {
+        public float DelayToOpenUI = 1f;
+        public CoreTypes CoreType;
 
-		public XCoreShowcase[] Showcases;
+        public XSpriteAnimator AcquireCore;
+        public UnityEngine.Experimental.Rendering.Universal.Light2D PointLight;
 
-		private CoreTypes[] m_picekdCandidateTypes;
+        public bool IsDeveloper;
 
-		public void SpawnAllShowcases()
-		{
-			// This loop does not check Showcases for null, but PickCandidatesCoreTypes does.
-			for (int i = 0; i < Showcases.Length; i++)
-			{
-				Showcases[i].Spawn();
-			}
-		}
+        protected override void OnStart() {
+            base.OnStart();
 
-		private void SetupAllShowcases()
-		{
-			for (int i = 0; i < Showcases.Length; i++)
-			{
-				// Showcases beyond the picked count keep their previous core type.
-				if (m_picekdCandidateTypes.Length > i)
-				{
-					Showcases[i].Setup(m_picekdCandidateTypes[i]);
-				}
-			}
-		}
+            // IsDeveloper spawns the showcase whatever the progress state.
+            if (IsDeveloper) {
+                Spawn();
+            } else {
+                if (GameApp.data.progress.IsGetReward) {
+                    Despawn();
+                } else {
+                    // The light, sensor and collider stay off until the spawn animation ends and
+                    // OnAnimatorSpawnStateExit turns them on.
+                    Deactivate();
+                }
+            }
+        }
 
-		private void PickCandidatesCoreTypes()
-		{
-			if (Showcases == null)
-			{
-				return;
-			}
+        protected override void RegisterGlobalEvent() {
+            base.RegisterGlobalEvent();
 
-			// One type is picked per showcase. With four candidates and three showcases, one
-			// random type is left out.
-			var coreCandidateCount = Showcases.Length;
-			var typesDeck = new Deck<CoreTypes>();
-			typesDeck.Set(CandidateCoreTypes);
-			typesDeck.Shuffle();
-			m_picekdCandidateTypes = new CoreTypes[coreCandidateCount];
-			for (int i = 0; i < coreCandidateCount; i++)
-			{
-				// If there are more showcases than candidates, the extra slots keep the enum's
-				// default value.
-				if (typesDeck.Count > i)
-				{
-					m_picekdCandidateTypes[i] = typesDeck.Get(i);
-				}
-			}
-		}
-	}
-	/// <summary>
-	/// A showcase that opens the core selection dialog once and plays the gain animation when the
-	/// dialog closes.
-	/// </summary>
-	public class XCoreShowcase : MapObject
-	{
-		public CoreShowcaseManager Manager;
-		public bool UsePickCoreCandidatesForUpgrade;
-		public int CoreCandidateCount;
+            GlobalEvent.Register(GlobalEventType.CORE_SHOWCASE_OPERATED, OnOperatedAnotherShowcase);
+        }
 
-		/// <summary>
-		/// 고정 코어 속성 사용 여부
-		/// </summary>
-		public bool UseFixedCoreType;
+        protected override void UnregisterGlobalEvent() {
+            base.UnregisterGlobalEvent();
 
-		public CoreTypes CoreType;
+            GlobalEvent.Unregister(GlobalEventType.CORE_SHOWCASE_OPERATED, OnOperatedAnotherShowcase);
+        }
 
-		private int[] m_pickedCandidateTIDs;
+        private void Deactivate() {
+            if (PointLight != null) {
+                PointLight.gameObject.SetActive(false);
+            }
 
-		private const float DELAY_TIME_TO_OPEN_DIALOG = 1f;
+            if (m_sensor != null) {
+                m_sensor.gameObject.SetActive(false);
+            }
 
-		public void Setup(CoreTypes coreType)
-		{
-			// With UseFixedCoreType set, the type assigned in the inspector is kept and the
-			// manager's pick is ignored.
-			if (!UseFixedCoreType)
-			{
-				CoreType = coreType;
-			}
-			PickCandidatesCoreTID();
-		}
+            if (m_boxCollider2D != null) {
+                m_boxCollider2D.enabled = false;
+            }
+        }
 
-		private void PickCandidatesCoreTID()
-		{
-			// Upgrade mode ignores CoreCandidateCount.
-			if (UsePickCoreCandidatesForUpgrade)
-			{
-				m_pickedCandidateTIDs = CoreEx.PickUpgradeCoreCandidates(CoreType);
-				return;
-			}
+        // 스폰 애니메이션이 끝나면 반응하게 됨.
+        public override void OnAnimatorSpawnStateExit() {
+            RefreshPointLightColor();
+            RefreshCoreAnimatorParameter();
+            StartAcqireCoreHitEffect();
 
-			m_pickedCandidateTIDs = CoreEx.PickCoreCandidates(CoreType, CoreCandidateCount);
-		}
+            if (m_sensor != null) {
+                m_sensor.gameObject.SetActive(true);
+            }
 
-		public override void Operate()
-		{
-			// This guard keeps a second interaction during the dialog delay from opening a second
-			// dialog.
-			if (m_isOperated)
-			{
-				return;
-			}
+            if (m_boxCollider2D != null) {
+                m_boxCollider2D.enabled = true;
+            }
+        }
 
-			base.Operate();
+        public override bool TryOperate(PlayerCharacter player) {
+            if (base.TryOperate(player)) {
+                // Only a grounded player can use the showcase.
+                if (player.collisionController.IsGrounded) {
+                    return true;
+                }
+            }
 
-			m_isOperated = true;
+            return false;
+        }
 
-			PlaySelectCoreAnimation();
+        public override void Operate() {
+            if (!m_isOperated) {
+                base.Operate();
 
-			CoroutineNextTimer(DELAY_TIME_TO_OPEN_DIALOG, OpenDialog);
-		}
+                m_isOperated = true;
+                GlobalEvent<CoreTypes>.Send(GlobalEventType.CORE_SHOWCASE_OPERATE, CoreType);
 
-		private void OpenDialog()
-		{
-			XDialog xdialog = DialogManager.Get(DialogNames.SelectCore);
-			if (xdialog != null)
-			{
-				object[] parameters = new object[]
-				{
-					CoreType,
-					m_pickedCandidateTIDs
-				};
+                CharacterManager.playerCharacter.PlayerAnimator.SelectCoreAnimation();
 
-				xdialog.Open();
-				// Parameters are passed after Open, in the order CoreType, candidate TIDs.
-				xdialog.Setup(parameters);
-				xdialog.SetClosedCallback(OnClosedDialog);
-			}
-		}
+                // Input stays locked from OnFollowPlayerPoint until OnClosedDialog.
+                StartOpenDialog(DelayToOpenUI);
+                GlobalEvent<BattleMissions>.Send(GlobalEventType.UI_MISSION_SUCCESS, BattleMissions.Reward);
+            }
+        }
 
-		protected void OnClosedDialog()
-		{
-			m_isOperated = true;
-			DespawnSensorInteractions();
+        public override void Operated() {
+            // Runs only after m_isOperated is set, which every caller in this class does first.
+            if (m_isOperated) {
+                base.Operated();
+                ResetCoreType();
+                RefreshPointLightColor();
+                RefreshCoreAnimatorParameter();
+            }
+        }
 
-			PlayGainCoreAnimation();
-			Operated();
-			GlobalEvent.Send(GlobalEventType.CORE_SHOWCASE_OPERATED);
-		}
+        public override void OnFollowPlayerPoint() {
+            GameOption.LockCharacterInput();
+        }
 
-		private void PlaySelectCoreAnimation()
-		{
-			// 플레이어 상태 애니메이션 갱신
-			if (CharacterManager.playerCharacter != null)
-			{
-				CharacterManager.playerCharacter.PlayerAnimator.SelectCoreAnimation();
-			}
-		}
+        public void SetCoreType(int coreTypeTID) {
+            CoreType = coreTypeTID.IntToEnum32<CoreTypes>();
+        }
 
-		private void PlayGainCoreAnimation()
-		{
-			// 플레이어 상태 애니메이션 갱신
-			if (CharacterManager.playerCharacter != null)
-			{
-				CharacterManager.playerCharacter.PlayerAnimator.GainCoreAnimation();
+        public void SetCoreType(CoreTypes coreType) {
+            CoreType = coreType;
+        }
 
-				// Core types start at 1, so type 1 maps to FX index 0.
-				int index = CoreType.Enum32ToInt() - 1;
-				CharacterManager.playerCharacter.FXController.SpawnFXWithIndex(CharacterFXTypes.GetCore, index);
-			}
-		}
-	}
+        public void ResetCoreType() {
+            CoreType = CoreTypes.None;
+        }
+
+        /// <summary>
+        /// When another showcase finishes, this one also marks itself done and clears its core,
+        /// which turns its light off.
+        /// </summary>
+        private void OnOperatedAnotherShowcase() {
+            if (!IsOperated) {
+                m_isOperated = true;
+                Operated();
+            }
+        }
+
+        private void RefreshPointLightColor() {
+            if (PointLight != null) {
+                if (CoreType != CoreTypes.None) {
+                    PointLight.gameObject.SetActive(true);
+                    PointLight.color = ColorEx.ToEmissionColor(CoreType);
+                } else {
+                    PointLight.gameObject.SetActive(false);
+                }
+            }
+        }
+
+        private void RefreshCoreAnimatorParameter() {
+            if (AcquireCore != null) {
+                int coreTypeCode = CoreType.Enum32ToInt();
+                AcquireCore.xAnimator.UpdateAnimatorFloat("CoreType", coreTypeCode);
+            }
+        }
+
+        private void StartAcqireCoreHitEffect() {
+            if (CoreType != CoreTypes.None) {
+                AcquireCore.xRenderer.StartHitEffect(0.2f);
+            }
+        }
+
+        private void StartOpenDialog(float delayTime) {
+            if (ActiveInHierarchy) {
+                StartCoroutine(ProcessOpenDialog(delayTime));
+            }
+        }
+
+        protected IEnumerator ProcessOpenDialog(float delayTime) {
+            yield return new WaitForSeconds(delayTime);
+
+            OpenDialog();
+        }
+
+        protected virtual void OpenDialog() {
+            var dialog = DialogManager.Get(DialogNames.SelectCore);
+            if (dialog != null) {
+                // The dialog receives the current core and 3 candidates.
+                var objs = new object[] { CoreType, PickCoreCandidates() };
+                dialog.Open();
+                dialog.Setup(objs);
+                dialog.SetClosedCallback(OnClosedDialog);
+            }
+        }
+
+        private void OnClosedDialog() {
+            GameOption.UnlockCharacterInput();
+            OnAddCore();
+        }
+
+        private int[] PickCoreCandidates() {
+            return CoreEx.PickCoreCandidates(CoreType, 3);
+        }
+
+        protected void OnAddCore() {
+            m_isOperated = true;
+
+            DespawnSensorInteractions();
+            // Must run before Operated, because Operated resets CoreType to None and the FX index
+            // comes from CoreType.
+            PlayGainCoreAnimation();
+
+            Operated();
+            GlobalEvent.Send(GlobalEventType.CORE_SHOWCASE_OPERATED);
+        }
+
+        private void PlayGainCoreAnimation() {
+            if (CharacterManager.playerCharacter != null) {
+                CharacterManager.playerCharacter.PlayerAnimator.GainCoreAnimation();
+                // The FX index is the core enum value minus one.
+                CharacterManager.playerCharacter.FXController.SpawnFXWithIndex(CharacterFXTypes.GetCore, CoreType.Enum32ToInt() - 1);
+            }
+        }
+    }
 }
