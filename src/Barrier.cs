@@ -104,12 +104,11 @@ namespace ObmeRix {
         }
 
         public override void OnDamage(DamageInfo damageInfo) {
-            // A hit starts regeneration when it is allowed and none is running; otherwise the
-            // running one is stopped.
+            // A hit stops the running regeneration and, when it is allowed, starts it again, so it
+            // waits anew after each hit.
+            StopRegeneration();
             if (TryRegeneration()) {
                 StartRegeneration();
-            } else {
-                StopRegeneration();
             }
 
             PlayHitAnimationVFX();

@@ -1,5 +1,6 @@
 // Rules of damage: a monster's hit on the player through its attack area, DamageInfo and the Vital (the hitmark's
-// damage, the reductions and their floor, the barrier before health, the immunity after a hit) and death at zero.
+// damage, the reductions and their floor, the barrier before health and its regeneration three seconds after the last
+// hit, the immunity after a hit) and death at zero.
 using ObmeRix.Data;
 using UnityEngine;
 using Xunit;
@@ -97,6 +98,27 @@ namespace ObmeRix.Tests
 			{
 				GlobalEvent.Unregister(GlobalEventType.PLAYER_CHARACTER_BARRIER_BREAKED, onBreak);
 			}
+		}
+
+		[Fact]
+		public void BarrierRegeneratesOnlyOnceTheLastHitIsThreeSecondsPast()
+		{
+			Vital vital = Battle.Player.MyVital;
+			Battle.Player.statSystem.Add(StatNames.FixedBarrier, new StatModifier(100, StatModType.Add));
+			Battle.Player.statSystem.Add(StatNames.BarrierRegeneration, new StatModifier(0.05f, StatModType.Add));
+			vital.ReChargeBarrier(100);
+
+			Battle.MonsterAttacks();
+			Battle.WaitPlayerImmunity();
+			Battle.MonsterAttacks();
+			int barrier = 100 - 2 * m_damage;
+			Assert.Equal(barrier, vital.CurrentBarrier);
+
+			// The second hit has put off the regeneration the first one started.
+			Battle.Seconds(2.5f);
+			Assert.Equal(barrier, vital.CurrentBarrier);
+			Battle.Seconds(1f);
+			Assert.True(vital.CurrentBarrier > barrier, "the barrier regenerates");
 		}
 
 		[Fact]
