@@ -29,6 +29,7 @@ namespace ObmeRix
             CreateDeck();
             ShuffleDeck();
 
+            int count = SpawnCount;
             for (int i = 0; i < spawners.Length; i++)
             {
                 int index = deck.Get(i);
@@ -40,16 +41,9 @@ namespace ObmeRix
                     {
                         spawners[index].StartSpawn();
 
-                        // Each successful spawn uses up one count, and the count is not restored
-                        // between calls. With SpawnCount 2, the third successful spawn in a call
-                        // returns right after starting, so three spawners start.
-                        if (SpawnCount > 0) --SpawnCount;
-                        else
-                        {
-                            if (SpawnCount < 0)
-                                SpawnCount = 0;
+                        // Each successful spawn uses up one of this call's count.
+                        if (--count <= 0)
                             return;
-                        }
                     }
                 }
             }
