@@ -110,6 +110,31 @@ namespace ObmeRix.Tests
 			Assert.Contains("<b>" + maxMana.CalculateFinalValueText() + "</b>", GUILayout.Labels);
 		}
 
+		[Fact]
+		public void CoreWindowsLevelDownRemovesALevelOneWeaponCoreOnce()
+		{
+			StartStage(StageNames.Tutorial_Prison, null);
+			int electricWeapon = BitConvert.Enum32ToInt(CoreNames.ElectricWeapon);
+			int removals = 0;
+			GlobalCallback<int> onRemoved = tid => removals += tid == electricWeapon ? 1 : 0;
+			GlobalEvent<int>.Register(GlobalEventType.PLAYER_CORE_REMOVED, onRemoved);
+			try
+			{
+				Press(KeyCode.BackQuote);
+				Window("DevelopCoreGUI");
+				// The Electric tab's first core is its weapon core.
+				Click("Add");
+				Assert.True(GameApp.data.core.ContainsKey(electricWeapon));
+				Click("LevelDown");
+				Assert.False(GameApp.data.core.ContainsKey(electricWeapon));
+				Assert.Equal(1, removals);
+			}
+			finally
+			{
+				GlobalEvent<int>.Unregister(GlobalEventType.PLAYER_CORE_REMOVED, onRemoved);
+			}
+		}
+
 		/// <summary>
 		/// A click on the canvas's button for the window, which switches it.
 		/// </summary>

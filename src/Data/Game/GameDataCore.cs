@@ -105,6 +105,10 @@ namespace ObmeRix.Data.Game
 
             CoreData data = JsonDataManager.FindCoreDataClone(tid);
 
+            // The core leaves MyCores before its attack slot is cleared, so the Remove that a
+            // Weapon removal re-enters through RemoveAttackOrSkill finds it gone and does nothing.
+            MyCores.Remove(tid);
+
             // The lookup result is used without a null check, so every owned TID must still exist
             // in the core data.
             if (data.CoreAttackMethod == CoreAttackMethods.Weapon)
@@ -116,9 +120,6 @@ namespace ObmeRix.Data.Game
                 RemovePlayerAttack(data);
             }
 
-            // The attack slot is cleared before the core leaves MyCores. This order matters
-            // because a Weapon removal re-enters Remove through RemoveAttackOrSkill.
-            MyCores.Remove(tid);
             if (data.CoreAttackMethod == CoreAttackMethods.Active)
             {
                 GlobalEvent.Send(GlobalEventType.PLAYER_HYPER_CORE_REMOVED);
