@@ -114,6 +114,18 @@ namespace ObmeRix.Tests
 			Assert.Equal(ToJson(GameApp.data), ToJson(reread.Data));
 		}
 
+		[Fact]
+		public void EnteringHankRoomIsSavedWithThePrologueComplete()
+		{
+			GameApp.LoadGameData();
+
+			GameApp.data.tutorial.Complete(TutorialNames.EnterHankRoom);
+
+			GameDataManager saved = new GameDataManager();
+			Assert.True(saved.Load(0));
+			Assert.True(saved.Data.tutorial.IsCompletePrologue);
+		}
+
 		private static string ToJson(GameData data)
 		{
 			JsonSerializerSettings settings = new JsonSerializerSettings { ContractResolver = new OrderedContractResolver() };

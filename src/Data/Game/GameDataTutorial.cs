@@ -24,14 +24,14 @@ namespace ObmeRix.Data.Game
             {
                 MyData.Add(tid, true);
                 LogInfo("튜토리얼을 추가합니다. {0}({1})", LogString.ToLogString(BitConvert.IntToEnum32<TutorialNames>(tid)), tid);
-                GameApp.SaveGameData();
-
-                GlobalEvent<TutorialNames>.Send(GlobalEventType.TUTORIAL_COMPLETED, BitConvert.IntToEnum32<TutorialNames>(tid));
-
                 if (tid == BitConvert.Enum32ToInt<TutorialNames>(TutorialNames.EnterHankRoom))
                 {
                     IsCompletePrologue = true;
                 }
+
+                GameApp.SaveGameData();
+
+                GlobalEvent<TutorialNames>.Send(GlobalEventType.TUTORIAL_COMPLETED, BitConvert.IntToEnum32<TutorialNames>(tid));
             }
         }
 
