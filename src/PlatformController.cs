@@ -82,13 +82,13 @@ namespace ObmeRix {
 
                 if (m_percentBetweenWaypoints >= 1) {
                     m_percentBetweenWaypoints = 0;
-                    // Without IsCyclic the index runs past the last waypoint, and the modulo in
-                    // TryMovePlatform closes the path from last back to first. With IsCyclic and
+                    // With IsCyclic the index runs past the last waypoint, and the modulo in
+                    // TryMovePlatform closes the path from last back to first. Without it and
                     // waypoints A,B,C: after B→C the index is 2, so it resets to 0 and the array
                     // becomes C,B,A, and the platform goes back the way it came.
                     m_fromWaypointIndex = Mathf.Min(m_fromWaypointIndex + 1, m_globalWaypoints.Length);
 
-                    if (IsCyclic) {
+                    if (!IsCyclic) {
                         if (m_fromWaypointIndex >= (m_globalWaypoints.Length - 1)) {
                             m_fromWaypointIndex = 0;
                             Array.Reverse(m_globalWaypoints);
@@ -114,7 +114,7 @@ namespace ObmeRix {
                 return false;
             }
 
-            // Keeps the index valid if the array length changed, and wraps a non-cyclic path.
+            // Keeps the index valid if the array length changed, and wraps a cyclic path.
             m_fromWaypointIndex %= m_globalWaypoints.Length;
             int toWaypointIndex = (m_fromWaypointIndex + 1) % m_globalWaypoints.Length;
             float distanceBetweenWaypoints = Vector3.Distance(m_globalWaypoints[m_fromWaypointIndex], m_globalWaypoints[toWaypointIndex]);
