@@ -135,6 +135,27 @@ namespace ObmeRix.Tests
 			}
 		}
 
+		[Fact]
+		public void DroneWindowsWeaponSelectKeepsTheDroneOut()
+		{
+			StartStage(StageNames.Tutorial_Prison, null);
+			Press(KeyCode.BackQuote);
+			Window("DevelopDroneGUI");
+			Click("Add");
+			Click("Select");
+			Frames(30);
+			Drone drone = CharacterManager.playerCharacter.droneSystem.MyDrone;
+			Assert.NotNull(drone);
+
+			Click("Show Weapons");
+			Click("Add");
+			Click("Select");
+			Assert.Equal(BitConvert.Enum32ToInt(WeaponNames.WeaponDroneNo2), GameApp.data.droneWeapon.Current);
+			// The drone out is not taken for another one and spawned anew.
+			Assert.Same(drone, CharacterManager.playerCharacter.droneSystem.MyDrone);
+			Assert.True(drone.gameObject.activeSelf);
+		}
+
 		/// <summary>
 		/// A click on the canvas's button for the window, which switches it.
 		/// </summary>

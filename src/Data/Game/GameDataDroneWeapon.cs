@@ -124,12 +124,10 @@ namespace ObmeRix.Data.Game
         /// </summary>
         public void Select(int droneTID)
         {
-            // This sends the same drone selected and deselected events as GameDataDrone, so
-            // listeners cannot tell a weapon change from a drone change.
             if (ContainsKey(droneTID))
             {
                 Current = droneTID;
-                GlobalEvent<int>.Send(GlobalEventType.PLAYER_CHARACTER_DRONE_SELECTED, droneTID);
+                GlobalEvent<int>.Send(GlobalEventType.PLAYER_CHARACTER_DRONE_WEAPON_SELECTED, droneTID);
             }
         }
 
@@ -138,7 +136,7 @@ namespace ObmeRix.Data.Game
             if (ContainsKey(droneTID) && Current == droneTID)
             {
                 Current = 0;
-                GlobalEvent<int>.Send(GlobalEventType.PLAYER_CHARACTER_DRONE_DESELECTED, droneTID);
+                GlobalEvent<int>.Send(GlobalEventType.PLAYER_CHARACTER_DRONE_WEAPON_DESELECTED, droneTID);
             }
         }
 
