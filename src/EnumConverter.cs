@@ -93,10 +93,11 @@ namespace ObmeRix {
         }
 
         /// <summary>
-        /// Keeps the last two digits, e.g. 1012305 gives 5, the level part from ToWeaponEnhance.
+        /// Drops the last three digits, e.g. 1012305 gives 1012, the weapon part from
+        /// ToWeaponEnhance.
         /// </summary>
         public static int EnhanceToWeapon(int weaponEnhnaceTID) {
-            return weaponEnhnaceTID % 100;
+            return weaponEnhnaceTID / 1000;
         }
 
         public static int EliteToMonster(CharacterNames characterName) {
