@@ -94,13 +94,13 @@ namespace ObmeRix
         }
 
         /// <summary>
-        /// Any character's buff removal reaches every stack, since the SID is not checked; a stack
-        /// whose buff matches has its count reset, which also hides its gauge.
+        /// When its owner loses the buff this stack grants, the count is reset, which also hides its
+        /// gauge.
         /// </summary>
         private void OnCharacterBuffRemoved(SID sid, int buffTID)
         {
             BuffNames buffName = BitConvert.IntToEnum32<BuffNames>(buffTID);
-            if (dataStack.Buff == buffName)
+            if (Owner != null && Owner.SID == sid && dataStack.Buff == buffName)
             {
                 ResetCount();
             }

@@ -1,7 +1,8 @@
 // Control tests, from the game's start and by keys: a weapon swap at an armory locker leaves the new player in control
 // and at the locker, with no fault logged; the player jumps once more in the air until it lands; a dash spends the dash
 // count, and a dash is refused until its cooldown gives it back; the Revive trait brings a killed player back once;
-// the Ignition weapon core stacks on a monster hit by hit up to a burn; Darcy's Cleave stuns a monster she hits.
+// the Ignition weapon core stacks on a monster hit by hit up to a burn; a monster's stack is reset when the monster, not
+// another character, loses the stack's buff; Darcy's Cleave stuns a monster she hits.
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -131,6 +132,25 @@ namespace ObmeRix.Tests
 			int health = monster.MyVital.CurrentHealth;
 			Battle.Seconds(1f);
 			Assert.True(monster.MyVital.CurrentHealth < health, "the burn hurts");
+		}
+
+		[Fact]
+		public void StackIsResetWhenItsOwnerLosesTheStacksBuffNotWhenAnotherCharacterDoes()
+		{
+			Battle.Start();
+			MonsterCharacter monster = Battle.Monster;
+			monster.stackSystem.Add(StackNames.Electric, Battle.Player);
+			monster.stackSystem.AddStackCount(StackNames.Electric);
+			monster.stackSystem.AddStackCount(StackNames.Electric);
+			BattleScene.Frames(2);
+
+			Battle.Player.buffSystem.Add(BuffNames.ElectricShock);
+			Battle.Player.buffSystem.Remove(BuffNames.ElectricShock);
+			Assert.Equal(2, monster.stackSystem.GetStackCount(StackNames.Electric));
+
+			monster.buffSystem.Add(BuffNames.ElectricShock);
+			monster.buffSystem.Remove(BuffNames.ElectricShock);
+			Assert.Equal(0, monster.stackSystem.GetStackCount(StackNames.Electric));
 		}
 
 		[Fact]
