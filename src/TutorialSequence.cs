@@ -43,12 +43,25 @@ namespace ObmeRix
         private bool m_isRegistered;
 
         /// <summary>
-        /// Auto-start and auto-complete run before the completion check. An undelayed start fires
-        /// the start callback before prepare, and an undelayed completion runs before the check
-        /// reads the state.
+        /// The completion check runs before auto-start and auto-complete, so an undelayed start
+        /// fires after prepare, and an undelayed completion reaches the end callback.
         /// </summary>
         protected override void OnStart()
         {
+            // 완료되지 않은 튜토리얼만 진입을 허락한다.
+            if (CheckCompleteTutorial() == false)
+            {
+                CallPrepareSequenceCallback();
+                // Only tutorials still incomplete here listen for the completion event, so already
+                // completed ones never get the end callback.
+                this.m_isRegistered = true;
+                GlobalEvent<TutorialNames>.Register(GlobalEventType.TUTORIAL_COMPLETED, OnTutorialCompleted);
+            }
+            else
+            {
+                CallCompleteSequenceCallback();
+            }
+
             if (this.AutoStartTutorialOnStart == true)
             {
                 if (this.DelayTimeStartTutorialOnStart > 0f)
@@ -73,20 +86,6 @@ namespace ObmeRix
                 {
                     CompleteTutorial();
                 }
-            }
-
-            // 완료되지 않은 튜토리얼만 진입을 허락한다.
-            if (CheckCompleteTutorial() == false)
-            {
-                CallPrepareSequenceCallback();
-                // Only tutorials still incomplete here listen for the completion event, so already
-                // completed ones never get the end callback.
-                this.m_isRegistered = true;
-                GlobalEvent<TutorialNames>.Register(GlobalEventType.TUTORIAL_COMPLETED, OnTutorialCompleted);
-            }
-            else
-            {
-                CallCompleteSequenceCallback();
             }
 
             base.OnStart();

@@ -1,8 +1,9 @@
 // Tutorial tests, on the first stage of a new save (Tutorial_Prison) started in the GameMain scene: the step
 // MeetDoctorInPrison is prepared, the player walks to the doctor, whose talk opens; the talk closed marks the tutorial
 // complete in the save, and its end brings out the next step; the tutorial's buff keeps the player from attacking until
-// that tutorial is complete; the next step's manual point shows the dash's card while the player stands at it; and
-// the next stage keeps the bottom HUD hidden while its tutorial is not done.
+// that tutorial is complete; the next step's manual point shows the dash's card while the player stands at it; the
+// next stage keeps the bottom HUD hidden while its tutorial is not done; and a step started and completed on its start
+// is prepared first and then ends.
 using ObmeRix.Data;
 using ObmeRix.UI;
 using UnityEngine;
@@ -87,6 +88,29 @@ namespace ObmeRix.Tests
 		/// <summary>
 		/// The game started as the program starts it, then the GameMain scene with the first stage of a new save.
 		/// </summary>
+		[Fact]
+		public void StepAutoCompletedOnStartIsPreparedThenEnds()
+		{
+			StartPrison(false);
+			TutorialSequence step = new GameObject("AutoStep").AddComponent<TutorialSequence>();
+			step.TutorialName = TutorialNames.EnterHankRoom;
+			step.AutoStartTutorialOnStart = true;
+			step.AutoCompleteTutorialOnStart = true;
+			string calls = "";
+			step.OnPrepareTutorialCallback = new SequenceEvent();
+			step.OnPrepareTutorialCallback.AddListener(() => calls += "prepare ");
+			step.OnStartTutorialCallback = new SequenceEvent();
+			step.OnStartTutorialCallback.AddListener(() => calls += "start ");
+			step.OnEndTutorialCallback = new SequenceEvent();
+			step.OnEndTutorialCallback.AddListener(() => calls += "end ");
+			step.OnCompletedTutorialCallback = new SequenceEvent();
+			step.OnCompletedTutorialCallback.AddListener(() => calls += "completed ");
+
+			Frames(1);
+			Assert.Equal("prepare start end ", calls);
+			Assert.True(GameApp.data.tutorial.IsComplete(TutorialNames.EnterHankRoom));
+		}
+
 		private static void StartPrison(bool doctorMet)
 		{
 			BattleScene.StartStage(StageNames.Tutorial_Prison, () =>
