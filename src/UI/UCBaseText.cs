@@ -515,7 +515,8 @@ namespace ObmeRix.UI
                 }
                 if (TextPro != null)
                 {
-                    return TextPro.text.Length;
+                    // TextMesh Pro keeps the null that ResetText sets, which has no length.
+                    return TextPro.text == null ? 0 : TextPro.text.Length;
                 }
                 return 0.0f;
             }
