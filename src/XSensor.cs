@@ -121,17 +121,14 @@ namespace ObmeRix
 
         public void SetInteractionText(string content)
         {
-            // Clearing the title makes SpawnInteraction fall back to the plain content.
+            // Clearing the title makes SpawnInteraction fall back to the plain content, which is
+            // stored even when a live prompt is changed directly, for the next SpawnInteraction.
             InteractionTitle = null;
+            InteractionContent = content;
 
             if (Interaction != null)
             {
                 Interaction.SetText(content);
-            }
-            else
-            {
-                // Kept only when no prompt exists yet. A live prompt is changed directly instead.
-                InteractionContent = content;
             }
         }
 

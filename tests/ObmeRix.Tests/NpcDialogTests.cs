@@ -3,7 +3,8 @@
 // tutorial, and the stage's name shows by its string; Hank's armory offer has cards for the Blade and refuses the card
 // his affinity locks; in the trait dialog Jack's first talk in JazzBar opens, a held upgrade buys a level once, whose
 // trait changes a stat; affinity bought at the card of the dialog Armstrong opens in JazzBar unlocks Hank's offer; Hank outside comes with the stage's reward and sells an enhance once; a
-// second character is picked in HankRoom; the currency printer prints a gem; a gear got is noticed.
+// second character is picked in HankRoom, and the pick's prompt shown again keeps a language changed while it was
+// shown; the currency printer prints a gem; a gear got is noticed.
 using ObmeRix.Example;
 using ObmeRix.UI;
 using UnityEngine;
@@ -178,6 +179,30 @@ namespace ObmeRix.Tests
 			// And she is played: she walks on.
 			WalkRightTo(22f);
 			Assert.True(CharacterManager.playerCharacter.position.x >= 22f, "she walks");
+		}
+
+		[Fact]
+		public void PickPromptShownAgainKeepsTheLanguageChangedWhileItWasShown()
+		{
+			BattleScene.StartStage(StageNames.HankRoom, () =>
+			{
+				GameApp.data.tutorial.Complete(TutorialNames.MeetUncleMax);
+				GameApp.data.tutorial.Complete(TutorialNames.MeetDjango);
+			});
+			NPCSensor sensor = ((NPCPlayer)System.Array.Find(Object.FindObjectsOfType(typeof(NPCPlayer)),
+				pick => ((NPCPlayer)pick).CharacterName == CharacterNames.Darcy)).Sensor;
+			WalkRightTo(19.3f);
+			Assert.NotNull(sensor.Interaction);
+
+			GameApp.data.setting.SetGameLanguage(GameLanguages.Korean);
+			string korean = sensor.Interaction.Text.GetContent();
+			Assert.Matches("[가-힣]", korean);
+
+			TutorialTests.Walk(CommandNames.DirectionLeft, () => CharacterManager.playerCharacter.position.x < 12f);
+			BattleScene.Frames(10);
+			Assert.Null(sensor.Interaction);
+			WalkRightTo(19.3f);
+			Assert.Equal(korean, sensor.Interaction.Text.GetContent());
 		}
 
 		[Fact]
