@@ -29,6 +29,9 @@ namespace ObmeRix.Audio
         {
             if (Source != null)
             {
+                // A fade still running would go on setting the scale, and a fade-out would stop
+                // the new clip at its end.
+                StopAllCoroutines();
                 Source.clip = clip;
                 Source.Play();
 

@@ -1,8 +1,8 @@
 // Music tests: a stage's StageSystem plays the clips its stage asset names on the music player of the host's stage
 // prefab, at master x music: the stage's music and the opening sound on entry, the battle music once the port starts
 // the room's battle, and the stage's music again as the result music when the cleared battle ends the stage; a music
-// volume turned down in the pause applies to the playing music at once. An attack with a weapon core plays the attack
-// sound of the core's kind.
+// volume turned down in the pause applies to the playing music at once; music played while a fade-out runs is not
+// stopped by it. An attack with a weapon core plays the attack sound of the core's kind.
 using System.Linq;
 using ObmeRix.Audio;
 using UnityEngine;
@@ -51,6 +51,21 @@ namespace ObmeRix.Tests
 			Press(CommandNames.UIDirectionLeft);
 			Assert.Equal(0.5f, GameApp.data.setting.MusicVolume, 3);
 			AssertPlays(music, "bgm_hankroom", 0.4f);
+		}
+
+		[Fact]
+		public void MusicPlayedDuringAFadeOutIsNotStoppedByIt()
+		{
+			AudioSource music = StartWithMusic(StageNames.HankRoom);
+			Frames(80);
+			AudioBGMPlayer player = ((StageSystem)Object.FindObjectOfType(typeof(StageSystem))).BGMPlayer;
+			AudioClip clip = music.clip;
+
+			player.StopFadeOut();
+			Frames(30);
+			player.PlayFadeIn(clip);
+			Frames(240);
+			AssertPlays(music, "bgm_hankroom", 0.48f);
 		}
 
 		[Fact]
