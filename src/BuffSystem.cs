@@ -162,15 +162,14 @@ namespace ObmeRix
 			// 호환불가 버프 체크
 			if (ContainsKey(buffData.Incompatible))
 			{
-				// When both buffs have equal Priority, neither branch runs, so the new buff is
-				// added while the incompatible one stays active.
+				// A new buff of equal Priority replaces the incompatible one.
 				BuffData incompatibleBuffData = JsonDataManager.FindBuffDataClone(buffData.Incompatible);
 				if (incompatibleBuffData.Priority > buffData.Priority)
 				{
 					LogWarning("호환불가 버프를 무시합니다. {0}", LogString.ToLogString(buffData.Name));
 					return false;
 				}
-				else if (incompatibleBuffData.Priority < buffData.Priority)
+				else if (incompatibleBuffData.Priority <= buffData.Priority)
 				{
 					LogInfo("호환불가 버프를 삭제합니다. {0}", LogString.ToLogString(buffData.Incompatible));
 					Remove(buffData.Incompatible);
