@@ -169,7 +169,7 @@ namespace ObmeRix
 					LogWarning("호환불가 버프를 무시합니다. {0}", LogString.ToLogString(buffData.Name));
 					return false;
 				}
-				else if (incompatibleBuffData.Priority <= buffData.Priority)
+				else
 				{
 					LogInfo("호환불가 버프를 삭제합니다. {0}", LogString.ToLogString(buffData.Incompatible));
 					Remove(buffData.Incompatible);
